@@ -1,0 +1,9 @@
+namespace Dalnonia.SICom.App.Engine
+{
+    /// <summary>
+    /// Establece delegado para invocar acciones a realizar cuando se produce un evento de error.
+    /// </summary>
+    /// <param name="sender">Objeto que produce el evento.</param>
+    /// <param name="e">Argumentos del evento.</param>
+    public delegate void SIComEngineErrorEventHandler(object sender, SIComEngineErrorEventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace Dalnonia.SICom.Domain.Equipment.Entities
+{
+    // SettingItemGuidCorresp
+    public partial class SettingItemGuidCorresp
+    {        
+    }
+}

@@ -1,0 +1,46 @@
+namespace Dalnonia.SICom.Presentation.Model
+{
+    /// <summary>
+    /// Read-only view of a Modbus section: one byte for the address and one for the baud rate
+    /// value.
+    /// </summary>
+    public class ConfigurationFileItemModbusModel
+    {
+        #region Atributes
+
+        private byte[] _DataConfiguration;
+        private int _Position;
+
+        #endregion
+
+        #region Constructors
+
+        public ConfigurationFileItemModbusModel(byte[] dataConfiguration, int position)
+        {
+            _DataConfiguration = dataConfiguration;
+            _Position = position;
+        }
+
+        #endregion
+
+        #region Properties
+
+        internal byte ModbusAddress
+        {
+            get
+            {
+                return _DataConfiguration[_Position];
+            }
+        }
+
+        internal byte BaudRate
+        {
+            get
+            {
+                return _DataConfiguration[_Position + 1];
+            }
+        }
+
+        #endregion
+    }
+}

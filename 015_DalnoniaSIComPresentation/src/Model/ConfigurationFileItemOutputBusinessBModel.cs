@@ -1,0 +1,176 @@
+using System;
+
+namespace Dalnonia.SICom.Presentation.Model
+{
+    /// <summary>
+    /// Type B output record of 20 bytes: a type word followed by three groups, each of state, item
+    /// and yes words.
+    /// </summary>
+    public class ConfigurationFileItemOutputBusinessBModel
+    {
+        #region Atributes
+
+        private byte[] _DataConfiguration;
+        private int _Position;
+
+        #endregion
+
+        #region Constructors
+
+        public ConfigurationFileItemOutputBusinessBModel(byte[] dataConfiguration, int position)
+        {
+            _DataConfiguration = dataConfiguration;
+            _Position = position;
+        }
+
+        #endregion
+
+        #region Properties
+
+        // Type
+        internal UInt16 DoorEquipType 
+        {
+            get 
+            {
+                return BitConverter.ToUInt16(_DataConfiguration, _Position);
+            }
+            set 
+            {
+                byte[] data = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position] = data[0];
+                _DataConfiguration[_Position + 1] = data[1];                
+            }
+        }
+
+        // Group 0
+        internal UInt16 FirstState
+        {
+            // For example, group 1 (SecondState) starts at +8 and ends with its yes word at +12.
+            get
+            {
+                return BitConverter.ToUInt16(_DataConfiguration, _Position + 2);
+            }
+            set
+            {
+                byte[] data = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 2] = data[0];
+                _DataConfiguration[_Position + 2 + 1] = data[1];
+            }
+        }
+        
+        internal UInt16 ItemStateOne
+        {
+            get
+            {
+                return BitConverter.ToUInt16(_DataConfiguration, _Position + 4);
+            }
+            set
+            {
+                byte[] data = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 4] = data[0];
+                _DataConfiguration[_Position + 4 + 1] = data[1];
+            }
+        }
+
+        internal UInt16 ItemStateOneYes
+        {
+            get
+            {
+                return BitConverter.ToUInt16(_DataConfiguration, _Position + 6);
+            }
+            set
+            {
+                byte[] data = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 6] = data[0];
+                _DataConfiguration[_Position + 6 + 1] = data[1];
+            }
+        }
+
+        // Group 1
+        internal UInt16 SecondState
+        {
+            get
+            {
+                return BitConverter.ToUInt16(_DataConfiguration, _Position + 8);
+            }
+            set
+            {
+                byte[] data = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 8] = data[0];
+                _DataConfiguration[_Position + 8 + 1] = data[1];
+            }
+        }
+
+        internal UInt16 ItemStateTwo
+        {
+            get
+            {
+                return BitConverter.ToUInt16(_DataConfiguration, _Position + 10);
+            }
+            set
+            {
+                byte[] data = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 10] = data[0];
+                _DataConfiguration[_Position + 10 + 1] = data[1];
+            }
+        }
+
+        internal UInt16 ItemStateTwoYes
+        {
+            get
+            {
+                return BitConverter.ToUInt16(_DataConfiguration, _Position + 12);
+            }
+            set
+            {
+                byte[] data = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 12] = data[0];
+                _DataConfiguration[_Position + 12 + 1] = data[1];
+            }
+        }
+
+        // Group 2
+        internal UInt16 ThirdState
+        {
+            get
+            {
+                return BitConverter.ToUInt16(_DataConfiguration, _Position + 14);
+            }
+            set
+            {
+                byte[] data = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 14] = data[0];
+                _DataConfiguration[_Position + 14 + 1] = data[1];
+            }
+        }
+
+        internal UInt16 ItemStateThree
+        {
+            get
+            {
+                return BitConverter.ToUInt16(_DataConfiguration, _Position + 16);
+            }
+            set
+            {
+                byte[] data = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 16] = data[0];
+                _DataConfiguration[_Position + 16 + 1] = data[1];
+            }
+        }
+
+        internal UInt16 ItemStateThreeYes
+        {
+            get
+            {
+                return BitConverter.ToUInt16(_DataConfiguration, _Position + 18);
+            }
+            set
+            {
+                byte[] data = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 18] = data[0];
+                _DataConfiguration[_Position + 18 + 1] = data[1];
+            }
+        }
+        #endregion
+    }
+}
