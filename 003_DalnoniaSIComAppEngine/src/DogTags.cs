@@ -1,15 +1,10 @@
 #region Using Directives
 
-using Dalnonia.SICom.App.Engine.Equipment.Services;
 using Dalnonia.SICom.App.Engine.Services;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Domain.MainModule.Services;
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;
 using Dalnonia.SICom.Infrastructure.Hardware;
-using Dalnonia.SICom.Infrastructure.Hardware.Devices;
-using Dalnonia.SICom.Infrastructure.Hardware.ModBusRTU;
-using Dalnonia.SICom.Infrastructure.Hardware.ModBusTCP;
-using Dalnonia.SICom.Infrastructure.Hardware.ModBusTCP.Messages;
 using Dalnonia.SICom.Infrastructure.Hardware.SerialPorts;
 using Dalnonia.SICom.Infrastructure.Resources;
 using System;

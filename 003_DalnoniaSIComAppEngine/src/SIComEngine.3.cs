@@ -7,12 +7,9 @@ using System.Text;
 using System.Timers;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.Equipment.Entities;
-using Dalnonia.SICom.Domain.Equipment.ValueObjects.Enums;
-using Dalnonia.SICom.Infrastructure.CrossCutting.Adapters;
 using Dalnonia.SICom.Infrastructure.Hardware;
 using Dalnonia.SICom.Infrastructure.Resources;
 using Timer = System.Timers.Timer;
-using Environment = Dalnonia.SICom.Infrastructure.Resources.Environment;
 
 namespace Dalnonia.SICom.App.Engine
 {
@@ -97,7 +94,7 @@ namespace Dalnonia.SICom.App.Engine
                         // The switch has no default branch. A stream whose operation is not listed
                         // here, such as Byte in this C101 path, adds no record for that position,
                         // so the record count can be lower than list.Count.
-                        switch (list[i].ModbusMapOperation.Operation)
+                        switch ((Infrastructure.Domain.Enums.Operation)list[i].ModbusMapOperation.Operation)
                         {
                             case Infrastructure.Domain.Enums.Operation.UInt16:
                                 this._Reponses.AddResponseDataUInt16Id(this._SelectedRequestPackage.SelectedRequest.Group,
@@ -518,7 +515,7 @@ namespace Dalnonia.SICom.App.Engine
                         listResponse.Add(e.ResponseList[i]);
                         // Operations outside the listed cases, such as Byte, add no record for
                         // their position.
-                        switch (list[i].ModbusMapOperation.Operation)
+                        switch ((Infrastructure.Domain.Enums.Operation)list[i].ModbusMapOperation.Operation)
                         {
                             case Infrastructure.Domain.Enums.Operation.UInt16:
                                 this._Reponses.AddResponseDataUInt16Id(this._SelectedRequestPackage.SelectedRequest.Group,
@@ -649,7 +646,7 @@ namespace Dalnonia.SICom.App.Engine
                         var listResponse = new List<Object>();
                         listResponse.Clear();
                         listResponse.Add(e.ResponseList[i]);
-                        switch (list[i].ModbusMapOperation.Operation)
+                        switch ((Infrastructure.Domain.Enums.Operation)list[i].ModbusMapOperation.Operation)
                         {
                             // The C104 map can contain Byte values, which get their own record
                             // type. The C101 and C102 paths have no Byte case.

@@ -4,7 +4,6 @@ using System.Text;
 using System.Linq;
 using Dalnonia.SICom.Infrastructure.Hardware;
 using Dalnonia.SICom.Infrastructure;
-using Dalnonia.SICom.Infrastructure.Model;
 using Dalnonia.SICom.Infrastructure.Resources;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.App.Engine.Properties;

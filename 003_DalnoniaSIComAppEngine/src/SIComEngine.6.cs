@@ -100,9 +100,9 @@ namespace Dalnonia.SICom.App.Engine
                         ret = _SelectedRequestPackage.ActualPosition;
                     }
                 }
-                // Checked regardless of package name, so a fault deletion acknowledgement is
+                // Checked regardless of package name, so an oscillography deletion acknowledgement is
                 // stored whichever package sent it.
-                if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestDeleteFaults)
+                if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestDeleteOscillos)
                 {
                     _Reponses.AddResponseOk(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, e.ResponseDateTime);
                 }
@@ -176,7 +176,7 @@ namespace Dalnonia.SICom.App.Engine
                         ret = _SelectedRequestPackage.ActualPosition;
                     }
                 }
-                if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestDeleteFaults)
+                if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestDeleteOscillos)
                 {
                     _Reponses.AddResponseOk(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, e.ResponseDateTime);
                 }
@@ -248,7 +248,7 @@ namespace Dalnonia.SICom.App.Engine
                         ret = _SelectedRequestPackage.ActualPosition;
                     }
                 }
-                if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestDeleteFaults)
+                if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestDeleteOscillos)
                 {
                     _Reponses.AddResponseOk(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, e.ResponseDateTime);
                 }

@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using System;
 using Dalnonia.SICom.Infrastructure.Hardware;
-using Dalnonia.SICom.Messaging.Commands;
-using Dalnonia.SICom.Messaging;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Resources;
 using Dalnonia.SICom.App.Engine.Properties;
@@ -55,9 +53,9 @@ namespace Dalnonia.SICom.App.Engine
             {
                 if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestConfigurationDescription){
                     // A fresh description replaces earlier data: every stored response in group
-                    // ConfigurationA is dropped before the new list is added. Data from a previous
+                    // ConfigurationC is dropped before the new list is added. Data from a previous
                     // read cannot mix with the new one.
-                    _Reponses.RemoveAll (x => x.Group == DefinitionGroup.ConfigurationA);
+                    _Reponses.RemoveAll (x => x.Group == DefinitionGroup.ConfigurationC);
                     _Reponses.AddResponseDataListUInt32 (_SelectedRequestPackage.SelectedRequest.Group,
                                                          _SelectedRequestPackage.Name,
                                                          _SelectedRequestPackage.SelectedRequest.Name,
@@ -334,7 +332,7 @@ namespace Dalnonia.SICom.App.Engine
             // The request is cast to CommandRequestReadConfigurationItem only after the init
             // commands have returned above. Those may be other request types, and the cast throws
             // InvalidCastException if the request is not that type.
-            ConfigurationItemTypes configurationItemType = ((CommandRequestReadConfigurationItem)_SelectedRequestPackage.SelectedRequest).TypeConfigurationItem;
+            ConfigurationAtomItems configurationItemType = ((CommandRequestReadConfigurationItem)_SelectedRequestPackage.SelectedRequest).TypeConfigurationItem;
             
             // The error flag, description and type are passed through, so the store records a
             // failed item with its cause and not just its data. The returned bool is handed back

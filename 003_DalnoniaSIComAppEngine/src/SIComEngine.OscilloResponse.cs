@@ -264,7 +264,7 @@ namespace Dalnonia.SICom.App.Engine
                     }
                 }
 
-                if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestDeleteFaults)
+                if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestDeleteOscillos)
                 {
                     // metermos un OK en la respuesta
                     _Reponses.AddResponseOk(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, e.ResponseDateTime);
@@ -392,7 +392,7 @@ namespace Dalnonia.SICom.App.Engine
                     }
                 }
 
-                if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestDeleteFaults)
+                if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestDeleteOscillos)
                 {
                     // metermos un OK en la respuesta
                     _Reponses.AddResponseOk(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, e.ResponseDateTime);
@@ -520,7 +520,7 @@ namespace Dalnonia.SICom.App.Engine
                     }
                 }
 
-                if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestDeleteFaults)
+                if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestDeleteOscillos)
                 {
                     // metermos un OK en la respuesta
                     _Reponses.AddResponseOk(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, e.ResponseDateTime);

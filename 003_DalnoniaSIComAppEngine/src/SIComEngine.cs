@@ -376,7 +376,11 @@ namespace Dalnonia.SICom.App.Engine
                             equipmentTypeCode = GenResponseForFaultH(e);
                             break;
 
+                        // The J events and delete requests carry their own groups and are
+                        // answered by the same handler.
                         case Dto.DefinitionGroup.FaultReportJ:
+                        case Dto.DefinitionGroup.FaultReportEventJ:
+                        case Dto.DefinitionGroup.FaultReportDeleteJ:
                             equipmentTypeCode = GenResponseForFaultJ(e);
                             break;
                         #endregion

@@ -434,6 +434,25 @@ namespace Dalnonia.SICom.Domain.Equipment.Entities
             }
         }
 
+        /// <summary>
+        /// True for a setting whose items are read ahead of every table read (see the setting
+        /// read requests of the engine); null or false otherwise.
+        /// </summary>
+        [DataMember]
+        public Nullable<bool> IsReadAlone
+        {
+            get { return _isReadAlone; }
+            set
+            {
+                if (_isReadAlone != value)
+                {
+                    _isReadAlone = value;
+                    OnPropertyChanged("IsReadAlone");
+                }
+            }
+        }
+        private Nullable<bool> _isReadAlone;
+
         #endregion
     
         #region Navigation Properties

@@ -4,7 +4,6 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
 
     using System;
     using System.Collections.Generic;
-    using System.Data.Entity;
     using System.Linq;
     using Dalnonia.SICom.Domain.Equipment.Contracts;
     using Dalnonia.SICom.Domain.Equipment.Entities;

@@ -68,7 +68,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             // them without extra round trips. The result stays deferred until enumerated, as in
             // FindCounterUnitById.
             return (from counterUnitSelected in (base.StoreContext as Dalnonia.SICom.Infrastructure.Data.Equipment.Context.IEquipmentContext)
-                .CounterUnits.Include(x => x.Translations).Include("CounterUnit.Translations").Where(specification.SatisfiedBy())
+                .CounterUnits.Include(x => x.Translations).Include("Translations").Where(specification.SatisfiedBy())
                     select counterUnitSelected).AsEnumerable();
         }
 

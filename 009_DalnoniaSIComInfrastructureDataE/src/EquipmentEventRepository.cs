@@ -60,7 +60,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             // silently until the query runs.
             return (StoreContext as IEquipmentContext).EquipmentEvents
                 .Include(x => x.Translations)
-                .Include("EquipmentEventUnit.Translation")
+                .Include("EquipmentEventUnit.Translations")
                 .Where(specification.SatisfiedBy())
                 .Select(equipmentEventSelected => equipmentEventSelected)
                 .AsEnumerable();

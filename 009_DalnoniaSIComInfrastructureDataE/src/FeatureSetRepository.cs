@@ -3,7 +3,7 @@ using System.Linq;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Domain.Equipment.Contracts;
 using Dalnonia.SICom.Domain.Core;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using System.Linq.Expressions;
 using Dalnonia.SICom.Infrastructure.Data.Core;
 using Dalnonia.SICom.Infrastructure.Data.Equipment.Context;

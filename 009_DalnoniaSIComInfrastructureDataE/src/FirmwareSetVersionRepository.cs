@@ -64,7 +64,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         }
         public List<FirmwareSetVersion> FindFirmwareSetVersionsByFirmwareSetId(int firmwareSetId)
         {
-            var firmwareSetVersions = (StoreContext as IEquipmentContext).FirmwareSetVersions.Where(x => x.FirmwaeSet.Id == firmwareSetId).Select(firmwareSetVersionSelected => firmwareSetVersionSelected);
+            var firmwareSetVersions = (StoreContext as IEquipmentContext).FirmwareSetVersions.Where(x => x.FirmwareSet.Id == firmwareSetId).Select(firmwareSetVersionSelected => firmwareSetVersionSelected);
             return firmwareSetVersions.ToList<FirmwareSetVersion>();
 
         }

@@ -6,7 +6,6 @@ using Dalnonia.SICom.Domain.Equipment.Contracts;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Data.Core;
 using Dalnonia.SICom.Infrastructure.Data.Equipment.Context;
-using Dalnonia.SICom.Infrastructure.Data.Core.Mapper;
 namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
 {
     /// <summary>

@@ -37,7 +37,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             // Translations are included so they load in the same query. The second, string-based
             // include path must name navigation properties the model really has, or Entity
             // Framework throws when the query runs.
-            var measureUnitList = from measureUnitSelected in (this.StoreContext as IEquipmentContext).MeasureUnits.Include(x => x.Translations).Include("MeasureUnit.Translations").Where(specification.SatisfiedBy())
+            var measureUnitList = from measureUnitSelected in (this.StoreContext as IEquipmentContext).MeasureUnits.Include(x => x.Translations).Include("Translations").Where(specification.SatisfiedBy())
                     select measureUnitSelected;
 
             return measureUnitList.AsEnumerable();

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dalnonia.SICom.Domain.DefaultValue;
 using Dalnonia.SICom.Domain.Equipment.Contracts;
 using Dalnonia.SICom.Domain.Equipment.Entities;
-using Dalnonia.SICom.Domain.Equipment.ValueObjects;
 using Dalnonia.SICom.Infrastructure.Data.Core;
 using Dalnonia.SICom.Infrastructure.Data.Equipment.Context;
 

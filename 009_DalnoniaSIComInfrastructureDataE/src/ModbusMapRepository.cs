@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dalnonia.SICom.Domain.DefaultValue;
 using Dalnonia.SICom.Domain.Equipment.Contracts;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Data.Core;

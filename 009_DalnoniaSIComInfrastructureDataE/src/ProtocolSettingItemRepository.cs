@@ -7,7 +7,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
     using System;
     using System.Collections.Generic;
     using System.Data.Entity;
-    using System.Data.Objects;
+    using System.Data.Entity.Core.Objects;
     using System.Linq;
 
     /// <summary>

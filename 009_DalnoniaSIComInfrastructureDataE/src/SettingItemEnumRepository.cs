@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Dalnonia.SICom.Domain.Equipment.Contracts;
 using Dalnonia.SICom.Domain.Equipment.Entities;
-using Dalnonia.SICom.Infrastructure.Data.Core.Specification;
 using Dalnonia.SICom.Infrastructure.Data.Equipment.Context;
 
 namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories

@@ -38,9 +38,6 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             return (from stateItemSelected in (StoreContext as IEquipmentContext)
                     .StateItems
                     .Include(x => x.Translations) //Include
-                    .Include("EquipmentEvents.Translations") //Include
-                    .Include("EquipmentEvents.EquipmentEventUnit.Translations") //Include
-                    .Include("EquipmentEvents.EquipmentEventAssociation.Translations") //Include
                     .Where(specification.SatisfiedBy()) 
                     select stateItemSelected).AsEnumerable<StateItem>();
         }

@@ -21,7 +21,17 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
     SendingData,
     WriteFunction,
     ReadFunction,
-    Parse
+    Parse,
+    // Kinds the engine gives a response it has decoded: No for a good value, ErrorRead when the
+    // values do not parse, ErrorText when the reply carries an error text, General after a good
+    // read, AgentModbusWriteConfigurationError when a configuration write is rejected.
+    No,
+    ErrorRead,
+    ErrorText,
+    General,
+    AgentModbusWriteConfigurationError,
+    // The engine's spelling of None.
+    NONE = None
   }
   
 

@@ -1435,6 +1435,12 @@ namespace Dalnonia.SICom.Infrastructure.Resources {
             }
         }
         
+        public static string IdentifierSNTP {
+            get {
+                return ResourceManager.GetString("IdentifierSNTP", resourceCulture);
+            }
+        }
+        
         public static string IdentifierWrite {
             get {
                 return ResourceManager.GetString("IdentifierWrite", resourceCulture);

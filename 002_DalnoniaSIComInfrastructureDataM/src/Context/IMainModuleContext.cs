@@ -2,7 +2,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.MainModule.Context
 {
     #region Usings
 
-    using System.Data.Objects;
+    using System.Data.Entity.Core.Objects;
     using Dalnonia.SICom.Domain.MainModule.Entities;
     using Dalnonia.SICom.Infrastructure.Data.Core;
 

@@ -1,9 +1,7 @@
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.Equipment.Entities;
-using Dalnonia.SICom.Infrastructure.Enums.Devices;
 using Dalnonia.SICom.Infrastructure.Hardware;
 using Dalnonia.SICom.Infrastructure.Resources;
-using Dalnonia.SICom.Infrastructure.Utils;
 using System;
 using System.Linq;
 

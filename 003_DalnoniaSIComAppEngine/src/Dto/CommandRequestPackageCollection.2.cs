@@ -1,8 +1,5 @@
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Resources;
-using Dalnonia.SICom.Main.DataAdapter.Protocols;
-using Dalnonia.SICom.Main.DataAdapter.Protocols.Commands;
-using Dalnonia.SICom.Main.DataAdapter.Ports.Commands;
 using System;
 using System.Collections.Generic;
 using System.Linq;

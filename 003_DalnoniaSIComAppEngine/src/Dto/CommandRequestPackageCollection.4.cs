@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dalnonia.SICom.Infrastructure.View.ValueObjects;
-using Dalnonia.SICom.Domain.Communication.ConnectionTypes.Entities;
 using Dalnonia.SICom.Domain.Equipment.Entities;
-using Dalnonia.SICom.Domain.Commands.Entities;
-using Dalnonia.SICom.Infrastructure.Catalogs;
 using Dalnonia.SICom.Infrastructure.Resources;
-using Dalnonia.SICom.Infrastructure.Entities;
 
 namespace Dalnonia.SICom.App.Engine.Dto
 {

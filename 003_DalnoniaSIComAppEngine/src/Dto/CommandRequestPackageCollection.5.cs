@@ -413,13 +413,14 @@ namespace Dalnonia.SICom.App.Engine.Dto
             Add(crw);
 
             List<SettingItem> settings = new List<SettingItem>();
-            // The selected setting's items go in first. Items of read-alone settings are later
-            // inserted in front of them, so those are read earlier.
+            // The selected setting's items go in first. Items of settings holding a read-alone item
+            // are later inserted in front of them, so those are read earlier.
             settings.InsertRange(0, selectedSetting.SettingItems);
 
             // Each InsertRange at index 0 places this setting's items ahead of those inserted
-            // before it. Read-alone settings therefore end up in reverse order of this loop.
-            foreach (Setting item in (equipmentData.Settings.Where(x => x.IsReadAlone.HasValue).Where(x => x.IsReadAlone == true)).ToList())
+            // before it. Settings holding a read-alone item therefore end up in reverse order of
+            // this loop.
+            foreach (Setting item in (equipmentData.Settings.Where(x => x.SettingItems.Any(y => y.IsReadAlone == true))).ToList())
             {
                 // The lookup is in the same Settings list being iterated, so it finds the entry
                 // whenever ids are unique. The service is only asked when no match is there.

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dalnonia.SICom.Domain.Equipment.Entities;
-using Dalnonia.SICom.Domain.Repositories;
-using Dalnonia.SICom.Domain.Enums;
 using Dalnonia.SICom.Infrastructure.Resources;
 
 namespace Dalnonia.SICom.App.Engine.Dto
@@ -344,8 +342,6 @@ namespace Dalnonia.SICom.App.Engine.Dto
 
         public string Name { private set; get; }
 
-        public bool IsEnabled { set; get; }
-
         public bool IsCompleted { set; get; }
 
         public CommandRequest SelectedRequest
@@ -360,10 +356,6 @@ namespace Dalnonia.SICom.App.Engine.Dto
             get { return _ActualPosition; }
             set { _ActualPosition = value; }
         }
-
-        public bool Stop { set; get; }
-
-        public DefinitionGroup Group { get; set; }
 
         /// <summary>
         /// Each call counts one more run of the current request. The selection changes only when

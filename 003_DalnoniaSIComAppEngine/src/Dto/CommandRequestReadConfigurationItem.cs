@@ -1,4 +1,3 @@
-using Dalnonia.SICom.App.CommunicationService.DefinitionConfiguration;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Hardware;
 using Dalnonia.SICom.Infrastructure.Resources;

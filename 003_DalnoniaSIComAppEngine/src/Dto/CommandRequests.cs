@@ -5,7 +5,6 @@ namespace Dalnonia.SICom.App.Engine.Dto
     using System;
     using System.Linq;
     using System.Collections.Generic;
-    using Dalnonia.SICom.Domain.Equipment.Specifications;
     using Dalnonia.SICom.Domain.Equipment.Entities;
     using Dalnonia.SICom.Infrastructure.Resources;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dalnonia.SICom.Domain.Equipment.ValueTypes;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Resources;
 using System.Collections.ObjectModel;
@@ -12,13 +11,8 @@ namespace Dalnonia.SICom.App.Engine.Dto
     /// <summary>
     /// Lista de respuestas de comandos.
     /// </summary>
-    public class CommandResponses : List<CommandResponse>
+    public partial class CommandResponses : List<CommandResponse>
     {
-        /// <summary>
-        /// Datos del equipo
-        /// </summary>
-        private EquipmentData _EquipmentData;
-
         /// <summary>
         /// Agrega una respuesta de tipo bytes en un grupo.
         /// </summary>

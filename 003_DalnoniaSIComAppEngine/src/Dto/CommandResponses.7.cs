@@ -10,7 +10,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
     /// named in the cast. For example, a boxed int read as (ushort) throws InvalidCastException
     /// instead of converting.
     /// </summary>
-    public class CommandResponses : List<CommandResponse>
+    public partial class CommandResponses : List<CommandResponse>
     {
         #region Faults
 

@@ -9,8 +9,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
     public partial class CommandResponses : List<CommandResponse>
     {
         /// <summary>
-        /// Set only by the one-argument constructor; the parameterless constructor leaves it null,
-        /// and no member in this class reads it.
+        /// Set only by the one-argument constructor; the parameterless constructor leaves it null.
+        /// Measure-group, counter-group and read-configuration handling read it, so the engine
+        /// builds its responses with the one-argument constructor.
         /// </summary>
         private EquipmentData _EquipmentData;
         public CommandResponses() : base() { }

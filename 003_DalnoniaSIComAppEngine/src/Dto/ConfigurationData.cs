@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Dalnonia.SICom.Engine.Dto;
-using Dalnonia.SICom.Engine.Communication;
-using Dalnonia.SICom.Communication.Dmm.Framework;
 
 namespace Dalnonia.SICom.App.Engine.Dto
 {

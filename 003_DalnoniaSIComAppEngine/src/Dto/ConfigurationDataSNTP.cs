@@ -1,4 +1,3 @@
-using Dalnonia.SICom.App.Engine.Core;
 
 namespace Dalnonia.SICom.App.Engine.Dto
 {

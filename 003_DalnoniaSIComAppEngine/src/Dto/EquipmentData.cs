@@ -7,8 +7,6 @@ using Dalnonia.SICom.Domain.Equipment.Services;
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;
 using Dalnonia.SICom.App.Engine.Services;
 using Dalnonia.SICom.Infrastructure.Resources;
-using Dalnonia.SICom.App.Engine.Util;
-using Dalnonia.SICom.Infrastructure.Exceptions;
 #endregion
 namespace Dalnonia.SICom.App.Engine.Dto
 {

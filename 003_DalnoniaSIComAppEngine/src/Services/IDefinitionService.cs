@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
-using Dalnonia.SICom.Domain.Common.Persistence;
 using Dalnonia.SICom.Domain.Equipment.Entities;
-using Dalnonia.SICom.Domain.Equipment.Persistence;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Infrastructure.Hardware;
 

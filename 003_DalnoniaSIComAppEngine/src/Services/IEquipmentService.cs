@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Persistence = Dalnonia.SICom.Domain.Equipment.Persistence;
 using Domain = Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.App.Engine.Dto;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Dalnonia.SICom.Domain.Core;
 
 using Dalnonia.SICom.Domain.Equipment.Entities;
-using Dalnonia.SICom.Domain.Equipment.Core;
 
 namespace Dalnonia.SICom.Domain.Equipment.Contracts
 {

@@ -68,7 +68,7 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
 			}
 			// Commit is reached through IUnitOfWork, so the store context must implement it.
 			// Otherwise the cast throws after Modify has already run.
-			IContext context = this._FirmwareSetVersionRepository.StoreContext;
+			IUnitOfWork context = this._FirmwareSetVersionRepository.StoreContext;
 			// The caller's instance goes to Modify as it is, without a reload or a field-by-field
 			// copy.
 			this._FirmwareSetVersionRepository.Modify(firmwareSetVersion);

@@ -87,7 +87,7 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
                     _HMIButtonGroupRepository.Modify(findButtonGroup);
 
                     // Commit must follow Modify, or the changes never reach the store.
-                    _IUnitOfWork.Commit();
+                    _IUnitOfWork.Commit(CommitOption.SaveChanges);
 
                     return null;
                 }
@@ -116,7 +116,7 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
                 if (findButtonGroup != null)
                 {
                     _HMIButtonGroupRepository.Remove(findButtonGroup);
-                    _IUnitOfWork.Commit();
+                    _IUnitOfWork.Commit(CommitOption.SaveChanges);
                     return null;
                 }
                 else

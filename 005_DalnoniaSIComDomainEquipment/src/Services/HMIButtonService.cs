@@ -117,7 +117,7 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
 
                     _HMIButtonRepository.Modify(findHMIButton);
 
-                    _IUnitOfWork.Commit();
+                    _IUnitOfWork.Commit(CommitOption.SaveChanges);
 
                     return null;
                 }
@@ -146,7 +146,7 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
                 if (findHMIButton != null)
                 {
                     _HMIButtonRepository.Remove(findHMIButton);
-                    _IUnitOfWork.Commit();
+                    _IUnitOfWork.Commit(CommitOption.SaveChanges);
                     return null;
                 }
                 else

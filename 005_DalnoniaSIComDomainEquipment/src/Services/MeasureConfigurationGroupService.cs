@@ -84,7 +84,7 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
                     _MeasureConfigurationGroupRepository.Modify(findMeasureConfigurationGroup);
 
                     // One commit per call, after Modify. Without it, nothing is saved.
-                    _IUnitOfWork.Commit();
+                    _IUnitOfWork.Commit(CommitOption.SaveChanges);
 
                     return null;
                 }
@@ -113,7 +113,7 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
                 if (findMeasureConfigurationGroup != null)
                 {
                     _MeasureConfigurationGroupRepository.Remove(findMeasureConfigurationGroup);
-                    _IUnitOfWork.Commit();
+                    _IUnitOfWork.Commit(CommitOption.SaveChanges);
                     return null;
                 }
                 else

@@ -92,7 +92,7 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
                     _ProtocolSettingEnumItemRepository.Modify(findProtocolSettingEnum);
 
                     // Commit must follow Modify, or the changes never reach the store.
-                    _IUnitOfWork.Commit();
+                    _IUnitOfWork.Commit(CommitOption.SaveChanges);
 
                     return null;
                 }
@@ -121,7 +121,7 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
                 if (findProtocolSettingItem != null)
                 {
                     _ProtocolSettingEnumItemRepository.Remove(findProtocolSettingItem);
-                    _IUnitOfWork.Commit();
+                    _IUnitOfWork.Commit(CommitOption.SaveChanges);
                     return null;
                 }
                 else

@@ -77,7 +77,7 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
 
                     _ProtocolSettingEnumRepository.Modify(findProtocolSettingEnum);
 
-                    _IUnitOfWork.Commit();
+                    _IUnitOfWork.Commit(CommitOption.SaveChanges);
 
                     return null;
                 }
@@ -106,7 +106,7 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
                 if (findProtocolSetting != null)
                 {
                     _ProtocolSettingEnumRepository.Remove(findProtocolSetting);
-                    _IUnitOfWork.Commit();
+                    _IUnitOfWork.Commit(CommitOption.SaveChanges);
                     return null;
                 }
                 else

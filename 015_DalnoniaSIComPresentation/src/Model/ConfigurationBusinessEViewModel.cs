@@ -9,11 +9,7 @@ using Dalnonia.SICom.Domain.Equipment.Services;
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;
 using System.Windows;
 using Dalnonia.SICom.Infrastructure.Resources;
-using Dalnonia.SICom.Domain.Equipment.Services.Converters;
-using Dalnonia.SICom.App.Engine.TargetProtocols;
 using Dalnonia.SICom.App.Engine.Dto;
-using Dalnonia.SICom.Infrastructure.Resources.Reports.EquipmentReport;
-using Dalnonia.SICom.Infrastructure.Resources.Reports.BusBar;
 
 namespace Dalnonia.SICom.Presentation.Model
 {

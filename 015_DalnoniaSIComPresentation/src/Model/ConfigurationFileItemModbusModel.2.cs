@@ -11,7 +11,7 @@ namespace Dalnonia.SICom.Presentation.Model
     /// Each slot has 4 password bytes (+6, +12, +18, +24) and a level byte 5 bytes after the slot
     /// start (+11, +17, +23, +29). The byte in between (+10, +16, +22, +28) is never touched.
     /// </summary>
-    public class ConfigurationFileItemModbusModel
+    public partial class ConfigurationFileItemModbusModel
     {
         private byte[] _DataConfiguration;
         private int _Position;

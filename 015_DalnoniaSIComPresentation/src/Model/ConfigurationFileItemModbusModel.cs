@@ -4,25 +4,8 @@ namespace Dalnonia.SICom.Presentation.Model
     /// Read-only view of a Modbus section: one byte for the address and one for the baud rate
     /// value.
     /// </summary>
-    public class ConfigurationFileItemModbusModel
+    public partial class ConfigurationFileItemModbusModel
     {
-        #region Atributes
-
-        private byte[] _DataConfiguration;
-        private int _Position;
-
-        #endregion
-
-        #region Constructors
-
-        public ConfigurationFileItemModbusModel(byte[] dataConfiguration, int position)
-        {
-            _DataConfiguration = dataConfiguration;
-            _Position = position;
-        }
-
-        #endregion
-
         #region Properties
 
         internal byte ModbusAddress

@@ -8,7 +8,7 @@ namespace Dalnonia.SICom.Presentation.Model
     /// the pulse time at +2. Four state/item pairs follow at +4/+6, +8/+10, +12/+14 and +16/+18.
     /// Every field is a 16-bit value in host byte order written straight into the shared array.
     /// </summary>
-    public class ConfigurationFileItemOutputBusinessBModel
+    public partial class ConfigurationFileItemOutputBusinessBModel
     {
         private byte[] _DataConfiguration;
         private int _Position;

@@ -6,25 +6,8 @@ namespace Dalnonia.SICom.Presentation.Model
     /// Type B output record of 20 bytes: a type word followed by three groups, each of state, item
     /// and yes words.
     /// </summary>
-    public class ConfigurationFileItemOutputBusinessBModel
+    public partial class ConfigurationFileItemOutputBusinessBModel
     {
-        #region Atributes
-
-        private byte[] _DataConfiguration;
-        private int _Position;
-
-        #endregion
-
-        #region Constructors
-
-        public ConfigurationFileItemOutputBusinessBModel(byte[] dataConfiguration, int position)
-        {
-            _DataConfiguration = dataConfiguration;
-            _Position = position;
-        }
-
-        #endregion
-
         #region Properties
 
         // Type
@@ -43,21 +26,6 @@ namespace Dalnonia.SICom.Presentation.Model
         }
 
         // Group 0
-        internal UInt16 FirstState
-        {
-            // For example, group 1 (SecondState) starts at +8 and ends with its yes word at +12.
-            get
-            {
-                return BitConverter.ToUInt16(_DataConfiguration, _Position + 2);
-            }
-            set
-            {
-                byte[] data = BitConverter.GetBytes(value);
-                _DataConfiguration[_Position + 2] = data[0];
-                _DataConfiguration[_Position + 2 + 1] = data[1];
-            }
-        }
-        
         internal UInt16 ItemStateOne
         {
             get
@@ -87,20 +55,6 @@ namespace Dalnonia.SICom.Presentation.Model
         }
 
         // Group 1
-        internal UInt16 SecondState
-        {
-            get
-            {
-                return BitConverter.ToUInt16(_DataConfiguration, _Position + 8);
-            }
-            set
-            {
-                byte[] data = BitConverter.GetBytes(value);
-                _DataConfiguration[_Position + 8] = data[0];
-                _DataConfiguration[_Position + 8 + 1] = data[1];
-            }
-        }
-
         internal UInt16 ItemStateTwo
         {
             get
@@ -130,20 +84,6 @@ namespace Dalnonia.SICom.Presentation.Model
         }
 
         // Group 2
-        internal UInt16 ThirdState
-        {
-            get
-            {
-                return BitConverter.ToUInt16(_DataConfiguration, _Position + 14);
-            }
-            set
-            {
-                byte[] data = BitConverter.GetBytes(value);
-                _DataConfiguration[_Position + 14] = data[0];
-                _DataConfiguration[_Position + 14 + 1] = data[1];
-            }
-        }
-
         internal UInt16 ItemStateThree
         {
             get

@@ -13,7 +13,7 @@ namespace Dalnonia.SICom.Presentation.Model
     /// _Position. All 2-byte values go through BitConverter in host byte order (little-endian on
     /// x86), and getters and setters use the same order, so values round-trip.
     /// </summary>
-    public class ConfigurationFileItemOutputBusinessCModel
+    public partial class ConfigurationFileItemOutputBusinessCModel
     {
         private int _Total;
         private byte[] _DataConfiguration;
@@ -28,6 +28,7 @@ namespace Dalnonia.SICom.Presentation.Model
         public ConfigurationFileItemOutputBusinessCModel(int total, byte[] dataConfiguration, int position,int counter)
         {
             _Total = total;
+            TotalItems = total;
             _DataConfiguration = dataConfiguration;
             _Position = position;
             _Counter = counter;

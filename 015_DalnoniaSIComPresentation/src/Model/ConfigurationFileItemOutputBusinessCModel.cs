@@ -7,28 +7,8 @@ namespace Dalnonia.SICom.Presentation.Model
     /// Type C output record of 64 bytes. Whether the pin field sits at +14 or +20 depends on
     /// counter.
     /// </summary>
-    public class ConfigurationFileItemOutputBusinessCModel
+    public partial class ConfigurationFileItemOutputBusinessCModel
     {
-        #region Atributes
-
-        private byte[] _DataConfiguration;
-        private int _Position;
-        private int _Counter;
-
-        #endregion
-
-        #region Constructors
-
-        public ConfigurationFileItemOutputBusinessCModel(int totalItems, byte[] dataConfiguration, int position, int counter)
-        {
-            TotalItems = totalItems;
-            _DataConfiguration = dataConfiguration;
-            _Position = position;
-            _Counter = counter;
-        }
-
-        #endregion
-
         #region Properties
 
         /// <summary>

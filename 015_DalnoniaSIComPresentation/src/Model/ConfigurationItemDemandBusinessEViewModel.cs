@@ -2,12 +2,8 @@ using System;
 using System.Linq;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Domain.Equipment.Entities;
-using Dalnonia.SICom.Presentation.Service;
-using Dalnonia.SICom.Infrastructure.Logging;
-using Dalnonia.SICom.Domain.Aplication.Entities;
 using System.Windows;
 using Dalnonia.SICom.App.Engine.Dto;
-using Dalnonia.SICom.App.Engine.Context;
 
 namespace Dalnonia.SICom.Presentation.Model
 {

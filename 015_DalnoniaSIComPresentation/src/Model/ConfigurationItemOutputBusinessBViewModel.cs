@@ -1,5 +1,4 @@
 using Dalnonia.SICom.App.Engine.Dto;
-using Dalnonia.SICom.Domain.Configuration.Entities;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Properties;

@@ -5,7 +5,6 @@ using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Properties;
 using System;
-using Dalnonia.SICom.Utilities;
 
 namespace Dalnonia.SICom.Presentation.Model
 {

@@ -3,11 +3,8 @@ namespace Dalnonia.SICom.Presentation.Model
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Dalnonia.SICom.Domain.Configuration.Entities;
     using Dalnonia.SICom.Domain.Equipment.Entities;
-    using Dalnonia.SICom.Infrastructure.Tools;
     using Dalnonia.SICom.Presentation.Core;
-    using Dalnonia.SICom.Presentation.Forms;
     using Dalnonia.SICom.Presentation.Properties;
 
     public partial class ConfigurationItemOutputBusinessCViewModel : ViewModelBase

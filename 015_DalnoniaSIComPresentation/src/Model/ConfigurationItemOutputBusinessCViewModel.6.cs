@@ -3,7 +3,6 @@ namespace Dalnonia.SICom.Presentation.Model
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
     using System.Windows.Controls;
-    using Dalnonia.SICom.Presentation.Business;
     using Dalnonia.SICom.Presentation.Core;
     using Dalnonia.SICom.Presentation.Properties;
 

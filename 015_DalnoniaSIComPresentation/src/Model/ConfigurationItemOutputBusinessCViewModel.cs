@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Dalnonia.SICom.App.Engine.Dto;
-using Dalnonia.SICom.Domain.Equipment.DataBases;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Presentation.Core;
 

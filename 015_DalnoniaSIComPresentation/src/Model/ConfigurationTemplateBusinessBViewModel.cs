@@ -6,7 +6,6 @@ using System.Windows;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Domain.Equipment.Services;
-using Dalnonia.SICom.Domain.Equipment.ValueObjects;
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;
 using Dalnonia.SICom.Infrastructure.Resources;
 using Dalnonia.SICom.Presentation.Core;

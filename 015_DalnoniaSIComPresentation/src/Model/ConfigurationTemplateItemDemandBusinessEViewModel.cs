@@ -1,9 +1,7 @@
 using System;
 using Dalnonia.SICom.App.Engine.Dto;
-using Dalnonia.SICom.App.Engine.Interfaces;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Presentation.Core;
-using Dalnonia.SICom.Resources;
 
 
 namespace Dalnonia.SICom.Presentation.Model

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.Equipment.Entities;
-using Dalnonia.SICom.Domain.Equipment.Enums;
 using Dalnonia.SICom.Presentation.Core;
 
 namespace Dalnonia.SICom.Presentation.Model

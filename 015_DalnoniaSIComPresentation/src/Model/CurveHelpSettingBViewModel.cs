@@ -4,7 +4,6 @@ using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Domain.Equipment.Services;
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;
 using Dalnonia.SICom.Presentation.Core;
-using Dalnonia.SICom.Presentation.Factory;
 using Dalnonia.SICom.Presentation.FileModel;
 using Dalnonia.SICom.Presentation.Helpers;
 using System;

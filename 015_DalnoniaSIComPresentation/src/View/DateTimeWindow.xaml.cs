@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
-using Dalnonia.SICom.Presentation.Resource;
-using Dalnonia.SICom.Core;
 
 namespace Dalnonia.SICom.Presentation.View
 {

@@ -6,7 +6,6 @@ using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.App.Engine;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Model;
-using Dalnonia.SICom.Presentation.Support;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -16,7 +15,6 @@ using System.Windows;
 using Dalnonia.SICom.Infrastructure.Resources;
 using System.Data;
 using System.Timers;
-using Dalnonia.SICom.Communication.Simulators;
 using System.Text.RegularExpressions;
 using ProgressChangedEventHandler = Dalnonia.SICom.App.Engine.ProgressChangedEventHandler;
 
@@ -249,26 +247,26 @@ namespace Dalnonia.SICom.Presentation.ViewModel
       switch (_EquipmentData.ConfigurationBusiness)
       {
         case ConfigurationBusiness.Document:
-          _Group = DefinitionGroup.ReadWriteDocument;
+          _Group = DefinitionGroup.ConfigurationA;
           break;
         case ConfigurationBusiness.Sample:
-          _Group = DefinitionGroup.ReadWriteSample;
+          _Group = DefinitionGroup.ConfigurationD;
           break;
         case ConfigurationBusiness.WaterConsumption:
-          _Group = DefinitionGroup.ReadWriteWaterConsumption;
+          _Group = DefinitionGroup.ConfigurationB;
           break;
         case ConfigurationBusiness.EnergyConsumption:
-          _Group = DefinitionGroup.ReadWriteEnergyConsumption;
+          _Group = DefinitionGroup.ConfigurationC;
           break;
         case ConfigurationBusiness.MedicalParameter:
-          _Group = DefinitionGroup.ReadWriteMedicalParameter;
+          _Group = DefinitionGroup.ConfigurationE;
           break;
         case ConfigurationBusiness.BusinessF:
         case ConfigurationBusiness.BusinessF_OneProduct:
-          _Group = DefinitionGroup.ReadGeneralBusinessF;
+          _Group = DefinitionGroup.ReadConfigurationGeneralF;
           break;
         default:
-          _Group = DefinitionGroup.ReadWriteDocument;
+          _Group = DefinitionGroup.ConfigurationA;
           break;
       }
 
@@ -666,27 +664,27 @@ namespace Dalnonia.SICom.Presentation.ViewModel
           // and the block is counted without being loaded.
           switch (_Group)
           {
-            case DefinitionGroup.ReadWriteDocument:
+            case DefinitionGroup.ConfigurationA:
               resp = responses.ResponseConfigurationA.
                                Where(x => x.Position == position).
                                FirstOrDefault();
               break;
-            case DefinitionGroup.ReadWriteSample:
+            case DefinitionGroup.ConfigurationD:
               resp = responses.ResponseConfigurationB.
                                Where(x => x.Position == position).
                                FirstOrDefault();
               break;
-            case DefinitionGroup.ReadWriteWaterConsumption:
+            case DefinitionGroup.ConfigurationB:
               resp = responses.ResponseConfigurationC.
                                Where(x => x.Position == position).
                                FirstOrDefault();
               break;
-            case DefinitionGroup.ReadWriteEnergyConsumption:
+            case DefinitionGroup.ConfigurationC:
               resp = responses.ResponseConfigurationD.
                                Where(x => x.Position == position).
                                FirstOrDefault();
               break;
-            case DefinitionGroup.ReadWriteMedicalParameter:
+            case DefinitionGroup.ConfigurationE:
               resp = responses.ResponseConfigurationE.
                                Where(x => x.Position == position).
                                FirstOrDefault();
@@ -884,25 +882,25 @@ namespace Dalnonia.SICom.Presentation.ViewModel
       SIComEngineProgressChangedEventArgs eventArgs = (SIComEngineProgressChangedEventArgs)e;
       switch (eventArgs.Group)
       {
-        case DefinitionGroup.ReadWriteDocument:
-        case DefinitionGroup.ReadWriteSample:
-        case DefinitionGroup.ReadWriteWaterConsumption:
-        case DefinitionGroup.ReadWriteEnergyConsumption:
-        case DefinitionGroup.ReadWriteMedicalParameter:
+        case DefinitionGroup.ConfigurationA:
+        case DefinitionGroup.ConfigurationD:
+        case DefinitionGroup.ConfigurationB:
+        case DefinitionGroup.ConfigurationC:
+        case DefinitionGroup.ConfigurationE:
           LoadConfiguration(eventArgs.ResponseName,
                             eventArgs.ResponsePackageName,
                             eventArgs.Position,
                             eventArgs.Responses,
                             eventArgs.Error);
           break;
-        case DefinitionGroup.ReadWriteConfigurationsContainBusinessF:
+        case DefinitionGroup.ReadConfigurationGeneralF:
           LoadConfiguration(eventArgs.ResponseName,
                       eventArgs.ResponsePackageName,
                       eventArgs.Position,
                       eventArgs.Responses,
                       eventArgs.Error);
           break;
-        case DefinitionGroup.ReadWriteConfigurationsContainBusinessF_OneProduct_WithoutComparations:
+        case DefinitionGroup.WriteConfigurationGeneralF:
           LoadConfiguration(eventArgs.ResponseName,
                       eventArgs.ResponsePackageName,
                       eventArgs.Position,

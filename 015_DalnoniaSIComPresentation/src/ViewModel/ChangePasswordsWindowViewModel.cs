@@ -764,22 +764,22 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
 
                 case 1:
-                    _Group = DefinitionGroup.ReadWriteA;
+                    _Group = DefinitionGroup.ConfigurationA;
                     break;
                 case 2:
-                    _Group = DefinitionGroup.ReadWriteD;
+                    _Group = DefinitionGroup.ConfigurationD;
                     break;
                 case 3:
-                    _Group = DefinitionGroup.ReadWriteB;
+                    _Group = DefinitionGroup.ConfigurationB;
                     break;
                 case 4:
-                    _Group = DefinitionGroup.ReadWriteC;
+                    _Group = DefinitionGroup.ConfigurationC;
                     break;
                 case 5:
-                    _Group = DefinitionGroup.ReadWriteE;
+                    _Group = DefinitionGroup.ConfigurationE;
                     break;
                 default:
-                    _Group = DefinitionGroup.ReadWriteA;
+                    _Group = DefinitionGroup.ConfigurationA;
                     break;
             }
 
@@ -918,7 +918,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 _WriteRequets = 0;
                 _WriteError = false;
                 // The write is always queued under ReadWriteA, whatever group was used to read.
-                _TotalWriteRequets = this._Requests.Add(DefinitionGroup.ReadWriteA);
+                _TotalWriteRequets = this._Requests.Add(DefinitionGroup.ConfigurationA);
             }		
 
         }
@@ -1125,19 +1125,19 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         // chosen in InitData, matched by their position in the configuration.
                         switch (_Group)
                         {
-                            case DefinitionGroup.ReadWriteA:
+                            case DefinitionGroup.ConfigurationA:
                                 response = responses.ResponseConfigurationA.Where(x => x.Position == position).FirstOrDefault();
                                 break;
-                            case DefinitionGroup.ReadWriteB:
+                            case DefinitionGroup.ConfigurationB:
                                 response = responses.ResponseConfigurationB.Where(x => x.Position == position).FirstOrDefault();
                                 break;
-                            case DefinitionGroup.ReadWriteC:
+                            case DefinitionGroup.ConfigurationC:
                                 response = responses.ResponseConfigurationC.Where(x => x.Position == position).FirstOrDefault();
                                 break;
-                            case DefinitionGroup.ReadWriteD:
+                            case DefinitionGroup.ConfigurationD:
                                 response = responses.ResponseConfigurationD.Where(x => x.Position == position).FirstOrDefault();
                                 break;
-                            case DefinitionGroup.ReadWriteE:
+                            case DefinitionGroup.ConfigurationE:
                                 response = responses.ResponseConfigurationE.Where(x => x.Position == position).FirstOrDefault();
                                 break;
                         }
@@ -1233,19 +1233,19 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // path.
             switch (arg.Group)
             {
-                case DefinitionGroup.ReadWriteA:
+                case DefinitionGroup.ConfigurationA:
                     LoadConfiguration(arg.ResponseName, arg.ResponsePackageName, arg.Position, arg.Responses, arg.Error);
                     break;
-                case DefinitionGroup.ReadWriteB:
+                case DefinitionGroup.ConfigurationB:
                     LoadConfiguration(arg.ResponseName, arg.ResponsePackageName, arg.Position, arg.Responses, arg.Error);
                     break;
-                case DefinitionGroup.ReadWriteC:
+                case DefinitionGroup.ConfigurationC:
                     LoadConfiguration(arg.ResponseName, arg.ResponsePackageName, arg.Position, arg.Responses, arg.Error);
                     break;
-                case DefinitionGroup.ReadWriteD:
+                case DefinitionGroup.ConfigurationD:
                     LoadConfiguration(arg.ResponseName, arg.ResponsePackageName, arg.Position, arg.Responses, arg.Error);
                     break;
-                case DefinitionGroup.ReadWriteE:
+                case DefinitionGroup.ConfigurationE:
                     LoadConfiguration(arg.ResponseName, arg.ResponsePackageName, arg.Position, arg.Responses, arg.Error);
                     break;
             }

@@ -2,17 +2,12 @@ using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Resources;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Dalnonia.SICom.Infrastructure.Utilities.Helpers;
 using System;
 using Dalnonia.SICom.Presentation.Core;
 using System.Windows;
 using Dalnonia.SICom.Infrastructure.Data.File;
 using Dalnonia.SICom.Presentation.Helpers;
-using Dalnonia.SICom.Application.Services.Standard;
-using Dalnonia.SICom.Application.Services.Standard.Factories;
-using Dalnonia.SICom.Infrastructure.Data.Network;
 using Dalnonia.SICom.Presentation.View;
-using Dalnonia.SICom.Infrastructure.Business;
 using System.Linq.Expressions;
 using Dalnonia.SICom.App.Engine.Dto;
 

@@ -1,5 +1,4 @@
 using Dalnonia.SICom.Domain.Equipment.Entities;
-using Dalnonia.SICom.Infrastructure.Helpers;
 using Dalnonia.SICom.Infrastructure.Resources;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Presentation.Core;
@@ -9,10 +8,8 @@ using System;
 using System.Windows;
 using Dalnonia.SICom.Infrastructure.Data.File;
 using Dalnonia.SICom.Presentation.Model;
-using Dalnonia.SICom.Infrastructure.Data.Remote;
 using System.Linq;
 using System.Collections;
-using Dalnonia.SICom.Presentation.Core.Util;
 
 namespace Dalnonia.SICom.Presentation.ViewModel
 {

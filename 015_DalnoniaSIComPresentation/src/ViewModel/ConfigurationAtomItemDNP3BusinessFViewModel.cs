@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Domain.Equipment.Entities;
-using Dalnonia.SICom.Infrastructure.Data.Xml;
 using Dalnonia.SICom.Infrastructure.Data.File;
 using Dalnonia.SICom.Infrastructure.Resources;
 using Dalnonia.SICom.Presentation.Helpers;

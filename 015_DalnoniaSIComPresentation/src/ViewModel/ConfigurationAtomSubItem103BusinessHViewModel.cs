@@ -4,14 +4,10 @@ using System.Linq;
 using System.Windows;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.Equipment.Entities;
-using Dalnonia.SICom.Presentation.Intl;
 using Dalnonia.SICom.Presentation.Model;
 using System.Collections.ObjectModel;
 using System.Globalization;
-using Dalnonia.SICom.Presentation.ViewModel.State;
 using Dalnonia.SICom.Presentation.Core;
-using Dalnonia.SICom.Presentation.Resources;
-using Dalnonia.SICom.Presentation.ViewModel.State103;
 
 namespace Dalnonia.SICom.Presentation.ViewModel
 {

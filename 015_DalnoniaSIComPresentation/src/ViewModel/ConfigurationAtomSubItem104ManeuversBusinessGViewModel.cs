@@ -1,7 +1,6 @@
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Presentation.Core;
-using Dalnonia.SICom.Presentation.Helper;
 using Dalnonia.SICom.Presentation.Model;
 using Dalnonia.SICom.Presentation.Properties;
 using System;

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using Dalnonia.Infrastructure.CrossCutting;
-using Dalnonia.SICom.App.Engine.Commands;
 using Dalnonia.SICom.App.Engine.Dto;
-using Dalnonia.SICom.App.Engine.Events;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Domain.Equipment.Services;
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;

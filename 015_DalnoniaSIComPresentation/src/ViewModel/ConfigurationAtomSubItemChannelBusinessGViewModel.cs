@@ -7,7 +7,6 @@ using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Model;
 using Dalnonia.SICom.Presentation.View;
-using Dalnonia.Utilities.Windows.Controls.Navigate;
 using System.Collections.ObjectModel;
 using Dalnonia.SICom.Presentation.Properties;
 using Dalnonia.SICom.Domain.Equipment.Services;

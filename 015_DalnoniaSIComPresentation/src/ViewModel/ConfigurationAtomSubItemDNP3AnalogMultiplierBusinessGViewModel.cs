@@ -5,9 +5,6 @@ using System.Linq;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Presentation.Core;
-using Dalnonia.SICom.Presentation.Core.UICommon;
-using Dalnonia.Tr;
-using Dalnonia.SICom.Domain.Cos.Entities;
 using Dalnonia.SICom.Presentation.View;
 using System.Windows;
 

@@ -1,6 +1,5 @@
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.Equipment.Entities;
-using Dalnonia.SICom.Domain.Equipment.Spec;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Model;
 using Dalnonia.SICom.Presentation.Properties;

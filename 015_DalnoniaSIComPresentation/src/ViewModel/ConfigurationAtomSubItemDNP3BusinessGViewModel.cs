@@ -7,8 +7,6 @@ using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Model;
 using Dalnonia.SICom.Presentation.Properties;
-using Fnx.LibCommon.Domain.Validation;
-using Fnx.LibCommon.Presentation;
 using System.Windows;
 
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Presentation.Core;
-using Dalnonia.SICom.Presentation.Core.UICommon;
 using System.Windows;
 using Dalnonia.SICom.Presentation.View;
 using System.Globalization;

@@ -1,4 +1,3 @@
-using Dalnonia.Infrastructure.CrossCutting;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Properties;
 

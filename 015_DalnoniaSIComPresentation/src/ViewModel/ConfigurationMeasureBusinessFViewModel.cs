@@ -1,5 +1,4 @@
 using System.Linq;
-using Dalnonia.Infrastructure.CrossCutting;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Domain.Equipment.Services;

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
-using Dalnonia.Infrastructure.CrossCutting;
-using Dalnonia.SICom.App.Engine.Commands;
 using Dalnonia.SICom.App.Engine.Dto;
-using Dalnonia.SICom.App.Engine.Events;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Domain.Equipment.Services;
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;

@@ -4,23 +4,11 @@ using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Presentation.Model;
 using System.Collections.ObjectModel;
 using System.Windows;
-using Dalnonia.SICom.Presentation.Enumerator;
 using Dalnonia.SICom.Presentation.Properties;
-using Dalnonia.SICom.Application.Builder;
 using System.Linq;
 using Dalnonia.SICom.Presentation.Helpers;
-using Dalnonia.SICom.Infrastructure.Logging;
-using Dalnonia.SICom.Infrastructure.Converter;
-using Dalnonia.SICom.Infrastructure.Validation;
-using Dalnonia.SICom.Infrastructure.Exceptions;
 using Dalnonia.SICom.Infrastructure.Resources;
-using Dalnonia.SICom.Infrastructure.Helpers;
-using Dalnonia.SICom.Domain.Shared.Exceptions;
-using Dalnonia.SICom.Presentation.Enumerator.IEC104;
 using Dalnonia.SICom.App.Engine.Dto;
-using Dalnonia.SICom.Presentation.Enumerator.EquipmentItem;
-using Dalnonia.SICom.Presentation.Enumerator.IndicationItem.IndicationTripFault;
-using Dalnonia.SICom.Presentation.Enumerator.IndicationItem.IndicationWarningFault;
 
 namespace Dalnonia.SICom.Presentation.ViewModel
 {

@@ -789,12 +789,12 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 lock (_Requests)
                 {
-                    _Requests.Stop(DefinitionGroup.ReadConfiguration);
+                    _Requests.Stop(DefinitionGroup.ReadConfigurationF);
                 }
             }
 
-            _Requests.Delete(DefinitionGroup.ReadConfiguration);
-            _Requests.Delete(DefinitionGroup.WriteConfiguration);
+            _Requests.Delete(DefinitionGroup.ReadConfigurationF);
+            _Requests.Delete(DefinitionGroup.WriteConfigurationF);
 
             _SIComEngine.ProgressChanged -= new Dalnonia.SICom.App.Engine.ProgressChangedEventHandler(this.SIComEngine_ProgressChanged);
 
@@ -1074,7 +1074,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             this._Nodes = new ObservableCollection<INode>();
             
-            EquipmentNodeViewModel node = new EquipmentNodeViewModel(DefinitionGroup.Configuration, NodeSelector.ConfigurationAtom, this._EquipmentData);
+            EquipmentNodeViewModel node = new EquipmentNodeViewModel(DefinitionGroup.ConfigurationF, NodeSelector.ConfigurationAtom, this._EquipmentData);
             node.SelectedItem += new EventHandler<NodeSelectorEventArgs>(this.Node_SelectedItem);
 
             this._Nodes.Add(node);
@@ -1403,7 +1403,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             lock (_Requests)
             {
-                _Requests.Delete(DefinitionGroup.WriteConfiguration);
+                _Requests.Delete(DefinitionGroup.WriteConfigurationF);
 
                 bool addResult;
                 foreach (ConfigurationAtomItemBusinessFViewModel itemConfigurationItemViewModel in _ConfigurationAtomItemBusinessF.Where(x => x.IsUserUpdated))
@@ -1836,10 +1836,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             switch (args.Group)
             {
-                case DefinitionGroup.ReadConfiguration:
+                case DefinitionGroup.ReadConfigurationF:
                     LoadReadConfiguration(args.ResponseName, args.Responses);
                     break;
-                case DefinitionGroup.WriteConfiguration:
+                case DefinitionGroup.WriteConfigurationF:
                     LoadWriteConfiguration(args.ResponseName, args.Responses);
                     break;
             }

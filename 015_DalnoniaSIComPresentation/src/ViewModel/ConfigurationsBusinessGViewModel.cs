@@ -503,11 +503,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 lock (_Requests)
                 {
-                    _Requests.Stop(DefinitionGroup.Configuration);
+                    _Requests.Stop(DefinitionGroup.ReadConfigurationF);
                 }
             }
-            _Requests.Delete(DefinitionGroup.Configuration);
-            _Requests.Delete(DefinitionGroup.SendConfiguration);
+            _Requests.Delete(DefinitionGroup.ReadConfigurationF);
+            _Requests.Delete(DefinitionGroup.WriteConfigurationF);
             _SIComEngine.ProgressChanged -= new Dalnonia.SICom.App.Engine.ProgressChangedEventHandler(SIComEngine_ProgressChanged);
             _SIComEngine = null;
             _Requests = null;
@@ -726,7 +726,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 this._Nodes.Clear();
             }
             this._Nodes = new ObservableCollection<INode>();
-            EquipmentNodeViewModel equipmentData = new EquipmentNodeViewModel(DefinitionGroup.ConfigurationAtom, NodeSelector.ConfigurationAtom, this._EquipmentData);
+            EquipmentNodeViewModel equipmentData = new EquipmentNodeViewModel(DefinitionGroup.ConfigurationF, NodeSelector.ConfigurationAtom, this._EquipmentData);
             equipmentData.SelectedItem += new EventHandler<NodeSelectorEventArgs>(Node_SelectedItem);
             this._Nodes.Add(equipmentData);
             ((EquipmentNodeViewModel)this._Nodes[0]).UpdateNode();
@@ -1000,7 +1000,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             _TotalWriteRequests = _ConfigurationAtomItemBusinessG.Where(x => x.IsUserUpdated == true).Count();
             lock (_Requests)
             {
-                _Requests.Delete(DefinitionGroup.SendConfiguration);
+                _Requests.Delete(DefinitionGroup.WriteConfigurationF);
                 foreach (ConfigurationAtomItemBusinessGViewModel itemConfigurationItemViewModel in _ConfigurationAtomItemBusinessG.Where(x => x.IsUserUpdated == true))
                 {
                     requestWrite = false;
@@ -1559,10 +1559,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             SIComEngineProgressChangedEventArgs result = (SIComEngineProgressChangedEventArgs)e;
             switch (result.Group)
             {
-                case DefinitionGroup.Configuration:
+                case DefinitionGroup.ReadConfigurationF:
                     this.LoadReadConfiguration(result.ResponseName, result.Responses);
                     break;
-                case DefinitionGroup.SendConfiguration:
+                case DefinitionGroup.WriteConfigurationF:
                     this.LoadWriteConfiguration(result.ResponseName, result.Responses);
                     break;
             }

@@ -466,16 +466,16 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 switch (this._Group)
                 {
                     // Group A has no counter responses, so nothing is updated for it.
-                    case DefinitionGroup.FooterA:
+                    case DefinitionGroup.CounterA:
                         command = null;
                         break;
-                    case DefinitionGroup.FooterB:
+                    case DefinitionGroup.CounterB:
                         command = responses.ResponseCountersB.Where(x => x.Name == name).FirstOrDefault();
                         break;
-                    case DefinitionGroup.FooterC:
+                    case DefinitionGroup.CounterC:
                         command = responses.ResponseCountersC.Where(x => x.Name == name).FirstOrDefault();
                         break;
-                    case DefinitionGroup.FooterF:
+                    case DefinitionGroup.CounterF:
                         command = responses.ResponseCountersF.Where(x => x.Name == name).FirstOrDefault();
                         break;
                 }
@@ -541,13 +541,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             // Group F refreshes the list only after a write batch has finished and Exit is
             // visible; other groups refresh on every response.
-            if (DefinitionGroup.FooterF != this._Group)
+            if (DefinitionGroup.CounterF != this._Group)
             {
                 this.RaisePropertyChanged("Counters");
             }
             else
             {
-                if ((DefinitionGroup.FooterF == this._Group) && (this.VisibilityExit == Visibility.Visible))
+                if ((DefinitionGroup.CounterF == this._Group) && (this.VisibilityExit == Visibility.Visible))
                 {
                     this.RaisePropertyChanged("Counters");
                 }
@@ -574,9 +574,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 switch (this._Group)
                 {
-                    case DefinitionGroup.FooterA:
+                    case DefinitionGroup.CounterA:
                         break;
-                    case DefinitionGroup.FooterB:
+                    case DefinitionGroup.CounterB:
                         foreach (CommandResponse item in ev.Responses.ResponseCountersB)
                         {
                             // Existing names are skipped so repeated progress events never add the
@@ -600,7 +600,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         }
 
                         break;
-                    case DefinitionGroup.FooterC:
+                    case DefinitionGroup.CounterC:
                         foreach (var item in ev.Responses.ResponseCountersC)
                         {
                             CounterViewModel counterVm = this._Counters.Where(x => x.Name == item.Name).FirstOrDefault();
@@ -618,7 +618,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         }
 
                         break;
-                    case DefinitionGroup.FooterF:
+                    case DefinitionGroup.CounterF:
                         foreach (var item in ev.Responses.ResponseCountersF)
                         {
                             CounterViewModel counterVm = this._Counters.Where(x => x.Name == item.Name).FirstOrDefault();
@@ -668,15 +668,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // group.
                 switch (ev.Group)
                 {
-                    case DefinitionGroup.FooterA:
+                    case DefinitionGroup.CounterA:
                         break;
-                    case DefinitionGroup.FooterB:
+                    case DefinitionGroup.CounterB:
                         this.LoadCounters(ev.Responses, ev.ResponseName);
                         break;
-                    case DefinitionGroup.FooterC:
+                    case DefinitionGroup.CounterC:
                         this.LoadCounters(ev.Responses, ev.ResponseName);
                         break;
-                    case DefinitionGroup.FooterF:
+                    case DefinitionGroup.CounterF:
                         this.LoadCounters(ev.Responses, ev.ResponseName);
                         break;
                     default:

@@ -326,7 +326,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
                 // Unlike the maneuver dialog, the count returned by Add is not kept; completion is
                 // found by looking for the date-time write response instead.
-                _Requests.Add(DefinitionGroup.Commands);
+                _Requests.Add(DefinitionGroup.DateTime);
             }
         }
 
@@ -395,7 +395,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 // Only the Commands group is handled; other groups sharing the engine are ignored
                 // here.
-                case DefinitionGroup.Commands:
+                case DefinitionGroup.DateTime:
                     LoadDateTime(args.ResponsePackageName, args.ResponseName, args.Responses, args.Error);
                     break;
                 default:

@@ -2,7 +2,6 @@ using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Resources;
 using Dalnonia.SICom.Presentation.Core;
-using Dalnonia.SICom.Presentation.Dto;
 using Dalnonia.SICom.Presentation.FileModel;
 using Dalnonia.SICom.Presentation.Model;
 using Dalnonia.SICom.Presentation.View;

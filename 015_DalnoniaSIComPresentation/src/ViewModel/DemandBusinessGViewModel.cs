@@ -7,9 +7,7 @@ using System.Windows.Threading;
 using Dalnonia.SICom.Infrastructure.Resources;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.Equipment.Entities;
-using Dalnonia.SICom.Presentation.Command;
 using Dalnonia.SICom.Presentation.Core;
-using Dalnonia.SICom.Presentation.CoreTypes;
 using Dalnonia.SICom.Presentation.Model;
 using Dalnonia.SICom.Presentation.FileModel;
 

@@ -5,23 +5,13 @@ using System.Linq;
 using System.Windows.Resources;
 using System.Windows.Threading;
 using System.IO;
-using Dalnonia.SICom.App.Business.Command;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Resources;
 using Dalnonia.SICom.Presentation.Core;
-using Dalnonia.SICom.Presentation.Dao;
 using Dalnonia.SICom.Presentation.Model;
-using Dalnonia.SICom.Presentation.View.Demand.Items;
-using Dalnonia.SICom.App.Engine.Core;
 using Dalnonia.SICom.App.Engine.Dto;
-using Dalnonia.SICom.App.Engine.Engine;
-using Dalnonia.SICom.App.IO.File;
-using Dalnonia.SICom.Infrastructure.Extensions;
-using Dalnonia.SICom.Infrastructure.Util;
-using Dalnonia.SICom.Presentation.View.Demand;
 using System.Windows;
 using Dalnonia.SICom.Presentation.FileModel;
-using Dalnonia.SICom.Presentation.Equipments;
 
 namespace Dalnonia.SICom.Presentation.ViewModel {
     public class DemandBusinessHViewModel : ViewModelBase {

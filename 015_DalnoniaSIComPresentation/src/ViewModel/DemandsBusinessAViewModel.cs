@@ -209,7 +209,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                 // One extra response is expected for the index write that precedes the demand
                 // reads, so 3 demands give a total of 4.
                 _TotalDemandsRequests = _EquipmentData.ProductionEquipmentVersion.Demands + 1;
-                _Requests.Add(DefinitionGroup.EquipmentDemands);
+                _Requests.Add(DefinitionGroup.DemandA);
                 sent = _Requests.IsAdded;
             }
 
@@ -237,7 +237,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                     // IsDelete is set only for the duration of this Add, so the queued request is
                     // a delete; it is reset at once so later reads are not treated as deletes.
                     _Requests.IsDelete = true;
-                    _Requests.Add(DefinitionGroup.EquipmentDemands);
+                    _Requests.Add(DefinitionGroup.DemandA);
                     _Requests.IsDelete = false;
                     sent = _Requests.IsAdded;
                 }
@@ -286,7 +286,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                 _Requests.IsDelete = false;
                 _Requests.DemandsToRequest = _EquipmentData.ProductionEquipmentVersion.Demands;
                 _TotalDemandsRequests = _EquipmentData.ProductionEquipmentVersion.Demands + 1;
-                _Requests.Add(DefinitionGroup.EquipmentDemands);
+                _Requests.Add(DefinitionGroup.DemandA);
                 sent = _Requests.IsAdded;
             }
 
@@ -340,7 +340,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
             // stopped only in that case before the references are dropped.
             if (IsSpin)
                 lock (_Requests)//Release sicom resources
-                    _Requests.Stop(DefinitionGroup.EquipmentDemands);
+                    _Requests.Stop(DefinitionGroup.DemandA);
 
             // Unsubscribing before nulling the fields keeps late progress events from reaching a
             // view model whose engine, requests and data are gone.
@@ -504,7 +504,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
 
             _Nodes = new ObservableCollection<INode>();
 
-            var equipment = new EquipmentNodeViewModel(DefinitionGroup.EquipmentDemands, _EquipmentData);
+            var equipment = new EquipmentNodeViewModel(DefinitionGroup.DemandA, _EquipmentData);
             equipment.SelectedItem += Node_SelectedItem;
 
             _Nodes.Add(equipment);
@@ -534,7 +534,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
             var args = (SIComEngineProgressChangedEventArgs)e;
             var group = args.Group;
 
-            if (group == DefinitionGroup.EquipmentDemands) {
+            if (group == DefinitionGroup.DemandA) {
                 LoadDemands(args.ResponsePackageName, args.ResponseName, args.Position, args.Responses, args.Error);
             }
         }

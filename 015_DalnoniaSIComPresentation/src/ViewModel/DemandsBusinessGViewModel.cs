@@ -505,7 +505,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
 
                 // Add Requests In Queue
-                this._Requests.Add(DefinitionGroup.Demands);
+                this._Requests.Add(DefinitionGroup.DemandG);
 
                 // get value
                 result = this._Requests.IsAdded;
@@ -555,7 +555,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     this._Requests.IsDelete = true;
 
                     // Add Request In Queue
-                    this._Requests.Add(DefinitionGroup.Demands);
+                    this._Requests.Add(DefinitionGroup.DemandG);
 
                     // Reset Delete Indicator
                     this._Requests.IsDelete = false;
@@ -661,7 +661,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
 
                 // Add Request In Queue
-                this._Requests.Add(DefinitionGroup.Demands);
+                this._Requests.Add(DefinitionGroup.DemandG);
 
                 // get value
                 result = this._Requests.IsAdded;
@@ -736,7 +736,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 lock (this._Requests)
                 {
                     // Detener Petición.
-                    this._Requests.Stop(DefinitionGroup.Demands);
+                    this._Requests.Stop(DefinitionGroup.DemandG);
                 }
             }
 
@@ -1005,7 +1005,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             this._Nodes = new ObservableCollection<INode>();
 
-            var equipmentView = new EquipmentNodeViewModel(DefinitionGroup.Demands, this._EquipmentData);
+            var equipmentView = new EquipmentNodeViewModel(DefinitionGroup.DemandG, this._EquipmentData);
             equipmentView.SelectedItem += this.Node_SelectedItem;
             this._Nodes.Add(equipmentView);
 
@@ -1051,7 +1051,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // Group Received.
             DefinitionGroup group = args.Group;
 
-            if (group == DefinitionGroup.Demands)
+            if (group == DefinitionGroup.DemandG)
             {
                 this.LoadDemands(args.ResponsePackageName, args.ResponseName, args.Position, args.Responses, args.Error);
             }

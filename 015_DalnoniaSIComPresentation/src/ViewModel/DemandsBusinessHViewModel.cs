@@ -327,7 +327,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     _TotalDemandsRequests = _EquipmentData.ProductionEquipmentVersion.Demands / (_EquipmentData.ProductionEquipmentVersion.DemandsInGroup ?? 6) + 1 + 1;
                 }
 
-                _Requests.Add(DefinitionGroup.RealTimeLoadProfile);
+                _Requests.Add(DefinitionGroup.DemandG);
                 // IsAdded is read inside the lock so it reports on this Add call and not on a
                 // later change to the shared request list.
                 isAdded = _Requests.IsAdded;
@@ -374,7 +374,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     // IsDelete is set only for this one Add call and cleared straight after, so
                     // that later reads queued on the same list are not turned into deletes.
                     _Requests.IsDelete = true;
-                    _Requests.Add(DefinitionGroup.RealTimeLoadProfile);
+                    _Requests.Add(DefinitionGroup.DemandG);
                     _Requests.IsDelete = false;
                     isAdded = _Requests.IsAdded;
                 }
@@ -444,7 +444,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     _TotalDemandsRequests = _EquipmentData.ProductionEquipmentVersion.Demands / (_EquipmentData.ProductionEquipmentVersion.DemandsInGroup ?? 6) + 1 + 1;
                 }
 
-                _Requests.Add(DefinitionGroup.RealTimeLoadProfile);
+                _Requests.Add(DefinitionGroup.DemandG);
                 isAdded = _Requests.IsAdded;
             }
 
@@ -513,7 +513,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 lock (_Requests)
                 {
-                    _Requests.Stop(DefinitionGroup.RealTimeLoadProfile);
+                    _Requests.Stop(DefinitionGroup.DemandG);
                 }
             }
             // The handler is removed before the references are cleared, because a late engine
@@ -756,7 +756,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             }
 
             _Nodes = new ObservableCollection<INode>();
-            EquipmentNodeViewModel equipmentNodeViewModel = new EquipmentNodeViewModel(DefinitionGroup.RealTimeLoadProfile, _EquipmentData);
+            EquipmentNodeViewModel equipmentNodeViewModel = new EquipmentNodeViewModel(DefinitionGroup.DemandG, _EquipmentData);
             // The node subscribes to Node_SelectedItem, which does nothing.
             equipmentNodeViewModel.SelectedItem += Node_SelectedItem;
             _Nodes.Add(equipmentNodeViewModel);
@@ -799,7 +799,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             DefinitionGroup requestDefinitionGroup = sice.Group;
 
             // The engine is shared, so only responses for the load-profile group are handled here.
-            if (requestDefinitionGroup == DefinitionGroup.RealTimeLoadProfile)
+            if (requestDefinitionGroup == DefinitionGroup.DemandG)
             {
                 LoadDemands(sice.ResponsePackageName, sice.ResponseName, sice.Position, sice.Responses, sice.Error);
             }

@@ -8,7 +8,6 @@ using Dalnonia.SICom.App.Engine.Services;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Presentation.Core;
 using System.Windows;
-using Dalnonia.SICom.Infrastructure.CrossCutting.Configuration;
 using Dalnonia.SICom.Domain.Equipment.Services;
 
 namespace Dalnonia.SICom.Presentation.ViewModel

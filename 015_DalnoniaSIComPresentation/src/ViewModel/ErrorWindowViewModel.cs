@@ -1,18 +1,14 @@
 using Dalnonia.SICom.Presentation.Core;
-using Dalnonia.SICom.App.Engine.MasterService;
 using System.Xml.Serialization;
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;
 using Dalnonia.SICom.Domain.MainModule.Entities;
 using Dalnonia.SICom.App.Engine.Dto;
-using Dalnonia.SICom.App.Engine.SlaveService;
 using Dalnonia.SICom.Domain.Equipment.Services;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using System.Windows;
 using System.Windows.Controls;
 using System.ServiceModel;
 using Dalnonia.SICom.App.Engine.Services;
-using Dalnonia.SICom.App.Engine.BolMaster;
-using Dalnonia.SICom.App.Engine.BolSlave;
 
 namespace Dalnonia.SICom.Presentation.ViewModel
 {

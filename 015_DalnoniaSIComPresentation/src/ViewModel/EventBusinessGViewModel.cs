@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Dalnonia.SICom.App.Engine.Dto;
-using Dalnonia.SICom.App.Engine.System;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Resources;
 using Dalnonia.SICom.Presentation.Core;

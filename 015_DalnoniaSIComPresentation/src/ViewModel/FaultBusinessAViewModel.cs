@@ -7,7 +7,6 @@ using Dalnonia.SICom.Infrastructure;
 using Dalnonia.SICom.Infrastructure.Resources;
 using System.Collections.ObjectModel;
 using Dalnonia.SICom.Presentation.Core;
-using Dalnonia.SICom.Presentation.AldComp.NfxPrint;
 using Dalnonia.SICom.Presentation.Model;
 using Dalnonia.SICom.Presentation.FileModel;
 

@@ -11,14 +11,10 @@ using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Resources;
-using Dalnonia.SICom.Presentation.Behaviors;
 using Dalnonia.SICom.Presentation.Core;
-using Dalnonia.SICom.Presentation.Core.Support;
-using Dalnonia.SICom.Presentation.Definition.Events;
 using Dalnonia.SICom.Presentation.FileModel;
 using Dalnonia.SICom.Presentation.Model;
 using Dalnonia.SICom.Presentation.Properties;
-using Dalnonia.SICom.Presentation.Services;
 
 namespace Dalnonia.SICom.Presentation.ViewModel {
     /// <summary>

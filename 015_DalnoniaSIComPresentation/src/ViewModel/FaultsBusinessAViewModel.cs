@@ -490,7 +490,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // Two responses are expected per fault report, so with 5 reports 10 responses
                 // complete the list.
                 this._TotalFaultReportsRequests = this._EquipmentData.ProductionEquipmentVersion.FaultReports * RequestMultiplier;
-                this._Requests.Add(DefinitionGroup.FaultsBusinessA);
+                this._Requests.Add(DefinitionGroup.FaultReportA);
                 requested = this._Requests.IsAdded;
             }
 
@@ -518,7 +518,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 lock (_Requests)
                 {
-                    this._Requests.Stop(DefinitionGroup.FaultsBusinessA);
+                    this._Requests.Stop(DefinitionGroup.FaultReportA);
                 }
             }
             this._SiComEngine.ProgressChanged -= SiComEngine_ProgressChanged;
@@ -553,7 +553,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     // IsDelete is set only around this Add so that later reads from the same
                     // request object are not sent as deletes.
                     this._Requests.IsDelete = true;
-                    this._Requests.Add(DefinitionGroup.FaultsBusinessA);
+                    this._Requests.Add(DefinitionGroup.FaultReportA);
                     this._Requests.IsDelete = false;
                     requested = this._Requests.IsAdded;
                 }
@@ -625,7 +625,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 this._Requests.IsDelete = false;
                 this._Requests.FaultReports = this._EquipmentData.ProductionEquipmentVersion.FaultReports;
                 this._TotalFaultReportsRequests = this._EquipmentData.ProductionEquipmentVersion.FaultReports * RequestMultiplier;
-                this._Requests.Add(DefinitionGroup.FaultsBusinessA);
+                this._Requests.Add(DefinitionGroup.FaultReportA);
                 requested = this._Requests.IsAdded;
             }
 
@@ -956,7 +956,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // root node.
             this._Nodes = new ObservableCollection<INode>();
 
-            EquipmentNodeViewModel unitFaultsNode = new EquipmentNodeViewModel(DefinitionGroup.FaultsBusinessA, _EquipmentData);
+            EquipmentNodeViewModel unitFaultsNode = new EquipmentNodeViewModel(DefinitionGroup.FaultReportA, _EquipmentData);
             // The tree's selection reaches this model only through this handler on the root node.
             unitFaultsNode.SelectedItem += Node_SelectedItem;
             this._Nodes.Add(unitFaultsNode);
@@ -1028,7 +1028,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                                     this._Requests.FaultReport = ((CommandResponse)e.Item).Position;
                                     this._Requests.FaultTotalEvents = this._EquipmentData.ProductionEquipmentVersion.FaultEvents;
                                     this._TotalFaultEventsRequests = _EquipmentData.ProductionEquipmentVersion.FaultEvents + AmountIndex;
-                                    this._Requests.Add(DefinitionGroup.FaultsBusinessA);
+                                    this._Requests.Add(DefinitionGroup.FaultReportA);
                                     requested = this._Requests.IsAdded;
                                     this._Requests.FaultTotalEvents = null;
                                     this._Requests.FaultReport = null;
@@ -1068,7 +1068,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 DefinitionGroup group = args.Group;
 
                 // The engine is shared, so responses for other groups are ignored.
-                if (group == DefinitionGroup.FaultsBusinessA)
+                if (group == DefinitionGroup.FaultReportA)
                 {
                     this.LoadFaultReports(args.ResponsePackageName, args.ResponseName, args.Position, args.Responses, args.Error);
                 }

@@ -365,7 +365,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // Reset number fault reports to force read all.
                 _Requests.NumberFaultReports = null;
                 // Request group definition: fault.
-                _Requests.Add(DefinitionGroup.FaultEvents);
+                _Requests.Add(DefinitionGroup.FaultReportF);
                 isAdded = _Requests.IsAdded;
             }
 
@@ -391,7 +391,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 lock (_Requests)
                 {
-                    _Requests.Stop(DefinitionGroup.FaultEvents);
+                    _Requests.Stop(DefinitionGroup.FaultReportF);
                 }
             }
             _SiComEngine.ProgressChanged -= SiComEngine_ProgressChanged;
@@ -416,7 +416,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     // Prepare request for delete.
                     _Requests.IsDelete = true;
-                    _Requests.Add(DefinitionGroup.FaultEvents);
+                    _Requests.Add(DefinitionGroup.FaultReportF);
 
                     // Remove for next request.
                     _Requests.IsDelete = false;
@@ -476,7 +476,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // Reset number fault reports to force read all.
                 _Requests.NumberFaultReports = null;
                 // Request group definition: fault.
-                _Requests.Add(DefinitionGroup.FaultEvents);
+                _Requests.Add(DefinitionGroup.FaultReportF);
 
                 // Check if requests are done
                 isAdded = _Requests.IsAdded;
@@ -765,7 +765,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // request plus a fault number request. This value drives the completion check in
                 // LoadPackageFaultReports.
                 _TotalFaultReportsRequests = (_EquipmentData.ProductionEquipmentVersion.FaultReports*RequestMultiplier);
-                _Requests.Add(DefinitionGroup.FaultEvents);
+                _Requests.Add(DefinitionGroup.FaultReportF);
 
                 _ = _Requests.IsAdded;
             }
@@ -815,7 +815,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             //New
             _Nodes = new ObservableCollection<INode>();
-            var node = new EquipmentNodeViewModel(DefinitionGroup.FaultEvents, _EquipmentData);
+            var node = new EquipmentNodeViewModel(DefinitionGroup.FaultReportF, _EquipmentData);
             node.SelectedItem += Node_SelectedItem;
             _Nodes.Add(node);
             
@@ -872,7 +872,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         // in addition to the events.
                         _TotalFaultEventsRequests = (_EquipmentData.ProductionEquipmentVersion.FaultEvents + AmountIndex);
 
-                        _Requests.Add(DefinitionGroup.FaultEvents);
+                        _Requests.Add(DefinitionGroup.FaultReportF);
                         isAdded = _Requests.IsAdded;
 
                         // The fault report and event total are set only for this single Add and
@@ -910,12 +910,12 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             switch (args.Group)
             {
-                case DefinitionGroup.FaultEvents:
+                case DefinitionGroup.FaultReportF:
                     LoadFaultReports(args.ResponsePackageName, args.ResponseName, args.Position, args.Responses, args.Error);
                     break;
                 // Responses from the password change group are routed through the same dispatcher
                 // as fault responses.
-                case DefinitionGroup.ChangePasswords:
+                case DefinitionGroup.NumberFaultReportF:
                     LoadFaultReports(args.ResponsePackageName, args.ResponseName, args.Position, args.Responses, args.Error);
                     break;
             }

@@ -460,7 +460,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 			{
 				_Requests.IsDelete = false;
 				_Requests.NumberFaultReports = null;
-				_Requests.Add(DefinitionGroup.FaultH);
+				_Requests.Add(DefinitionGroup.FaultReportH);
 				// The value is read inside the lock, so it belongs to this Add call.
 				requestAdded = _Requests.IsAdded;
 			}
@@ -488,7 +488,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 			{
 				lock (_Requests)
 				{
-					_Requests.Stop(DefinitionGroup.FaultH);
+					_Requests.Stop(DefinitionGroup.FaultReportH);
 				}
 			}
 
@@ -520,7 +520,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 					// The delete flag is raised only for this Add call and lowered straight
 					// afterwards, so later requests are plain reads.
 					_Requests.IsDelete = true;
-					_Requests.Add(DefinitionGroup.FaultH);
+					_Requests.Add(DefinitionGroup.FaultReportH);
 					_Requests.IsDelete = false;
 					requestAdded = _Requests.IsAdded;
 				}
@@ -585,7 +585,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 			{
 				_Requests.IsDelete = false;
 				_Requests.NumberFaultReports = null;
-				_Requests.Add(DefinitionGroup.FaultH);
+				_Requests.Add(DefinitionGroup.FaultReportH);
 				requestAdded = _Requests.IsAdded;
 			}
 
@@ -899,7 +899,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 				// Two responses are expected per report; with 5 reports, 10 responses complete the
 				// load.
 				_TotalFaultReportsRequests = _EquipmentData.ProductionEquipmentVersion.FaultReports * RequestMultiplier;
-				_Requests.Add(DefinitionGroup.FaultH);
+				_Requests.Add(DefinitionGroup.FaultReportH);
 			}
 			CheckError();
 		}
@@ -951,7 +951,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 			}
 
 			_Nodes = new ObservableCollection<INode>();
-			EquipmentNodeViewModel equipment = new EquipmentNodeViewModel(DefinitionGroup.FaultH, _EquipmentData);
+			EquipmentNodeViewModel equipment = new EquipmentNodeViewModel(DefinitionGroup.FaultReportH, _EquipmentData);
 			// Each rebuild creates a new equipment node, and selection handling is attached to
 			// that node.
 			equipment.SelectedItem += new EventHandler<NodeSelectorEventArgs>(Node_SelectedItem);
@@ -1013,7 +1013,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 						// The expected count includes the AmountIndex responses that come before
 						// the events.
 						_TotalFaultEventsRequests = _EquipmentData.ProductionEquipmentVersion.FaultEvents + AmountIndex;
-						_Requests.Add(DefinitionGroup.FaultH);
+						_Requests.Add(DefinitionGroup.FaultReportH);
 						requestAdded = _Requests.IsAdded;
 						_Requests.FaultTotalEvents = null;
 						_Requests.FaultReport = null;
@@ -1049,10 +1049,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 			{
 				// Fault and event groups are both sent to the same dispatcher, which picks the
 				// handler by package name.
-				case DefinitionGroup.FaultH:
+				case DefinitionGroup.FaultReportH:
 					LoadFaultReports(((SIComEngineProgressChangedEventArgs)e).ResponsePackageName, ((SIComEngineProgressChangedEventArgs)e).ResponseName, progressSIComEngine.Position, ((SIComEngineProgressChangedEventArgs)e).Responses, ((SIComEngineProgressChangedEventArgs)e).Error);
 					break;
-				case DefinitionGroup.EventH:
+				case DefinitionGroup.EventFault:
 					LoadFaultReports(((SIComEngineProgressChangedEventArgs)e).ResponsePackageName, ((SIComEngineProgressChangedEventArgs)e).ResponseName, progressSIComEngine.Position, ((SIComEngineProgressChangedEventArgs)e).Responses, ((SIComEngineProgressChangedEventArgs)e).Error);
 					break;
 			}

@@ -16,7 +16,6 @@ namespace Dalnonia.SICom.Presentation.ViewModel
     using Dalnonia.SICom.Domain.Equipment.Entities;
     using System.Windows;
     using Dalnonia.SICom.Infrastructure.Resources;
-    using Dalnonia.SICom.Infrastructure.Common;
     #endregion
 
     public class MainMonitorBusinessBViewModel : WorkspaceViewModel
@@ -399,13 +398,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                         if (flag)
                         {
-                            this._Requests.Add(DefinitionGroup.Measures);
+                            this._Requests.Add(DefinitionGroup.Measure);
 
                             flag = this._Requests.IsAdded;
                             
                             if (flag)
                             {
-                                this._Requests.Add(DefinitionGroup.States);
+                                this._Requests.Add(DefinitionGroup.State);
 
                                 flag = this._Requests.IsAdded;
                                 if (flag)
@@ -415,7 +414,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                                     // affected. Their IsAdded result is not checked and does not
                                     // change flag.
                                     this._Requests.IsRead = true;
-                                    this._Requests.Add(DefinitionGroup.CountersB);
+                                    this._Requests.Add(DefinitionGroup.CounterB);
                                     this._Requests.IsRead = false;
 
                                     this._Requests.IsRead = true;
@@ -617,15 +616,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     this.LoadIdentifier(args.Responses);
                     break;
 
-                case DefinitionGroup.Measures:
+                case DefinitionGroup.Measure:
                     this.LoadMeasures(args.Responses);
                     break;
 
-                case DefinitionGroup.States:
+                case DefinitionGroup.State:
                     this.LoadStates(args.Responses);
                     break;
 
-                case DefinitionGroup.CountersB:
+                case DefinitionGroup.CounterB:
                     this.LoadCounters(args.Responses);
                     break;
 

@@ -561,7 +561,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     if (result)
                     {
                         //Añadir lectura de serie del equipo
-                        _Requests.Add(DefinitionGroup.SerialRead);
+                        _Requests.Add(DefinitionGroup.Serial);
 
                         // Verificar si se agrego
                         if (result = _Requests.IsAdded)
@@ -572,7 +572,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                             if (_EquipmentData.IdentifierSettingItem != null)
                             {
                                 // Identificación
-                                _Requests.Add(DefinitionGroup.IdOperatingTimeRead);
+                                _Requests.Add(DefinitionGroup.Identifier);
 
                                 // Verificar si se agrego
                                 result = _Requests.IsAdded;
@@ -582,13 +582,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                             if (result)
                             {
                                 // Añadir medidas
-                                _Requests.Add(DefinitionGroup.Measures);
+                                _Requests.Add(DefinitionGroup.Measure);
 
                                 // Verificar si se agrego
                                 if (result = _Requests.IsAdded)
                                 {
                                     // Estados
-                                    _Requests.Add(DefinitionGroup.States);
+                                    _Requests.Add(DefinitionGroup.State);
 
                                     // Verificar si se agrego
                                     if (result = _Requests.IsAdded)
@@ -598,7 +598,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                                         // Counters and device time are queued only with IsRead
                                         // raised; it is lowered right after each Add so later
                                         // requests on the shared list are not marked as reads.
-                                        _Requests.Add(DefinitionGroup.Counters);
+                                        _Requests.Add(DefinitionGroup.CounterC);
                                         _Requests.IsRead = false;
 
 
@@ -607,7 +607,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                                         // Device time is queued whatever the Counters add
                                         // returned, because IsAdded is not checked for these two
                                         // reads and result keeps the value set by the States add.
-                                        _Requests.Add (DefinitionGroup.TimeRead);
+                                        _Requests.Add (DefinitionGroup.DateTime);
                                         _Requests.IsRead = false;
                                     }
                                 }
@@ -871,37 +871,37 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     LoadGeneralInfoAlias(eventArgs.Responses);
                     break;
 
-                case DefinitionGroup.SerialRead:
+                case DefinitionGroup.Serial:
 
                     // Cargar serie
                     LoadSerial(eventArgs.Responses);
                     break;
 
-                case DefinitionGroup.IdOperatingTimeRead:
+                case DefinitionGroup.Identifier:
 
                     // Cargar identificación
                     LoadIdentifier(eventArgs.Responses);
                     break;
 
-                case DefinitionGroup.Measures:
+                case DefinitionGroup.Measure:
 
                     // Cargar medidas
                     LoadMeasures(eventArgs.Responses);
                     break;
 
-                case DefinitionGroup.States:
+                case DefinitionGroup.State:
 
                     // Cargar estados
                     LoadStates(eventArgs.Responses);
                     break;
 
-                case DefinitionGroup.Counters:
+                case DefinitionGroup.CounterC:
 
                     // Cargar contadores
                     LoadCounters(eventArgs.Responses);
                     break;
 
-                case DefinitionGroup.TimeRead:
+                case DefinitionGroup.DateTime:
 
                     // Cargar hora
                     LoadDateTime(eventArgs.Responses);

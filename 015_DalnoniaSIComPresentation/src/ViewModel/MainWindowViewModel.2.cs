@@ -1,17 +1,9 @@
-using Dalnonia.SICom.App.Engine.Connection;
 using Dalnonia.SICom.App.Engine.Dto;
-using Dalnonia.SICom.App.Engine.Framework;
-using Dalnonia.SICom.App.Engine.Parser;
-using Dalnonia.SICom.App.Service.Service;
-using Dalnonia.SICom.App.Service.Winsows;
 using Dalnonia.SICom.Domain.MainModule.Entities;
-using Dalnonia.SICom.Infraestructure.Framework.Connection;
-using Dalnonia.SICom.Infraestructure.Framework.Database;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Helpers;
 using Dalnonia.SICom.Presentation.Model;
 using Dalnonia.SICom.Presentation.Properties;
-using Dalnonia.SICom.Presentation.View.Window;
 using Fluent;
 using System;
 using System.Collections.Generic;
@@ -22,7 +14,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Forms;
-using DataBaseConnection = Dalnonia.SICom.Infraestructure.Framework.Database.DataBaseConnector;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
 

@@ -11,32 +11,20 @@ using System.Deployment.Application;
 using System.Net;
 
 using Dalnonia.SICom.Presentation.Core;
-using Dalnonia.SICom.Presentation.Extension;
-using Dalnonia.SICom.Presentation.Queries;
 using Dalnonia.SICom.Presentation.View;
 using Dalnonia.SICom.Presentation.Properties;
-using Dalnonia.SICom.Presentation.ViewModel.Monitor;
-using Dalnonia.SICom.Presentation.Root;
 using Dalnonia.SICom.Presentation.Helpers;
 
 using Dalnonia.SICom.Infrastructure;
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;
-using Dalnonia.SICom.Infrastructure.Exceptions;
-using Dalnonia.SICom.Infrastructure.Services.File;
-using Dalnonia.SICom.Infrastructure.Services.String;
-using Dalnonia.SICom.Infrastructure.TypeBinder;
-using Dalnonia.SICom.Infrastructure.Extensions;
 
 using Dalnonia.SICom.Domain.MainModule.Entities;
 using Dalnonia.SICom.Domain.MainModule.Services;
 using Dalnonia.SICom.Domain.Equipment.Services;
-using Dalnonia.SICom.Domain.Equipment.Aggregates;
 
 using Dalnonia.SICom.App.Engine;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.App.Engine.Services;
-using Dalnonia.SICom.App.Engine.CommandHandlers;
-using Dalnonia.SICom.App.Engine.Transport.CommunicationData;
 
 using Core = Dalnonia.SICom;
 using Presentation = Dalnonia.SICom.Presentation;

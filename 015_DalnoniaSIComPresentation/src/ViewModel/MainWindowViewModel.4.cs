@@ -1,5 +1,3 @@
-using Dalnonia.SICom.Infrastructure.Communications;
-using Dalnonia.SICom.Infrastructure.Model;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Helpers;
 using Dalnonia.SICom.Presentation.Model;

@@ -17,7 +17,6 @@ using TechNewLogic.GraphIT;
 using System.IO;
 using Dalnonia.SICom.Presentation.FileModel;
 using System.Runtime.Serialization.Formatters.Binary;
-using Dalnonia.SICom.Presentation.Services;
 
 #endregion // Using Directives
 
@@ -180,7 +179,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             int business = _MonitorEquipment.HMISetupBusiness;
             switch ( business ) {
                 case 1:
-                    HybridBusinessFWindowViewModel hybridBusiness = new HybridBusinessFWindowViewModel( _RibbonStatus , _MonitorEquipment , _SiComEngine , _Requests , this , _UserSettingHelper , DefinitionGroup.BusinessF );
+                    HybridBusinessFWindowViewModel hybridBusiness = new HybridBusinessFWindowViewModel( _RibbonStatus , _MonitorEquipment , _SiComEngine , _Requests , this , _UserSettingHelper , DefinitionGroup.ConfigurationFHMISetup );
                     _DialogService.ShowDialog<Dalnonia.SICom.Presentation.View.ChangeHMISetupBusinessAWindow>(
                         this,
                         hybridBusiness
@@ -189,7 +188,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     hybridBusiness.Dispose();
                     break;
                 case 2:
-                    HybridBusinessFRevisionCWindowViewModel hybridBusinessF = new HybridBusinessFRevisionCWindowViewModel( _RibbonStatus , _MonitorEquipment , _SiComEngine , _Requests , this , _UserSettingHelper , DefinitionGroup.BusinessF );
+                    HybridBusinessFRevisionCWindowViewModel hybridBusinessF = new HybridBusinessFRevisionCWindowViewModel( _RibbonStatus , _MonitorEquipment , _SiComEngine , _Requests , this , _UserSettingHelper , DefinitionGroup.ConfigurationFHMISetup );
                     _DialogService.ShowDialog<Dalnonia.SICom.Presentation.View.ChangeHMISetupBusinessFWindow>(
                         this,
                         hybridBusinessF

@@ -931,7 +931,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             switch (_MonitorEquipment.CountersBusiness)
             {
                 case 1:
-                    var countersWindowViewModel = new CountersWindowViewModel(_MonitorEquipment, _SiComEngine, _Requests, DefinitionGroup.EnergyCounters);
+                    var countersWindowViewModel = new CountersWindowViewModel(_MonitorEquipment, _SiComEngine, _Requests, DefinitionGroup.CounterB);
                     _DialogService.ShowDialog<CountersWindow>(this, countersWindowViewModel);
                     // Free runs before Dispose, the same order used when closing areas, and only
                     // after the dialog has returned.
@@ -939,7 +939,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     countersWindowViewModel.Dispose();
                     break;
                 case 2:
-                    var countersExtendWindowViewModel = new CountersWindowViewModel(_MonitorEquipment, _SiComEngine, _Requests, DefinitionGroup.Counters);
+                    var countersExtendWindowViewModel = new CountersWindowViewModel(_MonitorEquipment, _SiComEngine, _Requests, DefinitionGroup.CounterC);
                     _DialogService.ShowDialog<CountersWindow>(this, countersExtendWindowViewModel);
                     // Same Free-then-Dispose order, applied after the dialog returns.
                     countersExtendWindowViewModel.Free();
@@ -948,7 +948,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 case 3:
                 // Codes 3 and 4 share the extended group.
                 case 4:
-                    var extendedCountersWindowViewModel = new CountersWindowViewModel(_MonitorEquipment, _SiComEngine, _Requests, DefinitionGroup.ExtendedCounters);
+                    var extendedCountersWindowViewModel = new CountersWindowViewModel(_MonitorEquipment, _SiComEngine, _Requests, DefinitionGroup.CounterF);
                     _DialogService.ShowDialog<CountersWindow>(this, extendedCountersWindowViewModel);
                     // Same Free-then-Dispose order, applied after the dialog returns.
                     extendedCountersWindowViewModel.Free();

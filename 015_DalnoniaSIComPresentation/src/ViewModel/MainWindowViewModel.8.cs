@@ -4,12 +4,10 @@ using System.Linq;
 using System.Windows;
 using Dalnonia.SICom.App.Engine;
 using Dalnonia.SICom.App.Engine.Dto;
-using Dalnonia.SICom.Domain.MainModule.DomainModel;
 using Dalnonia.SICom.Domain.MainModule.Entities;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Helpers;
 using Dalnonia.SICom.Presentation.View;
-using Dalnonia.SICom.Presentation.ViewModel.Wizards;
 
 namespace Dalnonia.SICom.Presentation.ViewModel
 {

@@ -1,7 +1,6 @@
 namespace Dalnonia.SICom.Presentation.ViewModel
 {
     using Dalnonia.SICom.Presentation.Core;
-    using Dalnonia.SICom.Presentation.Resources;
     using System;
     using System.Linq;
     using System.Windows;

@@ -1,14 +1,11 @@
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;
-using Dalnonia.SICom.Infrastructure.Data.Session;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Domain.Equipment.Services;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Helpers;
 using Dalnonia.SICom.Presentation.Model;
 using Dalnonia.SICom.Presentation.Properties;
-using Dalnonia.SICom.Presentation.Validation;
 using Dalnonia.SICom.Presentation.View;
-using Dalnonia.SiCom.Protocol.Dnp30;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +14,6 @@ using System.Windows;
 using System.IO;
 using System.Windows.Threading;
 using Dalnonia.SICom.Infrastructure.Data.File;
-using Dalnonia.SICom.Domain.Setting.Entities;
 
 namespace Dalnonia.SICom.Presentation.ViewModel
 {

@@ -1,16 +1,13 @@
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.View;
 using Microsoft.Win32;
-using SICom.Application.DNP30;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
-using Dalnonia.SICom.Domain.Setting.Entities;
 using Dalnonia.SICom.Presentation.Helpers;
 using System.Windows.Controls;
-using Dalnonia.SiCom.Protocol.Dnp30;
 using Dalnonia.SICom.Presentation.Properties;
 namespace Dalnonia.SICom.Presentation.ViewModel
 {

@@ -1,9 +1,7 @@
 using Dalnonia.SICom.App.Engine;
-using Dalnonia.SICom.App.Engine.Delegates;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.MainModule.Entities;
 using Dalnonia.SICom.Infrastructure;
-using Dalnonia.SICom.Infrastructure.Tools;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Helpers;
 using Dalnonia.SICom.Presentation.Model;
@@ -18,7 +16,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.DataVisualization.Charting;
 using System.Windows.Media;
 using static System.Array;
-using static Dalnonia.SICom.Presentation.Helpers.FileConfigurationHelper;
 using Brushes = System.Windows.Media.Brushes;
 using static System.Net.Mime.MediaTypeNames;
 using Application = System.Windows.Application;

@@ -9,8 +9,6 @@ using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Model;
 using Dalnonia.SICom.Presentation.Properties;
 using System.Collections.ObjectModel;
-using Dalnonia.SICom.App.Engine.Dto.InternalHigh;
-using Dalnonia.SICom.Presentation.ViewModel.Helper;
 using System.Globalization;
 
 namespace Dalnonia.SICom.Presentation.ViewModel 

@@ -249,7 +249,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         // Each recording costs two responses, so the expected total is twice the count. For
         // example, 5 recordings on the device means 10 responses before the tree is filled.
         _TotalOscillosRequests = _EquipmentData.ProductionEquipmentVersion.Oscillos * RequestMultiplier;
-        _Requests.Add(DefinitionGroup.Meas);
+        _Requests.Add(DefinitionGroup.OscilloC);
         // IsAdded is read inside the same lock as Add, so it reflects this request and not one
         // queued by another caller.
         supported = _Requests.IsAdded;
@@ -269,7 +269,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
     public void Free()
     {
       // Nos aseguramos de cancelar cualquier operación que se este realizando
-      if (IsSpin) lock (_Requests) _Requests.Stop(DefinitionGroup.Meas);
+      if (IsSpin) lock (_Requests) _Requests.Stop(DefinitionGroup.OscilloC);
 
       // Dejamos de suscribirnos a los eventos controlados
       _SiComEngine.ProgressChanged -= SiComEngine_ProgressChanged;
@@ -298,7 +298,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
           // Agregamos la petición
           _Requests.IsDelete = true;
-          _Requests.Add(DefinitionGroup.Meas);
+          _Requests.Add(DefinitionGroup.OscilloC);
           // IsDelete is cleared right after Add inside the lock, so only this one request is
           // queued as a delete and later reads are not.
           _Requests.IsDelete = false;
@@ -363,7 +363,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         _Requests.IsDelete = false;
         _Requests.Oscillos = _EquipmentData.ProductionEquipmentVersion.Oscillos;
         _TotalOscillosRequests = _EquipmentData.ProductionEquipmentVersion.Oscillos * RequestMultiplier;
-        _Requests.Add(DefinitionGroup.Meas);
+        _Requests.Add(DefinitionGroup.OscilloC);
         supported = _Requests.IsAdded;
       }
 
@@ -577,7 +577,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
           // The sample read also has AmountIndex leading responses. For example, 100 rows means
           // 102 responses are expected.
           _TotalOscilloDataRows = _SelectedOscillo.TotalDataRows + AmountIndex;
-          _Requests.Add(DefinitionGroup.Meas);
+          _Requests.Add(DefinitionGroup.OscilloC);
           supported = _Requests.IsAdded;
           // Oscillo and OscilloTotalDataRows are reset to null inside the lock, so a later
           // unrelated request does not carry this recording's parameters.
@@ -768,7 +768,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
       _Nodes = new ObservableCollection<INode>();
 
       // Definición de variables
-      var node = new EquipmentNodeViewModel(DefinitionGroup.Meas, _EquipmentData);
+      var node = new EquipmentNodeViewModel(DefinitionGroup.OscilloC, _EquipmentData);
 
       // Nos subscribimos desde el viemodel principal
       node.SelectedItem += Node_SelectedItem;
@@ -837,7 +837,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // Two extra responses are expected on top of the channels. For example, 6 channels
             // means a total of 8.
             _TotalOscilloFeatures = _SelectedOscillo.TotalChannels + AmountIndex;
-            _Requests.Add(DefinitionGroup.Meas);
+            _Requests.Add(DefinitionGroup.OscilloC);
             supported = _Requests.IsAdded;
             // Cleared inside the lock for the same reason as with the sample read.
             _Requests.OscilloTotalFeatures = null;
@@ -902,7 +902,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
       var group = @event.Group;
 
       // Si el grupo del evento es de medidas
-      if (group == DefinitionGroup.Meas) LoadOscillos(@event.ResponsePackageName, @event.ResponseName, @event.Position, @event.Responses, @event.Error);
+      if (group == DefinitionGroup.OscilloC) LoadOscillos(@event.ResponsePackageName, @event.ResponseName, @event.Position, @event.Responses, @event.Error);
     }
 
     private void NotMvwmHelperServiceOscillo_InverseMark(object sender, EventArgs e)

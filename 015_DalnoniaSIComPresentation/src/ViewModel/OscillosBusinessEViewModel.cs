@@ -518,7 +518,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // Each oscillo costs RequestMultiplier responses. For example, 5 oscillos give 10
                 // expected responses before the list is complete.
                 _TotalOscillosRequests = _EquipmentData.ProductionEquipmentVersion.Oscillos * RequestMultiplier;
-                _Requests.Add(DefinitionGroup.Oscillos);
+                _Requests.Add(DefinitionGroup.OscilloE);
                 areSupported = _Requests.IsAdded;
             }
 
@@ -547,7 +547,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 lock (_Requests)
                 {
-                    _Requests.Stop(DefinitionGroup.Oscillos);
+                    _Requests.Stop(DefinitionGroup.OscilloE);
                 }
             }
 
@@ -581,7 +581,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     // IsDelete is raised only for this one Add and cleared again inside the lock,
                     // so later oscillo reads are not queued as deletes.
                     _Requests.IsDelete = true;
-                    _Requests.Add(DefinitionGroup.Oscillos);
+                    _Requests.Add(DefinitionGroup.OscilloE);
                     _Requests.IsDelete = false;
                     areSupported = _Requests.IsAdded;
                 }
@@ -640,7 +640,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 _Requests.IsDelete = false;
                 _Requests.Oscillos = _EquipmentData.ProductionEquipmentVersion.Oscillos;
                 _TotalOscillosRequests = _EquipmentData.ProductionEquipmentVersion.Oscillos * RequestMultiplier;
-                _Requests.Add(DefinitionGroup.Oscillos);
+                _Requests.Add(DefinitionGroup.OscilloE);
                 areSupported = _Requests.IsAdded;
             }
 
@@ -885,7 +885,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     // Expected responses are the row count plus the index writes. For example, 100
                     // rows give 102 responses.
                     _TotalOscilloDataRows = _SelectedOscillo.TotalDataRows + RequestMultiplier;
-                    _Requests.Add(DefinitionGroup.Oscillos);
+                    _Requests.Add(DefinitionGroup.OscilloE);
                     areSupported = _Requests.IsAdded;
                     _Requests.OscilloTotalDataRows = null;
                     _Requests.Oscillo = null;
@@ -1068,7 +1068,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             }
 
             _Nodes = new ObservableCollection<INode>();
-            EquipmentNodeViewModel node = new EquipmentNodeViewModel(DefinitionGroup.Oscillos, _EquipmentData);
+            EquipmentNodeViewModel node = new EquipmentNodeViewModel(DefinitionGroup.OscilloE, _EquipmentData);
             // Each new root node gets its own selection handler; selection events are the only way
             // channel reads start.
             node.SelectedItem += Node_SelectedItem;
@@ -1134,7 +1134,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         _Requests.OscilloTotalFeatures = _SelectedOscillo.TotalChannels;
                         // Expected responses are the channel count plus the index writes.
                         _TotalOscilloFeatures = _SelectedOscillo.TotalChannels + RequestMultiplier;
-                        _Requests.Add(DefinitionGroup.Oscillos);
+                        _Requests.Add(DefinitionGroup.OscilloE);
                         areSupported = _Requests.IsAdded;
                         _Requests.OscilloTotalFeatures = null;
                         _Requests.Oscillo = null;
@@ -1190,7 +1190,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             SIComEngineProgressChangedEventArgs argument = (SIComEngineProgressChangedEventArgs)e;
             DefinitionGroup group = argument.Group;
 
-            if (group == DefinitionGroup.Oscillos)
+            if (group == DefinitionGroup.OscilloE)
             {
                 this.LoadOscillos(argument.ResponsePackageName, argument.ResponseName, argument.Position, argument.Responses, argument.Error);
             }

@@ -558,7 +558,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // Its answer arrives in LoadPackageNumberOscillos, which adds the real list
                 // request.
                 _Requests.NumberFaultReports = null;
-                _Requests.Add(DefinitionGroup.OscilloReports);
+                _Requests.Add(DefinitionGroup.OscilloF);
                 supported = _Requests.IsAdded;
             }
 
@@ -583,7 +583,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 lock (_Requests)
                 {
-                    _Requests.Stop(DefinitionGroup.OscilloReports);
+                    _Requests.Stop(DefinitionGroup.OscilloF);
                 }
             }
 
@@ -612,7 +612,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     // IsDelete is true only for this one Add and is reset inside the lock. Later
                     // adds then do not delete.
                     _Requests.IsDelete = true;
-                    _Requests.Add(DefinitionGroup.OscilloReports);
+                    _Requests.Add(DefinitionGroup.OscilloF);
                     _Requests.IsDelete = false;
                     supported = _Requests.IsAdded;
                 }
@@ -665,7 +665,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 _Requests.IsDelete = false;
                 _Requests.NumberFaultReports = null;
-                _Requests.Add(DefinitionGroup.OscilloReports);
+                _Requests.Add(DefinitionGroup.OscilloF);
                 supported = _Requests.IsAdded;
             }
 
@@ -919,7 +919,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         // Expected responses are the rows plus the leading AmountIndex. With 500
                         // rows, that is 502.
                         _TotalOscilloDataRows = _SelectedOscillo.TotalDataRows + AmountIndex;
-                        _Requests.Add(DefinitionGroup.OscilloReports);
+                        _Requests.Add(DefinitionGroup.OscilloF);
                         supported = _Requests.IsAdded;
                         _Requests.OscilloTotalDataRows = null;
                         _Requests.Oscillo = null;
@@ -1086,7 +1086,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // The expected response total is set before Add so that LoadPackageOscillos can
                 // detect completion. For example, 4 recordings give 8.
                 _TotalOscillosRequests = _EquipmentData.ProductionEquipmentVersion.Oscillos * RequestMultiplier;
-                _Requests.Add(DefinitionGroup.OscilloReports);
+                _Requests.Add(DefinitionGroup.OscilloF);
             }
 
             // Error display is refreshed here, but an error above returns before it, so that path
@@ -1147,7 +1147,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // on that.
             _Nodes = new System.Collections.ObjectModel.ObservableCollection<INode>();
 
-            var nodeQ1 = new EquipmentNodeViewModel(DefinitionGroup.OscilloReports, _EquipmentData);
+            var nodeQ1 = new EquipmentNodeViewModel(DefinitionGroup.OscilloF, _EquipmentData);
             // Each rebuild subscribes the handler on a new node. Old nodes are dropped together
             // with the cleared collection.
             nodeQ1.SelectedItem += Node_SelectedItem;
@@ -1210,7 +1210,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         // Expected responses are the channels plus the leading AmountIndex. With 8
                         // channels, that is 10.
                         _TotalOscilloFeatures = _SelectedOscillo.TotalChannels + AmountIndex;
-                        _Requests.Add(DefinitionGroup.OscilloReports);
+                        _Requests.Add(DefinitionGroup.OscilloF);
                         supported = _Requests.IsAdded;
                         _Requests.OscilloTotalFeatures = null;
                         _Requests.Oscillo = null;
@@ -1261,10 +1261,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // Faults group, and other groups are ignored.
             switch (responses.Group)
             {
-                case DefinitionGroup.OscilloReports:
+                case DefinitionGroup.OscilloF:
                     LoadOscillos(responses.ResponsePackageName, responses.ResponseName, responses.Position, responses.Responses, responses.Error);
                     break;
-                case DefinitionGroup.Faults:
+                case DefinitionGroup.NumberFaultReportF:
                     LoadOscillos(responses.ResponsePackageName, responses.ResponseName, responses.Position, responses.Responses, responses.Error);
                     break;
             }

@@ -589,7 +589,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 this._Requests.NumberFaultReports = null;
 
                 ////Actuación: Envia una petición el puerto de comunicación con engine para iniciar por defecto
-                this._Requests.Add(DefinitionGroup.OscillosG);
+                this._Requests.Add(DefinitionGroup.OscilloG);
 
                 // IsAdded is read inside the same lock so it reports this Add and not one queued
                 // by another thread.
@@ -624,7 +624,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 lock (this._Requests)
                 {
                     //// Actuación: Detener la variable Spin
-                    this._Requests.Stop(DefinitionGroup.OscillosG);
+                    this._Requests.Stop(DefinitionGroup.OscilloG);
                 }
             }
 
@@ -665,7 +665,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     this._Requests.IsDelete = true;
 
                     ////Actuación: Envia una petición el puerto de comunicación con engine
-                    this._Requests.Add(DefinitionGroup.OscillosG);
+                    this._Requests.Add(DefinitionGroup.OscilloG);
 
                     //// Actuación: Verifica si esta finalizando una búsqueda para eliminar el el controlador
                     this._Requests.IsDelete = false;
@@ -758,7 +758,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 this._Requests.NumberFaultReports = null;
 
                 ////Actuación: Envia una petición el puerto de comunicación con engine para iniciar por defecto
-                this._Requests.Add(DefinitionGroup.OscillosG);
+                this._Requests.Add(DefinitionGroup.OscilloG);
 
                 // As in InitData, NumberFaultReports is null, so this request asks the device for
                 // its record count first.
@@ -1077,7 +1077,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         this._TotalOscilloDataRows = this._SelectedOscillo.TotalDataRows + AmountIndex;
 
                         ////Actuación: Envia una petición el puerto de comunicación con engine
-                        this._Requests.Add(DefinitionGroup.OscillosG);
+                        this._Requests.Add(DefinitionGroup.OscilloG);
 
                         // The counters for the data rows start at 0 because the channel step reset
                         // its own counter above.
@@ -1302,7 +1302,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 this._TotalOscillosRequests = (this._EquipmentData.ProductionEquipmentVersion.Oscillos * RequestMultiplier);
 
                 ////Actuación: Envia una petición el puerto de comunicación con engine
-                this._Requests.Add(DefinitionGroup.OscillosG);
+                this._Requests.Add(DefinitionGroup.OscilloG);
 
                 //// Actuación: Verifica si se envio correctamente al puerto de comunicación
                 bool isAdded = this._Requests.IsAdded;
@@ -1373,7 +1373,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             this._Nodes = new ObservableCollection<INode>();
 
             ////Actuación: Se inicializa el nodo.
-            var node = new EquipmentNodeViewModel(DefinitionGroup.OscillosG, this._EquipmentData);
+            var node = new EquipmentNodeViewModel(DefinitionGroup.OscilloG, this._EquipmentData);
             // Each new node gets its own handler. Only the newest node is kept in _Nodes.
             node.SelectedItem += this.Node_SelectedItem;
             this._Nodes.Add(node);
@@ -1458,7 +1458,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         this._TotalOscilloFeatures = this._SelectedOscillo.TotalChannels + AmountIndex;
 
                         ////Actuación: Informar que va hacer una petición a CO para agregarlo a la fila
-                        this._Requests.Add(DefinitionGroup.OscillosG);
+                        this._Requests.Add(DefinitionGroup.OscilloG);
 
                         isAdded = this._Requests.IsAdded;
 
@@ -1530,13 +1530,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             switch (progressEvents.Group)
             {
                 ////Actuación: Verifica si es el grupo correspondiente
-                case DefinitionGroup.OscillosG:
+                case DefinitionGroup.OscilloG:
                     ////Actuación: Cargar las respuestas
                     this.LoadOscillos(progressEvents.ResponsePackageName, progressEvents.ResponseName, progressEvents.Position, progressEvents.Responses, progressEvents.Error);
                     break;
 
                 ////Actuación: Verifica si es el grupo correspondiente
-                case DefinitionGroup.OscilloComtrade:
+                case DefinitionGroup.NumberFaultReportF:
                     ////Actuación: Cargar las respuestas
                     this.LoadOscillos(progressEvents.ResponsePackageName, progressEvents.ResponseName, progressEvents.Position, progressEvents.Responses, progressEvents.Error);
                     break;

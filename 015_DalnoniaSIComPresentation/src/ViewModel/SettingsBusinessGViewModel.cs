@@ -231,7 +231,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             switch (group)
             {
-                case DefinitionGroup.SettingsG:
+                case DefinitionGroup.SettingG:
                     UpdateSettings(args.ResponseName, args.Responses.ResponseSettingsG);
                     break;
             }
@@ -249,7 +249,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 // Pending SettingsG requests are dropped first so earlier reads are not mixed into
                 // this send.
-                _Requests.Clean(DefinitionGroup.SettingsG);
+                _Requests.Clean(DefinitionGroup.SettingG);
                 
                 foreach (TableViewModel table in _Tables)
                 {
@@ -266,10 +266,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                             _Requests.SelectedSetting = setting.SelectedSetting;
                             _Requests.SelectedSettingItem = settingItem.SelectedSettingItem;
                             _Requests.Data = settingItem.Data;
-                            _Requests.Add(DefinitionGroup.SettingsG);
+                            _Requests.Add(DefinitionGroup.SettingG);
                         }
                         _Requests.IsEnabled = true;
-                        _Requests.Add(DefinitionGroup.SettingsG);
+                        _Requests.Add(DefinitionGroup.SettingG);
                     }
                 }
 
@@ -284,7 +284,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             lock (_Requests)
             {
-                _Requests.Clean(DefinitionGroup.SettingsG);
+                _Requests.Clean(DefinitionGroup.SettingG);
             }
 
             EquipmentNodeViewModel equipmentNode = _Nodes[0] as EquipmentNodeViewModel;
@@ -516,7 +516,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             _Nodes = new ObservableCollection<INode>();
             // The equipment node must be built and filled by UpdateNode before LoadTables, which
             // counts its children to size each table.
-            EquipmentNodeViewModel equipmentNode = new EquipmentNodeViewModel(DefinitionGroup.SettingsG, _EquipmentData);
+            EquipmentNodeViewModel equipmentNode = new EquipmentNodeViewModel(DefinitionGroup.SettingG, _EquipmentData);
             equipmentNode.SelectedItem += Node_SelectedItem;
             _Nodes.Add(equipmentNode);
             equipmentNode.UpdateNode();
@@ -940,7 +940,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                             _Requests.SelectedSetting = e.SelectedSetting;
                             _Requests.IsRead = true;
                             _Requests.Table = table.Id;
-                            _Requests.Add(DefinitionGroup.SettingsG);
+                            _Requests.Add(DefinitionGroup.SettingG);
                         }
                         UICursor = Cursors.Arrow;
                         RaisePropertyChanged("GeneralSettings");
@@ -961,7 +961,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                                 _Requests.SelectedSetting = e.SelectedSetting;
                                 _Requests.IsRead = true;
                                 _Requests.Table = table.Id;
-                                _Requests.Add(DefinitionGroup.SettingsG);
+                                _Requests.Add(DefinitionGroup.SettingG);
                             }
                         }
                         UICursor = Cursors.Arrow;

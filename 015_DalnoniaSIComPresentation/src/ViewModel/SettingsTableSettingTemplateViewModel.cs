@@ -1,7 +1,6 @@
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Domain.Equipment.Services;
-using Dalnonia.SICom.Domain.TelecommandesTelecontrols.Entities;
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.FileModel;

@@ -776,7 +776,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 _Settings = new ObservableCollection<SettingsTableSettingTemplateViewModel>();
                 _Nodes = new ObservableCollection<INode>();
-                EquipmentNodeViewModel equipmentNode = new EquipmentNodeViewModel(DefinitionGroup.SettingEquipment, _EquipmentData);
+                EquipmentNodeViewModel equipmentNode = new EquipmentNodeViewModel(DefinitionGroup.SettingA, _EquipmentData);
                 equipmentNode.SelectedItem += new EventHandler<NodeSelectorEventArgs>(this.Node_SelectedItem);
                 _Nodes.Add(equipmentNode);
                 equipmentNode.UpdateNode();

@@ -10,9 +10,7 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Xml.Serialization;
 
-using Dalnonia.SICom.App.Common.Helpers;
 using Dalnonia.SICom.App.Engine.Dto;
-using Dalnonia.SICom.Core.Dto;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.FileModel;
 using Dalnonia.SICom.Presentation.Helpers;
@@ -573,7 +571,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 _Settings = new ObservableCollection<SettingsTableSettingTemplateViewModel>();
                 _Nodes = new ObservableCollection<INode>();
-                EquipmentNodeViewModel nodeEquipment = new EquipmentNodeViewModel(DefinitionGroup.GroupDesc9, _EquipmentData);
+                EquipmentNodeViewModel nodeEquipment = new EquipmentNodeViewModel(DefinitionGroup.SettingF, _EquipmentData);
                 nodeEquipment.SelectedItem += Node_SelectedItem;
                 _Nodes.Add(nodeEquipment);
                 nodeEquipment.UpdateNode();

@@ -6,11 +6,8 @@ using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Domain.Equipment.Services;
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;
-using Dalnonia.SICom.Infrastructure.CrossCutting.Log;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Helpers;
-using Dalnonia.SICom.Presentation.Presenter;
-using Dalnonia.SICom.Presentation.Presenter.InitPresenters;
 using Dalnonia.SICom.Presentation.Properties;
 using Dalnonia.SICom.Infrastructure.Resources;
 

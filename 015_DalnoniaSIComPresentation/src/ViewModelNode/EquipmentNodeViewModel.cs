@@ -117,27 +117,27 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
         {
             switch (_Group)
             {
-                case DefinitionGroup.States:
+                case DefinitionGroup.State:
                     LoadStates(responses);
                     break;
 
-                case DefinitionGroup.TranslationF:
+                case DefinitionGroup.FaultReportA:
                     LoadFaultReports(responses);
                     break;
-                case DefinitionGroup.TranslationF2:
+                case DefinitionGroup.FaultReportF:
                     LoadFaultReportsF(responses);
                     break;
-                case DefinitionGroup.TranslationH:
+                case DefinitionGroup.FaultReportH:
                     LoadFaultReportsH(responses);
                     break;
 
-                case DefinitionGroup.Analogic1:
-                case DefinitionGroup.Analogic2:
-                case DefinitionGroup.Analogic3:
-                case DefinitionGroup.Analogic4:
-                case DefinitionGroup.Binary1:
-                case DefinitionGroup.Binary2:
-                case DefinitionGroup.Binary3:
+                case DefinitionGroup.OscilloA:
+                case DefinitionGroup.OscilloB:
+                case DefinitionGroup.OscilloC:
+                case DefinitionGroup.OscilloD:
+                case DefinitionGroup.OscilloE:
+                case DefinitionGroup.OscilloF:
+                case DefinitionGroup.OscilloG:
                     LoadOscillos(responses);
                     break;
             }
@@ -151,38 +151,38 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
         {
             switch (_Group)
             {
-                case DefinitionGroup.Settings1:
-                case DefinitionGroup.Settings2:
-                case DefinitionGroup.Settings3:
+                case DefinitionGroup.SettingA:
+                case DefinitionGroup.SettingF:
+                case DefinitionGroup.SettingG:
                     LoadSettings();
                     break;
 
-                case DefinitionGroup.Configurations1:
-                case DefinitionGroup.Configurations2:
-                case DefinitionGroup.Configurations3:
-                case DefinitionGroup.Configurations4:
-                case DefinitionGroup.Configurations5:
+                case DefinitionGroup.ConfigurationA:
+                case DefinitionGroup.ConfigurationB:
+                case DefinitionGroup.ConfigurationC:
+                case DefinitionGroup.ConfigurationD:
+                case DefinitionGroup.ConfigurationE:
                     LoadConfigurations();
                     break;
 
-                case DefinitionGroup.ConfigurationAtom:
+                case DefinitionGroup.ConfigurationF:
                     LoadConfigurationsAtom();
                     break;
 
-                case DefinitionGroup.HybridAccess:
+                case DefinitionGroup.ConfigurationF_Access:
                     LoadHybrids_Access();
                     break;
 
-                case DefinitionGroup.HybridHMI:
+                case DefinitionGroup.ConfigurationFHMISetup:
                     LoadHybrids_HMISetup();
                     break;
 
-                case DefinitionGroup.LocalRemote:
-                case DefinitionGroup.CodeEvent:
+                case DefinitionGroup.EventA:
+                case DefinitionGroup.EventG:
                     LoadEvents();
                     break;
-                case DefinitionGroup.CurveHelp:
-                case DefinitionGroup.CurveHelp2:
+                case DefinitionGroup.CurveHelpASetting:
+                case DefinitionGroup.CurveHelpBSetting:
                     LoadCurveHelpSettings();
                     break;
             }
@@ -192,8 +192,8 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
         {
             switch (_Group)
             {
-                case DefinitionGroup.DemandsReadOnly:
-                case DefinitionGroup.DemandsWrite:
+                case DefinitionGroup.DemandA:
+                case DefinitionGroup.DemandG:
                     LoadDemands(name);
                     break;
             }

@@ -6,7 +6,6 @@ using Dalnonia.SICom.Domain.Equipment.Services;
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Helpers;
-using Dalnonia.SICom.Translate;
 
 namespace Dalnonia.SICom.Presentation.ViewModelNode
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.ObjectModel;
-using Dalnonia.SICom.App.Engine.Data;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Helpers;
-using Dalnonia.SICom.Translate;
 
 namespace Dalnonia.SICom.Presentation.ViewModelNode
 {

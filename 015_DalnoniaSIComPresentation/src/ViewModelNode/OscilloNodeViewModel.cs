@@ -3,11 +3,8 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;
-using Dalnonia.SICom.Infrastructure.CrossCutting.Log;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Helpers;
-using Dalnonia.SICom.Presentation.Presenter;
-using Dalnonia.SICom.Presentation.Presenter.InitPresenters;
 using Dalnonia.SICom.Presentation.Properties;
 
 namespace Dalnonia.SICom.Presentation.ViewModelNode

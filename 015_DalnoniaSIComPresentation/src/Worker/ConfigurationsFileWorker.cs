@@ -10,19 +10,11 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Serialization;
 
 using TechNewLogic.GraphIT;
-using TechNewLogic.GraphIT.Controls;
 
-using Dalnonia.SICom.App.Engine.Facades;
 using Dalnonia.SICom.App.Engine.Dto;
-using Dalnonia.SICom.App.Business;
-using Dalnonia.SICom.App.Data.Entities;
 using Dalnonia.SICom.App.Engine.Exceptions;
 using Dalnonia.SICom.Presentation.Helpers;
-using Dalnonia.SICom.Presentation.Converter;
-using Dalnonia.SICom.Presentation.Controls;
 using Dalnonia.SICom.Presentation.ViewModel;
-using Dalnonia.SICom.Presentation.Controls.MessageBox;
-using Dalnonia.SICom.Presentation.EntityViewModel;
 using Dalnonia.SICom.Presentation.ViewModelNode;
 
 using Dalnonia.SICom.Presentation.Model;

@@ -1,6 +1,5 @@
 namespace Dalnonia.SICom.Infrastructure
 {
-    using Dalnonia.SICom.Resources;
 
     /// <summary>
     /// This class provides a model of the configuration parameters.

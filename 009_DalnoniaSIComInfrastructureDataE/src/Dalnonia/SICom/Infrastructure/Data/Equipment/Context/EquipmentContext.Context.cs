@@ -4,13 +4,15 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Context
 {
     using System;
     using System.Data;
-    using System.Data.Objects;
-    using System.Data.EntityClient;
+    using System.Data.Entity;
+    using System.Data.Entity.Core;
+    using System.Data.Entity.Core.Objects;
+    using System.Data.Entity.Core.EntityClient;
     using System.Linq;
     using Dalnonia.SICom.Domain.Core;
     using Dalnonia.SICom.Domain.Core.Entities;
     using System.Diagnostics;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System.Reflection;
     using Dalnonia.SICom.Domain.Equipment.Entities;
     using Dalnonia.SICom.Infrastructure.Data.Core;

@@ -1,6 +1,6 @@
 namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Context
 {
-    using System.Data.Objects;
+    using System.Data.Entity.Core.Objects;
     using Dalnonia.SICom.Domain.Equipment.Entities;
 
     /// <summary>

@@ -1,0 +1,543 @@
+namespace Dalnonia.SICom.Domain.Equipment.Entities
+{
+    using System;
+    using System.ComponentModel;
+    using System.Linq;
+    using System.Runtime.Serialization;
+    using System.Collections.Specialized;
+    using Dalnonia.SICom.Domain.Core.Entities;
+
+    /// <summary>
+    /// A configuration table (atom) whose items and sub-items describe one block of the relay configuration image.
+    /// </summary>
+    [DataContract(IsReference = true)]
+    [KnownType(typeof(DefinitionSetVersion))]
+    [KnownType(typeof(ConfigurationAtomItem))]
+    public class ConfigurationAtom : IObjectWithChangeTracker, INotifyPropertyChanged
+    {
+        #region Primitive Properties
+
+        [DataMember]
+        public int Id
+        {
+            get { return _id; }
+            set
+            {
+                if (_id != value)
+                {
+                    if (ChangeTracker.ChangeTrackingEnabled && ChangeTracker.State != ObjectState.Added)
+                    {
+                        throw new InvalidOperationException("The property 'Id' is part of the object's key and cannot be changed. Changes to key properties can only be made when the object is not being tracked or is in the Added state.");
+                    }
+                    _id = value;
+                    OnPropertyChanged("Id");
+                }
+            }
+        }
+        private int _id;
+
+        [DataMember]
+        public string Name
+        {
+            get { return _name; }
+            set
+            {
+                if (_name != value)
+                {
+                    _name = value;
+                    OnPropertyChanged("Name");
+                }
+            }
+        }
+        private string _name;
+
+        [DataMember]
+        public string Description
+        {
+            get { return _description; }
+            set
+            {
+                if (_description != value)
+                {
+                    _description = value;
+                    OnPropertyChanged("Description");
+                }
+            }
+        }
+        private string _description;
+
+        [DataMember]
+        public int Position
+        {
+            get { return _position; }
+            set
+            {
+                if (_position != value)
+                {
+                    _position = value;
+                    OnPropertyChanged("Position");
+                }
+            }
+        }
+        private int _position;
+
+        [DataMember]
+        public int Criterion
+        {
+            get { return _criterion; }
+            set
+            {
+                if (_criterion != value)
+                {
+                    _criterion = value;
+                    OnPropertyChanged("Criterion");
+                }
+            }
+        }
+        private int _criterion;
+
+        [DataMember]
+        public bool IsHidden
+        {
+            get { return _isHidden; }
+            set
+            {
+                if (_isHidden != value)
+                {
+                    _isHidden = value;
+                    OnPropertyChanged("IsHidden");
+                }
+            }
+        }
+        private bool _isHidden;
+
+        [DataMember]
+        public bool Visibility
+        {
+            get { return _visibility; }
+            set
+            {
+                if (_visibility != value)
+                {
+                    _visibility = value;
+                    OnPropertyChanged("Visibility");
+                }
+            }
+        }
+        private bool _visibility;
+
+        [DataMember]
+        public int Type
+        {
+            get { return _type; }
+            set
+            {
+                if (_type != value)
+                {
+                    _type = value;
+                    OnPropertyChanged("Type");
+                }
+            }
+        }
+        private int _type;
+
+        [DataMember]
+        public Nullable<int> LevelAcces
+        {
+            get { return _levelAcces; }
+            set
+            {
+                if (_levelAcces != value)
+                {
+                    _levelAcces = value;
+                    OnPropertyChanged("LevelAcces");
+                }
+            }
+        }
+        private Nullable<int> _levelAcces;
+
+        [DataMember]
+        public string Lang_01_ES_es
+        {
+            get { return _lang_01_ES_es; }
+            set
+            {
+                if (_lang_01_ES_es != value)
+                {
+                    _lang_01_ES_es = value;
+                    OnPropertyChanged("Lang_01_ES_es");
+                }
+            }
+        }
+        private string _lang_01_ES_es;
+
+        [DataMember]
+        public string Lang_02_EN_us
+        {
+            get { return _lang_02_EN_us; }
+            set
+            {
+                if (_lang_02_EN_us != value)
+                {
+                    _lang_02_EN_us = value;
+                    OnPropertyChanged("Lang_02_EN_us");
+                }
+            }
+        }
+        private string _lang_02_EN_us;
+
+        [DataMember]
+        public string Lang_03_TR_tr
+        {
+            get { return _lang_03_TR_tr; }
+            set
+            {
+                if (_lang_03_TR_tr != value)
+                {
+                    _lang_03_TR_tr = value;
+                    OnPropertyChanged("Lang_03_TR_tr");
+                }
+            }
+        }
+        private string _lang_03_TR_tr;
+
+        [DataMember]
+        public string Lang_04_FR_fr
+        {
+            get { return _lang_04_FR_fr; }
+            set
+            {
+                if (_lang_04_FR_fr != value)
+                {
+                    _lang_04_FR_fr = value;
+                    OnPropertyChanged("Lang_04_FR_fr");
+                }
+            }
+        }
+        private string _lang_04_FR_fr;
+
+        [DataMember]
+        public string Lang_05_DE_de
+        {
+            get { return _lang_05_DE_de; }
+            set
+            {
+                if (_lang_05_DE_de != value)
+                {
+                    _lang_05_DE_de = value;
+                    OnPropertyChanged("Lang_05_DE_de");
+                }
+            }
+        }
+        private string _lang_05_DE_de;
+
+        [DataMember]
+        public string Lang_06_PT_pt
+        {
+            get { return _lang_06_PT_pt; }
+            set
+            {
+                if (_lang_06_PT_pt != value)
+                {
+                    _lang_06_PT_pt = value;
+                    OnPropertyChanged("Lang_06_PT_pt");
+                }
+            }
+        }
+        private string _lang_06_PT_pt;
+
+        [DataMember]
+        public string Lang_07_Reserved
+        {
+            get { return _lang_07_Reserved; }
+            set
+            {
+                if (_lang_07_Reserved != value)
+                {
+                    _lang_07_Reserved = value;
+                    OnPropertyChanged("Lang_07_Reserved");
+                }
+            }
+        }
+        private string _lang_07_Reserved;
+
+        [DataMember]
+        public string Lang_08_Reserved
+        {
+            get { return _lang_08_Reserved; }
+            set
+            {
+                if (_lang_08_Reserved != value)
+                {
+                    _lang_08_Reserved = value;
+                    OnPropertyChanged("Lang_08_Reserved");
+                }
+            }
+        }
+        private string _lang_08_Reserved;
+
+        #endregion
+
+        #region Navigation Properties
+
+        [DataMember]
+        public DefinitionSetVersion DefinitionSetVersion
+        {
+            get { return _definitionSetVersion; }
+            set
+            {
+                if (!ReferenceEquals(_definitionSetVersion, value))
+                {
+                    var previousValue = _definitionSetVersion;
+                    _definitionSetVersion = value;
+                    FixupDefinitionSetVersion(previousValue);
+                    OnNavigationPropertyChanged("DefinitionSetVersion");
+                }
+            }
+        }
+        private DefinitionSetVersion _definitionSetVersion;
+
+        [DataMember]
+        public TrackableCollection<ConfigurationAtomItem> ConfigurationAtomItems
+        {
+            get
+            {
+                if (_configurationAtomItems == null)
+                {
+                    _configurationAtomItems = new TrackableCollection<ConfigurationAtomItem>();
+                    _configurationAtomItems.CollectionChanged += FixupConfigurationAtomItems;
+                }
+                return _configurationAtomItems;
+            }
+            set
+            {
+                if (!ReferenceEquals(_configurationAtomItems, value))
+                {
+                    if (ChangeTracker.ChangeTrackingEnabled)
+                    {
+                        throw new InvalidOperationException("Cannot set the FixupChangeTrackingCollection when ChangeTracking is enabled");
+                    }
+                    if (_configurationAtomItems != null)
+                    {
+                        _configurationAtomItems.CollectionChanged -= FixupConfigurationAtomItems;
+                    }
+                    _configurationAtomItems = value;
+                    if (_configurationAtomItems != null)
+                    {
+                        _configurationAtomItems.CollectionChanged += FixupConfigurationAtomItems;
+                    }
+                    OnNavigationPropertyChanged("ConfigurationAtomItems");
+                }
+            }
+        }
+        private TrackableCollection<ConfigurationAtomItem> _configurationAtomItems;
+
+        #endregion
+
+        #region ChangeTracking
+
+        protected virtual void OnPropertyChanged(String propertyName)
+        {
+            if (ChangeTracker.State != ObjectState.Added && ChangeTracker.State != ObjectState.Deleted)
+            {
+                ChangeTracker.State = ObjectState.Modified;
+            }
+            if (_propertyChanged != null)
+            {
+                _propertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        protected virtual void OnNavigationPropertyChanged(String propertyName)
+        {
+            if (_propertyChanged != null)
+            {
+                _propertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        event PropertyChangedEventHandler INotifyPropertyChanged.PropertyChanged
+        {
+            add { _propertyChanged += value; }
+            remove { _propertyChanged -= value; }
+        }
+        private event PropertyChangedEventHandler _propertyChanged;
+        private ObjectChangeTracker _changeTracker;
+
+        [DataMember]
+        public ObjectChangeTracker ChangeTracker
+        {
+            get
+            {
+                if (_changeTracker == null)
+                {
+                    _changeTracker = new ObjectChangeTracker();
+                    _changeTracker.ObjectStateChanging += HandleObjectStateChanging;
+                }
+                return _changeTracker;
+            }
+            set
+            {
+                if (_changeTracker != null)
+                {
+                    _changeTracker.ObjectStateChanging -= HandleObjectStateChanging;
+                }
+                _changeTracker = value;
+                if (_changeTracker != null)
+                {
+                    _changeTracker.ObjectStateChanging += HandleObjectStateChanging;
+                }
+            }
+        }
+
+        private void HandleObjectStateChanging(object sender, ObjectStateChangingEventArgs e)
+        {
+            if (e.NewState == ObjectState.Deleted)
+            {
+                ClearNavigationProperties();
+            }
+        }
+
+        protected bool IsDeserializing { get; private set; }
+
+        [OnDeserializing]
+        public void OnDeserializingMethod(StreamingContext context)
+        {
+            IsDeserializing = true;
+        }
+
+        [OnDeserialized]
+        public void OnDeserializedMethod(StreamingContext context)
+        {
+            IsDeserializing = false;
+            ChangeTracker.ChangeTrackingEnabled = true;
+        }
+
+        protected virtual void ClearNavigationProperties()
+        {
+            DefinitionSetVersion = null;
+            FixupDefinitionSetVersionKeys();
+            ConfigurationAtomItems.Clear();
+        }
+
+        #endregion
+
+        #region Association Fixup
+
+        private void FixupDefinitionSetVersion(DefinitionSetVersion previousValue)
+        {
+            if (IsDeserializing)
+            {
+                return;
+            }
+
+            if (previousValue != null && previousValue.ConfigurationAtoms.Contains(this))
+            {
+                previousValue.ConfigurationAtoms.Remove(this);
+            }
+
+            if (DefinitionSetVersion != null)
+            {
+                if (!DefinitionSetVersion.ConfigurationAtoms.Contains(this))
+                {
+                    DefinitionSetVersion.ConfigurationAtoms.Add(this);
+                }
+            }
+
+            if (ChangeTracker.ChangeTrackingEnabled)
+            {
+                if (ChangeTracker.OriginalValues.ContainsKey("DefinitionSetVersion")
+                    && (ChangeTracker.OriginalValues["DefinitionSetVersion"] == DefinitionSetVersion))
+                {
+                    ChangeTracker.OriginalValues.Remove("DefinitionSetVersion");
+                }
+                else
+                {
+                    ChangeTracker.RecordOriginalValue("DefinitionSetVersion", previousValue);
+                }
+                if (DefinitionSetVersion != null && !DefinitionSetVersion.ChangeTracker.ChangeTrackingEnabled)
+                {
+                    DefinitionSetVersion.StartTracking();
+                }
+                FixupDefinitionSetVersionKeys();
+            }
+        }
+
+        private void FixupDefinitionSetVersionKeys()
+        {
+            const string IdKeyName = "DefinitionSetVersion.Id";
+
+            if (ChangeTracker.ExtendedProperties.ContainsKey(IdKeyName))
+            {
+                if (DefinitionSetVersion == null
+                    || !Equals(ChangeTracker.ExtendedProperties[IdKeyName], DefinitionSetVersion.Id))
+                {
+                    ChangeTracker.RecordOriginalValue(IdKeyName, ChangeTracker.ExtendedProperties[IdKeyName]);
+                }
+                ChangeTracker.ExtendedProperties.Remove(IdKeyName);
+            }
+        }
+
+        private void FixupConfigurationAtomItems(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (IsDeserializing)
+            {
+                return;
+            }
+
+            if (e.NewItems != null)
+            {
+                foreach (ConfigurationAtomItem item in e.NewItems)
+                {
+                    item.ConfigurationAtom = this;
+                    if (ChangeTracker.ChangeTrackingEnabled)
+                    {
+                        if (!item.ChangeTracker.ChangeTrackingEnabled)
+                        {
+                            item.StartTracking();
+                        }
+                        ChangeTracker.RecordAdditionToCollectionProperties("ConfigurationAtomItems", item);
+                    }
+                }
+            }
+
+            if (e.OldItems != null)
+            {
+                foreach (ConfigurationAtomItem item in e.OldItems)
+                {
+                    if (ReferenceEquals(item.ConfigurationAtom, this))
+                    {
+                        item.ConfigurationAtom = null;
+                    }
+                    if (ChangeTracker.ChangeTrackingEnabled)
+                    {
+                        ChangeTracker.RecordRemovalFromCollectionProperties("ConfigurationAtomItems", item);
+                    }
+                }
+            }
+        }
+
+        #endregion
+
+        public string ConfigurationAtomTranslated(string culture)
+        {
+            string translatedLang;
+            switch (culture)
+            {
+                case "es-ES":
+                    translatedLang = Lang_01_ES_es;
+                    break;
+                case "en-US":
+                    translatedLang = Lang_02_EN_us;
+                    break;
+                case "tr-TR":
+                    translatedLang = Lang_03_TR_tr;
+                    break;
+                default:
+                    translatedLang = string.Empty;
+                    break;
+            }
+            return string.IsNullOrEmpty(translatedLang) ? Name : translatedLang;
+        }
+    }
+}

@@ -1,0 +1,696 @@
+namespace Dalnonia.SICom.Domain.Equipment.Entities
+{
+    using System;
+    using System.ComponentModel;
+    using System.Linq;
+    using System.Runtime.Serialization;
+    using System.Collections.Specialized;
+    using Dalnonia.SICom.Domain.Core.Entities;
+
+    /// <summary>
+    /// One item of a configuration (an output, a led, a demand...).
+    /// </summary>
+    [DataContract(IsReference = true)]
+    [KnownType(typeof(ConfigurationItemVisibility))]
+    [KnownType(typeof(Configuration))]
+    [KnownType(typeof(ConfigurationItemOutput))]
+    [KnownType(typeof(Translation))]
+    public class ConfigurationItem : IObjectWithChangeTracker, INotifyPropertyChanged
+    {
+        #region Primitive Properties
+
+        [DataMember]
+        public int Id
+        {
+            get { return _id; }
+            set
+            {
+                if (_id != value)
+                {
+                    if (ChangeTracker.ChangeTrackingEnabled && ChangeTracker.State != ObjectState.Added)
+                    {
+                        throw new InvalidOperationException("The property 'Id' is part of the object's key and cannot be changed. Changes to key properties can only be made when the object is not being tracked or is in the Added state.");
+                    }
+                    _id = value;
+                    OnPropertyChanged("Id");
+                }
+            }
+        }
+        private int _id;
+
+        [DataMember]
+        public string Name
+        {
+            get { return _name; }
+            set
+            {
+                if (_name != value)
+                {
+                    _name = value;
+                    OnPropertyChanged("Name");
+                }
+            }
+        }
+        private string _name;
+
+        [DataMember]
+        public string Description
+        {
+            get { return _description; }
+            set
+            {
+                if (_description != value)
+                {
+                    _description = value;
+                    OnPropertyChanged("Description");
+                }
+            }
+        }
+        private string _description;
+
+        [DataMember]
+        public int Position
+        {
+            get { return _position; }
+            set
+            {
+                if (_position != value)
+                {
+                    _position = value;
+                    OnPropertyChanged("Position");
+                }
+            }
+        }
+        private int _position;
+
+        [DataMember]
+        public int ItemType
+        {
+            get { return _itemType; }
+            set
+            {
+                if (_itemType != value)
+                {
+                    _itemType = value;
+                    OnPropertyChanged("ItemType");
+                }
+            }
+        }
+        private int _itemType;
+
+        [DataMember]
+        public bool Visibility
+        {
+            get { return _visibility; }
+            set
+            {
+                if (_visibility != value)
+                {
+                    _visibility = value;
+                    OnPropertyChanged("Visibility");
+                }
+            }
+        }
+        private bool _visibility;
+
+        [DataMember]
+        public Nullable<bool> DisableSecondGate
+        {
+            get { return _disableSecondGate; }
+            set
+            {
+                if (_disableSecondGate != value)
+                {
+                    _disableSecondGate = value;
+                    OnPropertyChanged("DisableSecondGate");
+                }
+            }
+        }
+        private Nullable<bool> _disableSecondGate;
+
+        [DataMember]
+        public Nullable<System.Guid> Guid
+        {
+            get { return _guid; }
+            set
+            {
+                if (_guid != value)
+                {
+                    _guid = value;
+                    OnPropertyChanged("Guid");
+                }
+            }
+        }
+        private Nullable<System.Guid> _guid;
+
+        [DataMember]
+        public Nullable<System.Guid> GuidMaster
+        {
+            get { return _guidMaster; }
+            set
+            {
+                if (_guidMaster != value)
+                {
+                    _guidMaster = value;
+                    OnPropertyChanged("GuidMaster");
+                }
+            }
+        }
+        private Nullable<System.Guid> _guidMaster;
+
+        [DataMember]
+        public string Lang_01_Es_es
+        {
+            get { return _lang_01_Es_es; }
+            set
+            {
+                if (_lang_01_Es_es != value)
+                {
+                    _lang_01_Es_es = value;
+                    OnPropertyChanged("Lang_01_Es_es");
+                }
+            }
+        }
+        private string _lang_01_Es_es;
+
+        [DataMember]
+        public string Lang_02_EN_us
+        {
+            get { return _lang_02_EN_us; }
+            set
+            {
+                if (_lang_02_EN_us != value)
+                {
+                    _lang_02_EN_us = value;
+                    OnPropertyChanged("Lang_02_EN_us");
+                }
+            }
+        }
+        private string _lang_02_EN_us;
+
+        [DataMember]
+        public string Lang_03_TR_tr
+        {
+            get { return _lang_03_TR_tr; }
+            set
+            {
+                if (_lang_03_TR_tr != value)
+                {
+                    _lang_03_TR_tr = value;
+                    OnPropertyChanged("Lang_03_TR_tr");
+                }
+            }
+        }
+        private string _lang_03_TR_tr;
+
+        [DataMember]
+        public string Lang_04_FR_fr
+        {
+            get { return _lang_04_FR_fr; }
+            set
+            {
+                if (_lang_04_FR_fr != value)
+                {
+                    _lang_04_FR_fr = value;
+                    OnPropertyChanged("Lang_04_FR_fr");
+                }
+            }
+        }
+        private string _lang_04_FR_fr;
+
+        [DataMember]
+        public string Lang_05_DE_de
+        {
+            get { return _lang_05_DE_de; }
+            set
+            {
+                if (_lang_05_DE_de != value)
+                {
+                    _lang_05_DE_de = value;
+                    OnPropertyChanged("Lang_05_DE_de");
+                }
+            }
+        }
+        private string _lang_05_DE_de;
+
+        [DataMember]
+        public string Lang_06_PT_pt
+        {
+            get { return _lang_06_PT_pt; }
+            set
+            {
+                if (_lang_06_PT_pt != value)
+                {
+                    _lang_06_PT_pt = value;
+                    OnPropertyChanged("Lang_06_PT_pt");
+                }
+            }
+        }
+        private string _lang_06_PT_pt;
+
+        [DataMember]
+        public string Lang_07_Reserved
+        {
+            get { return _lang_07_Reserved; }
+            set
+            {
+                if (_lang_07_Reserved != value)
+                {
+                    _lang_07_Reserved = value;
+                    OnPropertyChanged("Lang_07_Reserved");
+                }
+            }
+        }
+        private string _lang_07_Reserved;
+
+        [DataMember]
+        public string Lang_08_Reserved
+        {
+            get { return _lang_08_Reserved; }
+            set
+            {
+                if (_lang_08_Reserved != value)
+                {
+                    _lang_08_Reserved = value;
+                    OnPropertyChanged("Lang_08_Reserved");
+                }
+            }
+        }
+        private string _lang_08_Reserved;
+
+        #endregion
+
+        #region Navigation Properties
+
+        [DataMember]
+        public TrackableCollection<ConfigurationItemVisibility> ConfigurationItemVisibilities
+        {
+            get
+            {
+                if (_configurationItemVisibilities == null)
+                {
+                    _configurationItemVisibilities = new TrackableCollection<ConfigurationItemVisibility>();
+                    _configurationItemVisibilities.CollectionChanged += FixupConfigurationItemVisibilities;
+                }
+                return _configurationItemVisibilities;
+            }
+            set
+            {
+                if (!ReferenceEquals(_configurationItemVisibilities, value))
+                {
+                    if (ChangeTracker.ChangeTrackingEnabled)
+                    {
+                        throw new InvalidOperationException("Cannot set the FixupChangeTrackingCollection when ChangeTracking is enabled");
+                    }
+                    if (_configurationItemVisibilities != null)
+                    {
+                        _configurationItemVisibilities.CollectionChanged -= FixupConfigurationItemVisibilities;
+                    }
+                    _configurationItemVisibilities = value;
+                    if (_configurationItemVisibilities != null)
+                    {
+                        _configurationItemVisibilities.CollectionChanged += FixupConfigurationItemVisibilities;
+                    }
+                    OnNavigationPropertyChanged("ConfigurationItemVisibilities");
+                }
+            }
+        }
+        private TrackableCollection<ConfigurationItemVisibility> _configurationItemVisibilities;
+
+        [DataMember]
+        public Configuration Configuration
+        {
+            get { return _configuration; }
+            set
+            {
+                if (!ReferenceEquals(_configuration, value))
+                {
+                    var previousValue = _configuration;
+                    _configuration = value;
+                    FixupConfiguration(previousValue);
+                    OnNavigationPropertyChanged("Configuration");
+                }
+            }
+        }
+        private Configuration _configuration;
+
+        [DataMember]
+        public ConfigurationItemOutput ConfigurationItemOutput
+        {
+            get { return _configurationItemOutput; }
+            set
+            {
+                if (!ReferenceEquals(_configurationItemOutput, value))
+                {
+                    var previousValue = _configurationItemOutput;
+                    _configurationItemOutput = value;
+                    FixupConfigurationItemOutput(previousValue);
+                    OnNavigationPropertyChanged("ConfigurationItemOutput");
+                }
+            }
+        }
+        private ConfigurationItemOutput _configurationItemOutput;
+
+        [DataMember]
+        public TrackableCollection<Translation> Translations
+        {
+            get
+            {
+                if (_translations == null)
+                {
+                    _translations = new TrackableCollection<Translation>();
+                    _translations.CollectionChanged += FixupTranslations;
+                }
+                return _translations;
+            }
+            set
+            {
+                if (!ReferenceEquals(_translations, value))
+                {
+                    if (ChangeTracker.ChangeTrackingEnabled)
+                    {
+                        throw new InvalidOperationException("Cannot set the FixupChangeTrackingCollection when ChangeTracking is enabled");
+                    }
+                    if (_translations != null)
+                    {
+                        _translations.CollectionChanged -= FixupTranslations;
+                    }
+                    _translations = value;
+                    if (_translations != null)
+                    {
+                        _translations.CollectionChanged += FixupTranslations;
+                    }
+                    OnNavigationPropertyChanged("Translations");
+                }
+            }
+        }
+        private TrackableCollection<Translation> _translations;
+
+        #endregion
+
+        #region ChangeTracking
+
+        protected virtual void OnPropertyChanged(String propertyName)
+        {
+            if (ChangeTracker.State != ObjectState.Added && ChangeTracker.State != ObjectState.Deleted)
+            {
+                ChangeTracker.State = ObjectState.Modified;
+            }
+            if (_propertyChanged != null)
+            {
+                _propertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        protected virtual void OnNavigationPropertyChanged(String propertyName)
+        {
+            if (_propertyChanged != null)
+            {
+                _propertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        event PropertyChangedEventHandler INotifyPropertyChanged.PropertyChanged
+        {
+            add { _propertyChanged += value; }
+            remove { _propertyChanged -= value; }
+        }
+        private event PropertyChangedEventHandler _propertyChanged;
+        private ObjectChangeTracker _changeTracker;
+
+        [DataMember]
+        public ObjectChangeTracker ChangeTracker
+        {
+            get
+            {
+                if (_changeTracker == null)
+                {
+                    _changeTracker = new ObjectChangeTracker();
+                    _changeTracker.ObjectStateChanging += HandleObjectStateChanging;
+                }
+                return _changeTracker;
+            }
+            set
+            {
+                if (_changeTracker != null)
+                {
+                    _changeTracker.ObjectStateChanging -= HandleObjectStateChanging;
+                }
+                _changeTracker = value;
+                if (_changeTracker != null)
+                {
+                    _changeTracker.ObjectStateChanging += HandleObjectStateChanging;
+                }
+            }
+        }
+
+        private void HandleObjectStateChanging(object sender, ObjectStateChangingEventArgs e)
+        {
+            if (e.NewState == ObjectState.Deleted)
+            {
+                ClearNavigationProperties();
+            }
+        }
+
+        protected bool IsDeserializing { get; private set; }
+
+        [OnDeserializing]
+        public void OnDeserializingMethod(StreamingContext context)
+        {
+            IsDeserializing = true;
+        }
+
+        [OnDeserialized]
+        public void OnDeserializedMethod(StreamingContext context)
+        {
+            IsDeserializing = false;
+            ChangeTracker.ChangeTrackingEnabled = true;
+        }
+
+        protected virtual void ClearNavigationProperties()
+        {
+            ConfigurationItemVisibilities.Clear();
+            Configuration = null;
+            FixupConfigurationKeys();
+            ConfigurationItemOutput = null;
+            FixupConfigurationItemOutputKeys();
+            Translations.Clear();
+        }
+
+        #endregion
+
+        #region Association Fixup
+
+        private void FixupConfigurationItemVisibilities(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (IsDeserializing)
+            {
+                return;
+            }
+
+            if (e.NewItems != null)
+            {
+                foreach (ConfigurationItemVisibility item in e.NewItems)
+                {
+                    item.ConfigurationItem = this;
+                    if (ChangeTracker.ChangeTrackingEnabled)
+                    {
+                        if (!item.ChangeTracker.ChangeTrackingEnabled)
+                        {
+                            item.StartTracking();
+                        }
+                        ChangeTracker.RecordAdditionToCollectionProperties("ConfigurationItemVisibilities", item);
+                    }
+                }
+            }
+
+            if (e.OldItems != null)
+            {
+                foreach (ConfigurationItemVisibility item in e.OldItems)
+                {
+                    if (ReferenceEquals(item.ConfigurationItem, this))
+                    {
+                        item.ConfigurationItem = null;
+                    }
+                    if (ChangeTracker.ChangeTrackingEnabled)
+                    {
+                        ChangeTracker.RecordRemovalFromCollectionProperties("ConfigurationItemVisibilities", item);
+                    }
+                }
+            }
+        }
+
+        private void FixupConfiguration(Configuration previousValue)
+        {
+            if (IsDeserializing)
+            {
+                return;
+            }
+
+            if (previousValue != null && previousValue.ConfigurationItems.Contains(this))
+            {
+                previousValue.ConfigurationItems.Remove(this);
+            }
+
+            if (Configuration != null)
+            {
+                if (!Configuration.ConfigurationItems.Contains(this))
+                {
+                    Configuration.ConfigurationItems.Add(this);
+                }
+            }
+
+            if (ChangeTracker.ChangeTrackingEnabled)
+            {
+                if (ChangeTracker.OriginalValues.ContainsKey("Configuration")
+                    && (ChangeTracker.OriginalValues["Configuration"] == Configuration))
+                {
+                    ChangeTracker.OriginalValues.Remove("Configuration");
+                }
+                else
+                {
+                    ChangeTracker.RecordOriginalValue("Configuration", previousValue);
+                }
+                if (Configuration != null && !Configuration.ChangeTracker.ChangeTrackingEnabled)
+                {
+                    Configuration.StartTracking();
+                }
+                FixupConfigurationKeys();
+            }
+        }
+
+        private void FixupConfigurationKeys()
+        {
+            const string IdKeyName = "Configuration.Id";
+
+            if (ChangeTracker.ExtendedProperties.ContainsKey(IdKeyName))
+            {
+                if (Configuration == null
+                    || !Equals(ChangeTracker.ExtendedProperties[IdKeyName], Configuration.Id))
+                {
+                    ChangeTracker.RecordOriginalValue(IdKeyName, ChangeTracker.ExtendedProperties[IdKeyName]);
+                }
+                ChangeTracker.ExtendedProperties.Remove(IdKeyName);
+            }
+        }
+
+        private void FixupConfigurationItemOutput(ConfigurationItemOutput previousValue)
+        {
+            if (IsDeserializing)
+            {
+                return;
+            }
+
+            if (previousValue != null && ReferenceEquals(previousValue.ConfigurationItem, this))
+            {
+                previousValue.ConfigurationItem = null;
+            }
+
+            if (ConfigurationItemOutput != null)
+            {
+                ConfigurationItemOutput.ConfigurationItem = this;
+            }
+
+            if (ChangeTracker.ChangeTrackingEnabled)
+            {
+                if (ChangeTracker.OriginalValues.ContainsKey("ConfigurationItemOutput")
+                    && (ChangeTracker.OriginalValues["ConfigurationItemOutput"] == ConfigurationItemOutput))
+                {
+                    ChangeTracker.OriginalValues.Remove("ConfigurationItemOutput");
+                }
+                else
+                {
+                    ChangeTracker.RecordOriginalValue("ConfigurationItemOutput", previousValue);
+                }
+                if (ConfigurationItemOutput != null && !ConfigurationItemOutput.ChangeTracker.ChangeTrackingEnabled)
+                {
+                    ConfigurationItemOutput.StartTracking();
+                }
+                FixupConfigurationItemOutputKeys();
+            }
+        }
+
+        private void FixupConfigurationItemOutputKeys()
+        {
+            const string IdKeyName = "ConfigurationItemOutput.Id";
+
+            if (ChangeTracker.ExtendedProperties.ContainsKey(IdKeyName))
+            {
+                if (ConfigurationItemOutput == null
+                    || !Equals(ChangeTracker.ExtendedProperties[IdKeyName], ConfigurationItemOutput.Id))
+                {
+                    ChangeTracker.RecordOriginalValue(IdKeyName, ChangeTracker.ExtendedProperties[IdKeyName]);
+                }
+                ChangeTracker.ExtendedProperties.Remove(IdKeyName);
+            }
+        }
+
+        private void FixupTranslations(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (IsDeserializing)
+            {
+                return;
+            }
+
+            if (e.NewItems != null)
+            {
+                foreach (Translation item in e.NewItems)
+                {
+                    if (!item.ConfigurationItems.Contains(this))
+                    {
+                        item.ConfigurationItems.Add(this);
+                    }
+                    if (ChangeTracker.ChangeTrackingEnabled)
+                    {
+                        if (!item.ChangeTracker.ChangeTrackingEnabled)
+                        {
+                            item.StartTracking();
+                        }
+                        ChangeTracker.RecordAdditionToCollectionProperties("Translations", item);
+                    }
+                }
+            }
+
+            if (e.OldItems != null)
+            {
+                foreach (Translation item in e.OldItems)
+                {
+                    if (item.ConfigurationItems.Contains(this))
+                    {
+                        item.ConfigurationItems.Remove(this);
+                    }
+                    if (ChangeTracker.ChangeTrackingEnabled)
+                    {
+                        ChangeTracker.RecordRemovalFromCollectionProperties("Translations", item);
+                    }
+                }
+            }
+        }
+
+        #endregion
+
+        // field no mapped in the database
+        public string NameTranlated
+        {
+            get
+            {
+                if (this.Translations.Count == 0)
+                {
+                    return Name;
+                }
+
+                Translation translation = this.Translations
+                    .Where(x => x.Language.Culture == System.Threading.Thread.CurrentThread.CurrentCulture.Name)
+                    .FirstOrDefault();
+                string translated = translation != null ? translation.Translated : null;
+
+                if (string.IsNullOrEmpty(translated))
+                {
+                    return this.Name;
+                }
+
+                return translated;
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Dalnonia.SICom.Presentation.Helpers
+{
+    /// <summary>
+    /// Which configuration ribbon options a configuration workspace enables.
+    /// </summary>
+    public enum ConfigurationsAtomViewModelStatusEnum
+    {
+        EnabledConfigurationsOptions,
+        DisabledConfigurationsOptions,
+        EnabledPartialConfigurationsOptions,
+        DisabledPartialConfigurationsOptions
+    }
+}

@@ -1,0 +1,385 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Input;
+using Dalnonia.SICom.App.Engine;
+using Dalnonia.SICom.App.Engine.Dto;
+using Dalnonia.SICom.Presentation.Core;
+using Dalnonia.SICom.Presentation.Helpers;
+using Dalnonia.SICom.Presentation.Model;
+using Dalnonia.SICom.Presentation.Properties;
+using Dalnonia.SICom.Presentation.ViewModelNode;
+
+namespace Dalnonia.SICom.Presentation.ViewModel
+{
+    /// <summary>
+    /// Curve help workspace for curve type C: the curve settings of the connected equipment are
+    /// read per table when their node is selected, drawn by CurveHelpSettingCViewModel; the ribbon
+    /// offers no send or refresh for this type. The engine may tag curve packages with the A
+    /// group, so replies of both curve groups are taken.
+    /// </summary>
+    public class CurveHelpBusinessCViewModel : WorkspaceViewModel
+    {
+        #region Global Variables
+
+        private RibbonStatus _RibbonStatus;
+        private string _NameArea;
+        private EquipmentData _EquipmentData;
+        private SIComEngine _SiComEngine;
+        private CommandRequests _Requests;
+
+        private Cursor _UICursor;
+        private bool _IsSpin = true;
+        private object _Parent;
+
+        private ObservableCollection<INode> _Nodes;
+        private ObservableCollection<CurveHelpTableCViewModel> _Tables;
+        private CurveHelpTableCViewModel _SelectedTable;
+        private int _AmountErrors;
+
+        #endregion Global Variables
+
+        #region Constructors
+
+        public CurveHelpBusinessCViewModel(RibbonStatus ribbon, EquipmentData equipmentData, SIComEngine engine, CommandRequests requests, object parent)
+        {
+            if (ribbon == null)
+                throw new ArgumentNullException("ribbon");
+            if (equipmentData == null)
+                throw new ArgumentNullException("equipmentData");
+            if (engine == null)
+                throw new ArgumentNullException("engine");
+            if (requests == null)
+                throw new ArgumentNullException("requests");
+
+            NameArea = Resources.WorkspaceCurveHelp;
+            _RibbonStatus = ribbon;
+            _EquipmentData = equipmentData;
+            _Requests = requests;
+            _Parent = parent;
+            InitData();
+
+            _SiComEngine = engine;
+            _SiComEngine.ProgressChanged += SiComEngine_ProgressChanged;
+        }
+
+        #endregion Constructors
+
+        #region EventHandler
+
+        public event EventHandler<WorkspaceEventArgs> SelectedWorkspace;
+
+        public event EventHandler<RibbonStatusEventArgs> ChangedRibbonStatus;
+
+        public Cursor UICursor
+        {
+            get { return _UICursor; }
+            set
+            {
+                if (value != _UICursor)
+                {
+                    _UICursor = value;
+                    RaisePropertyChanged("UICursor");
+                }
+            }
+        }
+
+        public RibbonStatus StatusRibbon
+        {
+            get { return _RibbonStatus; }
+            set
+            {
+                _RibbonStatus = value;
+                RaisePropertyChanged("StatusRibbon");
+            }
+        }
+
+        /// <summary>
+        /// Reading SelectedTab raises SelectedWorkspace every time, so a binding that reads it
+        /// announces this workspace and its ribbon state.
+        /// </summary>
+        public WorkspaceViewModel SelectedTab
+        {
+            get
+            {
+                var handler = SelectedWorkspace;
+                if (handler != null)
+                {
+                    handler(this, new WorkspaceEventArgs(this, _RibbonStatus));
+                }
+
+                return this;
+            }
+            set
+            {
+                RaisePropertyChanged("SelectedTab");
+            }
+        }
+
+        public string NameArea
+        {
+            get { return _NameArea; }
+            set
+            {
+                // The stored name is always wrapped in the title start and end resources.
+                _NameArea = Resources.TitleStartEntity + value + Resources.TitleEndEntity;
+                RaisePropertyChanged("NameArea");
+            }
+        }
+
+        public string WorkspaceImage
+        {
+            get { return "/SICom;component/Images/16x16/Setting.png"; }
+        }
+
+        public string ToolTipImage
+        {
+            get { return Resources.ImageToolTipCurveHelp; }
+        }
+
+        public bool IsSpin
+        {
+            get { return _IsSpin; }
+            set
+            {
+                _IsSpin = value;
+                RaisePropertyChanged("IsSpin");
+            }
+        }
+
+        public ObservableCollection<INode> Nodes
+        {
+            get { return _Nodes; }
+            set
+            {
+                _Nodes = value;
+                RaisePropertyChanged("Nodes");
+            }
+        }
+
+        public ObservableCollection<CurveHelpTableCViewModel> Tables
+        {
+            get { return _Tables; }
+            set
+            {
+                _Tables = value;
+                RaisePropertyChanged("Tables");
+            }
+        }
+
+        /// <summary>
+        /// The table whose curve is shown; checking a table selects it.
+        /// </summary>
+        public CurveHelpTableCViewModel SelectedTable
+        {
+            get { return _SelectedTable; }
+            set
+            {
+                _SelectedTable = value;
+                RaisePropertyChanged("SelectedTable");
+            }
+        }
+
+        #endregion EventHandler
+
+        #region Public Method
+        public void Free()
+        {
+            // Unsubscribing keeps the engine from holding this view model alive and from calling
+            // UpdateSettings after the fields below are cleared.
+            _SiComEngine.ProgressChanged -= SiComEngine_ProgressChanged;
+            lock (_Requests)
+            {
+                _Requests.Clean(DefinitionGroup.CurveHelpBSetting);
+            }
+            _SiComEngine = null;
+            _Requests = null;
+            _EquipmentData = null;
+        }
+
+        #endregion Public Method
+
+        #region Private Method
+
+        private void InitData()
+        {
+            #region Ribbon
+            CheckRibbonStatus(StatusSelector.DisableCurveHelpOptions);
+            #endregion Ribbon
+
+            _Nodes = new ObservableCollection<INode>();
+            // The node list holds the equipment's curve-help settings.
+            EquipmentNodeViewModel equipmentNode = new EquipmentNodeViewModel(DefinitionGroup.CurveHelpBSetting, _EquipmentData);
+            equipmentNode.SelectedItem += Node_SelectedItem;
+            _Nodes.Add(equipmentNode);
+            equipmentNode.UpdateNode();
+            _Nodes[0].IsExpanded = true;
+            RaisePropertyChanged("Nodes");
+
+            LoadTables();
+            IsSpin = false;
+        }
+
+        private void CheckRibbonStatus(StatusSelector statusSelector)
+        {
+            switch (statusSelector)
+            {
+                case StatusSelector.EnableCurveHelpOptions:
+                    // Send stays disabled while any value is out of range.
+                    _RibbonStatus.CanSendSettings = (_AmountErrors == 0);
+                    _RibbonStatus.CanRefreshSettings = true;
+                    break;
+                case StatusSelector.DisableCurveHelpOptions:
+                    _RibbonStatus.CanSendSettings = false;
+                    _RibbonStatus.CanRefreshSettings = false;
+                    break;
+            }
+            // The curve workspaces have no export or import.
+            _RibbonStatus.CanExportSettings = false;
+            _RibbonStatus.CanImportSettings = false;
+
+            var handler = ChangedRibbonStatus;
+            if (handler != null)
+            {
+                handler(this, new RibbonStatusEventArgs(_RibbonStatus));
+            }
+        }
+
+        /// <summary>
+        /// One table per setting table of the equipment (1 to Tables); the general table 0 holds
+        /// no curve settings.
+        /// </summary>
+        private void LoadTables()
+        {
+            _Tables = new ObservableCollection<CurveHelpTableCViewModel>();
+
+            for (int i = 1; i <= _EquipmentData.Tables; i++)
+            {
+                CurveHelpTableCViewModel tableViewModel = new CurveHelpTableCViewModel(i, _EquipmentData, 1);
+                tableViewModel.UserUpdateSetting += TableViewModel_UserUpdateSetting;
+                tableViewModel.AllLoad += TableViewModel_AllLoad;
+                tableViewModel.SettingInRange += TableViewModel_SettingInRange;
+                tableViewModel.ErrorSettingOutRange += TableViewModel_ErrorSettingOutRange;
+                tableViewModel.TableSelected += TableViewModel_TableSelected;
+                _Tables.Add(tableViewModel);
+            }
+
+            _SelectedTable = _Tables.FirstOrDefault();
+            RaisePropertyChanged("Tables");
+            RaisePropertyChanged("SelectedTable");
+        }
+
+        /// <summary>
+        /// Queues a read of the setting for every table.
+        /// </summary>
+        private void RequestReadSetting(Domain.Equipment.Entities.Setting setting)
+        {
+            lock (_Requests)
+            {
+                foreach (CurveHelpTableCViewModel table in _Tables)
+                {
+                    _Requests.IsEnabled = false;
+                    _Requests.SelectedSetting = setting;
+                    _Requests.IsRead = true;
+                    _Requests.Table = table.Id;
+                    _Requests.Add(DefinitionGroup.CurveHelpBSetting);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Package names are colon separated: three parts mean a whole setting package whose item
+        /// responses are each split into four parts (table, action, setting, item), four parts mean
+        /// a single item.
+        /// </summary>
+        private void UpdateSettings(string name, ObservableCollection<CommandResponse> responses)
+        {
+            var settingNameSplit = name.Split(new[] { ':' });
+            List<CommandResponse> response = responses.Where(x => x.PackageName == name).ToList();
+            if (settingNameSplit.Length == 3)
+            {
+                var table = _Tables.Where(x => x.Id == int.Parse(settingNameSplit[0])).FirstOrDefault();
+                if (table == null) return;
+                for (int i = 0; i < response.Count; i++)
+                {
+                    settingNameSplit = response[i].Name.Split(new[] { ':' });
+                    if (settingNameSplit.Length == 4)
+                    {
+                        table.UpdateSettingModel(settingNameSplit[1], settingNameSplit[2], settingNameSplit[3], response[i], null);
+                    }
+                }
+            }
+            else if (settingNameSplit.Length == 4)
+            {
+                var table = _Tables.Where(x => x.Id == int.Parse(settingNameSplit[0])).FirstOrDefault();
+                if (table == null) return;
+                table.UpdateSettingModel(settingNameSplit[1], settingNameSplit[2], settingNameSplit[3], responses.Where(x => x.Name == name).FirstOrDefault(), null);
+            }
+        }
+
+        #endregion Private Method
+
+        #region Events
+
+        private void SiComEngine_ProgressChanged(ProgressChangedEventArgs e)
+        {
+            var args = ((SIComEngineProgressChangedEventArgs)e);
+
+            switch (args.Group)
+            {
+                case DefinitionGroup.CurveHelpASetting:
+                case DefinitionGroup.CurveHelpBSetting:
+                    // Only the replies of the reporting group are passed on.
+                    UpdateSettings(args.ResponseName, new ObservableCollection<CommandResponse>(args.Responses.Where(x => x.Group == args.Group).OrderBy(x => x.Position).ToList()));
+                    break;
+            }
+        }
+
+        private void Node_SelectedItem(object sender, NodeSelectorEventArgs e)
+        {
+            if (e.NodeTypeSelector == NodeSelector.Setting && e.SelectedSetting != null)
+            {
+                UICursor = Cursors.Wait;
+                foreach (CurveHelpTableCViewModel table in _Tables)
+                {
+                    table.LoadSettingModel(e.SelectedSetting.Name, e.SelectedSetting);
+                }
+                RequestReadSetting(e.SelectedSetting);
+                UICursor = Cursors.Arrow;
+            }
+        }
+
+        private void TableViewModel_TableSelected(object sender, EventArgs e)
+        {
+            SelectedTable = sender as CurveHelpTableCViewModel;
+        }
+
+        private void TableViewModel_UserUpdateSetting(object sender, EventArgs e)
+        {
+            CheckRibbonStatus(StatusSelector.EnableCurveHelpOptions);
+        }
+
+        private void TableViewModel_AllLoad(object sender, EventArgs e)
+        {
+            CheckRibbonStatus(StatusSelector.EnableCurveHelpOptions);
+        }
+
+        private void TableViewModel_SettingInRange(object sender, EventArgs e)
+        {
+            // The error count only goes down on an in-range event, which follows an earlier
+            // out-of-range event for the same value.
+            _AmountErrors--;
+            CheckRibbonStatus(StatusSelector.EnableCurveHelpOptions);
+        }
+
+        private void TableViewModel_ErrorSettingOutRange(object sender, EventArgs e)
+        {
+            _AmountErrors++;
+            CheckRibbonStatus(StatusSelector.EnableCurveHelpOptions);
+        }
+
+        #endregion Events
+    }
+}
