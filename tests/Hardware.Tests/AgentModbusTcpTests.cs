@@ -93,7 +93,9 @@ namespace Hardware.Tests
                 using (var agent = new AgentModbusTCP("127.0.0.1", slave.Port, Culture, 1000, false, null))
                 {
                     agent.WifiTypeDirty = false;
-                    var wifi = (CompletedAgentEventArgs)Exchange(agent, () => agent.SendMessage(General.CommandIdentifyWifiProtocol, 1, null, null));
+                    var first = Exchange(agent, () => agent.SendMessage(General.CommandIdentifyWifiProtocol, 1, null, null));
+                    if (first is ErrorAgentEventArgs) throw new Exception(((ErrorAgentEventArgs)first).Message);
+                    var wifi = (CompletedAgentEventArgs)first;
                     Assert.Equal(0, Convert.ToInt32(wifi.ResponseList[0]));
 
                     var session = (CompletedAgentEventArgs)Exchange(agent, () => agent.SendMessage(General.CommandInitSesion, 1, "1234", null));

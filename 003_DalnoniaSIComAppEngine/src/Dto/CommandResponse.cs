@@ -157,7 +157,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
         /// From here on, several constructors take an explicit error flag and message, so a payload
         /// can be present together with Error set to true.
         /// </summary>
-        internal CommandResponse(DefinitionGroup definition, string packageName, string name, int? position, CommandResponseConfigurationAtomItem dataConfigurationItem, DateTime dateTime, bool error, string messageError)
+        internal CommandResponse(DefinitionGroup definition, string packageName, string name, int? position, CommandResponseConfigurationAtomItem dataConfigurationItem, DateTime dateTime, bool error, string messageError = null)
         {
             this.Group = definition;
             this.Name = name;
@@ -195,7 +195,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             this.MessageError = messageError;
         }
 
-        internal CommandResponse(DefinitionGroup definition, string packageName, string name, int? position, CommandResponseGeneralInfo dataGeneralInfo, DateTime dateTime, bool error, string messageError)
+        internal CommandResponse(DefinitionGroup definition, string packageName, string name, int? position, CommandResponseGeneralInfo dataGeneralInfo, DateTime dateTime, bool error, string messageError = null)
         {
             this.Group = definition;
             this.Name = name;
@@ -207,7 +207,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             this.MessageError = messageError;
         }
 
-        internal CommandResponse(DefinitionGroup definition, string packageName, string name, int? position, CommandResponseIdentifier dataIdentifier, DateTime dateTime, bool error, string messageError)
+        internal CommandResponse(DefinitionGroup definition, string packageName, string name, int? position, CommandResponseIdentifier dataIdentifier, DateTime dateTime, bool error, string messageError = null)
         {
             this.Group = definition;
             this.Name = name;
@@ -219,7 +219,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             this.MessageError = messageError;
         }
 
-        internal CommandResponse(DefinitionGroup definition, string packageName, string name, int? position, CommandResponseSerial dataSerial, DateTime dateTime, bool error, string messageError)
+        internal CommandResponse(DefinitionGroup definition, string packageName, string name, int? position, CommandResponseSerial dataSerial, DateTime dateTime, bool error, string messageError = null)
         {
             this.Group = definition;
             this.Name = name;

@@ -39,7 +39,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 if (created_Ok)
                     Add(new CommandResponse(group, packageName, name, position, dataByte, dateTime, id));
                 else
-                    Add(new CommandResponse(group, packageName, name, position, null, dateTime, id));
+                    Add(new CommandResponse(group, packageName, name, position, (byte?)null, dateTime, id));
             }
             else
             {
@@ -403,8 +403,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 // carries the time of its latest reply.
                 response.TimeLocated = GeneralHeper.LastTimeStamp(dateTime);
                 // The id must belong to an item of some atom configuration in _EquipmentData, or
-                // FirstOrDefault returns null and .Id throws. _EquipmentData is never assigned in
-                // this class.
+                // FirstOrDefault returns null and .Id throws.
                 response.IdConfiguration = _EquipmentData.ConfigurationsAtom.Where(x => x.ConfigurationAtomItems.Where(y => y.Id == id).FirstOrDefault() != null).FirstOrDefault().Id;
                 Add(new CommandResponse(group, packageName, requestName, position, response, dateTime, error));
             }

@@ -1,10 +1,11 @@
 using System.Collections.Generic;
 
-using Domain = Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.App.Engine.Dto;
 
 namespace Dalnonia.SICom.App.Engine.Services
 {
+    using Domain = Dalnonia.SICom.Domain.Equipment.Entities;
+
     /// <summary>
     /// Lookup of production equipment, its versions, and the definition, feature and modbus map
     /// sets tied to them.

@@ -10,14 +10,14 @@ namespace Dalnonia.SICom.Presentation.FileModel
     /// numbers.
     /// </summary>
     [Serializable]
-    public class DemandFileModel
+    public class DemandFileModelF
     {
         #region Constructor
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="DemandFileModel" /> class.
+        /// Initializes a new instance of the <see cref="DemandFileModelF" /> class.
         /// </summary>
-        public DemandFileModel()
+        public DemandFileModelF()
         {
         }
 

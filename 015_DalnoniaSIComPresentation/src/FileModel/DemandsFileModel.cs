@@ -10,14 +10,14 @@ namespace Dalnonia.SICom.Presentation.FileModel
     /// required by XmlSerializer. Demands stays null until it is assigned.
     /// </summary>
     [Serializable]
-    public class DemandsFileModel
+    public class DemandsFileModelF
     {
         #region Constructor
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="DemandsFileModel" /> class.
+        /// Initializes a new instance of the <see cref="DemandsFileModelF" /> class.
         /// </summary>
-        public DemandsFileModel()
+        public DemandsFileModelF()
         {
         }
 
@@ -48,7 +48,7 @@ namespace Dalnonia.SICom.Presentation.FileModel
         /// Gets or sets the demands.
         /// </summary>
         /// <value>The demands.</value>
-        public List<DemandFileModel> Demands { get; set; }
+        public List<DemandFileModelF> Demands { get; set; }
 
         #endregion
     }

@@ -45,6 +45,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         private bool _IsSpin;
         private bool _Fix = true;
         private bool _CanSend;
+        private bool _Sending;
         private string _Message;
         private int _AmountErrors;
 
@@ -234,7 +235,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         private void RefreshHybrids()
         {
             _AmountErrors = 0;
-            foreach (HybridItemBusinessFViewModel item in _HybridItems)
+            foreach (HybridItemBusinessFViewModel item in _HybridItems.Where(x => x.SelectedConfigurationAtomItem != null))
             {
                 item.IsSpin = true;
                 RequestReadHybrid(item);
@@ -243,8 +244,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         }
 
         /// <summary>
-        /// A configuration item is written as a whole; a setting item is written one edited
-        /// sub-item at a time. A final package makes the equipment store the new values.
+        /// Each edited configuration item is written as a whole; a final package makes the
+        /// equipment store the new values.
         /// </summary>
         private void SendHybrids()
         {
@@ -257,7 +258,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (confirm != true) return;
             }
 
-            _HybridItemsSending = _HybridItems.Where(x => x.AmountUserUpdates > 0).ToList();
+            _HybridItemsSending = _HybridItems.Where(x => x.AmountUserUpdates > 0 && x.SelectedConfigurationAtomItem != null).ToList();
             if (_HybridItemsSending.Count == 0) return;
 
             Mouse.OverrideCursor = Cursors.Wait;
@@ -268,23 +269,14 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 foreach (HybridItemBusinessFViewModel item in _HybridItemsSending)
                 {
                     item.LoadProgress();
-                    if (item.SelectedConfigurationAtomItem != null && item.SelectedSetting == null)
-                    {
-                        added &= _Requests.AddPackageWriteHybrid(item.SelectedConfigurationAtomItem, null, item.Data);
-                    }
-                    else
-                    {
-                        foreach (HybridSubItemBusinessFViewModel subItem in item.HybridSubItems.Where(x => x.UserUpdate))
-                        {
-                            added &= _Requests.AddPackageWriteHybrid(item.SelectedConfigurationAtomItem, subItem.SelectedSettingItem, subItem.Data);
-                        }
-                    }
+                    added &= _Requests.AddPackageWriteHybrid(item.SelectedConfigurationAtomItem, null, item.Data);
                 }
                 added &= _Requests.AddPackageSendHybrids();
             }
             Mouse.OverrideCursor = Cursors.Arrow;
 
             CanSend = false;
+            _Sending = added;
             if (!added)
             {
                 foreach (HybridItemBusinessFViewModel item in _HybridItemsSending)
@@ -301,13 +293,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         }
 
         /// <summary>
-        /// A configuration item reply carries the item id; a setting reply carries the id of its
-        /// setting item, which is one of the item's sub-items.
+        /// A reply carries the id of its configuration item.
         /// </summary>
         private HybridItemBusinessFViewModel FindHybridItem(CommandResponse response)
         {
-            return _HybridItems.Where(x => (x.SelectedSetting == null && x.Id == response.Id)
-                                        || (x.SelectedSetting != null && x.HybridSubItems.Any(s => s.Id == response.Id))).FirstOrDefault();
+            return _HybridItems.Where(x => x.SelectedConfigurationAtomItem != null && x.Id == response.Id).FirstOrDefault();
         }
 
         private void LoadReadHybrids(string packageName, ObservableCollection<CommandResponse> responses)
@@ -340,9 +330,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
             }
 
-            // The store reply ends the send.
-            if (_HybridItemsSending.Count == 0 || responses.Any(x => x.PackageName == packageName && x.Name == General.CommandConfigurationSave))
+            // The send ends once every written item has replied.
+            if (_Sending && _HybridItemsSending.Count == 0)
             {
+                _Sending = false;
                 bool withoutError = _HybridItems.All(x => x.WhithoutError);
                 _HybridItemsSending.Clear();
                 CheckSendStatus();
@@ -382,11 +373,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             Setting setting = e.Filter as Setting;
             if (configurationAtomItem == null && setting == null) return;
 
-            int id = (configurationAtomItem != null && setting == null) ? configurationAtomItem.Id : setting.Id;
+            // The engine reads and writes hybrids by configuration item, so that one is preferred;
+            // an item without one (address 0) only shows the defaults of its setting.
+            int id = (configurationAtomItem != null) ? configurationAtomItem.Id : setting.Id;
             HybridItemBusinessFViewModel item = _HybridItems.Where(x => x.Id == id).FirstOrDefault();
             if (item == null)
             {
-                item = new HybridItemBusinessFViewModel((setting == null) ? configurationAtomItem : null, setting, _EquipmentData, false);
+                item = new HybridItemBusinessFViewModel(configurationAtomItem, (configurationAtomItem == null) ? setting : null, _EquipmentData, false);
                 item.HybridItemUserUpdated += HybridItem_UserUpdated;
                 item.HybridItemOutRange += HybridItem_OutRange;
                 item.HybridItemInRange += HybridItem_InRange;
@@ -401,7 +394,14 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 item.IsSpin = true;
             }
 
-            RequestReadHybrid(item);
+            if (item.SelectedConfigurationAtomItem != null)
+            {
+                RequestReadHybrid(item);
+            }
+            else
+            {
+                item.LoadDefaultHybrid();
+            }
         }
 
         private void HybridItem_UserUpdated(object sender, EventArgs e)

@@ -468,7 +468,7 @@ namespace Dalnonia.SICom.Presentation.Worker
             // Same as the overload above. The culture string is forwarded unchanged.
             string guid = Guid.NewGuid().ToString();
             // This delegate takes four arguments, which selects the overload with culture.
-            LoadEquipmentDataBusinessDelegate workerDelegate = new LoadEquipmentDataBusinessDelegate(this.LoadEquipmentData);
+            LoadEquipmentDataBusinessFDelegate workerDelegate = new LoadEquipmentDataBusinessFDelegate(this.LoadEquipmentData);
             workerDelegate.BeginInvoke(productionEquipmentVersionId, equipmentName, model, culture, new AsyncCallback(this.LoadEquipmentDataDelegateCompleted), guid);
             return guid;
         }
