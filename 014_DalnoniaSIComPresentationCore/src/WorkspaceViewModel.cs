@@ -13,6 +13,26 @@ namespace Dalnonia.SICom.Presentation.Core
 
         #endregion
 
+        #region Constructors
+
+        protected WorkspaceViewModel()
+        {
+        }
+
+        /// <summary>
+        /// displayName, image and toolTip describe the workspace's tab; closeCommand, when given,
+        /// replaces the default CloseCommand.
+        /// </summary>
+        protected WorkspaceViewModel(string displayName, string image, string toolTip, RelayCommand closeCommand)
+        {
+            this.DisplayName = displayName;
+            this.Image = image;
+            this.ToolTip = toolTip;
+            this._CloseCommand = closeCommand;
+        }
+
+        #endregion
+
         #region Events
 
         /// <summary>
@@ -23,6 +43,12 @@ namespace Dalnonia.SICom.Presentation.Core
         #endregion
 
         #region Properties
+
+        public string DisplayName { get; private set; }
+
+        public string Image { get; private set; }
+
+        public string ToolTip { get; private set; }
 
         /// <summary>
         /// Asks the main window to close this workspace.

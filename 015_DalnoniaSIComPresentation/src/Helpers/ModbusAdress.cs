@@ -10,6 +10,6 @@ namespace Dalnonia.SICom.Presentation.Helpers
             this.Name = address.ToString();
         }
 
-        public string Name { get; private set; }
+        public string Name { get; set; }
     }
 }

@@ -60,7 +60,7 @@ namespace Dalnonia.SICom.Presentation.Helpers
         public NodeSelectorEventArgs(NodeSelector nodeTypeSelector, object item, object filter)
             : this(nodeTypeSelector, item)
         {
-            this.Filter = filter;
+            this._Filter = filter;
         }
 
         public NodeSelectorEventArgs(ConfigurationAtom selectedConfigurationAtom, NodeSelector nodeTypeSelector)
@@ -77,6 +77,12 @@ namespace Dalnonia.SICom.Presentation.Helpers
 
         #endregion
 
+        #region Fields
+
+        private readonly object _Filter;
+
+        #endregion
+
         #region Properties
 
         public NodeSelector NodeTypeSelector { get; private set; }
@@ -85,14 +91,20 @@ namespace Dalnonia.SICom.Presentation.Helpers
 
         public bool Invalid { get; private set; }
 
-        public object Filter { get; private set; }
+        /// <summary>
+        /// The id or name that narrows the selection.
+        /// </summary>
+        public string Filter
+        {
+            get { return this._Filter as string; }
+        }
 
         /// <summary>
-        /// The setting of a setting node (its item).
+        /// The setting of a setting node (its item), or the setting an HMI node carries.
         /// </summary>
         public Setting SelectedSetting
         {
-            get { return this.Item as Setting; }
+            get { return (this.Item as Setting) ?? (this._Filter as Setting); }
         }
 
         public ConfigurationAtom SelectedConfigurationAtom { get; private set; }

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows;
 using System;
 using Dalnonia.SICom.App.Engine.Dto;
+using Dalnonia.SICom.Presentation.Properties;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Resources;
 

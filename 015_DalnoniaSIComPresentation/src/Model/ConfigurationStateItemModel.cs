@@ -44,6 +44,14 @@ namespace Dalnonia.SICom.Presentation.Model
 
         public Guid? Guid { get; private set; }
 
+        /// <summary>
+        /// The state item's Guid under the name the configuration file models use.
+        /// </summary>
+        public Guid? StateItemGuid
+        {
+            get { return Guid; }
+        }
+
         public int? Id { get; private set; }
 
         #endregion

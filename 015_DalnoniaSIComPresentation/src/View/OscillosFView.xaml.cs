@@ -162,8 +162,8 @@ namespace Dalnonia.SICom.Presentation.View
                 objCurveAux = this.CurveAnalogDisplay.TimeDoublePlottingSystem.AddCurve(this._OscilloSelected.AnalogChannels[i].Unity,
                         0.2 * this._OscilloSelected.MinScreen + this._OscilloSelected.MinScreen, 0.2 * this._OscilloSelected.MaxScreen + this._OscilloSelected.MaxScreen,
                         ((SolidColorBrush)this._OscilloSelected.AnalogChannels[i].ChannelColor).Color, RedrawTime.Ms500,
-                        Hv.Vertical.AxisMatchingMode.LowerBoundAndSpanDominant, CurveDrawingMode.SimpleLine(), new FloatingCommaValueFormater(),
-                        new InterpolationValueFetchStrategy(), Hv.Vertical.AxisFormat.Double);
+                        TechNewLogic.GraphIT.Hv.Vertical.AxisMatchingMode.LowerBoundAndSpanDominant, CurveDrawingMode.SimpleLine(), new FloatingCommaValueFormater(),
+                        new InterpolationValueFetchStrategy(), TechNewLogic.GraphIT.Hv.Vertical.AxisFormat.Double);
 
                 // Takes the data row whose Index equals the Index of row i. FirstOrDefault
                 // returning null would throw on DataScreen.
@@ -188,8 +188,8 @@ namespace Dalnonia.SICom.Presentation.View
                 // range.
                 objCurveAux = this.CurveDigitalDisplay.TimeDoublePlottingSystem.AddCurve(String.Empty, -0.5, 1.5,
                     ((SolidColorBrush)this._OscilloSelected.DigitalChannelsWithChanges[i].ChannelColor).Color, RedrawTime.Ms500,
-                    Hv.Vertical.AxisMatchingMode.LowerBoundAndSpanDominant, CurveDrawingMode.SimpleLine(), new FloatingCommaValueFormater(), 
-                    new SimpleValueFetchStrategy(), Hv.Vertical.AxisFormat.Double);
+                    TechNewLogic.GraphIT.Hv.Vertical.AxisMatchingMode.LowerBoundAndSpanDominant, CurveDrawingMode.SimpleLine(), new FloatingCommaValueFormater(), 
+                    new SimpleValueFetchStrategy(), TechNewLogic.GraphIT.Hv.Vertical.AxisFormat.Double);
 
                 // Rows are looked up by channel Index. A channel with no row makes FirstOrDefault
                 // null and throws.

@@ -834,9 +834,6 @@ using Dalnonia.SICom.Presentation.Worker;
             {
                 Mouse.OverrideCursor = Cursors.Wait;
                 _FileName = fileName;
-                configurationFileAscii = new ConfigurationAtomFileAscii();
-                fileAscii = configurationFileAscii.OpenFile(fileName);
-                configurationFileAscii.WriteFirstLine(fileAscii);
                 fileExport.Version = _EquipmentData.EquipmentMainVersionDescription;
                 fileExport.VersionId = _EquipmentData.ProductionEquipmentVersionId;
                 fileExport.Model = _EquipmentData.Model;

@@ -6,6 +6,7 @@ using System.Windows.Resources;
 using System.Windows.Threading;
 using System.IO;
 using Dalnonia.SICom.Domain.Equipment.Entities;
+using Dalnonia.SICom.Presentation.Properties;
 using Dalnonia.SICom.Infrastructure.Resources;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Model;

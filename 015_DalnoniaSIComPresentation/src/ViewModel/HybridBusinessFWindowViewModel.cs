@@ -370,7 +370,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             if (e.NodeTypeSelector != NodeSelector.Hybrid) return;
 
             ConfigurationAtomItem configurationAtomItem = e.Item as ConfigurationAtomItem;
-            Setting setting = e.Filter as Setting;
+            Setting setting = e.SelectedSetting;
             if (configurationAtomItem == null && setting == null) return;
 
             // The engine reads and writes hybrids by configuration item, so that one is preferred;

@@ -604,7 +604,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         {
                             if (PermissionUpdateSetting != null)
                             {
-                                PermissionUpdateSetting(this, new SettingEventArgs(settingItemEnumRule.SettingItem, settingItemEnumRule.Enabled));
+                                PermissionUpdateSetting(this, new SettingEventArgs(settingItemEnumRule.SettingItem.Id, settingItemEnumRule.Enabled));
                             }
                         }
                     }
