@@ -330,9 +330,10 @@ namespace Dalnonia.SICom.App.Engine
                     case SIComEngineOperations.InitSession:
                         _PreviousStep = _Step;
                         _Step = SIComEngineOperations.Sleep;
-                        // The session is opened as DogTags opened it.
+                        // The session is opened as DogTags opened it; the password is padded
+                        // with NUL to the encrypted length, as KeyWindowViewModel formats it.
                         if (IdentificationType == 2)
-                            SendCommand(General.CommandInitSesionEncrypt, _Password.Substring(0, int.Parse(General.LengthPasswordEncryt)));
+                            SendCommand(General.CommandInitSesionEncrypt, _Password.PadRight(int.Parse(General.LengthPasswordEncryt), (char)0).Substring(0, int.Parse(General.LengthPasswordEncryt)));
                         else
                             SendCommand(General.CommandInitSesion, _Password.Substring(0, int.Parse(General.LengthPassword)));
                         break;

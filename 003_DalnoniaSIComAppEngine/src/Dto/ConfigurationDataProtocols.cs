@@ -36,14 +36,14 @@ namespace Dalnonia.SICom.App.Engine.Dto
     {
         public ConfigurationData104Binary(string name, uint ioa, ushort port, ushort portValue, ushort negated, ushort send, ushort priority)
         {
-            IOA = ioa;
+            IOA = (ushort)ioa;
             Address = port;
             Criterion = portValue;
             BitCriterion0 = negated;
             BitCriterion1 = send;
             Cot = priority;
         }
-        public uint IOA { get; set; }
+        public ushort IOA { get; set; }
         public ushort Address { get; set; }
         public ushort Criterion { get; set; }
         public ushort BitCriterion0 { get; set; }
@@ -59,12 +59,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
     {
         public ConfigurationData104Measurements(uint ioa, ushort port, ushort normalize, ushort priority)
         {
-            IOA = ioa;
+            IOA = (ushort)ioa;
             Address = port;
             Index = normalize;
             Cot = priority;
         }
-        public uint IOA { get; set; }
+        public ushort IOA { get; set; }
         public ushort Address { get; set; }
         public ushort Index { get; set; }
         public ushort Cot { get; set; }
@@ -78,12 +78,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
     {
         public ConfigurationData104Counters(uint ioa, ushort port, ushort normalize, ushort priority)
         {
-            IOA = ioa;
+            IOA = (ushort)ioa;
             Address = port;
             Key = normalize;
             Cot = priority;
         }
-        public uint IOA { get; set; }
+        public ushort IOA { get; set; }
         public ushort Address { get; set; }
         public ushort Key { get; set; }
         public ushort Cot { get; set; }

@@ -73,7 +73,7 @@ namespace Dalnonia.SICom.App.Engine.Services {
                 if (firmwareFirst==null) {
                     throw new InvalidFirmwareException("1");
                 }
-                if(new Regex(@"\d+\.\d+").Match(firmwareFirst)==null)
+                if(!new Regex(@"\d+\.\d+").Match(firmwareFirst).Success)
                 {
                     throw new InvalidFirmwareException("1");
                 }
@@ -81,11 +81,11 @@ namespace Dalnonia.SICom.App.Engine.Services {
                 {
                     throw new InvalidFirmwareException("2");
                 }
-                if(new Regex(@"\d+\.\d+").Match(firmwareSecond)==null)
+                if(!new Regex(@"\d+\.\d+").Match(firmwareSecond).Success)
                 {
                     throw new InvalidFirmwareException("2");
                 }
-                if(firmwareThird!=null && new Regex(@"\d+\.\d+").Match(firmwareThird)==null)
+                if(firmwareThird!=null && !new Regex(@"\d+\.\d+").Match(firmwareThird).Success)
                 {
                     throw new InvalidFirmwareException("3");
                 }

@@ -28,6 +28,20 @@ namespace Dalnonia.SICom.Presentation.Helpers
         /// </summary>
         public List<KeyValuePair<string, string>> UserSettings { get; private set; }
 
+        /// <summary>
+        /// The serial settings that follow the port name in the Modbus RTU agent's port
+        /// configuration: ",parity,data bits,stop bits,flow,interval", as 008's
+        /// ConfigurationModel.PortConfig builds them.
+        /// </summary>
+        public string PortConfigRTU
+        {
+            get
+            {
+                return "," + Settings.Default.DefaultParity + "," + Settings.Default.DefaultDataBits + "," + Settings.Default.DefaultStopBits
+                       + "," + Settings.Default.DefaultFlow + "," + Settings.Default.DefaultTimeoutGlobalRTU;
+            }
+        }
+
         #endregion
 
         #region Methods

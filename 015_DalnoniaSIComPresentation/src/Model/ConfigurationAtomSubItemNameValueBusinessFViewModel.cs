@@ -107,7 +107,7 @@ namespace Dalnonia.SICom.Presentation.Model
             {
                 // Throws if no sub-item matches IdentifierNameValue, because FirstOrDefault gives
                 // null before the member access. The ?? only covers a null English text.
-                return _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Name == Resources.General.IdentifierNameValue).FirstOrDefault().Lang_02_EN_us ?? "";
+                return _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Name == General.IdentifierNameValue).FirstOrDefault().Lang_02_EN_us ?? "";
             }
         }
 
@@ -147,7 +147,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 // identifier, the lookup below throws.
                 if (_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Count() > 0)
                 {
-                    if (NameValue.ToString().Length <= _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Name == Resources.General.IdentifierNameValue).FirstOrDefault().Length)
+                    if (NameValue.ToString().Length <= _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Name == General.IdentifierNameValue).FirstOrDefault().Length)
                     {
                         return true;
                     }
@@ -173,7 +173,7 @@ namespace Dalnonia.SICom.Presentation.Model
         /// </summary>
         public void LoadDefault()
         {
-            NameValue = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Name == Resources.General.IdentifierNameValue).FirstOrDefault().DefaultText ?? "";
+            NameValue = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Name == General.IdentifierNameValue).FirstOrDefault().DefaultText ?? "";
         }
         #endregion
 

@@ -144,7 +144,7 @@ namespace Dalnonia.SICom.Presentation.Model
             // FirstOrDefault returns null when no sub-item has the relay model identifier, and the
             // DefaultText access then throws. The ?? "" covers only a null DefaultText, and an
             // empty string then fails the four-character check.
-            RelayModel = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Name == Resources.General.IdentifierRelayModel).FirstOrDefault().DefaultText ?? "";
+            RelayModel = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Name == General.IdentifierRelayModel).FirstOrDefault().DefaultText ?? "";
         }
         #endregion
 

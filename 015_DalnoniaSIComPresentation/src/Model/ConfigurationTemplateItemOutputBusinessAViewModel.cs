@@ -40,13 +40,13 @@ namespace Dalnonia.SICom.Presentation.Model
             // Any output type not listed here falls back to the generic output title.
             switch (_ConfigurationItem.ConfigurationItemOutput.OutputType)
             {
-                case OutputTypeEnum.Led:
+                case (int)ConfigurationItemOutputType.Led:
                     OutputDescription = Presentation.Properties.Resources.TitleLed;
                     break;
-                case OutputTypeEnum.Output:
+                case (int)ConfigurationItemOutputType.Output:
                     OutputDescription = Presentation.Properties.Resources.TitleOutput;
                     break;
-                case OutputTypeEnum.Logic:
+                case (int)ConfigurationItemOutputType.Logic:
                     OutputDescription = Presentation.Properties.Resources.TitleLogical;
                     break;
                 default:

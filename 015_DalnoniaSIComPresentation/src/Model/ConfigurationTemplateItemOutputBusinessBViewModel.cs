@@ -36,15 +36,15 @@ namespace Dalnonia.SICom.Presentation.Model
             // value outside Led, Output and Logic falls back to the output title.
             switch (_ConfigurationItem.ConfigurationItemOutput.OutputType)
             {
-                case (int)Type.OutputTypeCollection.Led:
+                case (int)ConfigurationItemOutputType.Led:
                     OutputDescription = Resources.TitleLed;
                     break;
 
-                case (int)Type.OutputTypeCollection.Output:
+                case (int)ConfigurationItemOutputType.Output:
                     OutputDescription = Resources.TitleOutput;
                     break;
 
-                case (int)Type.OutputTypeCollection.Logic:
+                case (int)ConfigurationItemOutputType.Logic:
                     OutputDescription = Resources.TitleLogical;
                     break;
 

@@ -46,15 +46,15 @@ namespace Dalnonia.SICom.Presentation.Model
       // Output title.
       switch (_ConfigurationItem.ConfigurationItemOutput.OutputType)
       {
-        case OutputType.Led:
+        case (int)ConfigurationItemOutputType.Led:
           {
             OutputDescription = Resources.TitleLed;
           } break;
-        case OutputType.Output:
+        case (int)ConfigurationItemOutputType.Output:
           {
             OutputDescription = Resources.TitleOutput;
           } break;
-        case OutputType.Logical:
+        case (int)ConfigurationItemOutputType.Logic:
           {
             OutputDescription = Resources.TitleLogical;
           } break;

@@ -721,7 +721,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         }
         #endregion
 
-        public void LoadCounter(uint memory, ushort key)
+        public void LoadCounter(uint memory, uint key)
         {
             // Unlike measures, the key read from the device is the counter's own key. An unknown
             // key falls back to the not-assigned entry.
@@ -840,10 +840,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             var item = _CounterModels.Where(x => x.Key == this._SelectedConfigurationAtomItem.DefaultBitOne).FirstOrDefault();
         }
 
-        public void LoadIOA(ushort ioa)
+        public void LoadIOA(uint ioa)
         {
-            // Goes through the property, so an address of 0 leaves the current IOA in place.
-            this.IOA = ioa;
+            // Goes through the property, so an address of 0 leaves the current IOA in place. The
+            // counters reply carries the IOA as a 32-bit value.
+            this.IOA = (ushort)ioa;
         }
     }
 }

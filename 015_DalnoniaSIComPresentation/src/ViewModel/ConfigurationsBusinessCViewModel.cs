@@ -506,7 +506,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     return;
                 }
 
-                _Nodes[0].UpdateNode();
+                ((EquipmentNodeViewModel)_Nodes[0]).UpdateNode();
                 _Nodes[0].IsExpanded = true;
                 IsSpin = false;
                 ProgressMessage = string.Empty;

@@ -1001,19 +1001,6 @@ using Dalnonia.SICom.Presentation.Worker;
 
 
 
-        /// <summary>
-        /// Method that loads the current configurations RAM
-        /// </summary>
-        /// <example>
-        /// viewModel.LoadDefaultConfiguration();
-        ///</example>
-        private void LoadDefaultConfiguration()
-        {
-            foreach (ConfigurationAtomItemBusinessFViewModel configurationAtomItemViewModel in _ConfigurationAtomItemBusinessF)
-            {
-                configurationAtomItemViewModel.LoadDefaultConfiguration();
-            }
-        }
 
 
         /// <summary>

@@ -778,13 +778,6 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
 
 
-        private void LoadDefaultConfiguration()
-        {
-            foreach (ConfigurationAtomItemBusinessGViewModel itemConfigurationItemViewModel in _ConfigurationAtomItemBusinessG)
-            {
-                itemConfigurationItemViewModel.LoadDefaultConfiguration();
-            }
-        }
 
 
         private void CheckUserUpdates()

@@ -694,13 +694,6 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
 
 
-        private void LoadDefaultConfiguration()
-        {
-            foreach (ConfigurationAtomItemBusinessHViewModel itemConfigurationItemViewModel in _ConfigurationAtomItemBusinessH)
-            {
-                itemConfigurationItemViewModel.LoadDefaultConfiguration();
-            }
-        }
 
 
         private void CheckUserUpdates()

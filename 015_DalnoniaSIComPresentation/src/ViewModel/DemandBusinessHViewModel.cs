@@ -100,8 +100,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
         /// </summary>
         public String Period {
             get {
-                return StarDateTime.ToShortDateString() + Resources.General.Space + StarDateTime.Hour.ToString().PadLeft(2, '0') + Resources.General.SeparatorItemTime + StarDateTime.Minute.ToString().PadLeft(2, '0') + Resources.General.Separator +
-                       LastDateTime.ToShortDateString() + Resources.General.Space + LastDateTime.Hour.ToString().PadLeft(2, '0') + Resources.General.SeparatorItemTime + LastDateTime.Minute.ToString().PadLeft(2, '0');
+                return StarDateTime.ToShortDateString() + General.Space + StarDateTime.Hour.ToString().PadLeft(2, '0') + General.SeparatorItemTime + StarDateTime.Minute.ToString().PadLeft(2, '0') + General.Separator +
+                       LastDateTime.ToShortDateString() + General.Space + LastDateTime.Hour.ToString().PadLeft(2, '0') + General.SeparatorItemTime + LastDateTime.Minute.ToString().PadLeft(2, '0');
             }
         }
 
@@ -146,7 +146,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
 
             // Only demand-request responses are used, taken in Position order so each series
             // receives its points in request order.
-            foreach (CommandResponse response in responses.ResponseDemandsG.Where(x => x.Name == Resources.General.RequestDemand).OrderBy(x => x.Position)) {
+            foreach (CommandResponse response in responses.ResponseDemandsG.Where(x => x.Name == General.RequestDemand).OrderBy(x => x.Position)) {
 
                 // A reading is skipped entirely when its data is missing or not marked correct, so
                 // the six series and Demands always hold the same number of points.
@@ -163,7 +163,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
 
             // Shows loaded count against the device's demand capacity, for example 40 of 100 as
             // start char, "40", separator, "100", end char.
-            TotalDemandsLoaded = Resources.General.CharStartCounter + _Demands.Count.ToString() + Resources.General.CharSeparatorCounter + _EquipmentData.ProductionEquipmentVersion.Demands + Resources.General.CharEndCounter;
+            TotalDemandsLoaded = General.CharStartCounter + _Demands.Count.ToString() + General.CharSeparatorCounter + _EquipmentData.ProductionEquipmentVersion.Demands + General.CharEndCounter;
             // Demands was replaced through the field, bypassing its setter, so the change is
             // announced here; DemandDataRows has no notification.
             RaisePropertyChanged("Demands");

@@ -476,7 +476,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             TotalEventsLoaded = General.CharStartCounter + _Events.Events.Count + General.CharSeparatorCounter + _TotalEvents + General.CharEndCounter;
 
             // Actualizamos el nodo del equipo
-            _Nodes[0].UpdateNode();
+            ((EquipmentNodeViewModel)_Nodes[0]).UpdateNode();
             _Nodes[0].IsExpanded = true;
 
             // Limpiamos mensajes y ocultamos spin

@@ -573,22 +573,22 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
                 if ((configuration.ConfigurationAtomItems != null) && !configuration.IsHidden && (level <= _EquipmentData.LevelAccess) && configuration.ConfigurationAtomItems.Count > 0)
                 {
                     var item = configuration.ConfigurationAtomItems.Where(x =>
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtomDemand ||
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtomOutputs ||
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtomMaskEvents ||
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtomChannels ||
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtomNameValue ||
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtomRelayModel ||
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtomDNP3 ||
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtomDNP3Analog ||
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtomDNP3AnalogExtend ||
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtom103 ||
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtom104Binary ||
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtom104Mesaurement ||
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtom104Counter ||
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtom104Maneuver ||
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtomMeasure ||
-                                                                           x.Type.ToString() == Resources.General.IdentifierConfigurationAtomDNP3AnalogMultiplier).Where(x => !x.IsHidden).FirstOrDefault();
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtomDemand ||
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtomOutputs ||
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtomMaskEvents ||
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtomChannels ||
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtomNameValue ||
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtomRelayModel ||
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtomDNP3 ||
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtomDNP3Analog ||
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtomDNP3AnalogExtend ||
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtom103 ||
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtom104Binary ||
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtom104Mesaurement ||
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtom104Counter ||
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtom104Maneuver ||
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtomMeasure ||
+                                                                           x.Type.ToString() == General.IdentifierConfigurationAtomDNP3AnalogMultiplier).Where(x => !x.IsHidden).FirstOrDefault();
                     if (item != null)
                     {
                         // Atoms named "IEC60870-5-104" are shown only when the selected item has

@@ -118,6 +118,12 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Context
 
         #region Constructors
 
+        static EquipmentContext()
+        {
+            // The SQLite provider writes no APPLY: see ApplyToJoinInterceptor.
+            System.Data.Entity.Infrastructure.Interception.DbInterception.Add(new ApplyToJoinInterceptor());
+        }
+
         /// <summary>
         /// Initializes a new EquipmentContext object using the connection string found in the 'EquipmentContext' section of the application configuration file.
         /// </summary>

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Dalnonia.SICom.App.Engine;
+using RelaySlave;
+using Xunit;
+
+namespace Engine.Tests
+{
+    /// <summary>
+    /// Identification (job 2) through DogTags over TCP against the relay stand-in, as
+    /// DogTagsWindowViewModel starts it.
+    /// </summary>
+    public class DogTagsTests
+    {
+        internal const string Culture = "en-US";
+        // KeyWindowViewModel.PasswordFormatted: the password padded with NUL to the encrypted length.
+        internal static readonly string Password = "1234".PadRight(8, (char)0);
+        internal static readonly Guid Flavour = new Guid("aef24998-a975-41df-b58f-c70004e9cb6b");
+
+        /// <summary>
+        /// The stand-in on a free loopback port, serving the sample image with each given
+        /// (old, new) text replaced.
+        /// </summary>
+        internal static ModbusSlave StartRelay(params Tuple<string, string>[] changes)
+        {
+            string image = File.ReadAllText("SIAF.registers");
+            foreach (var change in changes)
+            {
+                Assert.Contains(change.Item1, image);
+                image = image.Replace(change.Item1, change.Item2);
+            }
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, image);
+            var slave = new ModbusSlave(RegisterImage.Load(path), 0);
+            slave.Start();
+            return slave;
+        }
+
+        internal class Result
+        {
+            public DogTagsCompletedEventArgs Completed;
+            public List<DogTagsProgressChangedEventArgs> Messages = new List<DogTagsProgressChangedEventArgs>();
+            public DogTags DogTags;
+        }
+
+        internal static Result Identify(int port)
+        {
+            var result = new Result();
+            var done = new ManualResetEventSlim();
+            result.DogTags = new DogTags(Flavour, Password, Culture, false, null, true);
+            result.DogTags.ProgressChanged += e => { lock (result.Messages) result.Messages.Add((DogTagsProgressChangedEventArgs)e); };
+            result.DogTags.IdentifyCompleted += (s, e) => { result.Completed = e; done.Set(); };
+            result.DogTags.DogTagsAsync("127.0.0.1", port, "1", 1000, Guid.NewGuid().ToString());
+            Assert.True(done.Wait(30000), "identification did not complete");
+            return result;
+        }
+
+        [Fact]
+        public void IdentifiesTheRelay()
+        {
+            using (var relay = StartRelay())
+            {
+                var result = Identify(relay.Port);
+
+                Assert.True(result.Completed.IsFinishSuccessful, string.Join(" | ", result.Messages.Select(x => x.Message)));
+                Assert.Equal("SIAF", result.Completed.Equipment);
+                Assert.Equal("A1", result.Completed.Model);
+                Assert.NotNull(result.Completed.EquipmentVersionId);
+                Assert.Equal(1, result.DogTags.IdentificationType);
+                Assert.False(result.DogTags.WifiTypeDirty);
+            }
+        }
+
+        [Fact]
+        public void AnUnknownModelIsNotSupported()
+        {
+            using (var relay = StartRelay(Tuple.Create("\"SIAFA1\"", "\"XYZWA1\"")))
+            {
+                var result = Identify(relay.Port);
+
+                Assert.False(result.Completed.IsFinishSuccessful);
+                Assert.Contains(result.Messages, x => x.Error && x.Message == "Equipment not supported.");
+            }
+        }
+
+        [Fact]
+        public void ARelayThatRejectsTheSessionGivesWrongPassword()
+        {
+            // Without the session registers the relay answers both session writes with an
+            // exception reply, as it does for a password it refuses.
+            using (var relay = StartRelay(Tuple.Create("0x0040: 0*2", ""), Tuple.Create("0x0042: 0*4", "")))
+            {
+                var result = Identify(relay.Port);
+
+                Assert.False(result.Completed.IsFinishSuccessful);
+                Assert.Contains(result.Messages, x => x.Error && x.Message == "Wrong password.");
+            }
+        }
+
+        [Fact]
+        public void ARelayThatDoesNotAnswerEndsIdentification()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                var result = Identify(((IPEndPoint)listener.LocalEndpoint).Port);
+
+                Assert.False(result.Completed.IsFinishSuccessful);
+                Assert.Contains(result.Messages, x => x.Error);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+    }
+}

@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Dalnonia.SICom.App.Engine;
+using Dalnonia.SICom.App.Engine.Dto;
+using RelaySlave;
+using Xunit;
+
+namespace Engine.Tests
+{
+    /// <summary>
+    /// The engine started as MainWindowViewModel.DogTags() starts it, against the relay stand-in:
+    /// monitor (jobs 2, 3), date and time (12), counter (13), maneuver (14), stop (22).
+    /// </summary>
+    public class EngineTests
+    {
+        private class Session : IDisposable
+        {
+            public ModbusSlave Relay;
+            public EquipmentData Equipment;
+            public CommandRequests Requests;
+            public SIComEngine Engine;
+            public string TaskId = Guid.NewGuid().ToString();
+            public List<SIComEngineProgressChangedEventArgs> Reports = new List<SIComEngineProgressChangedEventArgs>();
+            public List<SIComEngineErrorEventArgs> Errors = new List<SIComEngineErrorEventArgs>();
+
+            public Session(int? port = null)
+            {
+                Relay = DogTagsTests.StartRelay();
+                var identification = DogTagsTests.Identify(Relay.Port);
+                Assert.True(identification.Completed.IsFinishSuccessful);
+
+                Equipment = new EquipmentData(identification.Completed.EquipmentVersionId.Value, identification.Completed.Equipment, identification.Completed.Model, DogTagsTests.Culture);
+                Requests = new CommandRequests(Equipment);
+                Engine = new SIComEngine("1234", Requests, DogTagsTests.Culture, Equipment.TimeRequest, 0, false, null, Equipment);
+                Engine.EngineError += (s, e) => { lock (Errors) Errors.Add(e); };
+                Engine.ProgressChanged += e => { lock (Reports) Reports.Add((SIComEngineProgressChangedEventArgs)e); };
+                Engine.IdentificationType = identification.DogTags.IdentificationType;
+                Engine.StartCommunicationAsync("127.0.0.1", port ?? Relay.Port, "1", 1000, TaskId);
+                Engine.WifiTypeDirty = identification.DogTags.WifiTypeDirty;
+            }
+
+            public SIComEngineProgressChangedEventArgs WaitFor(DefinitionGroup group, Func<SIComEngineProgressChangedEventArgs, bool> match)
+            {
+                for (int i = 0; i < 300; i++)
+                {
+                    lock (Reports)
+                    {
+                        var report = Reports.FirstOrDefault(x => x.Group == group && match(x));
+                        if (report != null)
+                            return report;
+                    }
+                    Assert.Empty(Errors);
+                    Thread.Sleep(100);
+                }
+                throw new TimeoutException("no report for " + group);
+            }
+
+            public void Dispose()
+            {
+                Engine.CancelAsync(TaskId);
+                Engine.Dispose();
+                Relay.Dispose();
+            }
+        }
+
+        [Fact]
+        public void MonitorsTheRelay()
+        {
+            using (var session = new Session())
+            {
+                lock (session.Requests)
+                {
+                    session.Requests.Add(DefinitionGroup.GeneralInfo);
+                    Assert.True(session.Requests.IsAdded);
+                    session.Requests.Add(DefinitionGroup.Measure);
+                    session.Requests.Add(DefinitionGroup.State);
+                    session.Requests.IsRead = true;
+                    session.Requests.Add(DefinitionGroup.DateTime);
+                    session.Requests.IsRead = false;
+                }
+
+                var info = session.WaitFor(DefinitionGroup.GeneralInfo, x => !x.Error).Responses.ResponseGeneralInfo.First().DataGeneralInfo;
+                Assert.Equal("SIAFA1", info.EquipmentName);
+                Assert.Equal("1.00", info.FirstVersion);
+
+                var measure = session.WaitFor(DefinitionGroup.Measure, x => !x.Error).Responses.ResponseMeasures.First().DataMeasure;
+                Assert.NotNull(measure.Measure);
+
+                var time = session.WaitFor(DefinitionGroup.DateTime, x => x.Responses.ResponseDateTime.Any(y => y.DataDateTime != null && y.DataDateTime.EquipmentDateTime != null));
+                Assert.NotNull(time);
+            }
+        }
+
+        [Fact]
+        public void WritesTheDateTimeACounterAndAManeuver()
+        {
+            using (var session = new Session())
+            {
+                var when = new DateTime(2021, 3, 4, 5, 6, 7);
+                lock (session.Requests)
+                {
+                    session.Requests.IsRead = false;
+                    session.Requests.CustomDateTime = when;
+                    session.Requests.Add(DefinitionGroup.DateTime);
+                }
+                session.WaitFor(DefinitionGroup.DateTime, x => !x.Error && x.ResponsePackageName == Dalnonia.SICom.Infrastructure.Resources.General.IdentifierPackageWriteDateTime);
+
+                lock (session.Requests)
+                {
+                    session.Requests.IsRead = true;
+                    session.Requests.Add(DefinitionGroup.DateTime);
+                    session.Requests.IsRead = false;
+                }
+                var read = session.WaitFor(DefinitionGroup.DateTime, x => x.Responses.ResponseDateTime.Any(y => y.DataDateTime != null && y.DataDateTime.EquipmentDateTime == when));
+                Assert.NotNull(read);
+
+                lock (session.Requests)
+                {
+                    session.Requests.Maneuver = session.Equipment.Maneuvers.First().Id;
+                    Assert.True(session.Requests.Add(DefinitionGroup.Maneuver) > 0);
+                }
+                var maneuver = session.WaitFor(DefinitionGroup.Maneuver, x => true);
+                Assert.False(maneuver.Error);
+            }
+        }
+
+        [Fact]
+        public void ARelayThatStopsAnsweringRaisesEngineError()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                using (var session = new Session(((IPEndPoint)listener.LocalEndpoint).Port))
+                {
+                    for (int i = 0; i < 100 && session.Errors.Count == 0; i++)
+                        Thread.Sleep(100);
+                    Assert.NotEmpty(session.Errors);
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+    }
+}
