@@ -1017,14 +1017,6 @@ CREATE TABLE "ConfigurationAtomSubItemUnit" (
     "Lang_08_Reserved" nvarchar(255)
 );
 
-CREATE TABLE "SettingItemEnumRule1" (
-    "Id" int NOT NULL PRIMARY KEY,
-    "Enabled" bit NOT NULL DEFAULT 0,
-    "SettingItemEnum" int NOT NULL DEFAULT 0,
-    "SettingItem" int NOT NULL DEFAULT 0,
-    "SettingEnumItem" int NOT NULL DEFAULT 0,
-    "DefinitionSetVersion" int NOT NULL DEFAULT 0
-);
 
 CREATE TABLE "LogicGateMistached" (
     "Id" int NOT NULL PRIMARY KEY,
@@ -1381,8 +1373,537 @@ CREATE TABLE "StateItemTranslations" (
     PRIMARY KEY ("StateItem_Id", "Translation_Id")
 );
 
+-- SettingItemEnumRule1 holds the same rules as SettingItemEnumRule, by raw ids.
+CREATE VIEW "SettingItemEnumRule1" AS
+    SELECT "Id", "Enabled", "SettingItemEnum_Id" AS "SettingItemEnum", "SettingItem_Id" AS "SettingItem",
+           "SettingEnumItem_Id" AS "SettingEnumItem", "DefinitionSetVersion_Id" AS "DefinitionSetVersion"
+    FROM "SettingItemEnumRule";
 
--- Relay model and its production version
+
+-- Version of this database (the options window shows it).
+
+INSERT INTO "DataBase" ("Id", "LastGeneration", "Status", "Version") VALUES (1, '2020-01-01 00:00:00', 'Released', '1.0');
+
+-- Languages of the translations.
+
+INSERT INTO "Language" ("Id", "Name", "Culture") VALUES (1, 'Spanish', 'es-ES');
+INSERT INTO "Language" ("Id", "Name", "Culture") VALUES (2, 'English', 'en-US');
+INSERT INTO "Language" ("Id", "Name", "Culture") VALUES (3, 'Turkish', 'tr-TR');
+
+-- The relay model, its feature set (ordering code), firmware and Modbus map.
 
 INSERT INTO "ProductionEquipment" ("Id", "Name", "Description", "Alias", "AllowGeneric") VALUES (1, 'SIAF', 'Overcurrent protection relay', 'SIAF', 0);
-INSERT INTO "ProductionEquipmentVersion" ("Id", "Name", "Equipment", "LargerVersion", "SmallVersion", "FixVersion", "CreationDate", "ProductionEquipment_Id") VALUES (1, 'SIAF', 'SIAF', 1, 0, 0, '2020-01-01 00:00:00', 1);
+INSERT INTO "FeatureSet" ("Id", "Name", "Description") VALUES (1, 'SIAF', 'Ordering code of SIAF');
+INSERT INTO "FeatureSetVersion" ("Id", "LargerVersion", "SmallVersion", "FixVersion", "CreationDate", "FeatureSet_Id") VALUES (1, 1, 0, 0, '2020-01-01 00:00:00', 1);
+INSERT INTO "Feature" ("Id", "Name", "Position", "FeatureSetVersion_Id") VALUES (1, 'Model', 1, 1);
+INSERT INTO "Feature" ("Id", "Name", "Position", "FeatureSetVersion_Id") VALUES (2, 'Frequency', 2, 1);
+INSERT INTO "FeatureValue" ("Id", "Value", "Description", "IsHidden", "CurveHelpOne", "Feature_Id") VALUES (1, '1', 'Overcurrent', 0, 1, 1);
+INSERT INTO "FeatureValue" ("Id", "Value", "Description", "IsHidden", "CurveHelpOne", "Feature_Id") VALUES (2, '2', 'Overcurrent and earth fault', 0, 2, 1);
+INSERT INTO "FeatureValue" ("Id", "Value", "Description", "IsHidden", "Feature_Id") VALUES (3, '5', '50 Hz', 0, 2);
+INSERT INTO "FeatureValue" ("Id", "Value", "Description", "IsHidden", "Feature_Id") VALUES (4, '6', '60 Hz', 0, 2);
+INSERT INTO "FirmwareSet" ("Id", "Name", "Description") VALUES (1, 'SIAF', 'Firmware of SIAF');
+INSERT INTO "FirmwareSetVersion" ("Id", "LargerVersion", "SmallVersion", "FixVersion", "CreationDate", "FirmwareSet_Id") VALUES (1, 1, 0, 0, '2020-01-01 00:00:00', 1);
+INSERT INTO "Firmware" ("Id", "Name", "Description", "Position", "InternalVersion", "IsVector") VALUES (1, '1.00', 'Protection', 1, '1.00', 0);
+INSERT INTO "Firmware" ("Id", "Name", "Description", "Position", "InternalVersion", "IsVector") VALUES (2, '1.00', 'Communication', 2, '1.00', 0);
+INSERT INTO "FirmwareSetVersionFirmwares" ("FirmwareSetVersion_Id", "Firmware_Id") VALUES (1, 1);
+INSERT INTO "FirmwareSetVersionFirmwares" ("FirmwareSetVersion_Id", "Firmware_Id") VALUES (1, 2);
+INSERT INTO "FirmwareCombination" ("Id", "Name", "CheckVsRelay", "FirmwareSetVersion_Id") VALUES (1, '1.00-1.00', 1, 1);
+INSERT INTO "ModbusMap" ("Id", "Name", "Description") VALUES (1, 'SIAF', 'Modbus map of SIAF');
+INSERT INTO "ModbusMapVersion" ("Id", "LargerVersion", "SmallVersion", "FixVersion", "CreationDate", "ModbusMap_Id") VALUES (1, 1, 0, 0, '2020-01-01 00:00:00', 1);
+INSERT INTO "ModbusMapFunction" ("Id", "Name", "Description", "Function") VALUES (1, 'Read', 'Read holding registers', 3);
+INSERT INTO "ModbusMapFunction" ("Id", "Name", "Description", "Function") VALUES (2, 'Write', 'Write multiple registers', 16);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (1, 'String', 'String', 0, 1);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (2, 'Int32', 'Int32', 1, 1);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (3, 'ASCII/Float', 'ASCII/Float', 2, 0);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (4, 'Int16', 'Int16', 3, 1);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (5, 'Bytes/UShort', 'Bytes/UShort', 4, 1);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (6, 'Byte', 'Byte', 5, 1);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (7, '6', '6', 6, 1);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (8, '7', '7', 7, 1);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (9, 'UInt32', 'UInt32', 8, 1);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (10, 'UInt16', 'UInt16', 9, 1);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (11, 'UInt16Reverse', 'UInt16Reverse', 10, 1);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (12, 'Int16Reverse', 'Int16Reverse', 11, 1);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (13, '12', '12', 12, 1);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (14, 'Int32Chop', 'Int32Chop', 13, 1);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (15, 'Int64', 'Int64', 14, 1);
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (16, 'DateTime', 'DateTime', 15, 1);
+
+-- Modbus map commands: 16-register blocks from 0x0100 (see the relay register image).
+
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (1, 'CommandIdentify', 'Identify', 1, 0, 0, 28, 56, 1000, 0, 0, 1, 1, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (2, 'CommandEquipmentAlias', 'EquipmentAlias', 1, 32, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3, 'CommandEquipmentName', 'EquipmentName', 1, 48, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (4, 'CommandSerialNumber', 'SerialNumber', 1, 64, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (5, 'CommandIdentifyWifiProtocol', 'IdentifyWifiProtocol', 1, 80, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (6, 'CommandInitSesion', 'InitSesion', 1, 96, 0, 2, 4, 1000, 0, 0, 2, 2, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (7, 'CommandInitSesionEncrypt', 'InitSesionEncrypt', 1, 112, 0, 4, 8, 1000, 0, 0, 2, 2, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (8, 'CommandLevelAccess', 'LevelAccess', 1, 128, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (9, 'CommandPermissions', 'Permissions', 1, 144, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (10, 'CommandReset', 'Reset', 1, 160, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (11, 'CommandStopSimulation', 'StopSimulation', 1, 176, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (12, 'CommandDateTimeRead', 'DateTimeRead', 1, 192, 0, 5, 10, 1000, 0, 0, 1, 16, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (13, 'CommandDateTimeWrite', 'DateTimeWrite', 1, 208, 0, 5, 10, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (14, 'CommandMeasures', 'Measures', 1, 224, 0, 4, 8, 1000, 0, 0, 1, 2, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (15, 'CommandStates', 'States', 1, 240, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (16, 'CommandCounterRead', 'CounterRead', 2, 0, 0, 2, 4, 1000, 0, 0, 1, 2, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (17, 'CommandCounterWrite', 'CounterWrite', 2, 16, 0, 2, 4, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (18, 'CommandCounterIndex', 'CounterIndex', 2, 32, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (19, 'CommandTotalEvents', 'TotalEvents', 2, 48, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (20, 'CommandEventIndex', 'EventIndex', 2, 64, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (21, 'CommandEvent', 'Event', 2, 80, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (22, 'CommandEventG', 'EventG', 2, 96, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (23, 'CommandDeleteEvents', 'DeleteEvents', 2, 112, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (24, 'CommandFaultEvent', 'FaultEvent', 2, 128, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (25, 'CommandDeleteFaults', 'DeleteFaults', 2, 144, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (26, 'CommandNumberDFR', 'NumberDFR', 2, 160, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (27, 'CommandOscilloIndex', 'OscilloIndex', 2, 176, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (28, 'CommandOscilloReport', 'OscilloReport', 2, 192, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (29, 'CommandOscilloReportExtend', 'OscilloReportExtend', 2, 208, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (30, 'CommandOscilloReportExtendFL', 'OscilloReportExtendFL', 2, 224, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (31, 'CommandOscilloEventIndex', 'OscilloEventIndex', 2, 240, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (32, 'CommandOscilloFeatureIndex', 'OscilloFeatureIndex', 3, 0, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (33, 'CommandOscilloFeature', 'OscilloFeature', 3, 16, 0, 4, 8, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (34, 'CommandOscilloDataRowIndex', 'OscilloDataRowIndex', 3, 32, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (35, 'CommandOscilloDataRowA', 'OscilloDataRowA', 3, 48, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (36, 'CommandOscilloDataRowB', 'OscilloDataRowB', 3, 64, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (37, 'CommandOscilloDataRowC', 'OscilloDataRowC', 3, 80, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (38, 'CommandOscilloDataRowD', 'OscilloDataRowD', 3, 96, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (39, 'CommandOscilloDataRowE', 'OscilloDataRowE', 3, 112, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (40, 'CommandOscilloDataRowF', 'OscilloDataRowF', 3, 128, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (41, 'CommandOscilloDataRowG', 'OscilloDataRowG', 3, 144, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (42, 'CommandDeleteOscillos', 'DeleteOscillos', 3, 160, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (43, 'CommandDemandIndex', 'DemandIndex', 3, 176, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (44, 'CommandDemmand', 'Demmand', 3, 192, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (45, 'CommandDemmandG', 'DemmandG', 3, 208, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (46, 'CommandDeleteDemands', 'DeleteDemands', 3, 224, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (47, 'CommandSettingTableIndex', 'SettingTableIndex', 3, 240, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (48, 'CommandSettingRead', 'SettingRead', 4, 0, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (49, 'CommandSettingItemRead', 'SettingItemRead', 4, 16, 0, 2, 4, 1000, 0, 0, 1, 2, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (50, 'CommandSettingItemWrite', 'SettingItemWrite', 4, 32, 0, 2, 4, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (51, 'CommandSettingItemConfirm', 'SettingItemConfirm', 4, 48, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (52, 'CommandSelectManeuver', 'SelectManeuver', 4, 64, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (53, 'CommandConfirmManeuver', 'ConfirmManeuver', 4, 80, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (54, 'CommandConfiguration', 'Configuration', 4, 96, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (55, 'CommandConfigurationInit', 'ConfigurationInit', 4, 112, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (56, 'CommandConfigurationEnd', 'ConfigurationEnd', 4, 128, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (57, 'CommandConfigurationSave', 'ConfigurationSave', 4, 144, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (58, 'CommandConfigurationWrite', 'ConfigurationWrite', 4, 160, 0, 8, 16, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (59, 'CommandConfigurationWriteConfirm', 'ConfigurationWriteConfirm', 4, 176, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (60, 'CommandConfigurationMemory', 'ConfigurationMemory', 4, 192, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (61, 'CommandConfigurationDescription', 'ConfigurationDescription', 4, 208, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (62, 'CommandConfigurationMeasures', 'ConfigurationMeasures', 4, 224, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (63, 'CommandConfigurationMeasuresInit', 'ConfigurationMeasuresInit', 4, 240, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (64, 'CommandConfigurationOsciloInit', 'ConfigurationOsciloInit', 5, 0, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (65, 'CommandConfigurationDNP3Init', 'ConfigurationDNP3Init', 5, 16, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (66, 'CommandConfigurationDNP3AnalogInit', 'ConfigurationDNP3AnalogInit', 5, 32, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (67, 'CommandConfiguration103Init', 'Configuration103Init', 5, 48, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (68, 'CommandConfiguration104Init', 'Configuration104Init', 5, 64, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (69, 'CommandConfigurationReadGeneral', 'ConfigurationReadGeneral', 5, 80, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (70, 'CommandConfigurationReadCommunication', 'ConfigurationReadCommunication', 5, 96, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (71, 'CommandConfigurationReadCommunicationHMI', 'ConfigurationReadCommunicationHMI', 5, 112, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (72, 'CommandConfigurationReadCommunicationWifi', 'ConfigurationReadCommunicationWifi', 5, 128, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (73, 'CommandConfigurationReadConfiguracionChannel', 'ConfigurationReadConfiguracionChannel', 5, 144, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (74, 'CommandConfigurationReadDNP3', 'ConfigurationReadDNP3', 5, 160, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (75, 'CommandConfigurationReadDNP3TCP', 'ConfigurationReadDNP3TCP', 5, 176, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (76, 'CommandConfigurationReadDNP3Analog', 'ConfigurationReadDNP3Analog', 5, 192, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (77, 'CommandConfigurationReadDNP3AnalogTCP', 'ConfigurationReadDNP3AnalogTCP', 5, 208, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (78, 'CommandConfigurationReadDNP3AnalogExtend', 'ConfigurationReadDNP3AnalogExtend', 5, 224, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (79, 'CommandConfigurationReadDNP3AnalogExtendTCP', 'ConfigurationReadDNP3AnalogExtendTCP', 5, 240, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (80, 'CommandConfigurationReadDemand', 'ConfigurationReadDemand', 6, 0, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (81, 'CommandConfigurationReadINPUT', 'ConfigurationReadINPUT', 6, 16, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (82, 'CommandConfigurationReadMaskEvents', 'ConfigurationReadMaskEvents', 6, 32, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (83, 'CommandConfigurationReadOscillo', 'ConfigurationReadOscillo', 6, 48, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (84, 'CommandConfigurationReadOutput', 'ConfigurationReadOutput', 6, 64, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (85, 'CommandConfigurationReadRelayModel', 'ConfigurationReadRelayModel', 6, 80, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (86, 'CommandConfigurationReadSNTP', 'ConfigurationReadSNTP', 6, 96, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (87, 'CommandConfigurationRead103', 'ConfigurationRead103', 6, 112, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (88, 'CommandConfigurationRead104Binary', 'ConfigurationRead104Binary', 6, 128, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (89, 'CommandConfigurationRead104Counter', 'ConfigurationRead104Counter', 6, 144, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (90, 'CommandConfigurationRead104Maneuver', 'ConfigurationRead104Maneuver', 6, 160, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (91, 'CommandConfigurationRead104Measurement', 'ConfigurationRead104Measurement', 6, 176, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (92, 'CommandAtomRead', 'AtomRead', 6, 192, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (93, 'CommandAtomWrite', 'AtomWrite', 6, 208, 0, 8, 16, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (94, 'CommandIndex', 'Index', 6, 224, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (95, 'CommandItemRead', 'ItemRead', 6, 240, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (96, 'CommandItemWrite', 'ItemWrite', 7, 0, 0, 8, 16, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (97, 'CommandItemConfirm', 'ItemConfirm', 7, 16, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (1, 'Model', 0, 15, 1, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (2, 'SerialNumber', 16, 31, 1, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3, 'FirstVersion', 32, 39, 1, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (4, 'SecondVersion', 40, 47, 1, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (5, 'ThirdVersion', 48, 55, 1, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (6, 'Alias', 0, 15, 2, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (7, 'Name', 0, 15, 3, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (8, 'SerialNumber', 0, 15, 4, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (9, 'WifiProtocol', 0, 1, 5, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (10, 'LevelAccess', 0, 1, 8, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (11, 'Permissions', 0, 1, 9, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (12, 'DateTime', 0, 9, 12, 16);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (13, 'Value', 0, 3, 14, 2);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (14, 'Value', 0, 1, 15, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (15, 'Value', 0, 3, 16, 2);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (16, 'Total', 0, 1, 19, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (17, 'EventId', 0, 1, 21, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (18, 'DateTime', 2, 11, 21, 16);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (19, 'Value', 12, 15, 21, 2);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (20, 'EventId', 0, 1, 22, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (21, 'DateTime', 2, 11, 22, 16);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (22, 'Value', 12, 15, 22, 2);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (23, 'EventId', 0, 1, 24, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (24, 'DateTime', 2, 11, 24, 16);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (25, 'Value', 12, 15, 24, 2);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (26, 'Number', 0, 1, 26, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (27, 'DateTime', 0, 9, 28, 16);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (28, 'Samples', 10, 11, 28, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (29, 'Cycles', 12, 13, 28, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (30, 'Channels', 14, 15, 28, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (31, 'DateTime', 0, 9, 29, 16);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (32, 'Samples', 10, 11, 29, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (33, 'Cycles', 12, 13, 29, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (34, 'Channels', 14, 15, 29, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (35, 'DateTime', 0, 9, 30, 16);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (36, 'Samples', 10, 11, 30, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (37, 'Cycles', 12, 13, 30, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (38, 'Channels', 14, 15, 30, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (39, 'Feature', 0, 7, 33, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (40, 'Row', 0, 15, 35, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (41, 'Row', 0, 15, 36, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (42, 'Row', 0, 15, 37, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (43, 'Row', 0, 15, 38, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (44, 'Row', 0, 15, 39, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (45, 'Row', 0, 15, 40, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (46, 'Row', 0, 15, 41, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (47, 'DateTime', 0, 9, 44, 16);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (48, 'Value', 10, 13, 44, 2);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (49, 'Channel', 14, 15, 44, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (50, 'DateTime', 0, 9, 45, 16);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (51, 'Value', 10, 13, 45, 2);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (52, 'Channel', 14, 15, 45, 10);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (53, 'Data', 0, 15, 48, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (54, 'Value', 0, 3, 49, 2);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (55, 'Data', 0, 15, 54, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (56, 'Data', 0, 15, 60, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (57, 'Description', 0, 15, 61, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (58, 'Data', 0, 15, 62, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (59, 'Data', 0, 15, 69, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (60, 'Data', 0, 15, 70, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (61, 'Data', 0, 15, 71, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (62, 'Data', 0, 15, 72, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (63, 'Data', 0, 15, 73, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (64, 'Data', 0, 15, 74, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (65, 'Data', 0, 15, 75, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (66, 'Data', 0, 15, 76, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (67, 'Data', 0, 15, 77, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (68, 'Data', 0, 15, 78, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (69, 'Data', 0, 15, 79, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (70, 'Data', 0, 15, 80, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (71, 'Data', 0, 15, 81, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (72, 'Data', 0, 15, 82, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (73, 'Data', 0, 15, 83, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (74, 'Data', 0, 15, 84, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (75, 'Data', 0, 15, 85, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (76, 'Data', 0, 15, 86, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (77, 'Data', 0, 15, 87, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (78, 'Data', 0, 15, 88, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (79, 'Data', 0, 15, 89, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (80, 'Data', 0, 15, 90, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (81, 'Data', 0, 15, 91, 5);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (82, 'Name', 0, 7, 92, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (83, 'Value', 8, 11, 92, 2);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (84, 'Quality', 12, 12, 92, 6);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (85, 'Option', 13, 13, 92, 6);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (86, 'Extra', 14, 15, 92, 4);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (87, 'Data', 0, 15, 95, 5);
+
+-- Production version 1.0.0 of SIAF: it declares the A variant (1) of every business code.
+
+INSERT INTO "ProductionEquipmentVersion" ("Id", "Name", "Equipment", "LargerVersion", "SmallVersion", "FixVersion", "CreationDate", "MeasuresType", "StatesType", "EventsType", "SettingsType", "ConfigurationType", "TimeRequest", "FaultReports", "FaultReportType", "AnalogChannels", "DigitalChannels", "FaultCycles", "SamplesCycles", "FaultEvents", "ManeuverType", "ChangeNameType", "ChangeAccessType", "DemandType", "Demands", "SettingGuid", "Oscillos", "OscilloType", "CounterType", "Events", "ResetType", "CurveHelpType", "MaxLevelAccessImplemented", "PasswordIndex", "HMISetupType", "EventsInGroup", "DemandsInGroup", "SetupEventsType", "SetupInputsType", "SetupChannelsDFRType", "SetupButtonsType", "SetupLogicsType", "SetupManeuversTimeType", "SetupProtocolDeadbandsType", "SetupProtocolDNP3Type", "SetupProtocol103Type", "SetupProtocol104Type", "ProductionEquipment_Id", "FeatureSetVersion_Id") VALUES (1, 'SIAF', 'SIAF', 1, 0, 0, '2020-01-01 00:00:00', 1, 1, 1, 1, 1, 500, 2, 1, 4, 8, 4, 16, 4, 1, 1, 2, 1, 2, '5f1a0000-0000-4000-8000-000000000001', 2, 1, 1, 4, 1, 1, 3, 2, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+INSERT INTO "ProductionEquipmentVersionLanguages" ("ProductionEquipmentVersion_Id", "Language_Id") VALUES (1, 1);
+INSERT INTO "ProductionEquipmentVersionLanguages" ("ProductionEquipmentVersion_Id", "Language_Id") VALUES (1, 2);
+INSERT INTO "ProductionEquipmentVersionLanguages" ("ProductionEquipmentVersion_Id", "Language_Id") VALUES (1, 3);
+
+-- The definition set and its version 1.0.0, used by the base structure of version 1.0.0.
+
+INSERT INTO "DefinitionSet" ("Id", "Name", "Description") VALUES (1, 'SIAF', 'Definitions of SIAF');
+INSERT INTO "DefinitionSetVersion" ("Id", "LargerVersion", "SmallVersion", "FixVersion", "DefinitionSet_Id") VALUES (1, 1, 0, 0, 1);
+INSERT INTO "Structure" ("Id", "Name", "Description", "Integrity", "IsBase", "IsAllowGenName", "DefinitionSetVersion_Id", "ProductionEquipmentVersion_Id", "FirmwareSetVersion_Id") VALUES (1, 'SIAF 1.0.0', 'Base structure', '1', 1, 1, 1, 1, 1);
+INSERT INTO "StructureModbusMapVersions" ("Structure_Id", "ModbusMapVersion_Id") VALUES (1, 1);
+INSERT INTO "FeatureValueInStructure" ("Id", "Structure_Id", "FeatureValue_Id") VALUES (1, 1, 1);
+INSERT INTO "FeatureValueInStructure" ("Id", "Structure_Id", "FeatureValue_Id") VALUES (2, 1, 3);
+INSERT INTO "TableInformation" ("Id", "Tables", "DefinitionSetVersion_Id") VALUES (1, 2, 1);
+INSERT INTO "CurveInformation" ("Id", "CurveType", "DefinitionSetVersion_Id") VALUES (1, 1, 1);
+
+-- Measures (group 1, read with CommandMeasures at each measure address).
+
+INSERT INTO "MeasureGroup" ("Id", "Name", "Description", "Position", "CommandName", "ModbusAddres", "ProductionEquipmentVersion_Id") VALUES (1, 'Currents', 'Phase currents', 1, 'CommandMeasures', 480, 1);
+INSERT INTO "MeasureConfigurationGroup" ("Id", "Name", "Description", "Position", "Guid", "ProductionEquipmentVersion_Id") VALUES (1, 'Currents', 'Phase currents', 1, '5f1a0000-0000-4000-8000-00000000000a', 1);
+INSERT INTO "MeasureUnit" ("Id", "Unit", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'A', 'A', 'A', 'A');
+INSERT INTO "MeasureUnit" ("Id", "Unit", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'A', 'A', 'A', 'A');
+INSERT INTO "Measure" ("Id", "Name", "Description", "Position", "Criterion", "ModbusAdress", "CommandName", "Decimal", "Index", "Guid", "GuidMaster", "ProfileId", "DFR", "DefinitionSetVersion_Id", "MeasureUnit_Id", "MeasureGroup_Id", "MeasureConfigurationGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Phase current A', 'Phase current A', 1, 1, 480, 'CommandMeasures', 2, 1, '5f1a0000-0000-4000-8000-000000000015', '5f1a0000-0000-4000-8000-000000000015', '1', 1, 1, 1, 1, 1, 'Corriente fase A', 'Phase current A', 'A fazı akımı');
+INSERT INTO "Measure" ("Id", "Name", "Description", "Position", "Criterion", "ModbusAdress", "CommandName", "Decimal", "Index", "Guid", "GuidMaster", "ProfileId", "DFR", "DefinitionSetVersion_Id", "MeasureUnit_Id", "MeasureGroup_Id", "MeasureConfigurationGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Phase current B', 'Phase current B', 2, 1, 482, 'CommandMeasures', 2, 2, '5f1a0000-0000-4000-8000-000000000016', '5f1a0000-0000-4000-8000-000000000016', '1', 1, 1, 2, 1, 1, 'Corriente fase B', 'Phase current B', 'B fazı akımı');
+INSERT INTO "MeasureTranslations" ("Measure_Id", "Translation_Id") VALUES (1, 1);
+INSERT INTO "MeasureTranslations" ("Measure_Id", "Translation_Id") VALUES (1, 2);
+INSERT INTO "MeasureTranslations" ("Measure_Id", "Translation_Id") VALUES (1, 3);
+INSERT INTO "MeasureTranslations" ("Measure_Id", "Translation_Id") VALUES (2, 4);
+INSERT INTO "MeasureTranslations" ("Measure_Id", "Translation_Id") VALUES (2, 5);
+INSERT INTO "MeasureTranslations" ("Measure_Id", "Translation_Id") VALUES (2, 6);
+
+-- States: one state word (CommandStates) with two items; its events.
+
+INSERT INTO "StateGroup" ("Id", "Name", "Description", "Position", "CommandName", "ModbusAddres", "ProductionEquipmentVersion_Id") VALUES (1, 'Protection', 'Protection states', 1, 'CommandStates', 496, 1);
+INSERT INTO "StateConfigurationGroup" ("Id", "Name", "Description", "Position", "Guid", "ProductionEquipmentVersion_Id") VALUES (1, 'Protection', 'Protection states', 1, '5f1a0000-0000-4000-8000-00000000001e', 1);
+INSERT INTO "State" ("Id", "Name", "Description", "Criterion", "ModbusAdress", "CommandName", "Position", "Type", "RamAddressHigh", "RamAddressLow", "Visible", "OffSet", "Size", "IsEventId", "Guid", "GuidMaster", "ProfileId", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "ModbusAdressConfig", "DefinitionSetVersion_Id", "StateGroup_Id", "StateConfigurationGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Protection', 'Protection', 1, 496, 'CommandStates', 1, 1, 0, 0, 1, 0, 2, 0, '5f1a0000-0000-4000-8000-00000000001f', '5f1a0000-0000-4000-8000-00000000001f', '1', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1776, 1, 1, 1, 'Protección', 'Protection', 'Koruma');
+INSERT INTO "StateTranslations" ("State_Id", "Translation_Id") VALUES (1, 7);
+INSERT INTO "StateTranslations" ("State_Id", "Translation_Id") VALUES (1, 8);
+INSERT INTO "StateTranslations" ("State_Id", "Translation_Id") VALUES (1, 9);
+INSERT INTO "StateItem" ("Id", "Name", "Description", "Position", "Bit", "DefaultFlagUp", "DefaultFlagDown", "Guid", "GuidMaster", "State_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Trip', 'Trip', 1, 0, 1, 0, '5f1a0000-0000-4000-8000-000000000029', '5f1a0000-0000-4000-8000-000000000029', 1, 'Disparo', 'Trip', 'Açma');
+INSERT INTO "StateItem" ("Id", "Name", "Description", "Position", "Bit", "DefaultFlagUp", "DefaultFlagDown", "Guid", "GuidMaster", "State_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Pickup', 'Pickup', 2, 1, 1, 1, '5f1a0000-0000-4000-8000-00000000002a', '5f1a0000-0000-4000-8000-00000000002a', 1, 'Arranque', 'Pickup', 'Başlama');
+INSERT INTO "StateItemTranslations" ("StateItem_Id", "Translation_Id") VALUES (1, 10);
+INSERT INTO "StateItemTranslations" ("StateItem_Id", "Translation_Id") VALUES (1, 11);
+INSERT INTO "StateItemTranslations" ("StateItem_Id", "Translation_Id") VALUES (1, 12);
+INSERT INTO "StateItemTranslations" ("StateItem_Id", "Translation_Id") VALUES (2, 13);
+INSERT INTO "StateItemTranslations" ("StateItem_Id", "Translation_Id") VALUES (2, 14);
+INSERT INTO "StateItemTranslations" ("StateItem_Id", "Translation_Id") VALUES (2, 15);
+INSERT INTO "EquipmentEventUnit" ("Id", "Name", "Description", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'A', 'Ampere', 'A', 'A', 'A');
+INSERT INTO "EquipmentEventAssociation" ("Id", "Name", "Description", "Decimals", "Divider", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Current', 'Current at the event', 2, 100, 'Corriente', 'Current', 'Akım');
+INSERT INTO "EquipmentEvent" ("Id", "Name", "Description", "EventId", "GuidMaster", "ProfileId", "DefinitionSetVersion_Id", "EquipmentEventUnit_Id", "EquipmentEventAssociation_Id", "State_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Trip', 'Trip', 1, '5f1a0000-0000-4000-8000-000000000033', '1', 1, 1, 1, 1, 'Disparo', 'Trip', 'Açma');
+INSERT INTO "EquipmentEvent" ("Id", "Name", "Description", "EventId", "GuidMaster", "ProfileId", "DefinitionSetVersion_Id", "State_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Pickup', 'Pickup', 2, '5f1a0000-0000-4000-8000-000000000034', '1', 1, 1, 'Arranque', 'Pickup', 'Başlama');
+INSERT INTO "EquipmentEventTranslations" ("EquipmentEvent_Id", "Translation_Id") VALUES (1, 16);
+INSERT INTO "EquipmentEventTranslations" ("EquipmentEvent_Id", "Translation_Id") VALUES (1, 17);
+INSERT INTO "EquipmentEventTranslations" ("EquipmentEvent_Id", "Translation_Id") VALUES (1, 18);
+INSERT INTO "EquipmentEventTranslations" ("EquipmentEvent_Id", "Translation_Id") VALUES (2, 19);
+INSERT INTO "EquipmentEventTranslations" ("EquipmentEvent_Id", "Translation_Id") VALUES (2, 20);
+INSERT INTO "EquipmentEventTranslations" ("EquipmentEvent_Id", "Translation_Id") VALUES (2, 21);
+
+-- Counters (read and written one by one).
+
+INSERT INTO "CounterGroup" ("Id", "Name", "Description", "Position", "CommandName", "ModbusAddress", "ProductionEquipmentVersion_Id") VALUES (1, 'Counters', 'Counters', 1, 'CommandCounterRead', 512, 1);
+INSERT INTO "CounterUnit" ("Id", "Unit", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, '-', '-', '-', '-');
+INSERT INTO "CounterUnit" ("Id", "Unit", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'kA2', 'kA2', 'kA2', 'kA2');
+INSERT INTO "Counter" ("Id", "Name", "Description", "Position", "Key", "ModbusAdress", "SizeType", "CommandReadName", "CommandWriteName", "Decimal", "GuidMaster", "ProfileId", "Guid", "DefinitionSetVersion_Id", "CounterUnit_Id", "CounterGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Trips', 'Number of trips', 1, '1', 512, 0, 'CommandCounterRead', 'CommandCounterWrite', 0, '5f1a0000-0000-4000-8000-00000000003d', '1', '5f1a0000-0000-4000-8000-00000000003d', 1, 1, 1, 'Disparos', 'Trips', 'Açmalar');
+INSERT INTO "Counter" ("Id", "Name", "Description", "Position", "Key", "ModbusAdress", "SizeType", "CommandReadName", "CommandWriteName", "Decimal", "GuidMaster", "ProfileId", "Guid", "DefinitionSetVersion_Id", "CounterUnit_Id", "CounterGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Accumulated I2', 'Accumulated current', 2, '2', 514, 0, 'CommandCounterRead', 'CommandCounterWrite', 1, '5f1a0000-0000-4000-8000-00000000003e', '1', '5f1a0000-0000-4000-8000-00000000003e', 1, 2, 1, 'I2 acumulada', 'Accumulated I2', 'Toplam I2');
+INSERT INTO "CounterTranslations" ("Counter_Id", "Translation_Id") VALUES (1, 28);
+INSERT INTO "CounterTranslations" ("Counter_Id", "Translation_Id") VALUES (1, 29);
+INSERT INTO "CounterTranslations" ("Counter_Id", "Translation_Id") VALUES (1, 30);
+
+-- Settings: a group, two settings and an item of each kind (int range, decimal range, text, enumeration, IP).
+
+INSERT INTO "SettingGroup" ("Id", "Name", "Description", "Position", "ProductionEquipmentVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Protection', 'Protection settings', 1, 1, 'Protección', 'Protection', 'Koruma');
+INSERT INTO "Setting" ("Id", "Name", "Description", "Position", "Criterion", "Main", "General", "Guid", "Helper", "FeaturePosition", "ModbusAdress", "ModbusMapCommandNameRead", "GuidMaster", "ProfileId", "Type", "IsReadAlone", "DefinitionSetVersion_Id", "SettingGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Overcurrent', 'Phase overcurrent', 1, 1, 1, 0, '5f1a0000-0000-4000-8000-000000000047', 1, 1, 1024, 'CommandSettingRead', '5f1a0000-0000-4000-8000-000000000047', '1', 1, 0, 1, 1, 'Sobreintensidad', 'Overcurrent', 'Aşırı akım');
+INSERT INTO "Setting" ("Id", "Name", "Description", "Position", "Criterion", "Main", "General", "Guid", "Helper", "ModbusAdress", "ModbusMapCommandNameRead", "GuidMaster", "ProfileId", "Type", "IsReadAlone", "DefinitionSetVersion_Id", "SettingGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'General', 'General settings', 2, 2, 0, 1, '5f1a0000-0000-4000-8000-000000000048', 0, 1032, 'CommandSettingRead', '5f1a0000-0000-4000-8000-000000000048', '1', 1, 1, 1, 1, 'General', 'General', 'Genel');
+INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (1, 22);
+INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (1, 23);
+INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (1, 24);
+INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (2, 25);
+INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (2, 26);
+INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (2, 27);
+INSERT INTO "SettingGuidCorresp" ("Id", "Guid", "GuidMaster") VALUES (1, '5f1a0000-0000-4000-8000-000000000047', '5f1a0000-0000-4000-8000-000000000047');
+INSERT INTO "SettingGuidCorresp" ("Id", "Guid", "GuidMaster") VALUES (2, '5f1a0000-0000-4000-8000-000000000048', '5f1a0000-0000-4000-8000-000000000048');
+INSERT INTO "SettingEnum" ("Id", "Name", "ProductionEquipmentVersion_Id") VALUES (1, 'Curve', 1);
+INSERT INTO "SettingEnum" ("Id", "Name", "ProductionEquipmentVersion_Id") VALUES (2, 'Output', 1);
+INSERT INTO "SettingEnumItem" ("Id", "Name", "Value", "Position", "CurveItemToken", "ItemValue", "GuidMaster", "SettingEnum_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Definite time', 0, 1, 0, 0, '5f1a0000-0000-4000-8000-000000000051', 1, 'Tiempo fijo', 'Definite time', 'Sabit zaman');
+INSERT INTO "SettingEnumItem" ("Id", "Name", "Value", "Position", "CurveItemToken", "ItemValue", "GuidMaster", "SettingEnum_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Inverse', 1, 2, 1, 1, '5f1a0000-0000-4000-8000-000000000052', 1, 'Inversa', 'Inverse', 'Ters');
+INSERT INTO "SettingEnumItem" ("Id", "Name", "Value", "Position", "GuidMaster", "SettingEnum_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3, 'Off', 0, 1, '5f1a0000-0000-4000-8000-000000000053', 2, 'No', 'Off', 'Kapalı');
+INSERT INTO "SettingEnumItem" ("Id", "Name", "Value", "Position", "GuidMaster", "SettingEnum_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (4, 'On', 1, 2, '5f1a0000-0000-4000-8000-000000000054', 2, 'Sí', 'On', 'Açık');
+INSERT INTO "SettingItemRangeInt" ("Id", "Min", "Max", "Default", "Unit", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 0, 100, 10, 's', 's', 's', 's');
+INSERT INTO "SettingItemRangeDecimal" ("Id", "Min", "Max", "Default", "Step", "Decimal", "Unit", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 0.1, 30, 1, 0.01, 2, 'A', 'A', 'A', 'A');
+INSERT INTO "SettingItemText" ("Id", "Max", "Default", "IsHidden", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 16, 'SIAF', 0, 'Nombre', 'Name', 'Ad');
+INSERT INTO "SettingItemRangeIp" ("Id", "Min", "Max", "Default") VALUES (1, 0, 4294967295, 3232286820);
+INSERT INTO "SettingItemEnum" ("Id", "Unit", "IdSettingEnum", "IdSettingEnumItem", "DefinitionSetVersion_Id", "SettingEnum_Id", "SettingEnumItem_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, '', 1, 1, 1, 1, 1, '', '', '');
+INSERT INTO "SettingItemEnum" ("Id", "Unit", "IdSettingEnum", "IdSettingEnumItem", "DefinitionSetVersion_Id", "SettingEnum_Id", "SettingEnumItem_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, '', 2, 3, 1, 2, 3, '', '', '');
+INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemEnum_Id") VALUES (1, 'Function', 'Function', 1, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 1040, 1072, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-00000000005b', NULL, 0, '5f1a0000-0000-4000-8000-00000000005b', '1', 0, 0, 4, 1, 1, 'Function', 'Function', 'Function', 2);
+INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemRangeDecimal_Id") VALUES (2, 'Pickup', 'Pickup', 2, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 1042, 1072, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-00000000005c', 1, 1, '5f1a0000-0000-4000-8000-00000000005c', '1', 0, 0, 2, 1, 1, 'Pickup', 'Pickup', 'Pickup', 1);
+INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemEnum_Id") VALUES (3, 'Curve', 'Curve', 3, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 1044, 1072, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-00000000005d', 2, 1, '5f1a0000-0000-4000-8000-00000000005d', '1', 0, 0, 4, 1, 1, 'Curve', 'Curve', 'Curve', 1);
+INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemRangeInt_Id") VALUES (4, 'Time delay', 'Time delay', 4, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 1046, 1072, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-00000000005e', 3, 1, '5f1a0000-0000-4000-8000-00000000005e', '1', 0, 0, 1, 1, 1, 'Time delay', 'Time delay', 'Time delay', 1);
+INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemText_Id") VALUES (5, 'Relay name', 'Relay name', 1, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 1048, 1072, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-00000000005f', NULL, 0, '5f1a0000-0000-4000-8000-00000000005f', '1', 0, 0, 3, 1, 2, 'Relay name', 'Relay name', 'Relay name', 1);
+INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemRangeIp_Id") VALUES (6, 'IP address', 'IP address', 2, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 1050, 1072, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-000000000060', NULL, 0, '5f1a0000-0000-4000-8000-000000000060', '1', 0, 0, 5, 1, 2, 'IP address', 'IP address', 'IP address', 1);
+INSERT INTO "SettingItemGuidCorresp" ("Id", "Guid", "GuidMaster") VALUES (1, '5f1a0000-0000-4000-8000-00000000005b', '5f1a0000-0000-4000-8000-00000000005b');
+INSERT INTO "SettingItemGuidCorresp" ("Id", "Guid", "GuidMaster") VALUES (2, '5f1a0000-0000-4000-8000-00000000005c', '5f1a0000-0000-4000-8000-00000000005c');
+INSERT INTO "SettingItemGuidCorresp" ("Id", "Guid", "GuidMaster") VALUES (3, '5f1a0000-0000-4000-8000-00000000005d', '5f1a0000-0000-4000-8000-00000000005d');
+INSERT INTO "SettingItemGuidCorresp" ("Id", "Guid", "GuidMaster") VALUES (4, '5f1a0000-0000-4000-8000-00000000005e', '5f1a0000-0000-4000-8000-00000000005e');
+INSERT INTO "SettingItemGuidCorresp" ("Id", "Guid", "GuidMaster") VALUES (5, '5f1a0000-0000-4000-8000-00000000005f', '5f1a0000-0000-4000-8000-00000000005f');
+INSERT INTO "SettingItemGuidCorresp" ("Id", "Guid", "GuidMaster") VALUES (6, '5f1a0000-0000-4000-8000-000000000060', '5f1a0000-0000-4000-8000-000000000060');
+
+-- Rule: the time delay is enabled only while the curve is "Definite time".
+
+INSERT INTO "SettingItemEnumRule" ("Id", "Enabled", "DefinitionSetVersion_Id", "SettingItemEnum_Id", "SettingItem_Id", "SettingEnumItem_Id") VALUES (1, 1, 1, 1, 4, 1);
+INSERT INTO "SettingItemEnumRule" ("Id", "Enabled", "DefinitionSetVersion_Id", "SettingItemEnum_Id", "SettingItem_Id", "SettingEnumItem_Id") VALUES (2, 0, 1, 1, 4, 2);
+
+-- Configuration (plain path): the outputs configuration, its items and where its image lies.
+
+INSERT INTO "ConfigurationInformation" ("Id", "BusinessType", "FirstCriterionPosition", "InitPosition", "Size", "DefinitionSetVersion_Id") VALUES (1, 1, 0, 1216, 16, 1);
+INSERT INTO "Configuration" ("Id", "Name", "Description", "Position", "Criterion", "Main", "Visibility", "Type", "LevelAcces", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Outputs', 'Outputs and leds', 1, 1, 1, 1, 1, 1, 1, 'Salidas', 'Outputs', 'Çıkışlar');
+INSERT INTO "ConfigurationTranslations" ("Configuration_Id", "Translation_Id") VALUES (1, 31);
+INSERT INTO "ConfigurationTranslations" ("Configuration_Id", "Translation_Id") VALUES (1, 32);
+INSERT INTO "ConfigurationTranslations" ("Configuration_Id", "Translation_Id") VALUES (1, 33);
+INSERT INTO "ConfigurationItemOutput" ("Id", "OutputType", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 2, 'Salida física', 'Physical output', 'Fiziksel çıkış');
+INSERT INTO "ConfigurationItemOutput" ("Id", "OutputType", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 1, 'Led', 'Led', 'Led');
+INSERT INTO "ConfigurationItem" ("Id", "Name", "Description", "Position", "ItemType", "Visibility", "DisableSecondGate", "Guid", "GuidMaster", "Configuration_Id", "ConfigurationItemOutput_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Output 1', 'Output 1', 1, 1, 1, 0, '5f1a0000-0000-4000-8000-000000000065', '5f1a0000-0000-4000-8000-000000000065', 1, 1, 'Salida 1', 'Output 1', 'Çıkış 1');
+INSERT INTO "ConfigurationItem" ("Id", "Name", "Description", "Position", "ItemType", "Visibility", "DisableSecondGate", "Guid", "GuidMaster", "Configuration_Id", "ConfigurationItemOutput_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Led 1', 'Led 1', 2, 1, 1, 0, '5f1a0000-0000-4000-8000-000000000066', '5f1a0000-0000-4000-8000-000000000066', 1, 2, 'Led 1', 'Led 1', 'Led 1');
+INSERT INTO "ConfigurationItemTranslations" ("ConfigurationItem_Id", "Translation_Id") VALUES (1, 34);
+INSERT INTO "ConfigurationItemTranslations" ("ConfigurationItem_Id", "Translation_Id") VALUES (1, 35);
+INSERT INTO "ConfigurationItemTranslations" ("ConfigurationItem_Id", "Translation_Id") VALUES (1, 36);
+INSERT INTO "ConfigurationItemTranslations" ("ConfigurationItem_Id", "Translation_Id") VALUES (2, 37);
+INSERT INTO "ConfigurationItemTranslations" ("ConfigurationItem_Id", "Translation_Id") VALUES (2, 38);
+INSERT INTO "ConfigurationItemTranslations" ("ConfigurationItem_Id", "Translation_Id") VALUES (2, 39);
+INSERT INTO "ConfigurationItemVisibility" ("Id", "Name", "Description", "DefinitionSetVersion_Id", "ConfigurationItem_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Output 1', 'Visible with model 1', 1, 1, 'Salida 1', 'Output 1', 'Çıkış 1');
+
+-- Configuration tables (atoms): an outputs table with one item of three sub-items.
+
+INSERT INTO "ConfigurationAtom" ("Id", "Name", "Description", "Position", "Criterion", "IsHidden", "Visibility", "Type", "LevelAcces", "DefinitionSetVersion_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Outputs', 'Outputs', 1, 1, 0, 1, 1, 1, 1, 'Salidas', 'Outputs', 'Çıkışlar');
+INSERT INTO "ConfigurationAtomItem" ("Id", "Name", "Description", "Position", "Visibility", "Guid", "CommandNameRead", "Address", "CommandNameWrite", "CommandNameConfirm", "IsHidden", "Type", "DefaultCustomName", "DefaultStateOne", "DefaultBitOne", "DefaultLogicGate", "DefaultOperation", "DefaultPeriod", "DefaultTimeUp", "IndexPosition", "GuidMaster", "CustomName", "IsLockOperation", "ConfigurationAtom_Id", "State_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Output 1', 'Output 1', 1, 1, '5f1a0000-0000-4000-8000-00000000006f', 'CommandAtomRead', 1728, 'CommandAtomWrite', 'CommandItemConfirm', 0, 1, 'Output 1', 1, 0, 1, 1, 0, 0, 1, '5f1a0000-0000-4000-8000-00000000006f', 1, 0, 1, 1, 'Salida 1', 'Output 1', 'Çıkış 1');
+INSERT INTO "ConfigurationAtomSubItemUnit" ("Id", "Unit", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, '', '', '', '');
+INSERT INTO "ConfigurationAtomSubItemUnit" ("Id", "Unit", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'A', 'A', 'A', 'A');
+INSERT INTO "ConfigurationAtomSubItemUnit" ("Id", "Unit", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3, 'ms', 'ms', 'ms', 'ms');
+INSERT INTO "ConfigurationAtomSubItem" ("Id", "Name", "Description", "Length", "ScreenType", "IsHidden", "Position", "StreamPosition", "PermissionLevel", "DefaultText", "Guid", "GuidMaster", "Type", "DefinitionSetVersion_Id", "ConfigurationAtomItem_Id", "ConfigurationAtomSubItemUnit_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Name', 'Name', 8, 1, 0, 1, 0, 1, 'Output 1', '5f1a0000-0000-4000-8000-000000000079', '5f1a0000-0000-4000-8000-000000000079', 1, 1, 1, 1, 'Nombre', 'Name', 'Ad');
+INSERT INTO "ConfigurationAtomSubItem" ("Id", "Name", "Description", "Length", "Min", "Max", "Decimals", "Default", "ScreenType", "IsHidden", "Position", "StreamPosition", "PermissionLevel", "DefaultLong", "Guid", "GuidMaster", "Type", "DefinitionSetVersion_Id", "ConfigurationAtomItem_Id", "ConfigurationAtomSubItemUnit_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Value', 'Value', 4, 0, 1000, 2, 1, 2, 0, 2, 1, 1, 100, '5f1a0000-0000-4000-8000-00000000007a', '5f1a0000-0000-4000-8000-00000000007a', 3, 1, 1, 2, 'Valor', 'Value', 'Değer');
+INSERT INTO "ConfigurationAtomSubItem" ("Id", "Name", "Description", "Length", "ScreenType", "IsHidden", "Position", "StreamPosition", "PermissionLevel", "DefaultLong", "Guid", "GuidMaster", "Type", "DefinitionSetVersion_Id", "ConfigurationAtomItem_Id", "SettingEnum_Id", "SettingEnumItem_Id", "ConfigurationAtomSubItemUnit_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3, 'Mode', 'Mode', 1, 3, 0, 3, 2, 1, 0, '5f1a0000-0000-4000-8000-00000000007b', '5f1a0000-0000-4000-8000-00000000007b', 4, 1, 1, 2, 3, 3, 'Modo', 'Mode', 'Mod');
+
+-- Logic gates of the outputs (two operations and a sub-operation); OR and AND cannot be combined.
+
+INSERT INTO "LogicGate" ("Id", "Name", "Description", "Position", "Value", "Image", "Time", "Period", "SubOperation", "NotEnable", "NotVolatile", "Signal1", "Signal2", "Guid", "GuidMaster", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'OR', 'OR', 1, 1, 'Or.png', 0, 0, 0, 0, 0, 1, 1, '5f1a0000-0000-4000-8000-000000000083', '5f1a0000-0000-4000-8000-000000000083', 1, 'O', 'OR', 'VEYA');
+INSERT INTO "LogicGate" ("Id", "Name", "Description", "Position", "Value", "Image", "Time", "Period", "SubOperation", "NotEnable", "NotVolatile", "Signal1", "Signal2", "Guid", "GuidMaster", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'AND', 'AND', 2, 2, 'And.png', 0, 0, 0, 0, 0, 1, 1, '5f1a0000-0000-4000-8000-000000000084', '5f1a0000-0000-4000-8000-000000000084', 1, 'Y', 'AND', 'VE');
+INSERT INTO "LogicGate" ("Id", "Name", "Description", "Position", "Value", "Image", "Time", "Period", "SubOperation", "NotEnable", "NotVolatile", "Signal1", "Signal2", "Guid", "GuidMaster", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3, 'Timer', 'Timer', 3, 1, 'Timer.png', 1, 1, 1, 0, 0, 1, 1, '5f1a0000-0000-4000-8000-000000000085', '5f1a0000-0000-4000-8000-000000000085', 1, 'Temporizador', 'Timer', 'Zamanlayıcı');
+INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (1, 40);
+INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (1, 41);
+INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (1, 42);
+INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (2, 43);
+INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (2, 44);
+INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (2, 45);
+INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (3, 46);
+INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (3, 47);
+INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (3, 48);
+INSERT INTO "LogicGateMistached" ("Id", "LogicGate_Id") VALUES (1, 2);
+
+-- Maneuvers (remote commands) and inputs.
+
+INSERT INTO "Maneuver" ("Id", "Name", "Description", "Position", "Key", "Guid", "ProfileId", "IsTimeConfigurable", "DefautlTime", "ModbusAddressConfig", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Open breaker', 'Open breaker', 1, 1, '5f1a0000-0000-4000-8000-00000000008d', '1', 1, 200, 1776, 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1, 'Abrir interruptor', 'Open breaker', 'Kesiciyi aç');
+INSERT INTO "Maneuver" ("Id", "Name", "Description", "Position", "Key", "Guid", "ProfileId", "IsTimeConfigurable", "DefautlTime", "ModbusAddressConfig", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Close breaker', 'Close breaker', 2, 2, '5f1a0000-0000-4000-8000-00000000008e', '1', 0, 200, 1776, 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1, 'Cerrar interruptor', 'Close breaker', 'Kesiciyi kapat');
+INSERT INTO "ManeuverTranslations" ("Maneuver_Id", "Translation_Id") VALUES (1, 49);
+INSERT INTO "ManeuverTranslations" ("Maneuver_Id", "Translation_Id") VALUES (1, 50);
+INSERT INTO "ManeuverTranslations" ("Maneuver_Id", "Translation_Id") VALUES (1, 51);
+INSERT INTO "ManeuverTranslations" ("Maneuver_Id", "Translation_Id") VALUES (2, 52);
+INSERT INTO "ManeuverTranslations" ("Maneuver_Id", "Translation_Id") VALUES (2, 53);
+INSERT INTO "ManeuverTranslations" ("Maneuver_Id", "Translation_Id") VALUES (2, 54);
+INSERT INTO "Input" ("Id", "Name", "Description", "Position", "Guid", "CommandIndexName", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "ModbusAddressConfig", "DefaultName", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Input 1', 'Digital input 1', 1, '5f1a0000-0000-4000-8000-000000000097', 'CommandIndex', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1776, 'Input 1', 1, 'Entrada 1', 'Input 1', 'Giriş 1');
+INSERT INTO "InputTranslations" ("Input_Id", "Translation_Id") VALUES (1, 55);
+INSERT INTO "InputTranslations" ("Input_Id", "Translation_Id") VALUES (1, 56);
+INSERT INTO "InputTranslations" ("Input_Id", "Translation_Id") VALUES (1, 57);
+
+-- Oscillography channels (an analog and a digital one) and demand channels.
+
+INSERT INTO "Channel" ("Id", "Name", "Position", "ColorA", "ColorR", "ColorG", "ColorB", "Type", "CommandIndexName", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "ModbusAddressConfig", "DefaultState", "DefaultStateBit", "Guid", "Index", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Current A', 1, 255, 255, 0, 0, 'A', 'CommandIndex', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1776, '5f1a0000-0000-4000-8000-00000000001f', '5f1a0000-0000-4000-8000-000000000029', '5f1a0000-0000-4000-8000-0000000000a1', 1, 1, 'Corriente A', 'Current A', 'A akımı');
+INSERT INTO "Channel" ("Id", "Name", "Position", "ColorA", "ColorR", "ColorG", "ColorB", "Type", "Guid", "Index", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Trip', 2, 255, 0, 0, 255, 'D', '5f1a0000-0000-4000-8000-0000000000a2', 2, 1, 'Disparo', 'Trip', 'Açma');
+INSERT INTO "ChannelTranslations" ("Channel_Id", "Translation_Id") VALUES (1, 58);
+INSERT INTO "ChannelTranslations" ("Channel_Id", "Translation_Id") VALUES (1, 59);
+INSERT INTO "ChannelTranslations" ("Channel_Id", "Translation_Id") VALUES (1, 60);
+INSERT INTO "ChannelTranslations" ("Channel_Id", "Translation_Id") VALUES (2, 61);
+INSERT INTO "ChannelTranslations" ("Channel_Id", "Translation_Id") VALUES (2, 62);
+INSERT INTO "ChannelTranslations" ("Channel_Id", "Translation_Id") VALUES (2, 63);
+INSERT INTO "DemandChannel" ("Id", "Name", "Position", "ColorA", "ColorR", "ColorG", "ColorB", "Unity", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Demand A', 1, 255, 0, 128, 0, 'A', 1, 'Demanda A', 'Demand A', 'A talebi');
+INSERT INTO "DemandChannelTranslations" ("DemandChannel_Id", "Translation_Id") VALUES (1, 64);
+INSERT INTO "DemandChannelTranslations" ("DemandChannel_Id", "Translation_Id") VALUES (1, 65);
+INSERT INTO "DemandChannelTranslations" ("DemandChannel_Id", "Translation_Id") VALUES (1, 66);
+
+-- HMI buttons: a group with two buttons.
+
+INSERT INTO "HMIButtonGroup" ("Id", "Name", "Position", "Guid", "Description", "Visible", "ProductionEquipmentVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Front panel', 1, '5f1a0000-0000-4000-8000-0000000000aa', 'Front panel keys', 1, 1, 'Frontal', 'Front panel', 'Ön panel');
+INSERT INTO "HMIButton" ("Id", "Guid", "Visible", "Name", "Description", "Position", "Image", "CommandIndexName", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "ModbusAddressConfig", "DefaultManeuver", "DefinitionSetVersion_Id", "HMIButtonGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, '5f1a0000-0000-4000-8000-0000000000ab', 1, 'F1', 'F1', 1, 'Key.png', 'CommandIndex', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1776, '5f1a0000-0000-4000-8000-00000000008d', 1, 1, 'F1', 'F1', 'F1');
+INSERT INTO "HMIButton" ("Id", "Guid", "Visible", "Name", "Description", "Position", "Image", "CommandIndexName", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "ModbusAddressConfig", "DefaultManeuver", "DefinitionSetVersion_Id", "HMIButtonGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, '5f1a0000-0000-4000-8000-0000000000ac', 1, 'F2', 'F2', 2, 'Key.png', 'CommandIndex', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1776, '5f1a0000-0000-4000-8000-00000000008e', 1, 1, 'F2', 'F2', 'F2');
+
+-- Protocol settings: a DNP3 serial table, with an enumeration.
+
+INSERT INTO "ProtocolSettingEnum" ("Id", "Name", "Guid") VALUES (1, 'Class', '5f1a0000-0000-4000-8000-0000000000b4');
+INSERT INTO "ProtocolSettingEnumItem" ("Id", "Name", "Position", "Value", "Visible", "Guid", "ProtocolSettingEnum_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Class 0', 1, 0, 1, '5f1a0000-0000-4000-8000-0000000000b5', 1, 'Class 0', 'Class 0', 'Class 0');
+INSERT INTO "ProtocolSettingEnumItem" ("Id", "Name", "Position", "Value", "Visible", "Guid", "ProtocolSettingEnum_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Class 1', 2, 1, 1, '5f1a0000-0000-4000-8000-0000000000b6', 1, 'Class 1', 'Class 1', 'Class 1');
+INSERT INTO "ProtocolSetting" ("Id", "Name", "Description", "Position", "Visible", "Guid", "Type", "SubType", "Protocol", "Rows", "RowsPerRequest", "PositionOffset", "ModbusAdress", "CommandIndexName", "CommandNameRead", "CommandNameWrite", "CommandConfirmConfigName", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'DNP3 binaries', 'DNP3 binary inputs', 1, 1, '5f1a0000-0000-4000-8000-0000000000be', 1, 'S', 'DNP3', 2, 1, 0, 1776, 'CommandIndex', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1, 'Binarias DNP3', 'DNP3 binaries', 'DNP3 ikili');
+INSERT INTO "ProtocolSettingItem" ("Id", "Name", "Visible", "Guid", "Description", "Position", "PositionStream", "Type", "MaxIntSigned", "MinIntSigned", "MaxIntUnSigned", "MinIntUnSigned", "IntBytes", "EnumChild", "EnumNullable", "IsEnumRel", "ProtocolSetting_Id") VALUES (1, 'Point', 1, '5f1a0000-0000-4000-8000-0000000000bf', 'Point index', 1, 0, 1, NULL, NULL, 65535, 0, 2, 0, 0, 0, 1);
+INSERT INTO "ProtocolSettingItem" ("Id", "Name", "Visible", "Guid", "Description", "Position", "PositionStream", "Type", "EnumChild", "EnumNullable", "EnumEntity", "IsEnumRel", "ProtocolSetting_Id", "ProtocolSettingEnum_Id") VALUES (2, 'Class', 1, '5f1a0000-0000-4000-8000-0000000000c0', 'Event class', 2, 2, 2, 0, 0, 'ProtocolSettingEnum', 0, 1, 1);
+INSERT INTO "ProtocolSettingItemDefault" ("Id", "Position", "DefaultIntUnsigned", "FieldPosition", "ProtocolSettingItem_Id") VALUES (1, 1, 0, 0, 1);
+INSERT INTO "ProtocolSettingItemDefault" ("Id", "Position", "DefaultProtocolSettingEnum", "DefaultProtocolSettingEnumItem", "FieldPosition", "ProtocolSettingItem_Id") VALUES (2, 1, '5f1a0000-0000-4000-8000-0000000000b4', '5f1a0000-0000-4000-8000-0000000000b6', 1, 2);
+INSERT INTO "ProductionEquipmentGroup" ("Id") VALUES (1);
+
+-- Translations of the features.
+
+INSERT INTO "FeatureTranslations" ("Feature_Id", "Translation_Id") VALUES (1, 67);
+INSERT INTO "FeatureTranslations" ("Feature_Id", "Translation_Id") VALUES (1, 68);
+INSERT INTO "FeatureTranslations" ("Feature_Id", "Translation_Id") VALUES (1, 69);
+INSERT INTO "FeatureTranslations" ("Feature_Id", "Translation_Id") VALUES (2, 70);
+INSERT INTO "FeatureTranslations" ("Feature_Id", "Translation_Id") VALUES (2, 71);
+INSERT INTO "FeatureTranslations" ("Feature_Id", "Translation_Id") VALUES (2, 72);
+
+-- Every translation above.
+
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (1, 'Phase current A', 'Corriente fase A', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (2, 'Phase current A', 'Phase current A', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (3, 'Phase current A', 'A fazı akımı', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (4, 'Phase current B', 'Corriente fase B', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (5, 'Phase current B', 'Phase current B', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (6, 'Phase current B', 'B fazı akımı', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (7, 'Protection', 'Protección', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (8, 'Protection', 'Protection', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (9, 'Protection', 'Koruma', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (10, 'Trip', 'Disparo', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (11, 'Trip', 'Trip', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (12, 'Trip', 'Açma', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (13, 'Pickup', 'Arranque', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (14, 'Pickup', 'Pickup', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (15, 'Pickup', 'Başlama', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (16, 'Trip', 'Disparo', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (17, 'Trip', 'Trip', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (18, 'Trip', 'Açma', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (19, 'Pickup', 'Arranque', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (20, 'Pickup', 'Pickup', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (21, 'Pickup', 'Başlama', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (22, 'Overcurrent', 'Sobreintensidad', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (23, 'Overcurrent', 'Overcurrent', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (24, 'Overcurrent', 'Aşırı akım', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (25, 'General', 'General', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (26, 'General', 'General', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (27, 'General', 'Genel', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (28, 'Trips', 'Disparos', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (29, 'Trips', 'Trips', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (30, 'Trips', 'Açmalar', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (31, 'Outputs', 'Salidas', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (32, 'Outputs', 'Outputs', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (33, 'Outputs', 'Çıkışlar', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (34, 'Output 1', 'Salida 1', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (35, 'Output 1', 'Output 1', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (36, 'Output 1', 'Çıkış 1', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (37, 'Led 1', 'Led 1', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (38, 'Led 1', 'Led 1', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (39, 'Led 1', 'Led 1', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (40, 'OR', 'O', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (41, 'OR', 'OR', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (42, 'OR', 'VEYA', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (43, 'AND', 'Y', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (44, 'AND', 'AND', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (45, 'AND', 'VE', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (46, 'Timer', 'Temporizador', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (47, 'Timer', 'Timer', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (48, 'Timer', 'Zamanlayıcı', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (49, 'Open breaker', 'Abrir interruptor', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (50, 'Open breaker', 'Open breaker', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (51, 'Open breaker', 'Kesiciyi aç', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (52, 'Close breaker', 'Cerrar interruptor', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (53, 'Close breaker', 'Close breaker', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (54, 'Close breaker', 'Kesiciyi kapat', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (55, 'Input 1', 'Entrada 1', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (56, 'Input 1', 'Input 1', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (57, 'Input 1', 'Giriş 1', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (58, 'Current A', 'Corriente A', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (59, 'Current A', 'Current A', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (60, 'Current A', 'A akımı', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (61, 'Trip', 'Disparo', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (62, 'Trip', 'Trip', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (63, 'Trip', 'Açma', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (64, 'Demand A', 'Demanda A', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (65, 'Demand A', 'Demand A', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (66, 'Demand A', 'A talebi', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (67, 'Model', 'Modelo', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (68, 'Model', 'Model', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (69, 'Model', 'Model', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (70, 'Frequency', 'Frecuencia', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (71, 'Frequency', 'Frequency', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (72, 'Frequency', 'Frekans', 3);

@@ -52,7 +52,7 @@ namespace Dalnonia.SICom.Presentation.Model
             {
                 // The format uses the range's Decimal count as precision. With Min 0.5, Max 10 and
                 // Decimal 2, "N2" gives "(0.50 - 10.00)".
-                ToolTipRangeFloat = "(" + settingItem.SettingItemRangeDecimal.Min.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, numberFormatInfo) + " - " + settingItem.SettingItemRangeDecimal.Max.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, numberFormatInfo) + ")";
+                ToolTipRangeFloat = "(" + settingItem.SettingItemRangeDecimal.Min.Value.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, numberFormatInfo) + " - " + settingItem.SettingItemRangeDecimal.Max.Value.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, numberFormatInfo) + ")";
                 ToolTipRangeStep = settingItem.SettingItemRangeDecimal.Step.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal);
                 ToolTipRangeUnit = settingItem.SettingItemRangeDecimal.UnitTranslated;
                 VisibilityItemRangeDecimal = Visibility.Visible;

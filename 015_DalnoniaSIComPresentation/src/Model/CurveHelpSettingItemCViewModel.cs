@@ -90,7 +90,7 @@ namespace Dalnonia.SICom.Presentation.Model
             {
                 // The decimal range uses the item's Decimal count for the format, so Decimal 2
                 // with Min 0.5 and Max 10 shows "(0.50 - 10.00)".
-                ToolTipRangeFloat = "(" + settingItem.SettingItemRangeDecimal.Min.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, cultureNumberInfo) + " - " + settingItem.SettingItemRangeDecimal.Max.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, cultureNumberInfo) + ")";
+                ToolTipRangeFloat = "(" + settingItem.SettingItemRangeDecimal.Min.Value.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, cultureNumberInfo) + " - " + settingItem.SettingItemRangeDecimal.Max.Value.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, cultureNumberInfo) + ")";
                 // The step is formatted with the thread's current culture rather than the culture
                 // built above.
                 ToolTipRangeStep = settingItem.SettingItemRangeDecimal.Step.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal);

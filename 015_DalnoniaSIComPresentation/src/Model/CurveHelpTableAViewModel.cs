@@ -178,7 +178,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 {
                     if (fileSettingTableModel == null)
                     {
-                        selectedSettingModel.UpdateSettingItemsRead(subname, response);
+                        selectedSettingModel.UpdateSettingItemsRead(subname, response, null);
                     }
                     else
                     {

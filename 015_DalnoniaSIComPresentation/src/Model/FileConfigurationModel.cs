@@ -82,7 +82,7 @@ namespace Dalnonia.SICom.Presentation.Model
     {
         public Guid ConfigurationItemId { get; set; }
 
-        public int PhysicalInputPosition { get; set; }
+        public int? PhysicalInputPosition { get; set; }
     }
 
     /// <summary>

@@ -793,7 +793,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 _FaultReports = new ObservableCollection<FaultBusinessAViewModel>();
                 // Only oscillography-report responses become tree children, in device position
                 // order.
-                _Nodes[0].UpdateNode(new ObservableCollection<CommandResponse>(responses.ResponseFaultsA.Where(x => x.Name == General.RequestOscilloReport).OrderBy(x => x.Position)));
+                ((EquipmentNodeViewModel)_Nodes[0]).UpdateNode(new ObservableCollection<CommandResponse>(responses.ResponseFaultsA.Where(x => x.Name == General.RequestOscilloReport).OrderBy(x => x.Position)));
 
                 this.Nodes[0].IsExpanded = true;
                 this.IsSpin = false;

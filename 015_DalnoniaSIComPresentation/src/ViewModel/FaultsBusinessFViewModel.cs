@@ -643,7 +643,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // Only oscillo report responses go into the tree, ordered by their position on the
                 // device, so the tree order follows the device order rather than the arrival
                 // order.
-                _Nodes[0].UpdateNode(new ObservableCollection<CommandResponse>(responses.ResponseFaultsF.Where(x => x.Name == General.RequestOscilloReport).OrderBy(x => x.Position)));
+                ((EquipmentNodeViewModel)_Nodes[0]).UpdateNode(new ObservableCollection<CommandResponse>(responses.ResponseFaultsF.Where(x => x.Name == General.RequestOscilloReport).OrderBy(x => x.Position)));
                 _Nodes[0].IsExpanded = true;
                 IsSpin = false;
                 CheckRibbonStatus(StatusSelector.EnablePartialFaultsOptions);

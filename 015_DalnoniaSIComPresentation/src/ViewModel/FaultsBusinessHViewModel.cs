@@ -769,7 +769,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 				_FaultReports = new ObservableCollection<FaultBusinessHViewModel>();
 
 				// Data
-				_Nodes[0].UpdateNode(new ObservableCollection<CommandResponse>(responses.ResponseFaultsH.Where(x => x.Name == General.RequestOscilloReport).OrderBy(x => x.Position)));
+				((EquipmentNodeViewModel)_Nodes[0]).UpdateNode(new ObservableCollection<CommandResponse>(responses.ResponseFaultsH.Where(x => x.Name == General.RequestOscilloReport).OrderBy(x => x.Position)));
 				_Nodes[0].IsExpanded = true;
 				IsSpin = false;
 				CheckRibbonStatus(StatusSelector.EnablePartialFaultsOptions);

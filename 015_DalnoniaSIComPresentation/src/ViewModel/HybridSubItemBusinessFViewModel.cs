@@ -336,7 +336,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                 }
 
                 if (settingItem.SettingItemRangeDecimal != null) {
-                    ToolTipRangeFloat = Infrastructure.Resources.General.CharStartCounter + settingItem.SettingItemRangeDecimal.Min.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, numberFormat) + @" - " + settingItem.SettingItemRangeDecimal.Max.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, numberFormat) + Infrastructure.Resources.General.CharEndCounter;
+                    ToolTipRangeFloat = Infrastructure.Resources.General.CharStartCounter + settingItem.SettingItemRangeDecimal.Min.Value.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, numberFormat) + @" - " + settingItem.SettingItemRangeDecimal.Max.Value.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, numberFormat) + Infrastructure.Resources.General.CharEndCounter;
                     // The step is formatted without numberFormat, so it follows the thread culture
                     // directly.
                     ToolTipRangeStep = settingItem.SettingItemRangeDecimal.Step.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal);
@@ -994,7 +994,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
 
                 // Default SettingItemRangeIp
                 if (_SettingItem.SettingItemRangeIp != null) {
-                    DataIp = _SettingItem.SettingItemRangeIp.Default;
+                    DataIp = _SettingItem.SettingItemRangeIp.Default.ToString();
                 }
             }
 

@@ -491,7 +491,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         _Oscillos = new ObservableCollection<OscilloBusinessCViewModel>();
 
         // Actualizamos el nodo de itemslist
-        _Nodes[0].UpdateNode(new ObservableCollection<CommandResponse>(responses.ResponseOscilloC.Where(x => x.Name == General.RequestOscilloReport).OrderBy(x => x.Position).ToList()));
+        ((EquipmentNodeViewModel)_Nodes[0]).UpdateNode(new ObservableCollection<CommandResponse>(responses.ResponseOscilloC.Where(x => x.Name == General.RequestOscilloReport).OrderBy(x => x.Position).ToList()));
 
         // Expandimos nodo de equipo
         _Nodes[0].IsExpanded = true;

@@ -808,7 +808,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             if (_TotalOscillosRequests == _OscillosRequests)
             {
                 _Oscillos = new ObservableCollection<OscilloBusinessEViewModel>();
-                _Nodes[0].UpdateNode(new ObservableCollection<CommandResponse>(responses.ResponseOscilloE.Where(x => x.Name == General.RequestOscilloReport).OrderBy(x => x.Position)));
+                ((EquipmentNodeViewModel)_Nodes[0]).UpdateNode(new ObservableCollection<CommandResponse>(responses.ResponseOscilloE.Where(x => x.Name == General.RequestOscilloReport).OrderBy(x => x.Position)));
                 _Nodes[0].IsExpanded = true;
                 IsSpin = false;
                 this.CheckRibbonStatus(StatusSelector.EnablePartialOscillosOptions);

@@ -841,7 +841,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 // The node takes only the recording-report responses, ordered by position,
                 // whatever order they arrived in.
-                _Nodes[0].UpdateNode(new System.Collections.ObjectModel.ObservableCollection<CommandResponse>(from x in responses.ResponseOscilloF where x.Name == General.RequestOscilloReport orderby x.Position select x));
+                ((EquipmentNodeViewModel)_Nodes[0]).UpdateNode(new System.Collections.ObjectModel.ObservableCollection<CommandResponse>(from x in responses.ResponseOscilloF where x.Name == General.RequestOscilloReport orderby x.Position select x));
 
                 _Nodes[0].IsExpanded = true;
                 IsSpin = false;

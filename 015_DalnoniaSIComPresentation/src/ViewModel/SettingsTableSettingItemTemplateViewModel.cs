@@ -149,7 +149,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
                 else
                 {
-                    DataInt = _SettingItem.SettingItemRangeInt.Default;
+                    DataInt = (int)_SettingItem.SettingItemRangeInt.Default;
                 }
             }
 
@@ -158,8 +158,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 // The decimal count sets the precision. For example, with Decimal = 2 and Min =
                 // 0.5, the tooltip shows "0.50".
-                ToolTipRangeFloat = "(" + settingItem.SettingItemRangeDecimal.Min.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, numberFormatInfo) +
-                    " - " + settingItem.SettingItemRangeDecimal.Max.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, numberFormatInfo) + ")";
+                ToolTipRangeFloat = "(" + settingItem.SettingItemRangeDecimal.Min.Value.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, numberFormatInfo) +
+                    " - " + settingItem.SettingItemRangeDecimal.Max.Value.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal, numberFormatInfo) + ")";
                 ToolTipRangeStep = settingItem.SettingItemRangeDecimal.Step.ToString("N" + settingItem.SettingItemRangeDecimal.Decimal);
                 ToolTipRangeUnit = settingItem.SettingItemRangeDecimal.UnitTranslated;
                 VisibilityItemRangeDecimal = Visibility.Visible;
@@ -207,7 +207,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
                 else
                 {
-                    DataIp = _SettingItem.SettingItemRangeIp.Default;
+                    DataIp = _SettingItem.SettingItemRangeIp.Default.ToString();
                 }
             }
 
@@ -604,7 +604,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         {
                             if (PermissionUpdateSetting != null)
                             {
-                                PermissionUpdateSetting(this, new SettingEventArgs(settingItemEnumRule.SettingItem.Id, settingItemEnumRule.Enabled));
+                                PermissionUpdateSetting(this, new SettingEventArgs(settingItemEnumRule.SettingItem, settingItemEnumRule.Enabled));
                             }
                         }
                     }

@@ -139,7 +139,7 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
                 // Each get returns a new collection sorted by Position. Changes made to the
                 // returned collection never reach _Children, and the sort order comes from the
                 // child positions, such as 1, 2 and 3 for the output groups.
-                return new ObservableCollection<INode>(_Children.OrderBy(x => x.Position).ToList());
+                return new ObservableCollection<INode>(_Children.OrderBy(x => x is ConfigurationOutputsNodeViewModel ? ((ConfigurationOutputsNodeViewModel)x).Position : x is ConfigurationInputsNodeViewModel ? ((ConfigurationInputsNodeViewModel)x).Position : ((ConfigurationOutputNodeViewModel)x).Position).ToList());
             }
             set
             {

@@ -289,7 +289,7 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
                     _Children.Add(newNode);
                 }
                 else
-                    node.UpdateNode(responses);
+                    ((StateNodeViewModel)node).UpdateNode(responses);
             }
 
             RaisePropertyChanged("Children");
@@ -434,7 +434,7 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
                         ChildLoaded++;
                 }
                 else
-                    node.UpdateNode(responses);
+                    ((FaultNodeAViewModel)node).UpdateNode(responses);
             }
             RaisePropertyChanged("Children");
         }
@@ -458,7 +458,7 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
                         ChildLoaded++;
                 }
                 else
-                    node.UpdateNode(responses);
+                    ((FaultNodeFViewModel)node).UpdateNode(responses);
             }
             RaisePropertyChanged("Children");
         }
@@ -482,7 +482,7 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
                         ChildLoaded++;
                 }
                 else
-                    node.UpdateNode(responses);
+                    ((FaultNodeHViewModel)node).UpdateNode(responses);
             }
             RaisePropertyChanged("Children");
         }
@@ -507,7 +507,7 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
                         ChildLoaded++;
                 }
                 else
-                    node.UpdateNode(responses);
+                    ((OscilloNodeViewModel)node).UpdateNode(responses);
             }
             RaisePropertyChanged("Children");
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Helpers;
@@ -162,6 +163,21 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
     public CommandResponse Response { get { return _Response; } private set { _Response = value; } }
     public bool IsInValid { get { return _IsInvalid; } }
     #endregion Response
+
+    #region UpdateNode
+    /// <summary>
+    /// Takes the reply of this record from the new replies and checks it again.
+    /// </summary>
+    public void UpdateNode(ObservableCollection<CommandResponse> responses)
+    {
+      CommandResponse response = responses.Where(x => x != null && x.Name == NameNode).FirstOrDefault();
+      if (response != null)
+      {
+        _Response = response;
+        CheckFault();
+      }
+    }
+    #endregion UpdateNode
 
     #region CheckFault
     /// <summary>

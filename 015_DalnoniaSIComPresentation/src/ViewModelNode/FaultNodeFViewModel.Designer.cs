@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Helpers;
@@ -129,6 +130,19 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
         /// Indica si el registro es invalido
         /// </summary>
         public bool IsInValid { get { return _IsInvalid; } }
+
+        /// <summary>
+        /// Takes the reply of this record from the new replies and checks it again.
+        /// </summary>
+        public void UpdateNode(ObservableCollection<CommandResponse> responses)
+        {
+            CommandResponse response = responses.Where(x => x != null && x.Name == NameNode).FirstOrDefault();
+            if (response != null)
+            {
+                _Response = response;
+                CheckFault();
+            }
+        }
 
         private void CheckFault()
         {

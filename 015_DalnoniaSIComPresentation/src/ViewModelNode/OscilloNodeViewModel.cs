@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;
@@ -116,6 +117,19 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
         public bool IsInValid
         {
             get { return _IsInvalid; }
+        }
+
+        /// <summary>
+        /// Takes the reply of this record from the new replies and checks it again.
+        /// </summary>
+        public void UpdateNode(ObservableCollection<CommandResponse> responses)
+        {
+            CommandResponse response = responses.Where(x => x != null && x.Name == NameNode).FirstOrDefault();
+            if (response != null)
+            {
+                _Response = response;
+                CheckOscillo();
+            }
         }
 
         private void CheckOscillo()
