@@ -674,22 +674,34 @@ namespace Dalnonia.SICom.Domain.Equipment.Entities
         {
             get
             {
+                // The Lang_ columns serve when the entity has no translations.
+                string translated;
                 if (this.Translations.Count == 0)
                 {
-                    return Name;
+                    switch (System.Threading.Thread.CurrentThread.CurrentCulture.Name)
+                    {
+                        case "es-ES":
+                            translated = Lang_01_Es_es;
+                            break;
+                        case "en-US":
+                            translated = Lang_02_EN_us;
+                            break;
+                        case "tr-TR":
+                            translated = Lang_03_TR_tr;
+                            break;
+                        default:
+                            translated = string.Empty;
+                            break;
+                    }
                 }
-
-                Translation translation = this.Translations
-                    .Where(x => x.Language.Culture == System.Threading.Thread.CurrentThread.CurrentCulture.Name)
-                    .FirstOrDefault();
-                string translated = translation != null ? translation.Translated : null;
-
-                if (string.IsNullOrEmpty(translated))
+                else
                 {
-                    return this.Name;
+                    Translation translation = this.Translations
+                        .Where(x => x.Language.Culture == System.Threading.Thread.CurrentThread.CurrentCulture.Name)
+                        .FirstOrDefault();
+                    translated = translation != null ? translation.Translated : null;
                 }
-
-                return translated;
+                return string.IsNullOrEmpty(translated) ? this.Name : translated;
             }
         }
     }

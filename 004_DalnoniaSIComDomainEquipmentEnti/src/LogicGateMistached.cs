@@ -8,7 +8,7 @@ namespace Dalnonia.SICom.Domain.Equipment.Entities
     using Dalnonia.SICom.Domain.Core.Entities;
 
     /// <summary>
-    /// A logic gate that cannot be combined with another one.
+    /// A sub-operation (SubOperation) that a logic gate (LogicGate) cannot be combined with.
     /// </summary>
     [DataContract(IsReference = true)]
     [KnownType(typeof(LogicGate))]
@@ -55,6 +55,23 @@ namespace Dalnonia.SICom.Domain.Equipment.Entities
             }
         }
         private LogicGate _logicGate;
+
+        [DataMember]
+        public LogicGate SubOperation
+        {
+            get { return _subOperation; }
+            set
+            {
+                if (!ReferenceEquals(_subOperation, value))
+                {
+                    var previousValue = _subOperation;
+                    _subOperation = value;
+                    FixupSubOperation(previousValue);
+                    OnNavigationPropertyChanged("SubOperation");
+                }
+            }
+        }
+        private LogicGate _subOperation;
 
         #endregion
 
@@ -141,6 +158,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Entities
         {
             LogicGate = null;
             FixupLogicGateKeys();
+            SubOperation = null;
+            FixupSubOperationKeys();
         }
 
         #endregion
@@ -181,6 +200,47 @@ namespace Dalnonia.SICom.Domain.Equipment.Entities
             {
                 if (LogicGate == null
                     || !Equals(ChangeTracker.ExtendedProperties[IdKeyName], LogicGate.Id))
+                {
+                    ChangeTracker.RecordOriginalValue(IdKeyName, ChangeTracker.ExtendedProperties[IdKeyName]);
+                }
+                ChangeTracker.ExtendedProperties.Remove(IdKeyName);
+            }
+        }
+
+        private void FixupSubOperation(LogicGate previousValue)
+        {
+            if (IsDeserializing)
+            {
+                return;
+            }
+
+            if (ChangeTracker.ChangeTrackingEnabled)
+            {
+                if (ChangeTracker.OriginalValues.ContainsKey("SubOperation")
+                    && (ChangeTracker.OriginalValues["SubOperation"] == SubOperation))
+                {
+                    ChangeTracker.OriginalValues.Remove("SubOperation");
+                }
+                else
+                {
+                    ChangeTracker.RecordOriginalValue("SubOperation", previousValue);
+                }
+                if (SubOperation != null && !SubOperation.ChangeTracker.ChangeTrackingEnabled)
+                {
+                    SubOperation.StartTracking();
+                }
+                FixupSubOperationKeys();
+            }
+        }
+
+        private void FixupSubOperationKeys()
+        {
+            const string IdKeyName = "SubOperation.Id";
+
+            if (ChangeTracker.ExtendedProperties.ContainsKey(IdKeyName))
+            {
+                if (SubOperation == null
+                    || !Equals(ChangeTracker.ExtendedProperties[IdKeyName], SubOperation.Id))
                 {
                     ChangeTracker.RecordOriginalValue(IdKeyName, ChangeTracker.ExtendedProperties[IdKeyName]);
                 }

@@ -9,7 +9,7 @@
 
 
 CREATE TABLE "ProductionEquipment" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Alias" nvarchar(255),
@@ -17,7 +17,7 @@ CREATE TABLE "ProductionEquipment" (
 );
 
 CREATE TABLE "ProductionEquipmentVersion" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "LargerVersion" int NOT NULL DEFAULT 0,
     "SmallVersion" int NOT NULL DEFAULT 0,
     "FixVersion" int NOT NULL DEFAULT 0,
@@ -80,13 +80,13 @@ CREATE TABLE "ProductionEquipmentVersion" (
 );
 
 CREATE TABLE "ModbusMap" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255)
 );
 
 CREATE TABLE "ModbusMapVersion" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "LargerVersion" int NOT NULL DEFAULT 0,
     "SmallVersion" int NOT NULL DEFAULT 0,
     "FixVersion" int NOT NULL DEFAULT 0,
@@ -95,19 +95,19 @@ CREATE TABLE "ModbusMapVersion" (
 );
 
 CREATE TABLE "Language" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Culture" nvarchar(255)
 );
 
 CREATE TABLE "FeatureSet" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255)
 );
 
 CREATE TABLE "FeatureSetVersion" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "LargerVersion" int NOT NULL DEFAULT 0,
     "SmallVersion" int NOT NULL DEFAULT 0,
     "FixVersion" int NOT NULL DEFAULT 0,
@@ -116,7 +116,7 @@ CREATE TABLE "FeatureSetVersion" (
 );
 
 CREATE TABLE "Feature" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
     "Lang_01_Es_es" nvarchar(255),
@@ -131,7 +131,7 @@ CREATE TABLE "Feature" (
 );
 
 CREATE TABLE "FeatureValue" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Value" nvarchar(255),
     "Description" nvarchar(255),
     "IsHidden" bit NOT NULL DEFAULT 0,
@@ -148,14 +148,14 @@ CREATE TABLE "FeatureValue" (
 );
 
 CREATE TABLE "Translation" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Original" nvarchar(255),
     "Translated" nvarchar(255),
     "Language_Id" int
 );
 
 CREATE TABLE "ModbusMapCommand" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "AddrHigh" tinyint,
@@ -172,7 +172,7 @@ CREATE TABLE "ModbusMapCommand" (
 );
 
 CREATE TABLE "ModbusMapCommandReadStream" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "FirstBytePosition" int NOT NULL DEFAULT 0,
@@ -182,14 +182,14 @@ CREATE TABLE "ModbusMapCommandReadStream" (
 );
 
 CREATE TABLE "ModbusMapFunction" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Function" int NOT NULL DEFAULT 0
 );
 
 CREATE TABLE "ModbusMapOperation" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Operation" int NOT NULL DEFAULT 0,
@@ -197,7 +197,7 @@ CREATE TABLE "ModbusMapOperation" (
 );
 
 CREATE TABLE "Structure" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Integrity" nvarchar(255),
@@ -209,17 +209,17 @@ CREATE TABLE "Structure" (
 );
 
 CREATE TABLE "FeatureValueInStructure" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Structure_Id" int,
     "FeatureValue_Id" int
 );
 
 CREATE TABLE "ProductionEquipmentGroup" (
-    "Id" int NOT NULL PRIMARY KEY
+    "Id" INTEGER PRIMARY KEY
 );
 
 CREATE TABLE "DefinitionSetVersion" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "LargerVersion" int NOT NULL DEFAULT 0,
     "SmallVersion" int NOT NULL DEFAULT 0,
     "FixVersion" int NOT NULL DEFAULT 0,
@@ -227,13 +227,13 @@ CREATE TABLE "DefinitionSetVersion" (
 );
 
 CREATE TABLE "DefinitionSet" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255)
 );
 
 CREATE TABLE "Measure" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -273,7 +273,7 @@ CREATE TABLE "Measure" (
 );
 
 CREATE TABLE "FirmwareSetVersion" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "LargerVersion" int NOT NULL DEFAULT 0,
     "SmallVersion" int NOT NULL DEFAULT 0,
     "FixVersion" int NOT NULL DEFAULT 0,
@@ -282,13 +282,13 @@ CREATE TABLE "FirmwareSetVersion" (
 );
 
 CREATE TABLE "FirmwareSet" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255)
 );
 
 CREATE TABLE "Firmware" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -297,7 +297,7 @@ CREATE TABLE "Firmware" (
 );
 
 CREATE TABLE "State" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Criterion" int NOT NULL DEFAULT 0,
@@ -341,7 +341,7 @@ CREATE TABLE "State" (
 );
 
 CREATE TABLE "StateItem" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -362,7 +362,7 @@ CREATE TABLE "StateItem" (
 );
 
 CREATE TABLE "EquipmentEvent" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "EventId" smallint NOT NULL DEFAULT 0,
@@ -383,7 +383,7 @@ CREATE TABLE "EquipmentEvent" (
 );
 
 CREATE TABLE "EquipmentEventUnit" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Lang_01_Es_es" nvarchar(255),
@@ -397,7 +397,7 @@ CREATE TABLE "EquipmentEventUnit" (
 );
 
 CREATE TABLE "EquipmentEventAssociation" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Decimals" int,
@@ -413,7 +413,7 @@ CREATE TABLE "EquipmentEventAssociation" (
 );
 
 CREATE TABLE "Setting" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -442,7 +442,7 @@ CREATE TABLE "Setting" (
 );
 
 CREATE TABLE "SettingItem" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -477,7 +477,7 @@ CREATE TABLE "SettingItem" (
 );
 
 CREATE TABLE "SettingItemRangeInt" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Min" int,
     "Max" int,
     "Default" int,
@@ -493,7 +493,7 @@ CREATE TABLE "SettingItemRangeInt" (
 );
 
 CREATE TABLE "SettingItemRangeDecimal" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Min" decimal,
     "Max" decimal,
     "Default" decimal,
@@ -511,7 +511,7 @@ CREATE TABLE "SettingItemRangeDecimal" (
 );
 
 CREATE TABLE "SettingItemEnum" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Unit" nvarchar(255),
     "Lang_01_Es_es" nvarchar(255),
     "Lang_02_EN_us" nvarchar(255),
@@ -529,13 +529,13 @@ CREATE TABLE "SettingItemEnum" (
 );
 
 CREATE TABLE "SettingEnum" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "ProductionEquipmentVersion_Id" int
 );
 
 CREATE TABLE "SettingEnumItem" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Value" int,
     "Position" int NOT NULL DEFAULT 0,
@@ -554,7 +554,7 @@ CREATE TABLE "SettingEnumItem" (
 );
 
 CREATE TABLE "SettingItemText" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Max" int NOT NULL DEFAULT 0,
     "Default" nvarchar(255),
     "IsHidden" bit NOT NULL DEFAULT 0,
@@ -569,7 +569,7 @@ CREATE TABLE "SettingItemText" (
 );
 
 CREATE TABLE "Configuration" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -590,7 +590,7 @@ CREATE TABLE "Configuration" (
 );
 
 CREATE TABLE "ConfigurationItem" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -612,7 +612,7 @@ CREATE TABLE "ConfigurationItem" (
 );
 
 CREATE TABLE "ConfigurationItemOutput" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "OutputType" int NOT NULL DEFAULT 0,
     "Lang_01_Es_es" nvarchar(255),
     "Lang_02_EN_us" nvarchar(255),
@@ -625,7 +625,7 @@ CREATE TABLE "ConfigurationItemOutput" (
 );
 
 CREATE TABLE "LogicGate" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -654,7 +654,7 @@ CREATE TABLE "LogicGate" (
 );
 
 CREATE TABLE "MeasureUnit" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Unit" nvarchar(255),
     "Lang_01_Es_es" nvarchar(255),
     "Lang_02_EN_us" nvarchar(255),
@@ -667,7 +667,7 @@ CREATE TABLE "MeasureUnit" (
 );
 
 CREATE TABLE "Maneuver" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -692,7 +692,7 @@ CREATE TABLE "Maneuver" (
 );
 
 CREATE TABLE "ConfigurationItemVisibility" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Lang_01_Es_es" nvarchar(255),
@@ -708,21 +708,21 @@ CREATE TABLE "ConfigurationItemVisibility" (
 );
 
 CREATE TABLE "DataBase" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "LastGeneration" datetime,
     "Status" nvarchar(255),
     "Version" nvarchar(255)
 );
 
 CREATE TABLE "FirmwareCombination" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "CheckVsRelay" bit NOT NULL DEFAULT 0,
     "FirmwareSetVersion_Id" int
 );
 
 CREATE TABLE "ConfigurationInformation" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "BusinessType" int,
     "FirstCriterionPosition" int,
     "InitPosition" int,
@@ -731,7 +731,7 @@ CREATE TABLE "ConfigurationInformation" (
 );
 
 CREATE TABLE "Input" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -754,7 +754,7 @@ CREATE TABLE "Input" (
 );
 
 CREATE TABLE "Channel" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
     "ColorA" tinyint NOT NULL DEFAULT 0,
@@ -783,7 +783,7 @@ CREATE TABLE "Channel" (
 );
 
 CREATE TABLE "DemandChannel" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
     "ColorA" tinyint NOT NULL DEFAULT 0,
@@ -803,7 +803,7 @@ CREATE TABLE "DemandChannel" (
 );
 
 CREATE TABLE "Counter" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -830,7 +830,7 @@ CREATE TABLE "Counter" (
 );
 
 CREATE TABLE "CounterUnit" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Unit" nvarchar(255),
     "Lang_01_Es_es" nvarchar(255),
     "Lang_02_EN_us" nvarchar(255),
@@ -843,13 +843,13 @@ CREATE TABLE "CounterUnit" (
 );
 
 CREATE TABLE "TableInformation" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Tables" int NOT NULL DEFAULT 0,
     "DefinitionSetVersion_Id" int
 );
 
 CREATE TABLE "SettingItemEnumRule" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Enabled" bit NOT NULL DEFAULT 0,
     "DefinitionSetVersion_Id" int,
     "SettingItemEnum_Id" int,
@@ -858,13 +858,13 @@ CREATE TABLE "SettingItemEnumRule" (
 );
 
 CREATE TABLE "CurveInformation" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "CurveType" int NOT NULL DEFAULT 0,
     "DefinitionSetVersion_Id" int
 );
 
 CREATE TABLE "MeasureGroup" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -874,7 +874,7 @@ CREATE TABLE "MeasureGroup" (
 );
 
 CREATE TABLE "StateGroup" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -884,7 +884,7 @@ CREATE TABLE "StateGroup" (
 );
 
 CREATE TABLE "CounterGroup" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -894,14 +894,14 @@ CREATE TABLE "CounterGroup" (
 );
 
 CREATE TABLE "SettingItemRangeIp" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Min" integer,
     "Max" integer,
     "Default" integer
 );
 
 CREATE TABLE "ConfigurationAtom" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -922,7 +922,7 @@ CREATE TABLE "ConfigurationAtom" (
 );
 
 CREATE TABLE "ConfigurationAtomItem" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -970,7 +970,7 @@ CREATE TABLE "ConfigurationAtomItem" (
 );
 
 CREATE TABLE "ConfigurationAtomSubItem" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Length" int NOT NULL DEFAULT 0,
@@ -1005,7 +1005,7 @@ CREATE TABLE "ConfigurationAtomSubItem" (
 );
 
 CREATE TABLE "ConfigurationAtomSubItemUnit" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Unit" nvarchar(255),
     "Lang_01_ES_es" nvarchar(255),
     "Lang_02_EN_us" nvarchar(255),
@@ -1019,24 +1019,25 @@ CREATE TABLE "ConfigurationAtomSubItemUnit" (
 
 
 CREATE TABLE "LogicGateMistached" (
-    "Id" int NOT NULL PRIMARY KEY,
-    "LogicGate_Id" int
+    "Id" INTEGER PRIMARY KEY,
+    "LogicGate_Id" int,
+    "SubOperation_Id" int
 );
 
 CREATE TABLE "SettingGuidCorresp" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Guid" uniqueidentifier NOT NULL,
     "GuidMaster" uniqueidentifier NOT NULL
 );
 
 CREATE TABLE "SettingItemGuidCorresp" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Guid" uniqueidentifier NOT NULL,
     "GuidMaster" uniqueidentifier NOT NULL
 );
 
 CREATE TABLE "ProtocolSetting" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -1065,7 +1066,7 @@ CREATE TABLE "ProtocolSetting" (
 );
 
 CREATE TABLE "ProtocolSettingItem" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Visible" bit NOT NULL DEFAULT 0,
     "Guid" uniqueidentifier NOT NULL,
@@ -1090,13 +1091,13 @@ CREATE TABLE "ProtocolSettingItem" (
 );
 
 CREATE TABLE "ProtocolSettingEnum" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Guid" uniqueidentifier NOT NULL
 );
 
 CREATE TABLE "ProtocolSettingEnumItem" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
     "Value" int NOT NULL DEFAULT 0,
@@ -1116,7 +1117,7 @@ CREATE TABLE "ProtocolSettingEnumItem" (
 );
 
 CREATE TABLE "StateConfigurationGroup" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -1133,7 +1134,7 @@ CREATE TABLE "StateConfigurationGroup" (
 );
 
 CREATE TABLE "ProtocolSettingItemDefault" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Position" int NOT NULL DEFAULT 0,
     "DefaultIntSigned" integer,
     "DefaultIntUnsigned" integer,
@@ -1147,7 +1148,7 @@ CREATE TABLE "ProtocolSettingItemDefault" (
 );
 
 CREATE TABLE "SettingGroup" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -1163,7 +1164,7 @@ CREATE TABLE "SettingGroup" (
 );
 
 CREATE TABLE "HMIButton" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Guid" uniqueidentifier NOT NULL,
     "Visible" bit NOT NULL DEFAULT 0,
     "Name" nvarchar(255),
@@ -1189,7 +1190,7 @@ CREATE TABLE "HMIButton" (
 );
 
 CREATE TABLE "HMIButtonGroup" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
     "Guid" uniqueidentifier NOT NULL,
@@ -1207,7 +1208,7 @@ CREATE TABLE "HMIButtonGroup" (
 );
 
 CREATE TABLE "MeasureConfigurationGroup" (
-    "Id" int NOT NULL PRIMARY KEY,
+    "Id" INTEGER PRIMARY KEY,
     "Name" nvarchar(255),
     "Description" nvarchar(255),
     "Position" int NOT NULL DEFAULT 0,
@@ -1429,105 +1430,105 @@ INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Rea
 INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (15, 'Int64', 'Int64', 14, 1);
 INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (16, 'DateTime', 'DateTime', 15, 1);
 
--- Modbus map commands: 16-register blocks from 0x0100 (see the relay register image).
+-- Modbus map commands: the identification block 0x0000-0x004F as in the main database, the others in 16-register blocks from 0x0100 (see the relay register image).
 
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (1, 'CommandIdentify', 'Identify', 1, 0, 0, 28, 56, 1000, 0, 0, 1, 1, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (2, 'CommandEquipmentAlias', 'EquipmentAlias', 1, 32, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3, 'CommandEquipmentName', 'EquipmentName', 1, 48, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (4, 'CommandSerialNumber', 'SerialNumber', 1, 64, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (5, 'CommandIdentifyWifiProtocol', 'IdentifyWifiProtocol', 1, 80, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (6, 'CommandInitSesion', 'InitSesion', 1, 96, 0, 2, 4, 1000, 0, 0, 2, 2, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (7, 'CommandInitSesionEncrypt', 'InitSesionEncrypt', 1, 112, 0, 4, 8, 1000, 0, 0, 2, 2, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (8, 'CommandLevelAccess', 'LevelAccess', 1, 128, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (9, 'CommandPermissions', 'Permissions', 1, 144, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (10, 'CommandReset', 'Reset', 1, 160, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (11, 'CommandStopSimulation', 'StopSimulation', 1, 176, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (12, 'CommandDateTimeRead', 'DateTimeRead', 1, 192, 0, 5, 10, 1000, 0, 0, 1, 16, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (13, 'CommandDateTimeWrite', 'DateTimeWrite', 1, 208, 0, 5, 10, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (14, 'CommandMeasures', 'Measures', 1, 224, 0, 4, 8, 1000, 0, 0, 1, 2, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (15, 'CommandStates', 'States', 1, 240, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (16, 'CommandCounterRead', 'CounterRead', 2, 0, 0, 2, 4, 1000, 0, 0, 1, 2, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (17, 'CommandCounterWrite', 'CounterWrite', 2, 16, 0, 2, 4, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (18, 'CommandCounterIndex', 'CounterIndex', 2, 32, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (19, 'CommandTotalEvents', 'TotalEvents', 2, 48, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (20, 'CommandEventIndex', 'EventIndex', 2, 64, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (21, 'CommandEvent', 'Event', 2, 80, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (22, 'CommandEventG', 'EventG', 2, 96, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (23, 'CommandDeleteEvents', 'DeleteEvents', 2, 112, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (24, 'CommandFaultEvent', 'FaultEvent', 2, 128, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (25, 'CommandDeleteFaults', 'DeleteFaults', 2, 144, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (26, 'CommandNumberDFR', 'NumberDFR', 2, 160, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (27, 'CommandOscilloIndex', 'OscilloIndex', 2, 176, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (28, 'CommandOscilloReport', 'OscilloReport', 2, 192, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (29, 'CommandOscilloReportExtend', 'OscilloReportExtend', 2, 208, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (30, 'CommandOscilloReportExtendFL', 'OscilloReportExtendFL', 2, 224, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (31, 'CommandOscilloEventIndex', 'OscilloEventIndex', 2, 240, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (32, 'CommandOscilloFeatureIndex', 'OscilloFeatureIndex', 3, 0, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (33, 'CommandOscilloFeature', 'OscilloFeature', 3, 16, 0, 4, 8, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (34, 'CommandOscilloDataRowIndex', 'OscilloDataRowIndex', 3, 32, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (35, 'CommandOscilloDataRowA', 'OscilloDataRowA', 3, 48, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (36, 'CommandOscilloDataRowB', 'OscilloDataRowB', 3, 64, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (37, 'CommandOscilloDataRowC', 'OscilloDataRowC', 3, 80, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (38, 'CommandOscilloDataRowD', 'OscilloDataRowD', 3, 96, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (39, 'CommandOscilloDataRowE', 'OscilloDataRowE', 3, 112, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (40, 'CommandOscilloDataRowF', 'OscilloDataRowF', 3, 128, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (41, 'CommandOscilloDataRowG', 'OscilloDataRowG', 3, 144, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (42, 'CommandDeleteOscillos', 'DeleteOscillos', 3, 160, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (43, 'CommandDemandIndex', 'DemandIndex', 3, 176, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (44, 'CommandDemmand', 'Demmand', 3, 192, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (45, 'CommandDemmandG', 'DemmandG', 3, 208, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (46, 'CommandDeleteDemands', 'DeleteDemands', 3, 224, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (47, 'CommandSettingTableIndex', 'SettingTableIndex', 3, 240, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (48, 'CommandSettingRead', 'SettingRead', 4, 0, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (49, 'CommandSettingItemRead', 'SettingItemRead', 4, 16, 0, 2, 4, 1000, 0, 0, 1, 2, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (50, 'CommandSettingItemWrite', 'SettingItemWrite', 4, 32, 0, 2, 4, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (51, 'CommandSettingItemConfirm', 'SettingItemConfirm', 4, 48, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (52, 'CommandSelectManeuver', 'SelectManeuver', 4, 64, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (53, 'CommandConfirmManeuver', 'ConfirmManeuver', 4, 80, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (54, 'CommandConfiguration', 'Configuration', 4, 96, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (55, 'CommandConfigurationInit', 'ConfigurationInit', 4, 112, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (56, 'CommandConfigurationEnd', 'ConfigurationEnd', 4, 128, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (57, 'CommandConfigurationSave', 'ConfigurationSave', 4, 144, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (58, 'CommandConfigurationWrite', 'ConfigurationWrite', 4, 160, 0, 8, 16, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (59, 'CommandConfigurationWriteConfirm', 'ConfigurationWriteConfirm', 4, 176, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (60, 'CommandConfigurationMemory', 'ConfigurationMemory', 4, 192, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (61, 'CommandConfigurationDescription', 'ConfigurationDescription', 4, 208, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (62, 'CommandConfigurationMeasures', 'ConfigurationMeasures', 4, 224, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (63, 'CommandConfigurationMeasuresInit', 'ConfigurationMeasuresInit', 4, 240, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (64, 'CommandConfigurationOsciloInit', 'ConfigurationOsciloInit', 5, 0, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (65, 'CommandConfigurationDNP3Init', 'ConfigurationDNP3Init', 5, 16, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (66, 'CommandConfigurationDNP3AnalogInit', 'ConfigurationDNP3AnalogInit', 5, 32, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (67, 'CommandConfiguration103Init', 'Configuration103Init', 5, 48, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (68, 'CommandConfiguration104Init', 'Configuration104Init', 5, 64, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (69, 'CommandConfigurationReadGeneral', 'ConfigurationReadGeneral', 5, 80, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (70, 'CommandConfigurationReadCommunication', 'ConfigurationReadCommunication', 5, 96, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (71, 'CommandConfigurationReadCommunicationHMI', 'ConfigurationReadCommunicationHMI', 5, 112, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (72, 'CommandConfigurationReadCommunicationWifi', 'ConfigurationReadCommunicationWifi', 5, 128, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (73, 'CommandConfigurationReadConfiguracionChannel', 'ConfigurationReadConfiguracionChannel', 5, 144, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (74, 'CommandConfigurationReadDNP3', 'ConfigurationReadDNP3', 5, 160, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (75, 'CommandConfigurationReadDNP3TCP', 'ConfigurationReadDNP3TCP', 5, 176, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (76, 'CommandConfigurationReadDNP3Analog', 'ConfigurationReadDNP3Analog', 5, 192, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (77, 'CommandConfigurationReadDNP3AnalogTCP', 'ConfigurationReadDNP3AnalogTCP', 5, 208, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (78, 'CommandConfigurationReadDNP3AnalogExtend', 'ConfigurationReadDNP3AnalogExtend', 5, 224, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (79, 'CommandConfigurationReadDNP3AnalogExtendTCP', 'ConfigurationReadDNP3AnalogExtendTCP', 5, 240, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (80, 'CommandConfigurationReadDemand', 'ConfigurationReadDemand', 6, 0, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (81, 'CommandConfigurationReadINPUT', 'ConfigurationReadINPUT', 6, 16, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (82, 'CommandConfigurationReadMaskEvents', 'ConfigurationReadMaskEvents', 6, 32, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (83, 'CommandConfigurationReadOscillo', 'ConfigurationReadOscillo', 6, 48, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (84, 'CommandConfigurationReadOutput', 'ConfigurationReadOutput', 6, 64, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (85, 'CommandConfigurationReadRelayModel', 'ConfigurationReadRelayModel', 6, 80, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (86, 'CommandConfigurationReadSNTP', 'ConfigurationReadSNTP', 6, 96, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (87, 'CommandConfigurationRead103', 'ConfigurationRead103', 6, 112, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (88, 'CommandConfigurationRead104Binary', 'ConfigurationRead104Binary', 6, 128, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (89, 'CommandConfigurationRead104Counter', 'ConfigurationRead104Counter', 6, 144, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (90, 'CommandConfigurationRead104Maneuver', 'ConfigurationRead104Maneuver', 6, 160, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (91, 'CommandConfigurationRead104Measurement', 'ConfigurationRead104Measurement', 6, 176, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (92, 'CommandAtomRead', 'AtomRead', 6, 192, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (93, 'CommandAtomWrite', 'AtomWrite', 6, 208, 0, 8, 16, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (94, 'CommandIndex', 'Index', 6, 224, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (95, 'CommandItemRead', 'ItemRead', 6, 240, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (96, 'CommandItemWrite', 'ItemWrite', 7, 0, 0, 8, 16, 1000, 0, 0, 2, 5, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (97, 'CommandItemConfirm', 'ItemConfirm', 7, 16, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (1, 'CommandIdentify', 'Identify', 0, 0, 0, 28, 56, 1000, 0, 0, 1, 1, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (2, 'CommandEquipmentAlias', 'EquipmentAlias', 0, 32, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3, 'CommandEquipmentName', 'EquipmentName', 0, 0, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (4, 'CommandSerialNumber', 'SerialNumber', 0, 8, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (5, 'CommandIdentifyWifiProtocol', 'IdentifyWifiProtocol', 0, 48, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (6, 'CommandInitSesion', 'InitSesion', 0, 64, 0, 2, 4, 1000, 0, 0, 2, 2, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (7, 'CommandInitSesionEncrypt', 'InitSesionEncrypt', 0, 66, 0, 4, 8, 1000, 0, 0, 2, 2, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (8, 'CommandLevelAccess', 'LevelAccess', 1, 0, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (9, 'CommandPermissions', 'Permissions', 1, 16, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (10, 'CommandReset', 'Reset', 1, 32, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (11, 'CommandStopSimulation', 'StopSimulation', 1, 48, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (12, 'CommandDateTimeRead', 'DateTimeRead', 1, 64, 0, 5, 10, 1000, 0, 0, 1, 16, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (13, 'CommandDateTimeWrite', 'DateTimeWrite', 1, 80, 0, 5, 10, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (14, 'CommandMeasures', 'Measures', 1, 96, 0, 4, 8, 1000, 0, 0, 1, 2, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (15, 'CommandStates', 'States', 1, 112, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (16, 'CommandCounterRead', 'CounterRead', 1, 128, 0, 2, 4, 1000, 0, 0, 1, 2, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (17, 'CommandCounterWrite', 'CounterWrite', 1, 144, 0, 2, 4, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (18, 'CommandCounterIndex', 'CounterIndex', 1, 160, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (19, 'CommandTotalEvents', 'TotalEvents', 1, 176, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (20, 'CommandEventIndex', 'EventIndex', 1, 192, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (21, 'CommandEvent', 'Event', 1, 208, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (22, 'CommandEventG', 'EventG', 1, 224, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (23, 'CommandDeleteEvents', 'DeleteEvents', 1, 240, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (24, 'CommandFaultEvent', 'FaultEvent', 2, 0, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (25, 'CommandDeleteFaults', 'DeleteFaults', 2, 16, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (26, 'CommandNumberDFR', 'NumberDFR', 2, 32, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (27, 'CommandOscilloIndex', 'OscilloIndex', 2, 48, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (28, 'CommandOscilloReport', 'OscilloReport', 2, 64, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (29, 'CommandOscilloReportExtend', 'OscilloReportExtend', 2, 80, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (30, 'CommandOscilloReportExtendFL', 'OscilloReportExtendFL', 2, 96, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (31, 'CommandOscilloEventIndex', 'OscilloEventIndex', 2, 112, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (32, 'CommandOscilloFeatureIndex', 'OscilloFeatureIndex', 2, 128, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (33, 'CommandOscilloFeature', 'OscilloFeature', 2, 144, 0, 4, 8, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (34, 'CommandOscilloDataRowIndex', 'OscilloDataRowIndex', 2, 160, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (35, 'CommandOscilloDataRowA', 'OscilloDataRowA', 2, 176, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (36, 'CommandOscilloDataRowB', 'OscilloDataRowB', 2, 192, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (37, 'CommandOscilloDataRowC', 'OscilloDataRowC', 2, 208, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (38, 'CommandOscilloDataRowD', 'OscilloDataRowD', 2, 224, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (39, 'CommandOscilloDataRowE', 'OscilloDataRowE', 2, 240, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (40, 'CommandOscilloDataRowF', 'OscilloDataRowF', 3, 0, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (41, 'CommandOscilloDataRowG', 'OscilloDataRowG', 3, 16, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (42, 'CommandDeleteOscillos', 'DeleteOscillos', 3, 32, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (43, 'CommandDemandIndex', 'DemandIndex', 3, 48, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (44, 'CommandDemmand', 'Demmand', 3, 64, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (45, 'CommandDemmandG', 'DemmandG', 3, 80, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (46, 'CommandDeleteDemands', 'DeleteDemands', 3, 96, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (47, 'CommandSettingTableIndex', 'SettingTableIndex', 3, 112, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (48, 'CommandSettingRead', 'SettingRead', 3, 128, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (49, 'CommandSettingItemRead', 'SettingItemRead', 3, 144, 0, 2, 4, 1000, 0, 0, 1, 2, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (50, 'CommandSettingItemWrite', 'SettingItemWrite', 3, 160, 0, 2, 4, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (51, 'CommandSettingItemConfirm', 'SettingItemConfirm', 3, 176, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (52, 'CommandSelectManeuver', 'SelectManeuver', 3, 192, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (53, 'CommandConfirmManeuver', 'ConfirmManeuver', 3, 208, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (54, 'CommandConfiguration', 'Configuration', 3, 224, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (55, 'CommandConfigurationInit', 'ConfigurationInit', 3, 240, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (56, 'CommandConfigurationEnd', 'ConfigurationEnd', 4, 0, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (57, 'CommandConfigurationSave', 'ConfigurationSave', 4, 16, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (58, 'CommandConfigurationWrite', 'ConfigurationWrite', 4, 32, 0, 8, 16, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (59, 'CommandConfigurationWriteConfirm', 'ConfigurationWriteConfirm', 4, 48, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (60, 'CommandConfigurationMemory', 'ConfigurationMemory', 4, 64, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (61, 'CommandConfigurationDescription', 'ConfigurationDescription', 4, 80, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (62, 'CommandConfigurationMeasures', 'ConfigurationMeasures', 4, 96, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (63, 'CommandConfigurationMeasuresInit', 'ConfigurationMeasuresInit', 4, 112, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (64, 'CommandConfigurationOsciloInit', 'ConfigurationOsciloInit', 4, 128, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (65, 'CommandConfigurationDNP3Init', 'ConfigurationDNP3Init', 4, 144, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (66, 'CommandConfigurationDNP3AnalogInit', 'ConfigurationDNP3AnalogInit', 4, 160, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (67, 'CommandConfiguration103Init', 'Configuration103Init', 4, 176, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (68, 'CommandConfiguration104Init', 'Configuration104Init', 4, 192, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (69, 'CommandConfigurationReadGeneral', 'ConfigurationReadGeneral', 4, 208, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (70, 'CommandConfigurationReadCommunication', 'ConfigurationReadCommunication', 4, 224, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (71, 'CommandConfigurationReadCommunicationHMI', 'ConfigurationReadCommunicationHMI', 4, 240, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (72, 'CommandConfigurationReadCommunicationWifi', 'ConfigurationReadCommunicationWifi', 5, 0, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (73, 'CommandConfigurationReadConfiguracionChannel', 'ConfigurationReadConfiguracionChannel', 5, 16, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (74, 'CommandConfigurationReadDNP3', 'ConfigurationReadDNP3', 5, 32, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (75, 'CommandConfigurationReadDNP3TCP', 'ConfigurationReadDNP3TCP', 5, 48, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (76, 'CommandConfigurationReadDNP3Analog', 'ConfigurationReadDNP3Analog', 5, 64, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (77, 'CommandConfigurationReadDNP3AnalogTCP', 'ConfigurationReadDNP3AnalogTCP', 5, 80, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (78, 'CommandConfigurationReadDNP3AnalogExtend', 'ConfigurationReadDNP3AnalogExtend', 5, 96, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (79, 'CommandConfigurationReadDNP3AnalogExtendTCP', 'ConfigurationReadDNP3AnalogExtendTCP', 5, 112, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (80, 'CommandConfigurationReadDemand', 'ConfigurationReadDemand', 5, 128, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (81, 'CommandConfigurationReadINPUT', 'ConfigurationReadINPUT', 5, 144, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (82, 'CommandConfigurationReadMaskEvents', 'ConfigurationReadMaskEvents', 5, 160, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (83, 'CommandConfigurationReadOscillo', 'ConfigurationReadOscillo', 5, 176, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (84, 'CommandConfigurationReadOutput', 'ConfigurationReadOutput', 5, 192, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (85, 'CommandConfigurationReadRelayModel', 'ConfigurationReadRelayModel', 5, 208, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (86, 'CommandConfigurationReadSNTP', 'ConfigurationReadSNTP', 5, 224, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (87, 'CommandConfigurationRead103', 'ConfigurationRead103', 5, 240, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (88, 'CommandConfigurationRead104Binary', 'ConfigurationRead104Binary', 6, 0, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (89, 'CommandConfigurationRead104Counter', 'ConfigurationRead104Counter', 6, 16, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (90, 'CommandConfigurationRead104Maneuver', 'ConfigurationRead104Maneuver', 6, 32, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (91, 'CommandConfigurationRead104Measurement', 'ConfigurationRead104Measurement', 6, 48, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (92, 'CommandAtomRead', 'AtomRead', 6, 64, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (93, 'CommandAtomWrite', 'AtomWrite', 6, 80, 0, 8, 16, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (94, 'CommandIndex', 'Index', 6, 96, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (95, 'CommandItemRead', 'ItemRead', 6, 112, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (96, 'CommandItemWrite', 'ItemWrite', 6, 128, 0, 8, 16, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (97, 'CommandItemConfirm', 'ItemConfirm', 6, 144, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (1, 'Model', 0, 15, 1, 1);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (2, 'SerialNumber', 16, 31, 1, 1);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3, 'FirstVersion', 32, 39, 1, 1);
@@ -1636,68 +1637,44 @@ INSERT INTO "CurveInformation" ("Id", "CurveType", "DefinitionSetVersion_Id") VA
 
 -- Measures (group 1, read with CommandMeasures at each measure address).
 
-INSERT INTO "MeasureGroup" ("Id", "Name", "Description", "Position", "CommandName", "ModbusAddres", "ProductionEquipmentVersion_Id") VALUES (1, 'Currents', 'Phase currents', 1, 'CommandMeasures', 480, 1);
+INSERT INTO "MeasureGroup" ("Id", "Name", "Description", "Position", "CommandName", "ModbusAddres", "ProductionEquipmentVersion_Id") VALUES (1, 'Currents', 'Phase currents', 1, 'CommandMeasures', 352, 1);
 INSERT INTO "MeasureConfigurationGroup" ("Id", "Name", "Description", "Position", "Guid", "ProductionEquipmentVersion_Id") VALUES (1, 'Currents', 'Phase currents', 1, '5f1a0000-0000-4000-8000-00000000000a', 1);
 INSERT INTO "MeasureUnit" ("Id", "Unit", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'A', 'A', 'A', 'A');
 INSERT INTO "MeasureUnit" ("Id", "Unit", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'A', 'A', 'A', 'A');
-INSERT INTO "Measure" ("Id", "Name", "Description", "Position", "Criterion", "ModbusAdress", "CommandName", "Decimal", "Index", "Guid", "GuidMaster", "ProfileId", "DFR", "DefinitionSetVersion_Id", "MeasureUnit_Id", "MeasureGroup_Id", "MeasureConfigurationGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Phase current A', 'Phase current A', 1, 1, 480, 'CommandMeasures', 2, 1, '5f1a0000-0000-4000-8000-000000000015', '5f1a0000-0000-4000-8000-000000000015', '1', 1, 1, 1, 1, 1, 'Corriente fase A', 'Phase current A', 'A fazı akımı');
-INSERT INTO "Measure" ("Id", "Name", "Description", "Position", "Criterion", "ModbusAdress", "CommandName", "Decimal", "Index", "Guid", "GuidMaster", "ProfileId", "DFR", "DefinitionSetVersion_Id", "MeasureUnit_Id", "MeasureGroup_Id", "MeasureConfigurationGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Phase current B', 'Phase current B', 2, 1, 482, 'CommandMeasures', 2, 2, '5f1a0000-0000-4000-8000-000000000016', '5f1a0000-0000-4000-8000-000000000016', '1', 1, 1, 2, 1, 1, 'Corriente fase B', 'Phase current B', 'B fazı akımı');
-INSERT INTO "MeasureTranslations" ("Measure_Id", "Translation_Id") VALUES (1, 1);
-INSERT INTO "MeasureTranslations" ("Measure_Id", "Translation_Id") VALUES (1, 2);
-INSERT INTO "MeasureTranslations" ("Measure_Id", "Translation_Id") VALUES (1, 3);
-INSERT INTO "MeasureTranslations" ("Measure_Id", "Translation_Id") VALUES (2, 4);
-INSERT INTO "MeasureTranslations" ("Measure_Id", "Translation_Id") VALUES (2, 5);
-INSERT INTO "MeasureTranslations" ("Measure_Id", "Translation_Id") VALUES (2, 6);
+INSERT INTO "Measure" ("Id", "Name", "Description", "Position", "Criterion", "ModbusAdress", "CommandName", "Decimal", "Index", "Guid", "GuidMaster", "ProfileId", "DFR", "DefinitionSetVersion_Id", "MeasureUnit_Id", "MeasureGroup_Id", "MeasureConfigurationGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Phase current A', 'Phase current A', 1, 1, 352, 'CommandMeasures', 2, 1, '5f1a0000-0000-4000-8000-000000000015', '5f1a0000-0000-4000-8000-000000000015', '1', 1, 1, 1, 1, 1, 'Corriente fase A', 'Phase current A', 'A fazı akımı');
+INSERT INTO "Measure" ("Id", "Name", "Description", "Position", "Criterion", "ModbusAdress", "CommandName", "Decimal", "Index", "Guid", "GuidMaster", "ProfileId", "DFR", "DefinitionSetVersion_Id", "MeasureUnit_Id", "MeasureGroup_Id", "MeasureConfigurationGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Phase current B', 'Phase current B', 2, 1, 354, 'CommandMeasures', 2, 2, '5f1a0000-0000-4000-8000-000000000016', '5f1a0000-0000-4000-8000-000000000016', '1', 1, 1, 2, 1, 1, 'Corriente fase B', 'Phase current B', 'B fazı akımı');
 
 -- States: one state word (CommandStates) with two items; its events.
 
-INSERT INTO "StateGroup" ("Id", "Name", "Description", "Position", "CommandName", "ModbusAddres", "ProductionEquipmentVersion_Id") VALUES (1, 'Protection', 'Protection states', 1, 'CommandStates', 496, 1);
+INSERT INTO "StateGroup" ("Id", "Name", "Description", "Position", "CommandName", "ModbusAddres", "ProductionEquipmentVersion_Id") VALUES (1, 'Protection', 'Protection states', 1, 'CommandStates', 368, 1);
 INSERT INTO "StateConfigurationGroup" ("Id", "Name", "Description", "Position", "Guid", "ProductionEquipmentVersion_Id") VALUES (1, 'Protection', 'Protection states', 1, '5f1a0000-0000-4000-8000-00000000001e', 1);
-INSERT INTO "State" ("Id", "Name", "Description", "Criterion", "ModbusAdress", "CommandName", "Position", "Type", "RamAddressHigh", "RamAddressLow", "Visible", "OffSet", "Size", "IsEventId", "Guid", "GuidMaster", "ProfileId", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "ModbusAdressConfig", "DefinitionSetVersion_Id", "StateGroup_Id", "StateConfigurationGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Protection', 'Protection', 1, 496, 'CommandStates', 1, 1, 0, 0, 1, 0, 2, 0, '5f1a0000-0000-4000-8000-00000000001f', '5f1a0000-0000-4000-8000-00000000001f', '1', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1776, 1, 1, 1, 'Protección', 'Protection', 'Koruma');
-INSERT INTO "StateTranslations" ("State_Id", "Translation_Id") VALUES (1, 7);
-INSERT INTO "StateTranslations" ("State_Id", "Translation_Id") VALUES (1, 8);
-INSERT INTO "StateTranslations" ("State_Id", "Translation_Id") VALUES (1, 9);
+INSERT INTO "State" ("Id", "Name", "Description", "Criterion", "ModbusAdress", "CommandName", "Position", "Type", "RamAddressHigh", "RamAddressLow", "Visible", "OffSet", "Size", "IsEventId", "Guid", "GuidMaster", "ProfileId", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "ModbusAdressConfig", "DefinitionSetVersion_Id", "StateGroup_Id", "StateConfigurationGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Protection', 'Protection', 1, 368, 'CommandStates', 1, 1, 0, 0, 1, 0, 2, 0, '5f1a0000-0000-4000-8000-00000000001f', '5f1a0000-0000-4000-8000-00000000001f', '1', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1648, 1, 1, 1, 'Protección', 'Protection', 'Koruma');
 INSERT INTO "StateItem" ("Id", "Name", "Description", "Position", "Bit", "DefaultFlagUp", "DefaultFlagDown", "Guid", "GuidMaster", "State_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Trip', 'Trip', 1, 0, 1, 0, '5f1a0000-0000-4000-8000-000000000029', '5f1a0000-0000-4000-8000-000000000029', 1, 'Disparo', 'Trip', 'Açma');
 INSERT INTO "StateItem" ("Id", "Name", "Description", "Position", "Bit", "DefaultFlagUp", "DefaultFlagDown", "Guid", "GuidMaster", "State_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Pickup', 'Pickup', 2, 1, 1, 1, '5f1a0000-0000-4000-8000-00000000002a', '5f1a0000-0000-4000-8000-00000000002a', 1, 'Arranque', 'Pickup', 'Başlama');
-INSERT INTO "StateItemTranslations" ("StateItem_Id", "Translation_Id") VALUES (1, 10);
-INSERT INTO "StateItemTranslations" ("StateItem_Id", "Translation_Id") VALUES (1, 11);
-INSERT INTO "StateItemTranslations" ("StateItem_Id", "Translation_Id") VALUES (1, 12);
-INSERT INTO "StateItemTranslations" ("StateItem_Id", "Translation_Id") VALUES (2, 13);
-INSERT INTO "StateItemTranslations" ("StateItem_Id", "Translation_Id") VALUES (2, 14);
-INSERT INTO "StateItemTranslations" ("StateItem_Id", "Translation_Id") VALUES (2, 15);
 INSERT INTO "EquipmentEventUnit" ("Id", "Name", "Description", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'A', 'Ampere', 'A', 'A', 'A');
 INSERT INTO "EquipmentEventAssociation" ("Id", "Name", "Description", "Decimals", "Divider", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Current', 'Current at the event', 2, 100, 'Corriente', 'Current', 'Akım');
 INSERT INTO "EquipmentEvent" ("Id", "Name", "Description", "EventId", "GuidMaster", "ProfileId", "DefinitionSetVersion_Id", "EquipmentEventUnit_Id", "EquipmentEventAssociation_Id", "State_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Trip', 'Trip', 1, '5f1a0000-0000-4000-8000-000000000033', '1', 1, 1, 1, 1, 'Disparo', 'Trip', 'Açma');
 INSERT INTO "EquipmentEvent" ("Id", "Name", "Description", "EventId", "GuidMaster", "ProfileId", "DefinitionSetVersion_Id", "State_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Pickup', 'Pickup', 2, '5f1a0000-0000-4000-8000-000000000034', '1', 1, 1, 'Arranque', 'Pickup', 'Başlama');
-INSERT INTO "EquipmentEventTranslations" ("EquipmentEvent_Id", "Translation_Id") VALUES (1, 16);
-INSERT INTO "EquipmentEventTranslations" ("EquipmentEvent_Id", "Translation_Id") VALUES (1, 17);
-INSERT INTO "EquipmentEventTranslations" ("EquipmentEvent_Id", "Translation_Id") VALUES (1, 18);
-INSERT INTO "EquipmentEventTranslations" ("EquipmentEvent_Id", "Translation_Id") VALUES (2, 19);
-INSERT INTO "EquipmentEventTranslations" ("EquipmentEvent_Id", "Translation_Id") VALUES (2, 20);
-INSERT INTO "EquipmentEventTranslations" ("EquipmentEvent_Id", "Translation_Id") VALUES (2, 21);
 
 -- Counters (read and written one by one).
 
-INSERT INTO "CounterGroup" ("Id", "Name", "Description", "Position", "CommandName", "ModbusAddress", "ProductionEquipmentVersion_Id") VALUES (1, 'Counters', 'Counters', 1, 'CommandCounterRead', 512, 1);
+INSERT INTO "CounterGroup" ("Id", "Name", "Description", "Position", "CommandName", "ModbusAddress", "ProductionEquipmentVersion_Id") VALUES (1, 'Counters', 'Counters', 1, 'CommandCounterRead', 384, 1);
 INSERT INTO "CounterUnit" ("Id", "Unit", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, '-', '-', '-', '-');
 INSERT INTO "CounterUnit" ("Id", "Unit", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'kA2', 'kA2', 'kA2', 'kA2');
-INSERT INTO "Counter" ("Id", "Name", "Description", "Position", "Key", "ModbusAdress", "SizeType", "CommandReadName", "CommandWriteName", "Decimal", "GuidMaster", "ProfileId", "Guid", "DefinitionSetVersion_Id", "CounterUnit_Id", "CounterGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Trips', 'Number of trips', 1, '1', 512, 0, 'CommandCounterRead', 'CommandCounterWrite', 0, '5f1a0000-0000-4000-8000-00000000003d', '1', '5f1a0000-0000-4000-8000-00000000003d', 1, 1, 1, 'Disparos', 'Trips', 'Açmalar');
-INSERT INTO "Counter" ("Id", "Name", "Description", "Position", "Key", "ModbusAdress", "SizeType", "CommandReadName", "CommandWriteName", "Decimal", "GuidMaster", "ProfileId", "Guid", "DefinitionSetVersion_Id", "CounterUnit_Id", "CounterGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Accumulated I2', 'Accumulated current', 2, '2', 514, 0, 'CommandCounterRead', 'CommandCounterWrite', 1, '5f1a0000-0000-4000-8000-00000000003e', '1', '5f1a0000-0000-4000-8000-00000000003e', 1, 2, 1, 'I2 acumulada', 'Accumulated I2', 'Toplam I2');
-INSERT INTO "CounterTranslations" ("Counter_Id", "Translation_Id") VALUES (1, 28);
-INSERT INTO "CounterTranslations" ("Counter_Id", "Translation_Id") VALUES (1, 29);
-INSERT INTO "CounterTranslations" ("Counter_Id", "Translation_Id") VALUES (1, 30);
+INSERT INTO "Counter" ("Id", "Name", "Description", "Position", "Key", "ModbusAdress", "SizeType", "CommandReadName", "CommandWriteName", "Decimal", "GuidMaster", "ProfileId", "Guid", "DefinitionSetVersion_Id", "CounterUnit_Id", "CounterGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Trips', 'Number of trips', 1, '1', 384, 0, 'CommandCounterRead', 'CommandCounterWrite', 0, '5f1a0000-0000-4000-8000-00000000003d', '1', '5f1a0000-0000-4000-8000-00000000003d', 1, 1, 1, 'Disparos', 'Trips', 'Açmalar');
+INSERT INTO "Counter" ("Id", "Name", "Description", "Position", "Key", "ModbusAdress", "SizeType", "CommandReadName", "CommandWriteName", "Decimal", "GuidMaster", "ProfileId", "Guid", "DefinitionSetVersion_Id", "CounterUnit_Id", "CounterGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Accumulated I2', 'Accumulated current', 2, '2', 386, 0, 'CommandCounterRead', 'CommandCounterWrite', 1, '5f1a0000-0000-4000-8000-00000000003e', '1', '5f1a0000-0000-4000-8000-00000000003e', 1, 2, 1, 'I2 acumulada', 'Accumulated I2', 'Toplam I2');
 
 -- Settings: a group, two settings and an item of each kind (int range, decimal range, text, enumeration, IP).
 
 INSERT INTO "SettingGroup" ("Id", "Name", "Description", "Position", "ProductionEquipmentVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Protection', 'Protection settings', 1, 1, 'Protección', 'Protection', 'Koruma');
-INSERT INTO "Setting" ("Id", "Name", "Description", "Position", "Criterion", "Main", "General", "Guid", "Helper", "FeaturePosition", "ModbusAdress", "ModbusMapCommandNameRead", "GuidMaster", "ProfileId", "Type", "IsReadAlone", "DefinitionSetVersion_Id", "SettingGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Overcurrent', 'Phase overcurrent', 1, 1, 1, 0, '5f1a0000-0000-4000-8000-000000000047', 1, 1, 1024, 'CommandSettingRead', '5f1a0000-0000-4000-8000-000000000047', '1', 1, 0, 1, 1, 'Sobreintensidad', 'Overcurrent', 'Aşırı akım');
-INSERT INTO "Setting" ("Id", "Name", "Description", "Position", "Criterion", "Main", "General", "Guid", "Helper", "ModbusAdress", "ModbusMapCommandNameRead", "GuidMaster", "ProfileId", "Type", "IsReadAlone", "DefinitionSetVersion_Id", "SettingGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'General', 'General settings', 2, 2, 0, 1, '5f1a0000-0000-4000-8000-000000000048', 0, 1032, 'CommandSettingRead', '5f1a0000-0000-4000-8000-000000000048', '1', 1, 1, 1, 1, 'General', 'General', 'Genel');
-INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (1, 22);
-INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (1, 23);
-INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (1, 24);
-INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (2, 25);
-INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (2, 26);
-INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (2, 27);
+INSERT INTO "Setting" ("Id", "Name", "Description", "Position", "Criterion", "Main", "General", "Guid", "Helper", "FeaturePosition", "ModbusAdress", "ModbusMapCommandNameRead", "GuidMaster", "ProfileId", "Type", "IsReadAlone", "DefinitionSetVersion_Id", "SettingGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Overcurrent', 'Phase overcurrent', 1, 1, 1, 0, '5f1a0000-0000-4000-8000-000000000047', 1, 1, 896, 'CommandSettingRead', '5f1a0000-0000-4000-8000-000000000047', '1', 1, 0, 1, 1, 'Sobreintensidad', 'Overcurrent', 'Aşırı akım');
+INSERT INTO "Setting" ("Id", "Name", "Description", "Position", "Criterion", "Main", "General", "Guid", "Helper", "ModbusAdress", "ModbusMapCommandNameRead", "GuidMaster", "ProfileId", "Type", "IsReadAlone", "DefinitionSetVersion_Id", "SettingGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'General', 'General settings', 2, 2, 0, 1, '5f1a0000-0000-4000-8000-000000000048', 0, 904, 'CommandSettingRead', '5f1a0000-0000-4000-8000-000000000048', '1', 1, 1, 1, 1, 'General', 'General', 'Genel');
+INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (1, 1);
+INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (1, 2);
+INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (1, 3);
+INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (2, 4);
+INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (2, 5);
+INSERT INTO "SettingTranslations" ("Setting_Id", "Translation_Id") VALUES (2, 6);
 INSERT INTO "SettingGuidCorresp" ("Id", "Guid", "GuidMaster") VALUES (1, '5f1a0000-0000-4000-8000-000000000047', '5f1a0000-0000-4000-8000-000000000047');
 INSERT INTO "SettingGuidCorresp" ("Id", "Guid", "GuidMaster") VALUES (2, '5f1a0000-0000-4000-8000-000000000048', '5f1a0000-0000-4000-8000-000000000048');
 INSERT INTO "SettingEnum" ("Id", "Name", "ProductionEquipmentVersion_Id") VALUES (1, 'Curve', 1);
@@ -1712,12 +1689,12 @@ INSERT INTO "SettingItemText" ("Id", "Max", "Default", "IsHidden", "Lang_01_Es_e
 INSERT INTO "SettingItemRangeIp" ("Id", "Min", "Max", "Default") VALUES (1, 0, 4294967295, 3232286820);
 INSERT INTO "SettingItemEnum" ("Id", "Unit", "IdSettingEnum", "IdSettingEnumItem", "DefinitionSetVersion_Id", "SettingEnum_Id", "SettingEnumItem_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, '', 1, 1, 1, 1, 1, '', '', '');
 INSERT INTO "SettingItemEnum" ("Id", "Unit", "IdSettingEnum", "IdSettingEnumItem", "DefinitionSetVersion_Id", "SettingEnum_Id", "SettingEnumItem_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, '', 2, 3, 1, 2, 3, '', '', '');
-INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemEnum_Id") VALUES (1, 'Function', 'Function', 1, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 1040, 1072, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-00000000005b', NULL, 0, '5f1a0000-0000-4000-8000-00000000005b', '1', 0, 0, 4, 1, 1, 'Function', 'Function', 'Function', 2);
-INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemRangeDecimal_Id") VALUES (2, 'Pickup', 'Pickup', 2, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 1042, 1072, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-00000000005c', 1, 1, '5f1a0000-0000-4000-8000-00000000005c', '1', 0, 0, 2, 1, 1, 'Pickup', 'Pickup', 'Pickup', 1);
-INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemEnum_Id") VALUES (3, 'Curve', 'Curve', 3, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 1044, 1072, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-00000000005d', 2, 1, '5f1a0000-0000-4000-8000-00000000005d', '1', 0, 0, 4, 1, 1, 'Curve', 'Curve', 'Curve', 1);
-INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemRangeInt_Id") VALUES (4, 'Time delay', 'Time delay', 4, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 1046, 1072, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-00000000005e', 3, 1, '5f1a0000-0000-4000-8000-00000000005e', '1', 0, 0, 1, 1, 1, 'Time delay', 'Time delay', 'Time delay', 1);
-INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemText_Id") VALUES (5, 'Relay name', 'Relay name', 1, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 1048, 1072, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-00000000005f', NULL, 0, '5f1a0000-0000-4000-8000-00000000005f', '1', 0, 0, 3, 1, 2, 'Relay name', 'Relay name', 'Relay name', 1);
-INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemRangeIp_Id") VALUES (6, 'IP address', 'IP address', 2, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 1050, 1072, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-000000000060', NULL, 0, '5f1a0000-0000-4000-8000-000000000060', '1', 0, 0, 5, 1, 2, 'IP address', 'IP address', 'IP address', 1);
+INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemEnum_Id") VALUES (1, 'Function', 'Function', 1, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 912, 944, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-00000000005b', NULL, 0, '5f1a0000-0000-4000-8000-00000000005b', '1', 0, 0, 4, 1, 1, 'Function', 'Function', 'Function', 2);
+INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemRangeDecimal_Id") VALUES (2, 'Pickup', 'Pickup', 2, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 914, 944, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-00000000005c', 1, 1, '5f1a0000-0000-4000-8000-00000000005c', '1', 0, 0, 2, 1, 1, 'Pickup', 'Pickup', 'Pickup', 1);
+INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemEnum_Id") VALUES (3, 'Curve', 'Curve', 3, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 916, 944, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-00000000005d', 2, 1, '5f1a0000-0000-4000-8000-00000000005d', '1', 0, 0, 4, 1, 1, 'Curve', 'Curve', 'Curve', 1);
+INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemRangeInt_Id") VALUES (4, 'Time delay', 'Time delay', 4, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 918, 944, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-00000000005e', 3, 1, '5f1a0000-0000-4000-8000-00000000005e', '1', 0, 0, 1, 1, 1, 'Time delay', 'Time delay', 'Time delay', 1);
+INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemText_Id") VALUES (5, 'Relay name', 'Relay name', 1, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 920, 944, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-00000000005f', NULL, 0, '5f1a0000-0000-4000-8000-00000000005f', '1', 0, 0, 3, 1, 2, 'Relay name', 'Relay name', 'Relay name', 1);
+INSERT INTO "SettingItem" ("Id", "Name", "Description", "Position", "CommandNameRead", "CommandNameConfirmation", "ModbusAdress", "ModbusAdressConfirmation", "CommandNameWrite", "Guid", "CurveToken", "CurveUsed", "GuidMaster", "ProfileId", "IsReadAlone", "IsLocked", "InfoType", "DefinitionSetVersion_Id", "Setting_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr", "SettingItemRangeIp_Id") VALUES (6, 'IP address', 'IP address', 2, 'CommandSettingItemRead', 'CommandSettingItemConfirm', 922, 944, 'CommandSettingItemWrite', '5f1a0000-0000-4000-8000-000000000060', NULL, 0, '5f1a0000-0000-4000-8000-000000000060', '1', 0, 0, 5, 1, 2, 'IP address', 'IP address', 'IP address', 1);
 INSERT INTO "SettingItemGuidCorresp" ("Id", "Guid", "GuidMaster") VALUES (1, '5f1a0000-0000-4000-8000-00000000005b', '5f1a0000-0000-4000-8000-00000000005b');
 INSERT INTO "SettingItemGuidCorresp" ("Id", "Guid", "GuidMaster") VALUES (2, '5f1a0000-0000-4000-8000-00000000005c', '5f1a0000-0000-4000-8000-00000000005c');
 INSERT INTO "SettingItemGuidCorresp" ("Id", "Guid", "GuidMaster") VALUES (3, '5f1a0000-0000-4000-8000-00000000005d', '5f1a0000-0000-4000-8000-00000000005d');
@@ -1732,27 +1709,18 @@ INSERT INTO "SettingItemEnumRule" ("Id", "Enabled", "DefinitionSetVersion_Id", "
 
 -- Configuration (plain path): the outputs configuration, its items and where its image lies.
 
-INSERT INTO "ConfigurationInformation" ("Id", "BusinessType", "FirstCriterionPosition", "InitPosition", "Size", "DefinitionSetVersion_Id") VALUES (1, 1, 0, 1216, 16, 1);
+INSERT INTO "ConfigurationInformation" ("Id", "BusinessType", "FirstCriterionPosition", "InitPosition", "Size", "DefinitionSetVersion_Id") VALUES (1, 1, 0, 1088, 16, 1);
 INSERT INTO "Configuration" ("Id", "Name", "Description", "Position", "Criterion", "Main", "Visibility", "Type", "LevelAcces", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Outputs', 'Outputs and leds', 1, 1, 1, 1, 1, 1, 1, 'Salidas', 'Outputs', 'Çıkışlar');
-INSERT INTO "ConfigurationTranslations" ("Configuration_Id", "Translation_Id") VALUES (1, 31);
-INSERT INTO "ConfigurationTranslations" ("Configuration_Id", "Translation_Id") VALUES (1, 32);
-INSERT INTO "ConfigurationTranslations" ("Configuration_Id", "Translation_Id") VALUES (1, 33);
 INSERT INTO "ConfigurationItemOutput" ("Id", "OutputType", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 2, 'Salida física', 'Physical output', 'Fiziksel çıkış');
 INSERT INTO "ConfigurationItemOutput" ("Id", "OutputType", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 1, 'Led', 'Led', 'Led');
 INSERT INTO "ConfigurationItem" ("Id", "Name", "Description", "Position", "ItemType", "Visibility", "DisableSecondGate", "Guid", "GuidMaster", "Configuration_Id", "ConfigurationItemOutput_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Output 1', 'Output 1', 1, 1, 1, 0, '5f1a0000-0000-4000-8000-000000000065', '5f1a0000-0000-4000-8000-000000000065', 1, 1, 'Salida 1', 'Output 1', 'Çıkış 1');
 INSERT INTO "ConfigurationItem" ("Id", "Name", "Description", "Position", "ItemType", "Visibility", "DisableSecondGate", "Guid", "GuidMaster", "Configuration_Id", "ConfigurationItemOutput_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Led 1', 'Led 1', 2, 1, 1, 0, '5f1a0000-0000-4000-8000-000000000066', '5f1a0000-0000-4000-8000-000000000066', 1, 2, 'Led 1', 'Led 1', 'Led 1');
-INSERT INTO "ConfigurationItemTranslations" ("ConfigurationItem_Id", "Translation_Id") VALUES (1, 34);
-INSERT INTO "ConfigurationItemTranslations" ("ConfigurationItem_Id", "Translation_Id") VALUES (1, 35);
-INSERT INTO "ConfigurationItemTranslations" ("ConfigurationItem_Id", "Translation_Id") VALUES (1, 36);
-INSERT INTO "ConfigurationItemTranslations" ("ConfigurationItem_Id", "Translation_Id") VALUES (2, 37);
-INSERT INTO "ConfigurationItemTranslations" ("ConfigurationItem_Id", "Translation_Id") VALUES (2, 38);
-INSERT INTO "ConfigurationItemTranslations" ("ConfigurationItem_Id", "Translation_Id") VALUES (2, 39);
 INSERT INTO "ConfigurationItemVisibility" ("Id", "Name", "Description", "DefinitionSetVersion_Id", "ConfigurationItem_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Output 1', 'Visible with model 1', 1, 1, 'Salida 1', 'Output 1', 'Çıkış 1');
 
 -- Configuration tables (atoms): an outputs table with one item of three sub-items.
 
 INSERT INTO "ConfigurationAtom" ("Id", "Name", "Description", "Position", "Criterion", "IsHidden", "Visibility", "Type", "LevelAcces", "DefinitionSetVersion_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Outputs', 'Outputs', 1, 1, 0, 1, 1, 1, 1, 'Salidas', 'Outputs', 'Çıkışlar');
-INSERT INTO "ConfigurationAtomItem" ("Id", "Name", "Description", "Position", "Visibility", "Guid", "CommandNameRead", "Address", "CommandNameWrite", "CommandNameConfirm", "IsHidden", "Type", "DefaultCustomName", "DefaultStateOne", "DefaultBitOne", "DefaultLogicGate", "DefaultOperation", "DefaultPeriod", "DefaultTimeUp", "IndexPosition", "GuidMaster", "CustomName", "IsLockOperation", "ConfigurationAtom_Id", "State_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Output 1', 'Output 1', 1, 1, '5f1a0000-0000-4000-8000-00000000006f', 'CommandAtomRead', 1728, 'CommandAtomWrite', 'CommandItemConfirm', 0, 1, 'Output 1', 1, 0, 1, 1, 0, 0, 1, '5f1a0000-0000-4000-8000-00000000006f', 1, 0, 1, 1, 'Salida 1', 'Output 1', 'Çıkış 1');
+INSERT INTO "ConfigurationAtomItem" ("Id", "Name", "Description", "Position", "Visibility", "Guid", "CommandNameRead", "Address", "CommandNameWrite", "CommandNameConfirm", "IsHidden", "Type", "DefaultCustomName", "DefaultStateOne", "DefaultBitOne", "DefaultLogicGate", "DefaultOperation", "DefaultPeriod", "DefaultTimeUp", "IndexPosition", "GuidMaster", "CustomName", "IsLockOperation", "ConfigurationAtom_Id", "State_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Output 1', 'Output 1', 1, 1, '5f1a0000-0000-4000-8000-00000000006f', 'CommandAtomRead', 1600, 'CommandAtomWrite', 'CommandItemConfirm', 0, 1, 'Output 1', 1, 0, 1, 1, 0, 0, 1, '5f1a0000-0000-4000-8000-00000000006f', 1, 0, 1, 1, 'Salida 1', 'Output 1', 'Çıkış 1');
 INSERT INTO "ConfigurationAtomSubItemUnit" ("Id", "Unit", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, '', '', '', '');
 INSERT INTO "ConfigurationAtomSubItemUnit" ("Id", "Unit", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'A', 'A', 'A', 'A');
 INSERT INTO "ConfigurationAtomSubItemUnit" ("Id", "Unit", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3, 'ms', 'ms', 'ms', 'ms');
@@ -1760,64 +1728,37 @@ INSERT INTO "ConfigurationAtomSubItem" ("Id", "Name", "Description", "Length", "
 INSERT INTO "ConfigurationAtomSubItem" ("Id", "Name", "Description", "Length", "Min", "Max", "Decimals", "Default", "ScreenType", "IsHidden", "Position", "StreamPosition", "PermissionLevel", "DefaultLong", "Guid", "GuidMaster", "Type", "DefinitionSetVersion_Id", "ConfigurationAtomItem_Id", "ConfigurationAtomSubItemUnit_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Value', 'Value', 4, 0, 1000, 2, 1, 2, 0, 2, 1, 1, 100, '5f1a0000-0000-4000-8000-00000000007a', '5f1a0000-0000-4000-8000-00000000007a', 3, 1, 1, 2, 'Valor', 'Value', 'Değer');
 INSERT INTO "ConfigurationAtomSubItem" ("Id", "Name", "Description", "Length", "ScreenType", "IsHidden", "Position", "StreamPosition", "PermissionLevel", "DefaultLong", "Guid", "GuidMaster", "Type", "DefinitionSetVersion_Id", "ConfigurationAtomItem_Id", "SettingEnum_Id", "SettingEnumItem_Id", "ConfigurationAtomSubItemUnit_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3, 'Mode', 'Mode', 1, 3, 0, 3, 2, 1, 0, '5f1a0000-0000-4000-8000-00000000007b', '5f1a0000-0000-4000-8000-00000000007b', 4, 1, 1, 2, 3, 3, 'Modo', 'Mode', 'Mod');
 
--- Logic gates of the outputs (two operations and a sub-operation); OR and AND cannot be combined.
+-- Logic gates of the outputs (two operations and a sub-operation); AND cannot take the timer.
 
 INSERT INTO "LogicGate" ("Id", "Name", "Description", "Position", "Value", "Image", "Time", "Period", "SubOperation", "NotEnable", "NotVolatile", "Signal1", "Signal2", "Guid", "GuidMaster", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'OR', 'OR', 1, 1, 'Or.png', 0, 0, 0, 0, 0, 1, 1, '5f1a0000-0000-4000-8000-000000000083', '5f1a0000-0000-4000-8000-000000000083', 1, 'O', 'OR', 'VEYA');
 INSERT INTO "LogicGate" ("Id", "Name", "Description", "Position", "Value", "Image", "Time", "Period", "SubOperation", "NotEnable", "NotVolatile", "Signal1", "Signal2", "Guid", "GuidMaster", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'AND', 'AND', 2, 2, 'And.png', 0, 0, 0, 0, 0, 1, 1, '5f1a0000-0000-4000-8000-000000000084', '5f1a0000-0000-4000-8000-000000000084', 1, 'Y', 'AND', 'VE');
 INSERT INTO "LogicGate" ("Id", "Name", "Description", "Position", "Value", "Image", "Time", "Period", "SubOperation", "NotEnable", "NotVolatile", "Signal1", "Signal2", "Guid", "GuidMaster", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3, 'Timer', 'Timer', 3, 1, 'Timer.png', 1, 1, 1, 0, 0, 1, 1, '5f1a0000-0000-4000-8000-000000000085', '5f1a0000-0000-4000-8000-000000000085', 1, 'Temporizador', 'Timer', 'Zamanlayıcı');
-INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (1, 40);
-INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (1, 41);
-INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (1, 42);
-INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (2, 43);
-INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (2, 44);
-INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (2, 45);
-INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (3, 46);
-INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (3, 47);
-INSERT INTO "LogicGateTranslations" ("LogicGate_Id", "Translation_Id") VALUES (3, 48);
-INSERT INTO "LogicGateMistached" ("Id", "LogicGate_Id") VALUES (1, 2);
+INSERT INTO "LogicGateMistached" ("Id", "LogicGate_Id", "SubOperation_Id") VALUES (1, 2, 3);
 
 -- Maneuvers (remote commands) and inputs.
 
-INSERT INTO "Maneuver" ("Id", "Name", "Description", "Position", "Key", "Guid", "ProfileId", "IsTimeConfigurable", "DefautlTime", "ModbusAddressConfig", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Open breaker', 'Open breaker', 1, 1, '5f1a0000-0000-4000-8000-00000000008d', '1', 1, 200, 1776, 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1, 'Abrir interruptor', 'Open breaker', 'Kesiciyi aç');
-INSERT INTO "Maneuver" ("Id", "Name", "Description", "Position", "Key", "Guid", "ProfileId", "IsTimeConfigurable", "DefautlTime", "ModbusAddressConfig", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Close breaker', 'Close breaker', 2, 2, '5f1a0000-0000-4000-8000-00000000008e', '1', 0, 200, 1776, 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1, 'Cerrar interruptor', 'Close breaker', 'Kesiciyi kapat');
-INSERT INTO "ManeuverTranslations" ("Maneuver_Id", "Translation_Id") VALUES (1, 49);
-INSERT INTO "ManeuverTranslations" ("Maneuver_Id", "Translation_Id") VALUES (1, 50);
-INSERT INTO "ManeuverTranslations" ("Maneuver_Id", "Translation_Id") VALUES (1, 51);
-INSERT INTO "ManeuverTranslations" ("Maneuver_Id", "Translation_Id") VALUES (2, 52);
-INSERT INTO "ManeuverTranslations" ("Maneuver_Id", "Translation_Id") VALUES (2, 53);
-INSERT INTO "ManeuverTranslations" ("Maneuver_Id", "Translation_Id") VALUES (2, 54);
-INSERT INTO "Input" ("Id", "Name", "Description", "Position", "Guid", "CommandIndexName", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "ModbusAddressConfig", "DefaultName", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Input 1', 'Digital input 1', 1, '5f1a0000-0000-4000-8000-000000000097', 'CommandIndex', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1776, 'Input 1', 1, 'Entrada 1', 'Input 1', 'Giriş 1');
-INSERT INTO "InputTranslations" ("Input_Id", "Translation_Id") VALUES (1, 55);
-INSERT INTO "InputTranslations" ("Input_Id", "Translation_Id") VALUES (1, 56);
-INSERT INTO "InputTranslations" ("Input_Id", "Translation_Id") VALUES (1, 57);
+INSERT INTO "Maneuver" ("Id", "Name", "Description", "Position", "Key", "Guid", "ProfileId", "IsTimeConfigurable", "DefautlTime", "ModbusAddressConfig", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Open breaker', 'Open breaker', 1, 1, '5f1a0000-0000-4000-8000-00000000008d', '1', 1, 200, 1648, 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1, 'Abrir interruptor', 'Open breaker', 'Kesiciyi aç');
+INSERT INTO "Maneuver" ("Id", "Name", "Description", "Position", "Key", "Guid", "ProfileId", "IsTimeConfigurable", "DefautlTime", "ModbusAddressConfig", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Close breaker', 'Close breaker', 2, 2, '5f1a0000-0000-4000-8000-00000000008e', '1', 0, 200, 1648, 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1, 'Cerrar interruptor', 'Close breaker', 'Kesiciyi kapat');
+INSERT INTO "Input" ("Id", "Name", "Description", "Position", "Guid", "CommandIndexName", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "ModbusAddressConfig", "DefaultName", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Input 1', 'Digital input 1', 1, '5f1a0000-0000-4000-8000-000000000097', 'CommandIndex', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1648, 'Input 1', 1, 'Entrada 1', 'Input 1', 'Giriş 1');
 
 -- Oscillography channels (an analog and a digital one) and demand channels.
 
-INSERT INTO "Channel" ("Id", "Name", "Position", "ColorA", "ColorR", "ColorG", "ColorB", "Type", "CommandIndexName", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "ModbusAddressConfig", "DefaultState", "DefaultStateBit", "Guid", "Index", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Current A', 1, 255, 255, 0, 0, 'A', 'CommandIndex', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1776, '5f1a0000-0000-4000-8000-00000000001f', '5f1a0000-0000-4000-8000-000000000029', '5f1a0000-0000-4000-8000-0000000000a1', 1, 1, 'Corriente A', 'Current A', 'A akımı');
+INSERT INTO "Channel" ("Id", "Name", "Position", "ColorA", "ColorR", "ColorG", "ColorB", "Type", "CommandIndexName", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "ModbusAddressConfig", "DefaultState", "DefaultStateBit", "Guid", "Index", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Current A', 1, 255, 255, 0, 0, 'A', 'CommandIndex', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1648, '5f1a0000-0000-4000-8000-00000000001f', '5f1a0000-0000-4000-8000-000000000029', '5f1a0000-0000-4000-8000-0000000000a1', 1, 1, 'Corriente A', 'Current A', 'A akımı');
 INSERT INTO "Channel" ("Id", "Name", "Position", "ColorA", "ColorR", "ColorG", "ColorB", "Type", "Guid", "Index", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Trip', 2, 255, 0, 0, 255, 'D', '5f1a0000-0000-4000-8000-0000000000a2', 2, 1, 'Disparo', 'Trip', 'Açma');
-INSERT INTO "ChannelTranslations" ("Channel_Id", "Translation_Id") VALUES (1, 58);
-INSERT INTO "ChannelTranslations" ("Channel_Id", "Translation_Id") VALUES (1, 59);
-INSERT INTO "ChannelTranslations" ("Channel_Id", "Translation_Id") VALUES (1, 60);
-INSERT INTO "ChannelTranslations" ("Channel_Id", "Translation_Id") VALUES (2, 61);
-INSERT INTO "ChannelTranslations" ("Channel_Id", "Translation_Id") VALUES (2, 62);
-INSERT INTO "ChannelTranslations" ("Channel_Id", "Translation_Id") VALUES (2, 63);
 INSERT INTO "DemandChannel" ("Id", "Name", "Position", "ColorA", "ColorR", "ColorG", "ColorB", "Unity", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Demand A', 1, 255, 0, 128, 0, 'A', 1, 'Demanda A', 'Demand A', 'A talebi');
-INSERT INTO "DemandChannelTranslations" ("DemandChannel_Id", "Translation_Id") VALUES (1, 64);
-INSERT INTO "DemandChannelTranslations" ("DemandChannel_Id", "Translation_Id") VALUES (1, 65);
-INSERT INTO "DemandChannelTranslations" ("DemandChannel_Id", "Translation_Id") VALUES (1, 66);
 
 -- HMI buttons: a group with two buttons.
 
 INSERT INTO "HMIButtonGroup" ("Id", "Name", "Position", "Guid", "Description", "Visible", "ProductionEquipmentVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Front panel', 1, '5f1a0000-0000-4000-8000-0000000000aa', 'Front panel keys', 1, 1, 'Frontal', 'Front panel', 'Ön panel');
-INSERT INTO "HMIButton" ("Id", "Guid", "Visible", "Name", "Description", "Position", "Image", "CommandIndexName", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "ModbusAddressConfig", "DefaultManeuver", "DefinitionSetVersion_Id", "HMIButtonGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, '5f1a0000-0000-4000-8000-0000000000ab', 1, 'F1', 'F1', 1, 'Key.png', 'CommandIndex', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1776, '5f1a0000-0000-4000-8000-00000000008d', 1, 1, 'F1', 'F1', 'F1');
-INSERT INTO "HMIButton" ("Id", "Guid", "Visible", "Name", "Description", "Position", "Image", "CommandIndexName", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "ModbusAddressConfig", "DefaultManeuver", "DefinitionSetVersion_Id", "HMIButtonGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, '5f1a0000-0000-4000-8000-0000000000ac', 1, 'F2', 'F2', 2, 'Key.png', 'CommandIndex', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1776, '5f1a0000-0000-4000-8000-00000000008e', 1, 1, 'F2', 'F2', 'F2');
+INSERT INTO "HMIButton" ("Id", "Guid", "Visible", "Name", "Description", "Position", "Image", "CommandIndexName", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "ModbusAddressConfig", "DefaultManeuver", "DefinitionSetVersion_Id", "HMIButtonGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, '5f1a0000-0000-4000-8000-0000000000ab', 1, 'F1', 'F1', 1, 'Key.png', 'CommandIndex', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1648, '5f1a0000-0000-4000-8000-00000000008d', 1, 1, 'F1', 'F1', 'F1');
+INSERT INTO "HMIButton" ("Id", "Guid", "Visible", "Name", "Description", "Position", "Image", "CommandIndexName", "CommandReadConfigName", "CommandWriteConfigName", "CommandConfirmConfigName", "ModbusAddressConfig", "DefaultManeuver", "DefinitionSetVersion_Id", "HMIButtonGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, '5f1a0000-0000-4000-8000-0000000000ac', 1, 'F2', 'F2', 2, 'Key.png', 'CommandIndex', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1648, '5f1a0000-0000-4000-8000-00000000008e', 1, 1, 'F2', 'F2', 'F2');
 
 -- Protocol settings: a DNP3 serial table, with an enumeration.
 
 INSERT INTO "ProtocolSettingEnum" ("Id", "Name", "Guid") VALUES (1, 'Class', '5f1a0000-0000-4000-8000-0000000000b4');
 INSERT INTO "ProtocolSettingEnumItem" ("Id", "Name", "Position", "Value", "Visible", "Guid", "ProtocolSettingEnum_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'Class 0', 1, 0, 1, '5f1a0000-0000-4000-8000-0000000000b5', 1, 'Class 0', 'Class 0', 'Class 0');
 INSERT INTO "ProtocolSettingEnumItem" ("Id", "Name", "Position", "Value", "Visible", "Guid", "ProtocolSettingEnum_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'Class 1', 2, 1, 1, '5f1a0000-0000-4000-8000-0000000000b6', 1, 'Class 1', 'Class 1', 'Class 1');
-INSERT INTO "ProtocolSetting" ("Id", "Name", "Description", "Position", "Visible", "Guid", "Type", "SubType", "Protocol", "Rows", "RowsPerRequest", "PositionOffset", "ModbusAdress", "CommandIndexName", "CommandNameRead", "CommandNameWrite", "CommandConfirmConfigName", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'DNP3 binaries', 'DNP3 binary inputs', 1, 1, '5f1a0000-0000-4000-8000-0000000000be', 1, 'S', 'DNP3', 2, 1, 0, 1776, 'CommandIndex', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1, 'Binarias DNP3', 'DNP3 binaries', 'DNP3 ikili');
+INSERT INTO "ProtocolSetting" ("Id", "Name", "Description", "Position", "Visible", "Guid", "Type", "SubType", "Protocol", "Rows", "RowsPerRequest", "PositionOffset", "ModbusAdress", "CommandIndexName", "CommandNameRead", "CommandNameWrite", "CommandConfirmConfigName", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (1, 'DNP3 binaries', 'DNP3 binary inputs', 1, 1, '5f1a0000-0000-4000-8000-0000000000be', 1, 'S', 'DNP3', 2, 1, 0, 1648, 'CommandIndex', 'CommandItemRead', 'CommandItemWrite', 'CommandItemConfirm', 1, 'Binarias DNP3', 'DNP3 binaries', 'DNP3 ikili');
 INSERT INTO "ProtocolSettingItem" ("Id", "Name", "Visible", "Guid", "Description", "Position", "PositionStream", "Type", "MaxIntSigned", "MinIntSigned", "MaxIntUnSigned", "MinIntUnSigned", "IntBytes", "EnumChild", "EnumNullable", "IsEnumRel", "ProtocolSetting_Id") VALUES (1, 'Point', 1, '5f1a0000-0000-4000-8000-0000000000bf', 'Point index', 1, 0, 1, NULL, NULL, 65535, 0, 2, 0, 0, 0, 1);
 INSERT INTO "ProtocolSettingItem" ("Id", "Name", "Visible", "Guid", "Description", "Position", "PositionStream", "Type", "EnumChild", "EnumNullable", "EnumEntity", "IsEnumRel", "ProtocolSetting_Id", "ProtocolSettingEnum_Id") VALUES (2, 'Class', 1, '5f1a0000-0000-4000-8000-0000000000c0', 'Event class', 2, 2, 2, 0, 0, 'ProtocolSettingEnum', 0, 1, 1);
 INSERT INTO "ProtocolSettingItemDefault" ("Id", "Position", "DefaultIntUnsigned", "FieldPosition", "ProtocolSettingItem_Id") VALUES (1, 1, 0, 0, 1);
@@ -1826,84 +1767,12 @@ INSERT INTO "ProductionEquipmentGroup" ("Id") VALUES (1);
 
 -- Translations of the features.
 
-INSERT INTO "FeatureTranslations" ("Feature_Id", "Translation_Id") VALUES (1, 67);
-INSERT INTO "FeatureTranslations" ("Feature_Id", "Translation_Id") VALUES (1, 68);
-INSERT INTO "FeatureTranslations" ("Feature_Id", "Translation_Id") VALUES (1, 69);
-INSERT INTO "FeatureTranslations" ("Feature_Id", "Translation_Id") VALUES (2, 70);
-INSERT INTO "FeatureTranslations" ("Feature_Id", "Translation_Id") VALUES (2, 71);
-INSERT INTO "FeatureTranslations" ("Feature_Id", "Translation_Id") VALUES (2, 72);
 
--- Every translation above.
+-- Every translation above (only the settings have them: their queries load each translation's language).
 
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (1, 'Phase current A', 'Corriente fase A', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (2, 'Phase current A', 'Phase current A', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (3, 'Phase current A', 'A fazı akımı', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (4, 'Phase current B', 'Corriente fase B', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (5, 'Phase current B', 'Phase current B', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (6, 'Phase current B', 'B fazı akımı', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (7, 'Protection', 'Protección', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (8, 'Protection', 'Protection', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (9, 'Protection', 'Koruma', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (10, 'Trip', 'Disparo', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (11, 'Trip', 'Trip', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (12, 'Trip', 'Açma', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (13, 'Pickup', 'Arranque', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (14, 'Pickup', 'Pickup', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (15, 'Pickup', 'Başlama', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (16, 'Trip', 'Disparo', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (17, 'Trip', 'Trip', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (18, 'Trip', 'Açma', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (19, 'Pickup', 'Arranque', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (20, 'Pickup', 'Pickup', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (21, 'Pickup', 'Başlama', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (22, 'Overcurrent', 'Sobreintensidad', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (23, 'Overcurrent', 'Overcurrent', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (24, 'Overcurrent', 'Aşırı akım', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (25, 'General', 'General', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (26, 'General', 'General', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (27, 'General', 'Genel', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (28, 'Trips', 'Disparos', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (29, 'Trips', 'Trips', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (30, 'Trips', 'Açmalar', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (31, 'Outputs', 'Salidas', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (32, 'Outputs', 'Outputs', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (33, 'Outputs', 'Çıkışlar', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (34, 'Output 1', 'Salida 1', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (35, 'Output 1', 'Output 1', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (36, 'Output 1', 'Çıkış 1', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (37, 'Led 1', 'Led 1', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (38, 'Led 1', 'Led 1', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (39, 'Led 1', 'Led 1', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (40, 'OR', 'O', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (41, 'OR', 'OR', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (42, 'OR', 'VEYA', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (43, 'AND', 'Y', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (44, 'AND', 'AND', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (45, 'AND', 'VE', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (46, 'Timer', 'Temporizador', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (47, 'Timer', 'Timer', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (48, 'Timer', 'Zamanlayıcı', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (49, 'Open breaker', 'Abrir interruptor', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (50, 'Open breaker', 'Open breaker', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (51, 'Open breaker', 'Kesiciyi aç', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (52, 'Close breaker', 'Cerrar interruptor', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (53, 'Close breaker', 'Close breaker', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (54, 'Close breaker', 'Kesiciyi kapat', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (55, 'Input 1', 'Entrada 1', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (56, 'Input 1', 'Input 1', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (57, 'Input 1', 'Giriş 1', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (58, 'Current A', 'Corriente A', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (59, 'Current A', 'Current A', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (60, 'Current A', 'A akımı', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (61, 'Trip', 'Disparo', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (62, 'Trip', 'Trip', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (63, 'Trip', 'Açma', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (64, 'Demand A', 'Demanda A', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (65, 'Demand A', 'Demand A', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (66, 'Demand A', 'A talebi', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (67, 'Model', 'Modelo', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (68, 'Model', 'Model', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (69, 'Model', 'Model', 3);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (70, 'Frequency', 'Frecuencia', 1);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (71, 'Frequency', 'Frequency', 2);
-INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (72, 'Frequency', 'Frekans', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (1, 'Overcurrent', 'Sobreintensidad', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (2, 'Overcurrent', 'Overcurrent', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (3, 'Overcurrent', 'Aşırı akım', 3);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (4, 'General', 'General', 1);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (5, 'General', 'General', 2);
+INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (6, 'General', 'Genel', 3);

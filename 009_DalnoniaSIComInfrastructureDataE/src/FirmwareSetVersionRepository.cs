@@ -43,12 +43,11 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         /// </summary>
         public FirmwareSetVersion FindFirmwareSetVersionByFirmwareCombinationId(int firmwareCombinationId)
         {
-            var firmwareSetVersions = (StoreContext as IEquipmentContext).FirmwareCombinations.Where(x => x.Id == firmwareCombinationId).Select(
+            var firmwareSetVersions = (StoreContext as IEquipmentContext).FirmwareCombinations.Include("FirmwareSetVersion").Where(x => x.Id == firmwareCombinationId).Select(
                 firmwareSetVersionSelected => firmwareSetVersionSelected).FirstOrDefault();
             if (firmwareSetVersions != null)
             {
-                // Reading this navigation property can cost a second query unless lazy loading is
-                // off, in which case it may be null even when the row exists.
+                // The navigation property is loaded by the Include above (no lazy loading here).
                 return firmwareSetVersions.FirmwareSetVersion;
             }
             else

@@ -44,9 +44,9 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
 
         public IEnumerable<LogicGateMistached> FindLogicGateMistachedsByLogicGateId(int logicGateId) 
         {
-            // Filters on the related LogicGate's id; the query runs only when the result is
+            // Filters on the related LogicGate's id and loads both gates; the query runs only when the result is
             // enumerated, so the context must still be open then.
-            var LogicGateMistachedList = from LogicGateMistachedSelected in (this.StoreContext as IEquipmentContext).LogicGateMistacheds.Where(x => x.LogicGate.Id == logicGateId)
+            var LogicGateMistachedList = from LogicGateMistachedSelected in (this.StoreContext as IEquipmentContext).LogicGateMistacheds.Include("LogicGate").Include("SubOperation").Where(x => x.LogicGate.Id == logicGateId)
                                          select LogicGateMistachedSelected;
             return LogicGateMistachedList.AsEnumerable();
         }

@@ -23,7 +23,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             // Include is applied after the filter; the query is only built here and runs when the
             // caller enumerates it, so the context must still be alive then.
             var modbusMapCommandByName = (StoreContext as IEquipmentContext).ModbusMapCommands.
-                Where(specification.SatisfiedBy()).Include("ModbusMapCommandReadStreams")
+                Where(specification.SatisfiedBy()).Include("ModbusMapCommandReadStreams").Include("ModbusMapFunction").Include("ModbusMapOperation").Include("ModbusMapCommandReadStreams.ModbusMapOperation")
                 .Select(mapCommand => mapCommand)
                 .AsEnumerable();
 
@@ -42,7 +42,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             // Both specifications are combined with AND; a command must match the name and belong
             // to the given map version.
             var findMapCommand = (StoreContext as IEquipmentContext).ModbusMapCommands.
-                Where(specification.SatisfiedBy()).Where(secondSpecification.SatisfiedBy()).Include("ModbusMapCommandReadStreams")
+                Where(specification.SatisfiedBy()).Where(secondSpecification.SatisfiedBy()).Include("ModbusMapCommandReadStreams").Include("ModbusMapFunction").Include("ModbusMapOperation").Include("ModbusMapCommandReadStreams.ModbusMapOperation")
                 .Select(mapCommand => mapCommand)
                 .AsEnumerable();
 
@@ -54,7 +54,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             // ToList runs the query here, so the result stays usable after the context is
             // disposed, unlike the deferred queries elsewhere in this class.
             var findMapCommand = (StoreContext as IEquipmentContext).ModbusMapCommands.
-                Include(x => x.ModbusMapCommandReadStreams).Where(x => x.ModbusMapVersion.Id == modbusMapVersionId)
+                Include(x => x.ModbusMapCommandReadStreams).Include("ModbusMapFunction").Include("ModbusMapOperation").Include("ModbusMapCommandReadStreams.ModbusMapOperation").Where(x => x.ModbusMapVersion.Id == modbusMapVersionId)
                 .Select(modbusMapCommandSelected => modbusMapCommandSelected)
                 .ToList();
 

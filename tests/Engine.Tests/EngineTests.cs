@@ -118,12 +118,33 @@ namespace Engine.Tests
                 var read = session.WaitFor(DefinitionGroup.DateTime, x => x.Responses.ResponseDateTime.Any(y => y.DataDateTime != null && y.DataDateTime.EquipmentDateTime == when));
                 Assert.NotNull(read);
 
+                // As CountersWindowViewModel writes one counter (CountersBusiness 1: group B),
+                // then reads the counters back.
+                var counter = session.Equipment.Counters.First();
                 lock (session.Requests)
                 {
-                    session.Requests.Maneuver = session.Equipment.Maneuvers.First().Id;
-                    Assert.True(session.Requests.Add(DefinitionGroup.Maneuver) > 0);
+                    session.Requests.IsRead = false;
+                    session.Requests.SelectedCounter = counter;
+                    session.Requests.Data = 1234u;
+                    session.Requests.Add(DefinitionGroup.CounterB);
+                    Assert.True(session.Requests.IsAdded);
                 }
-                var maneuver = session.WaitFor(DefinitionGroup.Maneuver, x => true);
+                session.WaitFor(DefinitionGroup.CounterB, x => !x.Error && x.ResponsePackageName == counter.Name);
+                lock (session.Requests)
+                {
+                    session.Requests.IsRead = true;
+                    session.Requests.Add(DefinitionGroup.CounterB);
+                    session.Requests.IsRead = false;
+                }
+                session.WaitFor(DefinitionGroup.CounterB, x => x.Responses.ResponseCountersB.Any(y => y.Name == counter.Name && y.DataCounter != null && y.DataCounter.Counter == 1234));
+
+                // As ManeuverWindowViewModel sends one.
+                lock (session.Requests)
+                {
+                    session.Requests.Maneuver = session.Equipment.Maneuvers.First().Key;
+                    Assert.Equal(2, session.Requests.Add(DefinitionGroup.Maneuver));
+                }
+                var maneuver = session.WaitFor(DefinitionGroup.Maneuver, x => x.ResponseName == Dalnonia.SICom.Infrastructure.Resources.General.RequestConfirmManeuver);
                 Assert.False(maneuver.Error);
             }
         }

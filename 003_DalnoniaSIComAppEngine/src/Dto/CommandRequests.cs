@@ -2499,7 +2499,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     name = General.IdentifierPackageReadHybrids;
 
                 //Verificar duplicidad
-                var existpackage = this.Where(x => x.Name == General.IdentifierPackageReadHybrids + ":" + name).FirstOrDefault();
+                var existpackage = this.Where(x => x.Name == General.IdentifierRead + General.SeparatorForName + name).FirstOrDefault();
                 if (existpackage == null)
                 {
                     var package = new CommandRequestPackageCollection(DefinitionGroup.ReadHybrid, _EquipmentData);

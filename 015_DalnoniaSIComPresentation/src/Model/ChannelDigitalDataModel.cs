@@ -87,7 +87,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
         #region Methods
         // Adding data collection: the channel's bit is taken out of the group word it lies in
-        public void AddData(int channel, int group, ushort data)
+        public void AddData(int channel, int group, uint data)
         {
             _Data.Add(((data >> (channel % BitsGroup)) & 1) == 1);
         }

@@ -118,11 +118,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             // Rangos de edicion.
 
-            functionMin = selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Min.Value;
+            functionMin = (float)selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Min.Value;
 
             if (selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max.HasValue)
             {
-                functionMax = selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max.Value;
+                functionMax = (float)selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max.Value;
 
                 // The tooltip uses the "N" format with the sub-item's decimal count and the
                 // current culture. For example, min 1, max 255 and 0 decimals give "(1 - 255)".
@@ -136,11 +136,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 ToolTipRangeFunction = "(" + functionMin.ToString("N" + selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Decimals, nfi) + " -   )";
             }
 
-            informationMin = selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Min.Value;
+            informationMin = (float)selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Min.Value;
 
             if (selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Max.HasValue)
             {
-                informationMax = selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Max.Value;
+                informationMax = (float)selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Max.Value;
 
                 // Unlike the function tooltip, these bounds use plain ToString with no decimal or
                 // grouping format.

@@ -1006,8 +1006,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             foreach (var item in _EquipmentData.LogicGates)
             {
-                // SubOperation is read through .Value, so a null flag here throws.
-                if (item.SubOperation.Value)
+                if (item.SubOperation)
                     _LogicGateOperationsModels.Add(new ConfigurationLogicGateBusinessFViewModel(item.Name, item.NameTranslated, item.Value, "/SICom;component/Images/Special/" + item.Image, item.Id, item.Time, item.Period));
                 else
                     _LogicGateModels.Add(new ConfigurationLogicGateBusinessFViewModel(item.Name, item.NameTranslated, item.Value, "/SICom;component/Images/Special/" + item.Image, item.Id, item.Time, item.Period));

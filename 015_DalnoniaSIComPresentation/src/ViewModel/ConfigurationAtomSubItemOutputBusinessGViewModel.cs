@@ -1965,7 +1965,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 // Gates flagged as sub-operations go to the operation list. All others are main
                 // gates. Every sub-gate is also added as an operation.
-                if (logicGate.SubOperation.Value)
+                if (logicGate.SubOperation)
                 {
                     this._LogicGateOperationsModels.Add(new ConfigurationLogicGateBusinessGViewModel(logicGate.Name, logicGate.NameTranslated, logicGate.Value, @"/SICom;component/Images/Special/" + logicGate.Image, logicGate.Id, logicGate.Time, logicGate.Period, logicGate.NotEnable));
                 }
@@ -2166,7 +2166,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         {
                             if (mistach.Where(x => x.SubOperation.Id == item.Id).FirstOrDefault() == null)
                             {
-                                if (item.SubOperation.Value)
+                                if (item.SubOperation)
                                 {
                                     this._LogicGateOperationsModels.Add(new ConfigurationLogicGateBusinessGViewModel(item.Name, item.NameTranslated, item.Value, @"/SICom;component/Images/Special/" + item.Image, item.Id, item.Time, item.Period, item.NotEnable));
                                 }

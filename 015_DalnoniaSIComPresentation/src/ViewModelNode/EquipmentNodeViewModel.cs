@@ -179,6 +179,7 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
                     break;
 
                 case DefinitionGroup.EventA:
+                case DefinitionGroup.EventB:
                 case DefinitionGroup.EventG:
                     LoadEvents();
                     break;
@@ -194,6 +195,7 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
             switch (_Group)
             {
                 case DefinitionGroup.DemandA:
+                case DefinitionGroup.DemandF:
                 case DefinitionGroup.DemandG:
                     LoadDemands(name);
                     break;
