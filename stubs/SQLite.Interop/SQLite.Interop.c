@@ -50,10 +50,20 @@ const char *interop_compileoption_get(int N) { return sqlite3_compileoption_get(
 
 /* Connections. */
 
+/* The SQL function last_rows_affected(), which the EF6 provider's inserts of store-generated keys call. */
+static void last_rows_affected(sqlite3_context *ctx, int argc, sqlite3_value **argv)
+{
+    (void)argc; (void)argv;
+    sqlite3_result_int(ctx, sqlite3_changes(sqlite3_context_db_handle(ctx)));
+}
+
 int sqlite3_open_interop(const char *filename, const char *vfsName, int flags, int extFuncs, sqlite3 **ppdb)
 {
     (void)extFuncs;
-    return sqlite3_open_v2(filename, ppdb, flags, vfsName);
+    int ret = sqlite3_open_v2(filename, ppdb, flags, vfsName);
+    if (ret == SQLITE_OK)
+        ret = sqlite3_create_function(*ppdb, "last_rows_affected", 0, SQLITE_UTF8, 0, last_rows_affected, 0, 0);
+    return ret;
 }
 
 int sqlite3_open16_interop(const char *filename, const char *vfsName, int flags, int extFuncs, sqlite3 **ppdb)
