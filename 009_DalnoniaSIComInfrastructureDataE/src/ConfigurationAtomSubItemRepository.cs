@@ -145,8 +145,8 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
                 throw new ArgumentNullException("specification");
             }
 
-            // Loads the setting enumeration with its items and the unit in the same query.
-            // Renaming either navigation property breaks these string paths only at run time.
+            // Loads the setting enumeration with its items, the unit and the atom item in the
+            // same query. Renaming any navigation property breaks these string paths only at run time.
             return
                 (this.StoreContext as IEquipmentContext).ConfigurationAtomSubItems
                     .Where(specification.SatisfiedBy())
@@ -155,6 +155,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
                         configurationAtomSubItemSelected)
                         .Include("SettingEnum.SettingEnumItems")
                         .Include("ConfigurationAtomSubItemUnit")
+                        .Include("ConfigurationAtomItem")
                     .AsEnumerable();
         }
 

@@ -53,7 +53,7 @@ namespace Engine.Tests
 
             public SIComEngineProgressChangedEventArgs WaitFor(DefinitionGroup group, Func<SIComEngineProgressChangedEventArgs, bool> match)
             {
-                for (int i = 0; i < 200; i++)
+                for (int i = 0; i < 100; i++)
                 {
                     lock (Reports)
                     {
@@ -63,7 +63,8 @@ namespace Engine.Tests
                     }
                     Thread.Sleep(100);
                 }
-                throw new TimeoutException("no report for " + group);
+                lock (Reports)
+                    throw new TimeoutException("no report for " + group + ": " + string.Join("; ", Reports.Select(x => x.Group + " " + x.ResponsePackageName + " " + x.ResponseName + " " + x.Error)));
             }
 
             public void Dispose()

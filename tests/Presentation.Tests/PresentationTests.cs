@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Xml.Serialization;
+using Dalnonia.SICom.Infrastructure.Data.File;
+using Dalnonia.SICom.Presentation.FileModel;
+using Dalnonia.SICom.Presentation.Model;
+using Xunit;
+
+namespace Dalnonia.SICom.Presentation.Tests
+{
+    /// <summary>
+    /// The rules of SICom.exe that run without WPF under Mono: the configuration image and its
+    /// checksum (jobs 6, 15, 16), the .set and .sec files (jobs 18 to 20), the XML exports (8, 11).
+    /// </summary>
+    public class PresentationTests
+    {
+        private const int Size = 128;
+
+        // An image of two 64-byte blocks with no criteria, so that Parse needs no definitions.
+        private static byte[] Image()
+        {
+            var data = new byte[Size];
+            for (int i = 16; i < Size - 4; i++) data[i] = (byte)(i * 7);
+            Array.Copy(new byte[] { (byte)'C', (byte)'O', (byte)'N', (byte)'F' }, data, 4);
+            return data;
+        }
+
+        // What ChangePasswordsWindowViewModel does before writing the image back.
+        private static byte[] Sign(byte[] data)
+        {
+            var model = new ConfigurationFileModel(Size, null) { StreamConfiguration = data };
+            model.GenerateCheckSum();
+            model.UpdataCheckSum();
+            return model.StreamConfiguration;
+        }
+
+        // What the view models do as the relay's blocks arrive.
+        private static ConfigurationFileModel Load(byte[] data)
+        {
+            var model = new ConfigurationFileModel(Size, null) { ConfigurationBlock = Size / 64 };
+            for (int block = 0; block < Size / 64; block++)
+            {
+                var piece = new byte[64];
+                Array.Copy(data, block * 64, piece, 0, 64);
+                model.LoadDataConfigurationStream(piece, block);
+            }
+            return model;
+        }
+
+        [Fact]
+        public void ConfigurationImageChecksumIsTwosComplementOfTwoPlusBytesAndIsCheckedOnLoad()
+        {
+            byte[] data = Sign(Image());
+            uint sum = 2;
+            for (int i = 0; i < Size - 4; i++) sum += data[i];
+            Assert.Equal(0u, unchecked(sum + BitConverter.ToUInt32(data, Size - 4)));
+
+            ConfigurationFileModel good = Load(data);
+            Assert.True(good.IsCheckSumOK);
+            Assert.Empty(good.ConfigurationItems);
+
+            data[70] ^= 0x01;
+            ConfigurationFileModel bad = Load(data);
+            Assert.False(bad.IsCheckSumOK);
+            Assert.Null(bad.ConfigurationItems);
+        }
+
+        private static void Set(object target, string name, object value)
+        {
+            target.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        }
+
+        private static object Get(object target, string name)
+        {
+            return target.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        [Fact]
+        public void PasswordsAndLevelsAreWrittenInPlaceAndTheSignedImageLoads()
+        {
+            // Job 15: ChangeAccess edits the Modbus item inside the image, then signs it again.
+            byte[] data = Sign(Image());
+            const int item = 40;
+            var modbus = new ConfigurationFileItemModbusModel(data, item);
+            string[] passwords = { "1234", "abcd", "9z9z", "\u00e9AB0" };
+            string[] names = { "First", "Second", "Third", "Fourth" };
+            for (int slot = 0; slot < 4; slot++)
+            {
+                Set(modbus, names[slot] + "Password", passwords[slot]);
+                Set(modbus, names[slot] + "Level", (byte)(slot + 2));
+            }
+            for (int slot = 0; slot < 4; slot++)
+            {
+                for (int c = 0; c < 4; c++) Assert.Equal((byte)passwords[slot][c], data[item + 6 + slot * 6 + c]);
+                Assert.Equal((byte)(slot + 2), data[item + 11 + slot * 6]);
+                Assert.Equal(passwords[slot], Get(modbus, names[slot] + "Password"));
+            }
+            Assert.False(Load(data).IsCheckSumOK);
+            Assert.True(Load(Sign(data)).IsCheckSumOK);
+
+            // Zero bytes are left out when a password is read back.
+            data[item + 7] = 0;
+            Assert.Equal("134", Get(modbus, "FirstPassword"));
+        }
+
+        private static object RoundTrip(object file, SerializationBinder binder)
+        {
+            using (var stream = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(stream, file);
+                stream.Position = 0;
+                return new BinaryFormatter { Binder = binder }.Deserialize(stream);
+            }
+        }
+
+        private static SerializationBinder SettingsBinder()
+        {
+            Type binder = typeof(FileSettingsModel).Assembly.GetType("Dalnonia.SICom.Presentation.ViewModel.SettingsBusinessGViewModel+FileSettingsBinder", true);
+            return (SerializationBinder)Activator.CreateInstance(binder, true);
+        }
+
+        [Fact]
+        public void SettingsFileOpensAgainThroughItsBinderWhichRefusesOtherFiles()
+        {
+            var settings = new FileSettingsModel
+            {
+                Equipment = "EQ", Model = "M1", Version = "3",
+                Tables = new List<FileSettingTableModel> { new FileSettingTableModel { TableId = 1, Settings = new List<FileSettingModel> {
+                    new FileSettingModel { SettigId = Guid.NewGuid(), SettingsName = "I>", Items = new List<FileSettingItemModel> {
+                        new FileSettingItemModel { SettigItemId = Guid.NewGuid(), DataFloat = 1.5f, DataInt = 7, DataText = "t" } } } } } }
+            };
+            var read = (FileSettingsModel)RoundTrip(settings, SettingsBinder());
+            Assert.Equal("EQ|M1|3", read.Equipment + "|" + read.Model + "|" + read.Version);
+            FileSettingItemModel item = read.Tables[0].Settings[0].Items[0];
+            Assert.Equal(settings.Tables[0].Settings[0].Items[0].SettigItemId, item.SettigItemId);
+            Assert.Equal(1.5f, item.DataFloat);
+            Assert.Equal(7, item.DataInt);
+
+            // A configuration file opened as a settings file is refused.
+            Assert.Throws<SerializationException>(() => RoundTrip(new DeviceSetupFileModel { Equipment = "EQ" }, SettingsBinder()));
+        }
+
+        [Fact]
+        public void ConfigurationFilesOpenAgainAndAreToldApartByTypeName()
+        {
+            // OpenConfigurationFile takes the business F to H branch by this type name.
+            var setup = new DeviceSetupFileModel { Equipment = "EQ", VersionId = 4, IsConfigurations = true, LastUpdate = new DateTime(2020, 1, 2),
+                ConfigurationItems = new List<ConfigurationAtomItemFileModel> { new ConfigurationAtomItemFileModel() } };
+            object read = RoundTrip(setup, null);
+            Assert.Equal("Dalnonia.SICom.Infrastructure.Data.File.DeviceSetupFileModel", read.GetType().ToString());
+            var readSetup = (DeviceSetupFileModel)read;
+            Assert.Equal(4, readSetup.VersionId);
+            Assert.Single(readSetup.ConfigurationItems);
+
+            var template = new FileConfigurationModel { Equipment = "EQ", Version = "3",
+                ConfigurationItemOutputs = new List<ConfigurationFileItemTemplateOutput> { new ConfigurationFileItemTemplateOutput { TimePulse = 5, StateSixteenItem = Guid.NewGuid() } },
+                ConfigurationItemDemand = new ConfigurationFileItemTemplateDemand { Level = 2, Time = 15 } };
+            var readTemplate = (FileConfigurationModel)RoundTrip(template, null);
+            Assert.Equal(template.ConfigurationItemOutputs[0].StateSixteenItem, readTemplate.ConfigurationItemOutputs[0].StateSixteenItem);
+            Assert.Equal(15, readTemplate.ConfigurationItemDemand.Time);
+        }
+
+        private static T XmlRoundTrip<T>(T file)
+        {
+            var serializer = new XmlSerializer(typeof(T));
+            var writer = new StringWriter();
+            serializer.Serialize(writer, file);
+            return (T)serializer.Deserialize(new StringReader(writer.ToString()));
+        }
+
+        [Fact]
+        public void EventsAndDemandsExportToXml()
+        {
+            var events = new EventsFileModel { EquipmentName = "EQ", Serial = "S1",
+                Events = new List<EventFileModel> { new EventFileModel { Id = 1, EventTime = "01/02/2020", EventState = "On", EventDescription = "Trip", Measure = "10 A" } } };
+            EventsFileModel readEvents = XmlRoundTrip(events);
+            Assert.Equal("S1", readEvents.Serial);
+            Assert.Equal("Trip", readEvents.Events[0].EventDescription);
+
+            var demands = new DemandsFileModelA { EquipmentName = "EQ",
+                Demands = new List<DemandFileModelF> { new DemandFileModelF { Id = 2, DemandTime = "d", Measure1 = "5", Measure2 = "6", Measure6 = "1" } } };
+            DemandsFileModelA readDemands = XmlRoundTrip(demands);
+            Assert.Equal("6", readDemands.Demands[0].Measure2);
+            Assert.Equal("1", readDemands.Demands[0].Measure6);
+        }
+    }
+}
