@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Threading;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.App.Engine.Properties;
+using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Hardware;
 using Dalnonia.SICom.Infrastructure.Resources;
 #endregion
@@ -338,6 +339,19 @@ namespace Dalnonia.SICom.App.Engine
                             SendCommand(General.CommandInitSesion, _Password.Substring(0, int.Parse(General.LengthPassword)));
                         break;
 
+                    case SIComEngineOperations.LevelAccess:
+                    case SIComEngineOperations.Permission:
+                        // The access level and the permissions are read once after the session,
+                        // when the equipment's map has those commands.
+                        _PreviousStep = _Step;
+                        ModbusMapCommand command = _MonitorEquipment.GetModbusMapCommand(_Step == SIComEngineOperations.LevelAccess ? General.CommandLevelAccess : General.CommandPermissions);
+                        _Step = SIComEngineOperations.Sleep;
+                        if (command != null)
+                            SendMapCommand(command, null, null);
+                        else
+                            _Step = (_PreviousStep == SIComEngineOperations.LevelAccess) ? SIComEngineOperations.Permission : SIComEngineOperations.InProgress;
+                        break;
+
                     case SIComEngineOperations.InProgress:
                         GetNextRequest();
                         if (_SelectedRequestPackage != null && _SelectedRequestPackage.IsEnabled && !_SelectedRequestPackage.Stop && _SelectedRequestPackage.SelectedRequest != null)
@@ -360,8 +374,8 @@ namespace Dalnonia.SICom.App.Engine
 
                     case SIComEngineOperations.Repeat:
                         _Step = SIComEngineOperations.Sleep;
-                        if (_PreviousStep == SIComEngineOperations.InitSession)
-                            _Step = SIComEngineOperations.InitSession;
+                        if (_PreviousStep == SIComEngineOperations.InitSession || _PreviousStep == SIComEngineOperations.LevelAccess || _PreviousStep == SIComEngineOperations.Permission)
+                            _Step = _PreviousStep;
                         else
                             SendRequest();
                         break;
@@ -400,10 +414,15 @@ namespace Dalnonia.SICom.App.Engine
         private void SendRequest()
         {
             CommandRequest request = _SelectedRequestPackage.SelectedRequest;
+            SendMapCommand(request.MapCommad, request.Data, request.CommandExtension);
+        }
+
+        private void SendMapCommand(ModbusMapCommand command, object data, MapCommandExtension extension)
+        {
             if (_AgentModbusTCP != null)
-                _AgentModbusTCP.SendMessage(request.MapCommad, _Address, request.Data, request.CommandExtension);
+                _AgentModbusTCP.SendMessage(command, _Address, data, extension);
             else if (_AgentModbusRTU != null)
-                _AgentModbusRTU.SendMessage(request.MapCommad, _Address, request.Data, false, request.CommandExtension);
+                _AgentModbusRTU.SendMessage(command, _Address, data, false, extension);
         }
 
         private void SetLanguage()
@@ -431,6 +450,24 @@ namespace Dalnonia.SICom.App.Engine
                         _Step = SIComEngineOperations.Exit;
                         _AsyncOp.Post(OnErrorDelegate, new SIComEngineErrorEventArgs(null, Resources.WrongPassword, false, _AsyncOp.UserSuppliedState));
                         return;
+                    }
+                    _Step = SIComEngineOperations.LevelAccess;
+                    return;
+                }
+                if (_PreviousStep == SIComEngineOperations.LevelAccess)
+                {
+                    if (!e.Error)
+                        _MonitorEquipment.LevelAccess = Convert.ToInt32(e.ResponseList[0]);
+                    _Step = SIComEngineOperations.Permission;
+                    return;
+                }
+                if (_PreviousStep == SIComEngineOperations.Permission)
+                {
+                    // A permissions value other than 0 allows changing settings and configuration.
+                    if (!e.Error)
+                    {
+                        _MonitorEquipment.PermissionSettings = Convert.ToInt32(e.ResponseList[0]) != 0;
+                        _MonitorEquipment.PermissionConfigurations = _MonitorEquipment.PermissionSettings;
                     }
                     _Step = SIComEngineOperations.InProgress;
                     return;

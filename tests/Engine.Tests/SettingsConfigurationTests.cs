@@ -26,6 +26,7 @@ namespace Engine.Tests
             public SIComEngine Engine;
             public string TaskId = Guid.NewGuid().ToString();
             public List<SIComEngineProgressChangedEventArgs> Reports = new List<SIComEngineProgressChangedEventArgs>();
+            public List<string> Errors = new List<string>();
 
             /// <summary>
             /// Identifies the stand-in, then loads the definitions of the given production
@@ -40,6 +41,7 @@ namespace Engine.Tests
                 Equipment = new EquipmentData(versionId ?? identification.Completed.EquipmentVersionId.Value, identification.Completed.Equipment, identification.Completed.Model, DogTagsTests.Culture);
                 Requests = new CommandRequests(Equipment);
                 Engine = new SIComEngine("1234", Requests, DogTagsTests.Culture, Equipment.TimeRequest, 0, false, null, Equipment);
+                Engine.EngineError += (s, e) => { lock (Errors) Errors.Add(e.Message); };
                 Engine.ProgressChanged += e => { lock (Reports) Reports.Add((SIComEngineProgressChangedEventArgs)e); };
                 Engine.IdentificationType = identification.DogTags.IdentificationType;
                 Engine.StartCommunicationAsync("127.0.0.1", Relay.Port, "1", 1000, TaskId);
@@ -64,7 +66,7 @@ namespace Engine.Tests
                     Thread.Sleep(100);
                 }
                 lock (Reports)
-                    throw new TimeoutException("no report for " + group + ": " + string.Join("; ", Reports.Select(x => x.Group + " " + x.ResponsePackageName + " " + x.ResponseName + " " + x.Error)));
+                    throw new TimeoutException("no report for " + group + ": " + string.Join("; ", Reports.Select(x => x.Group + " " + x.ResponsePackageName + " " + x.ResponseName + " " + x.Error)) + " errors: " + string.Join("; ", Errors));
             }
 
             public void Dispose()

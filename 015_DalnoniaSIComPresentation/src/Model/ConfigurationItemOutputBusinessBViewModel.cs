@@ -601,7 +601,7 @@ namespace Dalnonia.SICom.Presentation.Model
         /// <summary>
         /// Tiempo de pulso
         /// </summary>
-        public ushort TimePulse
+        public virtual ushort TimePulse
         {
             get { return _TimePulse; }
             set

@@ -105,6 +105,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         }
 
         /// <summary>
+        /// Respuestas de eventos del grupo.
+        /// </summary>
+        protected virtual ObservableCollection<CommandResponse> EventsOf(CommandResponses responses) { return responses.ResponseEventsB; }
+
+        /// <summary>
         /// Cargas los grupo de datos.
         /// </summary>
         /// <param name="responses">respuestas.</param>
@@ -113,7 +118,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             EventModel eventModel;
 
             // Only event-record responses are taken; other response names in group B are ignored.
-            foreach (var item in responses.ResponseEventsB.Where(x => x.Name == General.RequestEvent))
+            foreach (var item in EventsOf(responses).Where(x => x.Name == General.RequestEvent))
             {
                 if (item.DataEvent != null)
                 {
