@@ -51,6 +51,11 @@ namespace Dalnonia.SICom.App.Engine
         private int _Interval;
 
         private HybridDictionary UserStateToLifetime = new HybridDictionary();
+        /// <summary>
+        /// Held while an agent reply is handled and while the operation ends, so that no report is
+        /// posted after the operation has completed.
+        /// </summary>
+        private readonly object _Sync = new object();
 
         #endregion Fields
 
@@ -75,8 +80,9 @@ namespace Dalnonia.SICom.App.Engine
             set
             {
                 _WifiTypeDirty = value;
-                if (_AgentModbusTCP != null)
-                    _AgentModbusTCP.WifiTypeDirty = value;
+                Infrastructure.Hardware.AgentModbusTCP agentTCP = _AgentModbusTCP;
+                if (agentTCP != null)
+                    agentTCP.WifiTypeDirty = value;
             }
         }
 
@@ -201,7 +207,8 @@ namespace Dalnonia.SICom.App.Engine
             {
                 lock (UserStateToLifetime.SyncRoot)
                 {
-                    _Step = SIComEngineOperations.Exit;
+                    lock (_Sync)
+                        _Step = SIComEngineOperations.Exit;
                     DisposeAgents();
                     UserStateToLifetime.Remove(taskId);
                 }
@@ -212,28 +219,33 @@ namespace Dalnonia.SICom.App.Engine
         {
             if (disposing)
             {
-                _Step = SIComEngineOperations.Exit;
+                lock (_Sync)
+                    _Step = SIComEngineOperations.Exit;
                 DisposeAgents();
             }
             base.Dispose(disposing);
         }
 
+        /// <summary>
+        /// Called by the worker and by CancelAsync/Dispose: each agent is taken out of its field
+        /// once, so only one caller disposes it.
+        /// </summary>
         private void DisposeAgents()
         {
-            if (_AgentModbusRTU != null)
+            Infrastructure.Hardware.AgentModbus agentRTU = Interlocked.Exchange(ref _AgentModbusRTU, null);
+            if (agentRTU != null)
             {
-                _AgentModbusRTU.CompletedAgent -= AgentModbus_CompletedAgent;
-                _AgentModbusRTU.ErrorAgent -= AgentModbus_ErrorAgent;
-                _AgentModbusRTU.Dispose();
-                _AgentModbusRTU = null;
+                agentRTU.CompletedAgent -= AgentModbus_CompletedAgent;
+                agentRTU.ErrorAgent -= AgentModbus_ErrorAgent;
+                agentRTU.Dispose();
             }
-            if (_AgentModbusTCP != null)
+            Infrastructure.Hardware.AgentModbusTCP agentTCP = Interlocked.Exchange(ref _AgentModbusTCP, null);
+            if (agentTCP != null)
             {
-                _AgentModbusTCP.CompletedAgent -= AgentModbus_CompletedAgent;
-                _AgentModbusTCP.ErrorAgent -= AgentModbus_ErrorAgent;
-                _AgentModbusTCP.RepeatRequestAgent -= AgentModbus_RepeatRequestAgent;
-                _AgentModbusTCP.Dispose();
-                _AgentModbusTCP = null;
+                agentTCP.CompletedAgent -= AgentModbus_CompletedAgent;
+                agentTCP.ErrorAgent -= AgentModbus_ErrorAgent;
+                agentTCP.RepeatRequestAgent -= AgentModbus_RepeatRequestAgent;
+                agentTCP.Dispose();
             }
         }
 
@@ -246,9 +258,14 @@ namespace Dalnonia.SICom.App.Engine
                     UserStateToLifetime.Remove(asyncOp.UserSuppliedState);
                 }
             }
-            if (exception != null)
+            // The operation ends here, as DogTags ends its own: with the error, if any.
+            lock (_Sync)
             {
-                asyncOp.Post(OnErrorDelegate, new SIComEngineErrorEventArgs(exception, exception.Message, canceled, asyncOp.UserSuppliedState));
+                _Step = SIComEngineOperations.Exit;
+                if (exception != null)
+                    asyncOp.PostOperationCompleted(OnErrorDelegate, new SIComEngineErrorEventArgs(exception, exception.Message, canceled, asyncOp.UserSuppliedState));
+                else
+                    asyncOp.OperationCompleted();
             }
         }
 
@@ -298,17 +315,19 @@ namespace Dalnonia.SICom.App.Engine
         {
             if (_Ip != null)
             {
-                _AgentModbusTCP = new Infrastructure.Hardware.AgentModbusTCP(_Ip, _Port, _Culture, _Interval, _Log, _Path);
-                _AgentModbusTCP.WifiTypeDirty = _WifiTypeDirty;
-                _AgentModbusTCP.CompletedAgent += AgentModbus_CompletedAgent;
-                _AgentModbusTCP.ErrorAgent += AgentModbus_ErrorAgent;
-                _AgentModbusTCP.RepeatRequestAgent += AgentModbus_RepeatRequestAgent;
+                Infrastructure.Hardware.AgentModbusTCP agentTCP = new Infrastructure.Hardware.AgentModbusTCP(_Ip, _Port, _Culture, _Interval, _Log, _Path);
+                agentTCP.WifiTypeDirty = _WifiTypeDirty;
+                agentTCP.CompletedAgent += AgentModbus_CompletedAgent;
+                agentTCP.ErrorAgent += AgentModbus_ErrorAgent;
+                agentTCP.RepeatRequestAgent += AgentModbus_RepeatRequestAgent;
+                _AgentModbusTCP = agentTCP;
             }
             else
             {
-                _AgentModbusRTU = new Infrastructure.Hardware.AgentModbus(_Baudrate, _ConfigPort, _Culture, _Log, _Path);
-                _AgentModbusRTU.CompletedAgent += AgentModbus_CompletedAgent;
-                _AgentModbusRTU.ErrorAgent += AgentModbus_ErrorAgent;
+                Infrastructure.Hardware.AgentModbus agentRTU = new Infrastructure.Hardware.AgentModbus(_Baudrate, _ConfigPort, _Culture, _Log, _Path);
+                agentRTU.CompletedAgent += AgentModbus_CompletedAgent;
+                agentRTU.ErrorAgent += AgentModbus_ErrorAgent;
+                _AgentModbusRTU = agentRTU;
             }
         }
 
@@ -402,10 +421,12 @@ namespace Dalnonia.SICom.App.Engine
         /// </summary>
         private void SendCommand(string commandName, object data)
         {
-            if (_AgentModbusTCP != null)
-                _AgentModbusTCP.SendMessage(commandName, _Address, data, null);
-            else if (_AgentModbusRTU != null)
-                _AgentModbusRTU.SendMessageDogTags(_Address, commandName, data, false, null);
+            Infrastructure.Hardware.AgentModbusTCP agentTCP = _AgentModbusTCP;
+            Infrastructure.Hardware.AgentModbus agentRTU = _AgentModbusRTU;
+            if (agentTCP != null)
+                agentTCP.SendMessage(commandName, _Address, data, null);
+            else if (agentRTU != null)
+                agentRTU.SendMessageDogTags(_Address, commandName, data, false, null);
         }
 
         /// <summary>
@@ -419,10 +440,12 @@ namespace Dalnonia.SICom.App.Engine
 
         private void SendMapCommand(ModbusMapCommand command, object data, MapCommandExtension extension)
         {
-            if (_AgentModbusTCP != null)
-                _AgentModbusTCP.SendMessage(command, _Address, data, extension);
-            else if (_AgentModbusRTU != null)
-                _AgentModbusRTU.SendMessage(command, _Address, data, false, extension);
+            Infrastructure.Hardware.AgentModbusTCP agentTCP = _AgentModbusTCP;
+            Infrastructure.Hardware.AgentModbus agentRTU = _AgentModbusRTU;
+            if (agentTCP != null)
+                agentTCP.SendMessage(command, _Address, data, extension);
+            else if (agentRTU != null)
+                agentRTU.SendMessage(command, _Address, data, false, extension);
         }
 
         private void SetLanguage()
@@ -436,6 +459,12 @@ namespace Dalnonia.SICom.App.Engine
         /// Runs on the agent's thread: the reply of the session or of the selected request.
         /// </summary>
         private void AgentModbus_CompletedAgent(object sender, CompletedAgentEventArgs e)
+        {
+            lock (_Sync)
+                CompletedAgent(e);
+        }
+
+        private void CompletedAgent(CompletedAgentEventArgs e)
         {
             SetLanguage();
             _Retry = 0;
@@ -491,6 +520,12 @@ namespace Dalnonia.SICom.App.Engine
         /// </summary>
         private void AgentModbus_ErrorAgent(object sender, ErrorAgentEventArgs e)
         {
+            lock (_Sync)
+                ErrorAgent(e);
+        }
+
+        private void ErrorAgent(ErrorAgentEventArgs e)
+        {
             SetLanguage();
             if (_Step == SIComEngineOperations.Exit)
                 return;
@@ -507,12 +542,26 @@ namespace Dalnonia.SICom.App.Engine
         }
 
         /// <summary>
-        /// The TCP agent asks for the same request again after an incoherent reply.
+        /// The TCP agent asks for the same request again after an incoherent reply; repeats count
+        /// as retries, like link failures.
         /// </summary>
         private void AgentModbus_RepeatRequestAgent(object sender, EventArgs e)
         {
-            if (_Step != SIComEngineOperations.Exit)
-                _Step = SIComEngineOperations.Repeat;
+            lock (_Sync)
+            {
+                if (_Step == SIComEngineOperations.Exit)
+                    return;
+                _Retry++;
+                if (_Retry > _Retries)
+                {
+                    _Step = SIComEngineOperations.Exit;
+                    _AsyncOp.Post(OnErrorDelegate, new SIComEngineErrorEventArgs(null, Resources.EquipmentNotResponse, false, _AsyncOp.UserSuppliedState));
+                }
+                else
+                {
+                    _Step = SIComEngineOperations.Repeat;
+                }
+            }
         }
 
         #endregion Metodos

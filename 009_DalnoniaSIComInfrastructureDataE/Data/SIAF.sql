@@ -1434,7 +1434,7 @@ INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Rea
 
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (1, 'CommandIdentify', 'Identify', 0, 0, 0, 28, 56, 1000, 0, 0, 1, 1, 1);
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (2, 'CommandEquipmentAlias', 'EquipmentAlias', 0, 32, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3, 'CommandEquipmentName', 'EquipmentName', 0, 0, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3, 'CommandEquipmentName', 'EquipmentName', 0, 0, 0, 28, 56, 1000, 0, 0, 1, 1, 1);
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (4, 'CommandSerialNumber', 'SerialNumber', 0, 8, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (5, 'CommandIdentifyWifiProtocol', 'IdentifyWifiProtocol', 0, 48, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (6, 'CommandInitSesion', 'InitSesion', 0, 64, 0, 2, 4, 1000, 0, 0, 2, 2, 1);
@@ -1444,11 +1444,11 @@ INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLo
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (10, 'CommandReset', 'Reset', 1, 32, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (11, 'CommandStopSimulation', 'StopSimulation', 1, 48, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (12, 'CommandDateTimeRead', 'DateTimeRead', 1, 64, 0, 5, 10, 1000, 0, 0, 1, 16, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (13, 'CommandDateTimeWrite', 'DateTimeWrite', 1, 80, 0, 5, 10, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (13, 'CommandDateTimeWrite', 'DateTimeWrite', 1, 64, 0, 5, 10, 1000, 0, 0, 2, 7, 1);
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (14, 'CommandMeasures', 'Measures', 1, 96, 0, 4, 8, 1000, 0, 0, 1, 2, 1);
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (15, 'CommandStates', 'States', 1, 112, 0, 1, 2, 1000, 0, 0, 1, 10, 1);
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (16, 'CommandCounterRead', 'CounterRead', 1, 128, 0, 2, 4, 1000, 0, 0, 1, 2, 1);
-INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (17, 'CommandCounterWrite', 'CounterWrite', 1, 144, 0, 2, 4, 1000, 0, 0, 2, 5, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (17, 'CommandCounterWrite', 'CounterWrite', 1, 144, 0, 2, 4, 1000, 0, 0, 2, 1, 1);
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (18, 'CommandCounterIndex', 'CounterIndex', 1, 160, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (19, 'CommandTotalEvents', 'TotalEvents', 1, 176, 0, 2, 4, 1000, 0, 0, 1, 10, 1);
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (20, 'CommandEventIndex', 'EventIndex', 1, 192, 0, 1, 2, 1000, 0, 0, 2, 5, 1);
@@ -1536,6 +1536,10 @@ INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "La
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (5, 'ThirdVersion', 48, 55, 1, 1);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (6, 'Alias', 0, 15, 2, 1);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (7, 'Name', 0, 15, 3, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (16, 'SerialNumber', 16, 31, 3, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (17, 'FirstVersion', 32, 39, 3, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (18, 'SecondVersion', 40, 47, 3, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (19, 'ThirdVersion', 48, 55, 3, 1);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (8, 'SerialNumber', 0, 15, 4, 1);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (9, 'WifiProtocol', 0, 1, 5, 10);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (10, 'LevelAccess', 0, 1, 8, 10);
@@ -2084,3 +2088,119 @@ INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "La
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (1297, 'Measure9', 96, 99, 529, 3);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (1298, 'MeasureIndex10', 100, 101, 529, 10);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (1299, 'Measure10', 102, 105, 529, 3);
+
+-- issue 6: settings. One read and one write command per setting item kind, as 015's SettingItemViewModel
+-- sends (Data) and reads (DataUInt32, DataInt32, DataFloat, DataText, DataIp) each kind and 011 encodes the
+-- write (operation 3 UInt32, 2 Int32, 5 float, 1 ASCII, 0 bytes) and decodes the read (stream operation
+-- 8 UInt32, 1 Int32, 2 float, 0 text, 18 IP). Items keep their addresses in CommandSettingItemRead's block
+-- (the text item takes 8 registers from 920), the IP item moves to its own block at 0x2000; writes and
+-- reads both go to the item's address. The confirm command writes no value (operation 9 encodes none).
+INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (3001, 'IP', 'IP', 18, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3001, 'CommandSettingItemReadUInt32', 'SettingItemReadUInt32', 3, 144, 0, 2, 4, 1000, 0, 0, 1, 9, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3001, 'Value', 0, 3, 3001, 9);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3002, 'CommandSettingItemReadFloat', 'SettingItemReadFloat', 3, 144, 0, 2, 4, 1000, 0, 0, 1, 3, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3002, 'Value', 0, 3, 3002, 3);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3003, 'CommandSettingItemReadText', 'SettingItemReadText', 3, 144, 0, 8, 16, 1000, 0, 0, 1, 1, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3003, 'Value', 0, 15, 3003, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3004, 'CommandSettingItemReadIP', 'SettingItemReadIP', 3, 144, 0, 2, 4, 1000, 0, 0, 1, 3001, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3004, 'Value', 0, 3, 3004, 3001);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3005, 'CommandSettingItemWriteUInt32', 'SettingItemWriteUInt32', 3, 160, 0, 2, 4, 1000, 0, 0, 2, 4, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3006, 'CommandSettingItemWriteInt32', 'SettingItemWriteInt32', 3, 160, 0, 2, 4, 1000, 0, 0, 2, 3, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3007, 'CommandSettingItemWriteFloat', 'SettingItemWriteFloat', 3, 160, 0, 2, 4, 1000, 0, 0, 2, 6, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3008, 'CommandSettingItemWriteText', 'SettingItemWriteText', 3, 160, 0, 8, 16, 1000, 0, 0, 2, 2, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3009, 'CommandSettingItemWriteIP', 'SettingItemWriteIP', 3, 160, 0, 2, 4, 1000, 0, 0, 2, 1, 1);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3010, 'CommandSettingItemConfirmAll', 'SettingItemConfirmAll', 3, 176, 0, 1, 2, 1000, 0, 0, 2, 10, 1);
+UPDATE "SettingItem" SET "CommandNameRead" = 'CommandSettingItemReadUInt32', "CommandNameWrite" = 'CommandSettingItemWriteUInt32', "CommandNameConfirmation" = 'CommandSettingItemConfirmAll' WHERE "Id" = 1;
+UPDATE "SettingItem" SET "CommandNameRead" = 'CommandSettingItemReadFloat', "CommandNameWrite" = 'CommandSettingItemWriteFloat', "CommandNameConfirmation" = 'CommandSettingItemConfirmAll' WHERE "Id" = 2;
+UPDATE "SettingItem" SET "CommandNameRead" = 'CommandSettingItemReadUInt32', "CommandNameWrite" = 'CommandSettingItemWriteUInt32', "CommandNameConfirmation" = 'CommandSettingItemConfirmAll' WHERE "Id" = 3;
+UPDATE "SettingItem" SET "CommandNameRead" = "CommandNameRead", "CommandNameWrite" = 'CommandSettingItemWriteInt32', "CommandNameConfirmation" = 'CommandSettingItemConfirmAll' WHERE "Id" = 4;
+UPDATE "SettingItem" SET "CommandNameRead" = 'CommandSettingItemReadText', "CommandNameWrite" = 'CommandSettingItemWriteText', "CommandNameConfirmation" = 'CommandSettingItemConfirmAll' WHERE "Id" = 5;
+UPDATE "SettingItem" SET "CommandNameRead" = 'CommandSettingItemReadIP', "CommandNameWrite" = 'CommandSettingItemWriteIP', "CommandNameConfirmation" = 'CommandSettingItemConfirmAll' WHERE "Id" = 6;
+UPDATE "SettingItem" SET "ModbusAdress" = 8192 WHERE "Id" = 6;
+
+-- issue 6: configuration image (business A-E), as 003 reads it (description: start and size as UInt32;
+-- block: its address as UInt32, then 64 bytes) and writes it (block: address and 64 bytes; confirm: start,
+-- size and the checksum's first three bytes), at the registers of the relay image's issue-6 block.
+UPDATE "ModbusMapCommandReadStream" SET "Name" = 'Init', "FirstBytePosition" = 0, "LastBytePosition" = 3, "ModbusMapOperation_Id" = 9 WHERE "Id" = 57;
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3011, 'Size', 4, 7, 61, 9);
+UPDATE "ModbusMapCommand" SET "AddrHigh" = 33, "AddrLow" = 0, "NumLow" = 34, "NumBytes" = 68 WHERE "Id" = 54;
+UPDATE "ModbusMapCommandReadStream" SET "Name" = 'Address', "FirstBytePosition" = 0, "LastBytePosition" = 3, "ModbusMapOperation_Id" = 9 WHERE "Id" = 55;
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3012, 'Data', 4, 67, 54, 5);
+UPDATE "ModbusMapCommand" SET "AddrHigh" = 33, "AddrLow" = 64, "NumLow" = 34, "NumBytes" = 68, "ModbusMapOperation_Id" = 1 WHERE "Id" = 58;
+UPDATE "ModbusMapCommand" SET "AddrHigh" = 33, "AddrLow" = 128, "NumLow" = 6, "NumBytes" = 12, "ModbusMapOperation_Id" = 1 WHERE "Id" = 59;
+
+-- issue 6: configuration atoms (business F, G, H) and the model name: a "Relay" table whose item
+-- "Relay model" (type 17, read with CommandConfigurationReadRelayModel as text, written with
+-- CommandConfigurationWriteRelayModel as ASCII at the same address) as ChangeModelWindowViewModel and
+-- the ConfigurationsBusinessF..H view models read, write and send it (CommandConfigurationSave writes
+-- the relay's serial number, ASCII).
+UPDATE "ModbusMapCommandReadStream" SET "ModbusMapOperation_Id" = 1 WHERE "Id" = 75;
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3021, 'CommandConfigurationWriteRelayModel', 'ConfigurationWriteRelayModel', 5, 208, 0, 8, 16, 1000, 0, 0, 2, 2, 1);
+UPDATE "ModbusMapCommand" SET "NumLow" = 8, "NumBytes" = 16, "ModbusMapOperation_Id" = 2 WHERE "Id" = 57;
+INSERT INTO "ConfigurationAtom" ("Id", "Name", "Description", "Position", "Criterion", "IsHidden", "Visibility", "Type", "LevelAcces", "DefinitionSetVersion_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3001, 'Relay', 'Relay', 2, 2, 0, 1, 17, 1, 1, 'Relé', 'Relay', 'Röle');
+INSERT INTO "ConfigurationAtomItem" ("Id", "Name", "Description", "Position", "Visibility", "Guid", "CommandNameRead", "Address", "CommandNameWrite", "CommandNameConfirm", "IsHidden", "Type", "IndexPosition", "GuidMaster", "IsLockOperation", "ConfigurationAtom_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3001, 'Relay model', 'Relay model', 1, 1, '5f1a0000-0000-4000-8000-000000000bb9', 'CommandConfigurationReadRelayModel', 1488, 'CommandConfigurationWriteRelayModel', 'CommandItemConfirm', 0, 17, 1, '5f1a0000-0000-4000-8000-000000000bb9', 0, 3001, 'Modelo', 'Relay model', 'Röle modeli');
+
+-- issue 6: HMI setup (HMISetupType 1, HybridBusinessF*WindowViewModel): an "HMI" table whose item
+-- "Buttons" reads the maneuver key of each front key (F1, F2: Int16 each) with
+-- CommandConfigurationReadCommunicationHMI and writes them at the same address
+-- (CommandConfigurationWriteCommunicationHMI, bytes as 003 lays them out from the read streams).
+UPDATE "ModbusMapCommandReadStream" SET "Name" = 'F1', "FirstBytePosition" = 0, "LastBytePosition" = 1, "ModbusMapOperation_Id" = 4 WHERE "Id" = 61;
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3031, 'F2', 2, 3, 71, 4);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3031, 'CommandConfigurationWriteCommunicationHMI', 'ConfigurationWriteCommunicationHMI', 4, 240, 0, 2, 4, 1000, 0, 0, 2, 1, 1);
+INSERT INTO "ConfigurationAtom" ("Id", "Name", "Description", "Position", "Criterion", "IsHidden", "Visibility", "Type", "LevelAcces", "DefinitionSetVersion_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3002, 'HMI', 'Front keys', 3, 3, 0, 1, 0, 1, 1, 'HMI', 'HMI', 'HMI');
+INSERT INTO "ConfigurationAtomItem" ("Id", "Name", "Description", "Position", "Visibility", "Guid", "CommandNameRead", "Address", "CommandNameWrite", "CommandNameConfirm", "IsHidden", "Type", "IndexPosition", "GuidMaster", "IsLockOperation", "ConfigurationAtom_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3002, 'Buttons', 'Front keys', 1, 1, '5f1a0000-0000-4000-8000-000000000bba', 'CommandConfigurationReadCommunicationHMI', 1264, 'CommandConfigurationWriteCommunicationHMI', 'CommandItemConfirm', 0, 0, 1, '5f1a0000-0000-4000-8000-000000000bba', 0, 3002, 'Teclas', 'Buttons', 'Tuşlar');
+
+-- issue 6: configuration states (StatesBusinessCViewModel, group ConfigurationStateA): the state's event
+-- masks (flag up, flag down; UInt32 each) read and written at 0x21C0, the write laid out by its streams
+-- (011 encodes operation 3 as UInt32), then a confirm that writes no value (operation 9 encodes none).
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3041, 'CommandStateConfigurationRead', 'StateConfigurationRead', 33, 192, 0, 4, 8, 1000, 0, 0, 1, 9, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3041, 'MaskUp', 0, 3, 3041, 9);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3042, 'MaskDown', 4, 7, 3041, 9);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3042, 'CommandStateConfigurationWrite', 'StateConfigurationWrite', 33, 192, 0, 4, 8, 1000, 0, 0, 2, 4, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3043, 'MaskUp', 0, 3, 3042, 4);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3044, 'MaskDown', 4, 7, 3042, 4);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3043, 'CommandStateConfigurationConfirm', 'StateConfigurationConfirm', 34, 0, 0, 1, 2, 1000, 0, 0, 2, 10, 1);
+UPDATE "State" SET "CommandReadConfigName" = 'CommandStateConfigurationRead', "CommandWriteConfigName" = 'CommandStateConfigurationWrite', "CommandConfirmConfigName" = 'CommandStateConfigurationConfirm', "ModbusAdressConfig" = 8640 WHERE "Id" = 1;
+
+-- issue 6: production versions declaring the other state, setting, configuration, HMI setup, access and curve
+-- help business codes, each a copy of version 1.0.0 otherwise, with its own base structure on the same
+-- definitions and map (as issue 5's versions: no firmware set, so identification keeps version 1.0.0 and each
+-- is chosen by its Id). 61: states E (configuration states), settings F, configuration B, HMI setup 2,
+-- access 3, curve help B; 62: settings G, configuration C; 63-67: configuration D, E, F, G, H.
+CREATE TEMP TABLE "Issue6Version" AS SELECT * FROM "ProductionEquipmentVersion" WHERE "Id" = 1;
+UPDATE "Issue6Version" SET "Id" = 61, "Name" = 'SIAF 61', "LargerVersion" = 61, "StatesType" = 5, "SettingsType" = 2, "ConfigurationType" = 3, "HMISetupType" = 2, "ChangeAccessType" = 3, "CurveHelpType" = 2;
+INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue6Version";
+UPDATE "Issue6Version" SET "Id" = 62, "Name" = 'SIAF 62', "LargerVersion" = 62, "StatesType" = 1, "SettingsType" = 3, "ConfigurationType" = 4, "HMISetupType" = 1, "ChangeAccessType" = 2, "CurveHelpType" = 1;
+INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue6Version";
+UPDATE "Issue6Version" SET "Id" = 63, "Name" = 'SIAF 63', "LargerVersion" = 63, "SettingsType" = 1, "ConfigurationType" = 2;
+INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue6Version";
+UPDATE "Issue6Version" SET "Id" = 64, "Name" = 'SIAF 64', "LargerVersion" = 64, "ConfigurationType" = 5;
+INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue6Version";
+UPDATE "Issue6Version" SET "Id" = 65, "Name" = 'SIAF 65', "LargerVersion" = 65, "ConfigurationType" = 6;
+INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue6Version";
+UPDATE "Issue6Version" SET "Id" = 66, "Name" = 'SIAF 66', "LargerVersion" = 66, "ConfigurationType" = 7;
+INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue6Version";
+UPDATE "Issue6Version" SET "Id" = 67, "Name" = 'SIAF 67', "LargerVersion" = 67, "ConfigurationType" = 8;
+INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue6Version";
+DROP TABLE "Issue6Version";
+INSERT INTO "ProductionEquipmentVersionLanguages" ("ProductionEquipmentVersion_Id", "Language_Id") SELECT v."Id", l."Language_Id" FROM "ProductionEquipmentVersion" v, "ProductionEquipmentVersionLanguages" l WHERE v."Id" BETWEEN 61 AND 67 AND l."ProductionEquipmentVersion_Id" = 1;
+INSERT INTO "Structure" ("Id", "Name", "Description", "Integrity", "IsBase", "IsAllowGenName", "DefinitionSetVersion_Id", "ProductionEquipmentVersion_Id", "FirmwareSetVersion_Id") SELECT "Id", 'SIAF ' || "Id", 'Base structure', '1', 1, 1, 1, "Id", NULL FROM "ProductionEquipmentVersion" WHERE "Id" BETWEEN 61 AND 67;
+INSERT INTO "StructureModbusMapVersions" ("Structure_Id", "ModbusMapVersion_Id") SELECT "Id", 1 FROM "Structure" WHERE "Id" BETWEEN 61 AND 67;
+
+-- issue 6: settings G (one read of the whole setting at its address, one stream per item in address order):
+-- "Overcurrent" at 896 (function, pickup, curve, time delay), "General" moved to 0x2010 (name, IP).
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3051, 'CommandSettingReadOvercurrent', 'SettingReadOvercurrent', 3, 128, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3051, 'Function', 0, 3, 3051, 9);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3052, 'Pickup', 4, 7, 3051, 3);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3053, 'Curve', 8, 11, 3051, 9);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3054, 'TimeDelay', 12, 15, 3051, 2);
+INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3052, 'CommandSettingReadGeneral', 'SettingReadGeneral', 32, 16, 0, 10, 20, 1000, 0, 0, 1, 5, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3055, 'RelayName', 0, 15, 3052, 1);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3056, 'IP', 16, 19, 3052, 3001);
+UPDATE "Setting" SET "ModbusMapCommandNameRead" = 'CommandSettingReadOvercurrent' WHERE "Id" = 1;
+UPDATE "Setting" SET "ModbusMapCommandNameRead" = 'CommandSettingReadGeneral', "ModbusAdress" = 8208 WHERE "Id" = 2;
+
+-- issue 6: configuration B and D read the states' memory addresses first (CommandConfigurationMemory at the
+-- state's RAM address, Int32).
+UPDATE "ModbusMapCommandReadStream" SET "Name" = 'Address', "LastBytePosition" = 3, "ModbusMapOperation_Id" = 2 WHERE "Id" = 56;
+UPDATE "State" SET "ModbusRamAddress" = 1088 WHERE "Id" = 1;

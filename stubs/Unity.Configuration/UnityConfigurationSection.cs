@@ -4,7 +4,7 @@
 //   <unity>
 //     <container name="...">
 //       <register type="Interface, Assembly" mapTo="Class, Assembly" name="optional">
-//         <lifetime type="singleton|perresolve|hierarchical|transient" />   (optional)
+//         <lifetime type="singleton|perresolve|perthread|hierarchical|transient" />   (optional)
 //         <constructor><param name="..." value="..." /></constructor>      (optional)
 //       </register>
 //     </container>
@@ -109,6 +109,8 @@ namespace Microsoft.Practices.Unity.Configuration
                     return new PerResolveLifetimeManager();
                 case "hierarchical":
                     return new HierarchicalLifetimeManager();
+                case "perthread":
+                    return new PerThreadLifetimeManager();
                 default:
                     return new TransientLifetimeManager();
             }

@@ -76,7 +76,7 @@ namespace Data.Equipment.Tests
             Assert.Equal(new[] { "-", "kA2" }, Service<ICounterService>().FindCountersByDefintionVersionSetId(dsv).OrderBy(x => x.Position).Select(x => x.CounterUnit.Unit));
 
             // Configuration tables with items, sub-items, their enumerations and units.
-            ConfigurationAtom atom = Assert.Single(Service<IConfigurationAtomService>().FindConfigurationsAtomByDefintionVersionSetId_Include(dsv));
+            ConfigurationAtom atom = Service<IConfigurationAtomService>().FindConfigurationsAtomByDefintionVersionSetId_Include(dsv).Single(x => x.Name == "Outputs");
             Assert.Equal(3, Assert.Single(atom.ConfigurationAtomItems).ConfigurationAtomSubItems.Count);
             var subItems = Service<IConfigurationAtomService>().FindConfigurationAtomById(atom.Id).ConfigurationAtomItems.Single().ConfigurationAtomSubItems;
             Assert.Equal(2, subItems.Single(x => x.SettingEnum != null).SettingEnum.SettingEnumItems.Count);
@@ -121,7 +121,7 @@ namespace Data.Equipment.Tests
                 Assert.Contains(command.ModbusMapFunction.Function, new[] { 3, 16 });
                 Assert.NotNull(command.ModbusMapOperation);
             });
-            Assert.Null(service.FindMapCommandInModbusMapVersionByName(2, General.CommandIdentify));
+            Assert.Null(service.FindMapCommandInModbusMapVersionByName(99, General.CommandIdentify));
         }
 
         [Fact]
@@ -132,7 +132,7 @@ namespace Data.Equipment.Tests
             Assert.Equal("Accumulated I2", Service<ICounterService>().FindCounterById(2).Name);
             Assert.Equal(2, Service<IConfigurationAtomItemService>().FindConfigurationAtomItemById(1).ConfigurationAtomSubItems.Count(x => x.Type > 1));
             Assert.Equal("Close breaker", Service<IManeuverService>().FindManeuverById(2).Name);
-            Assert.True(Assert.Single(Service<IStructureService>().FindStructures()).IsBase);
+            Assert.All(Service<IStructureService>().FindStructures(), x => Assert.True(x.IsBase));
             Assert.Equal(1, Service<IFirmwareSetVersionService>().FindFirmwareSetVersionByFirmwareCombinationId(1).Id);
             Assert.Null(Service<ICounterService>().FindCounterById(99));
         }

@@ -10,6 +10,9 @@ using Dalnonia.SICom.App.Engine;
 using RelaySlave;
 using Xunit;
 
+// DogTags and the engine poll in busy loops and time their replies: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Engine.Tests
 {
     /// <summary>

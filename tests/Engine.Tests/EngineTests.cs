@@ -31,7 +31,7 @@ namespace Engine.Tests
             {
                 Relay = DogTagsTests.StartRelay();
                 var identification = DogTagsTests.Identify(Relay.Port);
-                Assert.True(identification.Completed.IsFinishSuccessful);
+                Assert.True(identification.Completed.IsFinishSuccessful, string.Join(" | ", identification.Messages.Select(x => x.Message)));
 
                 Equipment = new EquipmentData(identification.Completed.EquipmentVersionId.Value, identification.Completed.Equipment, identification.Completed.Model, DogTagsTests.Culture);
                 Requests = new CommandRequests(Equipment);
@@ -56,7 +56,7 @@ namespace Engine.Tests
                     Assert.Empty(Errors);
                     Thread.Sleep(100);
                 }
-                throw new TimeoutException("no report for " + group);
+                throw new TimeoutException("no report for " + group + ": " + string.Join(" | ", Reports.Select(x => x.Group + "/" + x.ResponseName + "/" + x.Error)));
             }
 
             public void Dispose()
@@ -92,11 +92,18 @@ namespace Engine.Tests
 
                 var time = session.WaitFor(DefinitionGroup.DateTime, x => x.Responses.ResponseDateTime.Any(y => y.DataDateTime != null && y.DataDateTime.EquipmentDateTime != null));
                 Assert.NotNull(time);
+
+                // Disconnect (job 22): after CancelAsync the date and time are no longer polled.
+                session.Engine.CancelAsync(session.TaskId);
+                Thread.Sleep(1000);
+                int reports = session.Reports.Count;
+                Thread.Sleep(2 * session.Equipment.TimeRequest + 1000);
+                Assert.Equal(reports, session.Reports.Count);
             }
         }
 
         [Fact]
-        public void WritesTheDateTimeACounterAndAManeuver()
+        public void WritesTheDateTime()
         {
             using (var session = new Session())
             {
@@ -118,6 +125,14 @@ namespace Engine.Tests
                 var read = session.WaitFor(DefinitionGroup.DateTime, x => x.Responses.ResponseDateTime.Any(y => y.DataDateTime != null && y.DataDateTime.EquipmentDateTime == when));
                 Assert.NotNull(read);
 
+            }
+        }
+
+        [Fact]
+        public void WritesACounter()
+        {
+            using (var session = new Session())
+            {
                 // As CountersWindowViewModel writes one counter (CountersBusiness 1: group B),
                 // then reads the counters back.
                 var counter = session.Equipment.Counters.First();
@@ -138,6 +153,14 @@ namespace Engine.Tests
                 }
                 session.WaitFor(DefinitionGroup.CounterB, x => x.Responses.ResponseCountersB.Any(y => y.Name == counter.Name && y.DataCounter != null && y.DataCounter.Counter == 1234));
 
+            }
+        }
+
+        [Fact]
+        public void SendsAManeuver()
+        {
+            using (var session = new Session())
+            {
                 // As ManeuverWindowViewModel sends one.
                 lock (session.Requests)
                 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Dalnonia.SICom.App.Engine;
@@ -32,9 +33,19 @@ namespace Engine.Tests
             /// Identifies the stand-in, then loads the definitions of the given production
             /// version (the business variant under test) and starts the engine on it.
             /// </summary>
-            public Session(int? versionId = null)
+            public Session(int? versionId = null, params Tuple<string, string>[] changes)
             {
-                Relay = DogTagsTests.StartRelay();
+                string text = File.ReadAllText("SIAF.registers");
+                foreach (var change in changes)
+                {
+                    Assert.Contains(change.Item1, text);
+                    text = text.Replace(change.Item1, change.Item2);
+                }
+                string path = Path.GetTempFileName();
+                File.WriteAllText(path, text);
+                Image = RegisterImage.Load(path);
+                Relay = new ModbusSlave(Image, 0);
+                Relay.Start();
                 var identification = DogTagsTests.Identify(Relay.Port);
                 Assert.True(identification.Completed.IsFinishSuccessful);
 
@@ -69,6 +80,21 @@ namespace Engine.Tests
                     throw new TimeoutException("no report for " + group + ": " + string.Join("; ", Reports.Select(x => x.Group + " " + x.ResponsePackageName + " " + x.ResponseName + " " + x.Error)) + " errors: " + string.Join("; ", Errors));
             }
 
+            /// <summary>
+            /// Waits until the stand-in's registers from the address hold the values.
+            /// </summary>
+            public void WaitForRegisters(int address, params ushort[] values)
+            {
+                ushort[] held = null;
+                for (int i = 0; i < 100; i++)
+                {
+                    if (Image.TryRead(address, values.Length, out held) && held.SequenceEqual(values))
+                        return;
+                    Thread.Sleep(100);
+                }
+                Assert.Equal(values, held);
+            }
+
             public void Dispose()
             {
                 Engine.CancelAsync(TaskId);
@@ -77,22 +103,349 @@ namespace Engine.Tests
             }
         }
 
+        /// <summary>
+        /// As SettingsBusinessAViewModel reads a table (Node_SelectedItem) and sends the items the user
+        /// changed (SendSettingToEquipment): each item kind decoded from and written to its registers.
+        /// </summary>
         [Fact]
-        public void SettingsA()
+        public void SettingsAReadAndWriteEachItemKind()
         {
             using (var session = new Session())
             {
-                var setting = session.Equipment.Settings.First(x => x.Id == 1);
+                var settings = session.Equipment.Settings;
+                var items = settings.SelectMany(x => x.SettingItems).ToDictionary(x => x.Name);
+                session.Queue(r =>
+                {
+                    foreach (var setting in settings)
+                    {
+                        r.IsEnabled = false;
+                        r.SelectedSetting = setting;
+                        r.IsRead = true;
+                        r.Table = setting.General ? 0 : 1;
+                        r.Add(DefinitionGroup.SettingA);
+                    }
+                });
+                var read = session.WaitFor(DefinitionGroup.SettingA, x => x.Responses.ResponseSettingsA.Count(y => y.Id == items["IP address"].Id && !y.Error) == 1).Responses.ResponseSettingsA;
+                Func<string, CommandResponse> item = name => read.Single(x => x.Id == items[name].Id && x.Name.Contains(name));
+                Assert.Equal(1u, item("Function").DataUInt32);
+                Assert.Equal(2.5, item("Pickup").DataFloat.Value, 3);
+                Assert.Equal(1u, item("Curve").DataUInt32);
+                Assert.Equal(40, item("Time delay").DataInt32);
+                Assert.Equal("SIAF-1", item("Relay name").DataText);
+                Assert.Equal("3232235876", item("IP address").DataIp);
+
+                var values = new Dictionary<string, object>
+                {
+                    { "Function", 0 }, { "Pickup", 1.25f }, { "Time delay", 75 }, { "Relay name", "RELAY" },
+                    { "IP address", System.Net.IPAddress.Parse("10.0.0.7").GetAddressBytes().Reverse().ToArray() }
+                };
+                session.Queue(r =>
+                {
+                    r.Clean(DefinitionGroup.SettingA);
+                    foreach (var setting in settings)
+                    {
+                        r.IsEnabled = false;
+                        foreach (var changed in setting.SettingItems.Where(x => values.ContainsKey(x.Name)))
+                        {
+                            r.IsRead = false;
+                            r.Table = setting.General ? 0 : 1;
+                            r.SelectedSetting = setting;
+                            r.SelectedSettingItem = changed;
+                            r.Data = values[changed.Name];
+                            r.Add(DefinitionGroup.SettingA);
+                        }
+                        r.IsEnabled = true;
+                        r.Add(DefinitionGroup.SettingA);
+                    }
+                });
+                session.WaitForRegisters(912, 0, 0, 0x3FA0, 0);
+                session.WaitForRegisters(918, 0, 75, 0x5245, 0x4C41, 0x5900, 0);
+                session.WaitForRegisters(8192, 0x0700, 0x000A);
+                // The table index written before the general table's items (table 0 goes out as 1).
+                session.WaitForRegisters(880, 1);
+            }
+        }
+
+        /// <summary>
+        /// A write the relay rejects (exception reply: the IP item's registers are outside the
+        /// image) is reported as an error of that write.
+        /// </summary>
+        [Fact]
+        public void SettingsARejectedWriteIsReported()
+        {
+            using (var session = new Session(null, Tuple.Create("0x2000: 0xC0A8 0x0164 0*14", "")))
+            {
+                var setting = session.Equipment.Settings.Single(x => x.General);
                 session.Queue(r =>
                 {
                     r.IsEnabled = false;
+                    r.IsRead = false;
+                    r.Table = 0;
                     r.SelectedSetting = setting;
-                    r.IsRead = true;
-                    r.Table = 1;
+                    r.SelectedSettingItem = setting.SettingItems.Single(x => x.Name == "IP address");
+                    r.Data = new byte[] { 7, 0, 0, 10 };
+                    r.Add(DefinitionGroup.SettingA);
+                    r.IsEnabled = true;
                     r.Add(DefinitionGroup.SettingA);
                 });
-                var read = session.WaitFor(DefinitionGroup.SettingA, x => x.Responses.ResponseSettingsA.Count() >= 4);
-                Assert.True(false, string.Join("\n", read.Responses.ResponseSettingsA.Select(x => x.Name + " " + x.Error + " " + x.MessageError + " " + x.DataInt32 + " " + x.DataUInt32 + " " + x.DataFloat + " " + x.DataText + " " + x.DataIp)));
+                var report = session.WaitFor(DefinitionGroup.SettingA, x => x.Responses.ResponseSettingsA.Any(y => y.Error));
+                var error = report.Responses.ResponseSettingsA.Single(y => y.Error);
+                Assert.Contains(General.IdentifierWrite, error.Name);
+                Assert.False(string.IsNullOrEmpty(error.MessageError));
+            }
+        }
+
+        /// <summary>
+        /// As ConfigurationsBusinessBaseViewModel reads the configuration image (description, then
+        /// its blocks) and sends it back with a fresh checksum (SendConfigurationToEquipment);
+        /// ChangePasswordsWindowViewModel and ChangeModelWindowViewModel (A-E) take the same path
+        /// for the passwords, levels and model the image holds.
+        /// </summary>
+        [Fact]
+        public void ConfigurationImageReadAndSend()
+        {
+            using (var session = new Session())
+            {
+                session.Queue(r =>
+                {
+                    r.ConfigurationInit = null;
+                    r.ConfigurationSize = null;
+                    r.IsRead = true;
+                    r.Add(DefinitionGroup.ConfigurationA);
+                });
+                var description = session.WaitFor(DefinitionGroup.ConfigurationA, x => x.ResponseName == General.RequestConfigurationDescription && !x.Error)
+                    .Responses.ResponseConfigurationA.Single(x => x.Name == General.RequestConfigurationDescription).DataListUint32;
+                Assert.Equal(new uint[] { 0x2100, 64 }, description);
+
+                session.Queue(r =>
+                {
+                    r.IsRead = true;
+                    r.ConfigurationInit = description[0];
+                    r.ConfigurationSize = description[1];
+                    r.Add(DefinitionGroup.ConfigurationA);
+                });
+                var block = session.WaitFor(DefinitionGroup.ConfigurationA, x => x.Position == 0 && !x.Error)
+                    .Responses.ResponseConfigurationA.Single(x => x.Position == 0).DataConfiguration;
+                Assert.Equal(0x2100u, block.Address);
+                byte[] image = block.Data;
+                Assert.Equal("SIAFCONFIG", System.Text.Encoding.ASCII.GetString(image, 0, 10));
+                Assert.Equal(CheckSum(image), BitConverter.ToUInt32(image, 60));
+
+                image[10] = 1;
+                BitConverter.GetBytes(CheckSum(image)).CopyTo(image, 60);
+                session.Queue(r =>
+                {
+                    r.StreamConfiguration = image;
+                    r.IsRead = false;
+                    Assert.Equal(2, r.Add(DefinitionGroup.ConfigurationA));
+                });
+                session.WaitFor(DefinitionGroup.ConfigurationA, x => x.ResponseName == General.IdentifierWrite + General.SeparatorForName + General.RequestConfigurationWriteConfirm && !x.Error);
+                ushort[] written;
+                Assert.True(session.Image.TryRead(0x2140, 34, out written));
+                Assert.Equal(new ushort[] { 0, 0x2100, 0x5349, 0x4146, 0x434F, 0x4E46, 0x4947, 0x0100 }, written.Take(8));
+                session.WaitForRegisters(0x2180, 0, 0x2100, 0, 64, (ushort)(image[60] << 8 | image[61]), (ushort)(image[62] << 8));
+            }
+        }
+
+        /// <summary>
+        /// 015 ConfigurationFileModel.GenerateCheckSum: the two's complement of 2 plus every byte but
+        /// the last four.
+        /// </summary>
+        private static uint CheckSum(byte[] image)
+        {
+            uint sum = 2;
+            for (int i = 0; i < image.Length - 4; i++)
+                sum += image[i];
+            return unchecked(~sum + 1);
+        }
+
+        /// <summary>
+        /// As ChangeModelWindowViewModel (business F) and the ConfigurationsBusinessF..H view models read
+        /// a configuration atom item, write it and send the configuration (save).
+        /// </summary>
+        [Fact]
+        public void ConfigurationAtomReadWriteAndSend()
+        {
+            using (var session = new Session())
+            {
+                session.Equipment.Serial = "00000001";
+                var item = session.Equipment.ConfigurationsAtom.SelectMany(x => x.ConfigurationAtomItems).Single(x => x.Name == "Relay model");
+                int requests = 0;
+                session.Queue(r => Assert.True(r.AddPackageReadConfigurationsGeneral(item, out requests)));
+                var read = session.WaitFor(DefinitionGroup.ReadConfigurationGeneralF, x => x.Responses.ResponsesReadGeneralConfigurationItems.Any())
+                    .Responses.ResponsesReadGeneralConfigurationItems.Single().DataConfigurationItem;
+                Assert.Null(read.ErrorDescription);
+                Assert.Equal("A1", read.DataRelayModel.RelayModel);
+
+                session.Queue(r =>
+                {
+                    Assert.True(r.AddPackageWriteConfigurationsGeneral(item, "B2"));
+                    Assert.True(r.AddPackageSendConfigurations());
+                });
+                session.WaitForRegisters(0x05D0, 0x4232, 0);
+                session.WaitForRegisters(0x0410, 0x3030, 0x3030, 0x3030, 0x3031);
+                Assert.False(session.WaitFor(DefinitionGroup.WriteConfigurationGeneralF, x => x.Responses.ResponsesWriteGeneralConfigurationItems.Any()).Error);
+            }
+        }
+
+        /// <summary>
+        /// As the Hybrid*WindowViewModels read the HMI keys (every visible table with a
+        /// communication or HMI item), write them and send them.
+        /// </summary>
+        [Fact]
+        public void HmiSetupReadWriteAndSend()
+        {
+            using (var session = new Session())
+            {
+                session.Equipment.Serial = "00000001";
+                var item = session.Equipment.ConfigurationsAtom.SelectMany(x => x.ConfigurationAtomItems).Single(x => x.Name == "Buttons");
+                session.Queue(r =>
+                {
+                    r.IsRead = true;
+                    Assert.Equal(1, r.Add(DefinitionGroup.ConfigurationFHMISetup));
+                });
+                var read = session.WaitFor(DefinitionGroup.ReadHybrid, x => x.Responses.ResponsesReadHybrids.Any())
+                    .Responses.ResponsesReadHybrids.Single().DataConfigurationItem;
+                Assert.Null(read.ErrorDescription);
+                Assert.Equal(new object[] { (short)1, (short)2 }, read.Data.DataList);
+
+                session.Queue(r =>
+                {
+                    Assert.True(r.AddPackageWriteHybrid(item, null, new List<object> { 2, 1 }));
+                    Assert.True(r.AddPackageSendHybrids());
+                });
+                session.WaitForRegisters(0x04F0, 0x0200, 0x0100);
+                session.WaitForRegisters(0x0410, 0x3030, 0x3030, 0x3030, 0x3031);
+            }
+        }
+
+        /// <summary>
+        /// As StatesBusinessCViewModel reads the states' event masks and sends them with a confirm.
+        /// </summary>
+        [Fact]
+        public void ConfigurationStatesReadAndSend()
+        {
+            using (var session = new Session())
+            {
+                var state = session.Equipment.States.Single();
+                session.Queue(r =>
+                {
+                    r.Delete(DefinitionGroup.ConfigurationStateA);
+                    r.IsRead = true;
+                    Assert.Equal(1, r.Add(DefinitionGroup.ConfigurationStateA));
+                    r.IsRead = false;
+                });
+                var read = session.WaitFor(DefinitionGroup.ConfigurationStateA, x => x.Responses.ResponsesStateConfigurationsA.Count() == 2).Responses.ResponsesStateConfigurationsA;
+                Assert.Equal(3u, read.Single(x => x.Name.EndsWith(":0")).DataUInt32);
+                Assert.Equal(1u, read.Single(x => x.Name.EndsWith(":1")).DataUInt32);
+
+                session.Queue(r =>
+                {
+                    r.Delete(DefinitionGroup.ConfigurationStateA);
+                    r.IsRead = false;
+                    r.IsConfirm = false;
+                    r.SelectedState = state;
+                    r.Data = new List<object> { 6u, 4u };
+                    r.Add(DefinitionGroup.ConfigurationStateA);
+                    r.IsConfirm = true;
+                    Assert.Equal(2, r.Add(DefinitionGroup.ConfigurationStateA));
+                    r.IsConfirm = false;
+                });
+                session.WaitForRegisters(0x21C0, 0, 6, 0, 4);
+                // The write and the confirm each answer without error.
+                session.WaitFor(DefinitionGroup.ConfigurationStateA, x => session.Reports.Count(y => y.ResponseName.StartsWith("W:") && !y.Error) == 2);
+            }
+        }
+
+        /// <summary>
+        /// As CurveHelpBusinessAViewModel reads the curve settings (the settings with a helper) and
+        /// sends the curve the user picked.
+        /// </summary>
+        [Fact]
+        public void CurveHelpReadAndSend()
+        {
+            using (var session = new Session())
+            {
+                var setting = session.Equipment.SettingsCurveHelper.Single();
+                var curve = setting.SettingItems.Single(x => x.Name == "Curve");
+                session.Queue(r =>
+                {
+                    r.IsEnabled = false;
+                    r.IsRead = true;
+                    r.Table = 1;
+                    r.SelectedSetting = setting;
+                    r.Add(DefinitionGroup.CurveHelpASetting);
+                });
+                var read = session.WaitFor(DefinitionGroup.CurveHelpASetting, x => x.Responses.ResponseCurveHelpSettingsA.Any(y => y.Id == curve.Id))
+                    .Responses.ResponseCurveHelpSettingsA;
+                Assert.Equal(1u, read.Single(y => y.Id == curve.Id).DataUInt32);
+
+                session.Queue(r =>
+                {
+                    r.Clean(DefinitionGroup.CurveHelpASetting);
+                    r.IsEnabled = false;
+                    r.IsRead = false;
+                    r.SelectedSettingItem = curve;
+                    r.Data = 0;
+                    r.Add(DefinitionGroup.CurveHelpASetting);
+                    r.IsEnabled = true;
+                    r.Add(DefinitionGroup.CurveHelpASetting);
+                });
+                session.WaitForRegisters(916, 0, 0);
+            }
+        }
+
+        /// <summary>
+        /// Settings G (SettingsBusinessGViewModel): each setting is read whole, its items decoded from
+        /// the one reply in address order.
+        /// </summary>
+        [Fact]
+        public void SettingsGReadWholeSettings()
+        {
+            using (var session = new Session(62))
+            {
+                Assert.Equal(3, session.Equipment.SettingsBusiness);
+                var settings = session.Equipment.Settings;
+                session.Queue(r =>
+                {
+                    foreach (var setting in settings)
+                    {
+                        r.IsEnabled = false;
+                        r.SelectedSetting = setting;
+                        r.IsRead = true;
+                        r.Table = setting.General ? 0 : 1;
+                        r.Add(DefinitionGroup.SettingG);
+                    }
+                });
+                var read = session.WaitFor(DefinitionGroup.SettingG, x => x.Responses.ResponseSettingsG.Count(y => !y.Error && y.Name != General.RequestSettingTableIndex) == 6).Responses.ResponseSettingsG;
+                Func<string, CommandResponse> item = name => read.Single(x => x.Name.EndsWith(":" + name));
+                Assert.Equal(1u, item("Function").DataUInt32);
+                Assert.Equal(2.5, item("Pickup").DataFloat.Value, 3);
+                Assert.Equal(40, item("Time delay").DataInt32);
+                Assert.Equal("SIAF-1", item("Relay name").DataText);
+                Assert.Equal("3232235876", item("IP address").DataIp);
+            }
+        }
+
+        /// <summary>
+        /// Configuration B (and D): the states' memory addresses are read before the description.
+        /// </summary>
+        [Fact]
+        public void ConfigurationBReadsMemoryAddressesFirst()
+        {
+            using (var session = new Session(61))
+            {
+                Assert.Equal(3, session.Equipment.ConfigurationBusiness);
+                session.Queue(r =>
+                {
+                    r.ConfigurationInit = null;
+                    r.ConfigurationSize = null;
+                    r.IsRead = true;
+                    Assert.Equal(2, r.Add(DefinitionGroup.ConfigurationB));
+                });
+                var responses = session.WaitFor(DefinitionGroup.ConfigurationB, x => x.ResponseName == General.RequestConfigurationDescription && !x.Error).Responses;
+                Assert.Equal(0x1234, responses.ResponseConfigurationMemoryB.Single().DataInt32);
+                Assert.Equal(new uint[] { 0x2100, 64 }, responses.ResponseConfigurationB.Single(x => x.Name == General.RequestConfigurationDescription).DataListUint32);
             }
         }
     }

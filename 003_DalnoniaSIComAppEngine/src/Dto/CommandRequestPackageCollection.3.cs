@@ -38,7 +38,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 // index name followed by the separator and "2".
                 var request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportG,
                                                  General.RequestOscilloIndex + General.SeparatorResponseName + index,
-                                                 General.CommandOscilloIndex, equipmentData.MapModbusVersionId, true, index,
+                                                 General.CommandOscilloIndex, equipmentData.MapModbusVersionId, true, (object)index,
                                                  equipmentData);
                 // The report request is only built when its index request was found. Pairs
                 // therefore stay together: a report never appears without the index that comes
@@ -107,7 +107,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             {
                 var request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportJ,
                                                  General.RequestOscilloIndex + General.SeparatorResponseName + index,
-                                                 General.CommandOscilloIndex, equipmentData.MapModbusVersionId, true, index,
+                                                 General.CommandOscilloIndex, equipmentData.MapModbusVersionId, true, (object)index,
                                                  equipmentData);
                 if (request.MapCommandFound)
                 {
@@ -165,7 +165,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 // report request shares another. Within this batch, only Key tells them apart.
                 var request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportH,
                                                  General.RequestOscilloIndex, General.CommandOscilloIndex,
-                                                 equipmentData.MapModbusVersionId, true, index, equipmentData);
+                                                 equipmentData.MapModbusVersionId, true, (object)index, equipmentData);
 
                 if (request.MapCommandFound)
                 {
@@ -289,7 +289,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // The first step carries the fault number as its index value.
             var request = new CommandRequest(equipmentData.EquipmentName, group,
                                              General.RequestOscilloIndex, General.CommandOscilloIndex,
-                                             equipmentData.MapModbusVersionId, true, fault, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)fault, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -299,7 +299,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // The second step always uses index 1, whatever fault was asked for.
             request = new CommandRequest(equipmentData.EquipmentName, group,
                                              General.RequestOscilloEventIndex, General.CommandOscilloEventIndex,
-                                             equipmentData.MapModbusVersionId, true, 1, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)1, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -367,7 +367,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // the event read for the given amount.
             var request = new CommandRequest(equipmentData.EquipmentName, group,
                                              General.RequestOscilloIndex, General.CommandOscilloIndex,
-                                             equipmentData.MapModbusVersionId, true, fault, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)fault, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -376,7 +376,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             }
             request = new CommandRequest(equipmentData.EquipmentName, group,
                                              General.RequestOscilloEventIndex, General.CommandOscilloEventIndex,
-                                             equipmentData.MapModbusVersionId, true, 1, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)1, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -422,7 +422,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // The three steps are the same as in the G variant.
             var request = new CommandRequest(equipmentData.EquipmentName, group,
                                              General.RequestOscilloIndex, General.CommandOscilloIndex,
-                                             equipmentData.MapModbusVersionId, true, fault, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)fault, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -431,7 +431,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             }
             request = new CommandRequest(equipmentData.EquipmentName, group,
                                              General.RequestOscilloEventIndex, General.CommandOscilloEventIndex,
-                                             equipmentData.MapModbusVersionId, true, 1, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)1, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -490,7 +490,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // Uses index 0. The group is fixed to FaultReportA.
             var request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportA,
                                              General.RequestDeleteFaults, General.CommandDeleteFaults,
-                                             equipmentData.MapModbusVersionId, true, 0, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)0, equipmentData);
             if (request.MapCommandFound)
             {
                 // The key is assigned, but _Key is left as it is after this request.
@@ -526,7 +526,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // group.
             var request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportF,
                                              General.RequestDeleteFaults, General.CommandDeleteFaults,
-                                             equipmentData.MapModbusVersionId, true, 0, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)0, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -559,7 +559,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // Uses the dedicated FaultReportDeleteG group, not FaultReportG.
             var request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportDeleteG,
                                              General.RequestDeleteFaults, General.CommandDeleteFaults,
-                                             equipmentData.MapModbusVersionId, true, 0, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)0, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -593,7 +593,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // Uses the dedicated FaultReportDeleteJ group.
             var request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportDeleteJ,
                                              General.RequestDeleteFaults, General.CommandDeleteFaults,
-                                             equipmentData.MapModbusVersionId, true, 0, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)0, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -626,7 +626,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // group.
             var request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportH,
                                              General.RequestDeleteFaults, General.CommandDeleteFaults,
-                                             equipmentData.MapModbusVersionId, true, 0, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)0, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -673,7 +673,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             {
                 var request = new CommandRequest(equipmentData.EquipmentName, group,
                                                  General.RequestOscilloIndex, General.CommandOscilloIndex,
-                                                 equipmentData.MapModbusVersionId, true, index, equipmentData);
+                                                 equipmentData.MapModbusVersionId, true, (object)index, equipmentData);
                 if (request.MapCommandFound)
                 {
                     request.InitReadOscilloReportRequest(Count);
@@ -729,7 +729,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // The first step selects the oscillo by number.
             var request = new CommandRequest(equipmentData.EquipmentName, group,
                                              General.RequestOscilloIndex, General.CommandOscilloIndex,
-                                             equipmentData.MapModbusVersionId, true, oscillo, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)oscillo, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -740,7 +740,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // The second step selects feature index 1.
             request = new CommandRequest(equipmentData.EquipmentName, group,
                                              General.RequestOscilloFeatureIndex, General.CommandOscilloFeatureIndex,
-                                             equipmentData.MapModbusVersionId, true, 1, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)1, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -791,7 +791,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // read the given amount of rows with the A command.
             var request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.OscilloA,
                                              General.RequestOscilloIndex, General.CommandOscilloIndex,
-                                             equipmentData.MapModbusVersionId, true, oscillo, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)oscillo, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -801,7 +801,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
 
             request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.OscilloA,
                                          General.RequestOscilloDataRowIndex, General.CommandOscilloDataRowIndex,
-                                         equipmentData.MapModbusVersionId, true, 1, equipmentData);
+                                         equipmentData.MapModbusVersionId, true, (object)1, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -852,7 +852,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // This has the same three-step shape as the A variant, under OscilloB.
             var request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.OscilloB,
                                              General.RequestOscilloIndex, General.CommandOscilloIndex,
-                                             equipmentData.MapModbusVersionId, true, oscillo, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)oscillo, equipmentData);
             
             if (request.MapCommandFound)
             {
@@ -862,7 +862,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             }
             request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.OscilloB,
                                          General.RequestOscilloDataRowIndex, General.CommandOscilloDataRowIndex,
-                                         equipmentData.MapModbusVersionId, true, 1, equipmentData);
+                                         equipmentData.MapModbusVersionId, true, (object)1, equipmentData);
             
             if (request.MapCommandFound)
             {
@@ -912,7 +912,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // This has the same three-step shape as the A variant, under OscilloC.
             var request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.OscilloC,
                                              General.RequestOscilloIndex, General.CommandOscilloIndex,
-                                             equipmentData.MapModbusVersionId, true, oscillo, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)oscillo, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -922,7 +922,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
 
             request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.OscilloC,
                                          General.RequestOscilloDataRowIndex, General.CommandOscilloDataRowIndex,
-                                         equipmentData.MapModbusVersionId, true, 1, equipmentData);
+                                         equipmentData.MapModbusVersionId, true, (object)1, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -971,7 +971,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // This has the same three-step shape as the A variant, under OscilloD.
             var request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.OscilloD,
                                              General.RequestOscilloIndex, General.CommandOscilloIndex,
-                                             equipmentData.MapModbusVersionId, true, oscillo, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)oscillo, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -981,7 +981,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
 
             request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.OscilloD,
                                          General.RequestOscilloDataRowIndex, General.CommandOscilloDataRowIndex,
-                                         equipmentData.MapModbusVersionId, true, 1, equipmentData);
+                                         equipmentData.MapModbusVersionId, true, (object)1, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -1030,7 +1030,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // This has the same three-step shape as the A variant, under OscilloE.
             var request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.OscilloE,
                                              General.RequestOscilloIndex, General.CommandOscilloIndex,
-                                             equipmentData.MapModbusVersionId, true, oscillo, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)oscillo, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -1040,7 +1040,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
 
             request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.OscilloE,
                                          General.RequestOscilloDataRowIndex, General.CommandOscilloDataRowIndex,
-                                         equipmentData.MapModbusVersionId, true, 1, equipmentData);
+                                         equipmentData.MapModbusVersionId, true, (object)1, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -1089,7 +1089,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // This has the same three-step shape as the A variant, under OscilloF.
             var request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.OscilloF,
                                              General.RequestOscilloIndex, General.CommandOscilloIndex,
-                                             equipmentData.MapModbusVersionId, true, oscillo, equipmentData);
+                                             equipmentData.MapModbusVersionId, true, (object)oscillo, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -1099,7 +1099,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
 
             request = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.OscilloF,
                                          General.RequestOscilloDataRowIndex, General.CommandOscilloDataRowIndex,
-                                         equipmentData.MapModbusVersionId, true, 1, equipmentData);
+                                         equipmentData.MapModbusVersionId, true, (object)1, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;

@@ -408,7 +408,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // Table 0 is sent as 1 in the table-index command only. The item commands below keep
             // the raw table value, including in their names.
             if (table == 0) xTable = 1;
-            CommandRequest crw = new CommandRequest(equipmentData.EquipmentName, group, General.RequestSettingTableIndex, General.CommandSettingTableIndex, equipmentData.MapModbusVersionId, true, xTable, equipmentData);
+            CommandRequest crw = new CommandRequest(equipmentData.EquipmentName, group, General.RequestSettingTableIndex, General.CommandSettingTableIndex, equipmentData.MapModbusVersionId, true, (object)xTable, equipmentData);
             crw.Key = _Key++;
             Add(crw);
 
@@ -477,7 +477,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
 
             int xTable = table;
             if (table == 0) xTable = 1;
-            CommandRequest crw = new CommandRequest(equipmentData.EquipmentName, group, General.RequestSettingTableIndex, General.CommandSettingTableIndex, equipmentData.MapModbusVersionId, true, xTable, equipmentData);
+            CommandRequest crw = new CommandRequest(equipmentData.EquipmentName, group, General.RequestSettingTableIndex, General.CommandSettingTableIndex, equipmentData.MapModbusVersionId, true, (object)xTable, equipmentData);
             crw.Key = _Key++;
             Add(crw);
 
@@ -517,7 +517,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
 
             int xTable = table;
             if (table == 0) xTable = 1;
-            CommandRequest crw = new CommandRequest(equipmentData.EquipmentName, group, General.RequestSettingTableIndex, General.CommandSettingTableIndex, equipmentData.MapModbusVersionId, true, xTable, equipmentData);
+            CommandRequest crw = new CommandRequest(equipmentData.EquipmentName, group, General.RequestSettingTableIndex, General.CommandSettingTableIndex, equipmentData.MapModbusVersionId, true, (object)xTable, equipmentData);
             crw.Key = _Key++;
             Add(crw);
 
@@ -570,7 +570,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
 
             int xTable = table;
             if (table == 0) xTable = 1;
-            CommandRequest crw = new CommandRequest(equipmentData.EquipmentName, group, General.RequestSettingTableIndex, General.CommandSettingTableIndex, equipmentData.MapModbusVersionId, true, xTable, equipmentData);
+            CommandRequest crw = new CommandRequest(equipmentData.EquipmentName, group, General.RequestSettingTableIndex, General.CommandSettingTableIndex, equipmentData.MapModbusVersionId, true, (object)xTable, equipmentData);
             crw.Key = _Key++;
             Add(crw);
 
@@ -599,7 +599,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
 
             int xTable = table;
             if (table == 0) xTable = 1;
-            CommandRequest crw = new CommandRequest(equipmentData.EquipmentName, group, General.RequestSettingTableIndex, General.CommandSettingTableIndex, equipmentData.MapModbusVersionId, true, xTable, equipmentData);
+            CommandRequest crw = new CommandRequest(equipmentData.EquipmentName, group, General.RequestSettingTableIndex, General.CommandSettingTableIndex, equipmentData.MapModbusVersionId, true, (object)xTable, equipmentData);
             crw.Key = _Key++;
             Add(crw);
 
@@ -624,7 +624,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
 
             int xTable = table;
             if (table == 0) xTable = 1;
-            CommandRequest crw = new CommandRequest(equipmentData.EquipmentName, group, General.RequestSettingTableIndex, General.CommandSettingTableIndex, equipmentData.MapModbusVersionId, true, xTable, equipmentData);
+            CommandRequest crw = new CommandRequest(equipmentData.EquipmentName, group, General.RequestSettingTableIndex, General.CommandSettingTableIndex, equipmentData.MapModbusVersionId, true, (object)xTable, equipmentData);
             crw.Key = _Key++;
             Add(crw);
 

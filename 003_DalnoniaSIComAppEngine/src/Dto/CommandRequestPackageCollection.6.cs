@@ -25,7 +25,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // The table index request is added before the write, so the device is pointed at the
             // table before the value is sent.
             CommandRequest cr = new CommandRequest(equipmentData.EquipmentName, group, General.RequestSettingTableIndex, General.CommandSettingTableIndex,
-                equipmentData.MapModbusVersionId, true, tableSizeRequest, equipmentData);
+                equipmentData.MapModbusVersionId, true, (object)tableSizeRequest, equipmentData);
             // Keys come from _Key and rise by one for each request added, so they stay unique and
             // in order across every call on this collection.
             cr.Key = _Key;
@@ -217,7 +217,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     General.SeparatorForName + table.ToString() + General.SeparatorForName + General.IdentifierIndex + General.SeparatorForName + "0";
 
                 CommandRequest cr = new CommandRequest(equipmentData.EquipmentName, group, name, General.CommandSettingTableIndex,
-                    equipmentData.MapModbusVersionId, true, table, equipmentData);
+                    equipmentData.MapModbusVersionId, true, (object)table, equipmentData);
                 cr.Key = _Key;
                 _Key++;
                 this.Add(cr);
@@ -279,7 +279,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 var name = General.IdentifierWrite + General.SeparatorForName + settingGroup.ToString () +
                                 General.SeparatorForName + table.ToString () + General.SeparatorForName + General.IdentifierIndex + General.SeparatorForName + "0";
                 CommandRequest cr = new CommandRequest(equipmentData.EquipmentName, group, name, General.CommandSettingTableIndex,
-                    equipmentData.MapModbusVersionId, true, table, equipmentData);
+                    equipmentData.MapModbusVersionId, true, (object)table, equipmentData);
                 cr.Key = _Key;
                 _Key++;
                 this.Add(cr);

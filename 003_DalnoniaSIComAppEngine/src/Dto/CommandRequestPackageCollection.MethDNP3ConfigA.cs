@@ -538,7 +538,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             {
                 // The index request goes before each counter's own request, so the device is
                 // pointed at that counter before it is read.
-                CommandRequest commandRequest06 = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.CounterB, General.RequestCounterIndex, General.CommandCounterIndex, equipmentData.MapModbusVersionId, true, counter.Key, equipmentData);
+                CommandRequest commandRequest06 = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.CounterB, General.RequestCounterIndex, General.CommandCounterIndex, equipmentData.MapModbusVersionId, true, (object)counter.Key, equipmentData);
                 if (commandRequest06.MapCommandFound)
                 {
                     commandRequest06.Key = _Key;
@@ -674,7 +674,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             this.RequestCurrentRepeat = 1;
             // The counter index request must come first, so the write that follows goes to the
             // selected counter.
-            CommandRequest commandRequest05 = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.CounterB, General.RequestCounterIndex, General.CommandCounterIndex, equipmentData.MapModbusVersionId, true, selectedCounter.Key, equipmentData);
+            CommandRequest commandRequest05 = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.CounterB, General.RequestCounterIndex, General.CommandCounterIndex, equipmentData.MapModbusVersionId, true, (object)selectedCounter.Key, equipmentData);
             if (commandRequest05.MapCommandFound)
             {
                 commandRequest05.Key = _Key;
@@ -876,7 +876,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             this.RequestCurrentRepeat = 1;
             // The event index is set to 1 first, so reading amount events starts at the first
             // entry.
-            CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, General.RequestEventIndex, General.CommandEventIndex, equipmentData.MapModbusVersionId, true, 1, equipmentData);
+            CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, General.RequestEventIndex, General.CommandEventIndex, equipmentData.MapModbusVersionId, true, (object)1, equipmentData);
             if (commandRequest.MapCommandFound)
             {
                 commandRequest.Key = _Key;
@@ -924,7 +924,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             this.Name = packageName;
             this._IsOnce = once;
             this.RequestCurrentRepeat = 1;
-            CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, General.RequestEventIndex, General.CommandEventIndex, equipmentData.MapModbusVersionId, true, 1, equipmentData);
+            CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, General.RequestEventIndex, General.CommandEventIndex, equipmentData.MapModbusVersionId, true, (object)1, equipmentData);
             if (commandRequest.MapCommandFound)
             {
                 commandRequest.Key = _Key;
@@ -969,9 +969,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
             this.Name = packageName;
             this._IsOnce = once;
             this.RequestCurrentRepeat = 1;
-            // Position 0 is passed for the delete request, where the index and read builders use 1
+            // The value 0 is written for the delete request, where the index and read builders write 1
             // or higher.
-            CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, General.IdentifierPackageDeleteEvents, General.CommandDeleteEvents, equipmentData.MapModbusVersionId, true, 0, equipmentData);
+            CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, General.IdentifierPackageDeleteEvents, General.CommandDeleteEvents, equipmentData.MapModbusVersionId, true, (object)0, equipmentData);
             if (commandRequest.MapCommandFound)
             {
                 commandRequest.Key = _Key;
@@ -1012,7 +1012,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // adds nothing, but 0 == 0 still enables an empty package.
             for (int i = 1; i < faultReports + 1; i++)
             {
-                CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportA, General.RequestOscilloIndex, General.CommandOscilloIndex, equipmentData.MapModbusVersionId, true, i, equipmentData);
+                CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportA, General.RequestOscilloIndex, General.CommandOscilloIndex, equipmentData.MapModbusVersionId, true, (object)i, equipmentData);
                 if (commandRequest.MapCommandFound)
                 {
                     // The index request records the current Count before it is added, so it is
@@ -1068,7 +1068,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // count check below.
             for (int i = 1; i < faultReports + 1; i++)
             {
-                CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportF, General.RequestOscilloIndex, General.CommandOscilloIndex, equipmentData.MapModbusVersionId, true, i, equipmentData);
+                CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportF, General.RequestOscilloIndex, General.CommandOscilloIndex, equipmentData.MapModbusVersionId, true, (object)i, equipmentData);
                 if (commandRequest.MapCommandFound)
                 {
                     // Count is read before Add, so the value passed is the zero-based slot this

@@ -132,7 +132,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
 			this.RequestCurrentRepeat = 1;
 			//----MANEUVER - SELECT
 			CommandRequest maneuverSelect = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.Maneuver,
-	General.RequestSelectManeuver, General.CommandSelectManeuver, equipmentData.MapModbusVersionId, true,maneuver,equipmentData);
+	General.RequestSelectManeuver, General.CommandSelectManeuver, equipmentData.MapModbusVersionId, true,(object)maneuver,equipmentData);
 			// Unlike the other builders, both requests are added without checking MapCommandFound.
 			// Select must precede confirm, since the list order and the running keys give the
 			// sending order.
@@ -141,7 +141,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
 			this.Add(maneuverSelect);
 			//----MANEUVER - CONFIRM
 			CommandRequest maneuverConfirm = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.Maneuver,
-	General.RequestConfirmManeuver, General.CommandConfirmManeuver, equipmentData.MapModbusVersionId, true, maneuver, equipmentData);
+	General.RequestConfirmManeuver, General.CommandConfirmManeuver, equipmentData.MapModbusVersionId, true, (object)maneuver, equipmentData);
 			maneuverConfirm.Key = this._Key;
 			this._Key++;
 			this.Add(maneuverConfirm);

@@ -2469,13 +2469,10 @@ namespace Dalnonia.SICom.App.Engine.Dto
             ConfigurationAtomItem selectedConfigurationAtomItem = null;
             if (IsRead)
             {
-                // The index runs from 1 to the visible count but indexes the full
-                // ConfigurationsAtom list. Entry 0 is skipped, and with hidden atoms the visible
-                // count and the full list do not line up. If the list is not longer than the
-                // visible count, the last index is out of range.
-                for (int i = 1; i < _EquipmentData.ConfigurationsAtom.Where(x => !x.IsHidden).Count() + 1; i++)
+                // The visible atoms are walked from the first, as AddConfigurationF does.
+                for (int i = 0; i < _EquipmentData.ConfigurationsAtom.Where(x => !x.IsHidden).Count(); i++)
                 {
-                    selectedConfigurationAtomItem = _EquipmentData.ConfigurationsAtom[i].ConfigurationAtomItems.Where(x => x.CommandNameRead == General.CommandConfigurationReadCommunication || x.CommandNameRead == General.CommandConfigurationReadCommunicationWifi || x.CommandNameRead == General.CommandConfigurationReadCommunicationHMI).FirstOrDefault() as ConfigurationAtomItem;
+                    selectedConfigurationAtomItem = _EquipmentData.ConfigurationsAtom.Where(x => !x.IsHidden).ToList()[i].ConfigurationAtomItems.Where(x => x.CommandNameRead == General.CommandConfigurationReadCommunication || x.CommandNameRead == General.CommandConfigurationReadCommunicationWifi || x.CommandNameRead == General.CommandConfigurationReadCommunicationHMI).FirstOrDefault() as ConfigurationAtomItem;
                     if (!ReferenceEquals(selectedConfigurationAtomItem, null))
                         AddPackageReadHybrid(selectedConfigurationAtomItem, out requests);
                 }
