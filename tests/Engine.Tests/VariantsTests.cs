@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Dalnonia.SICom.App.Engine;
+using Dalnonia.SICom.App.Engine.Dto;
+using RelaySlave;
+using Xunit;
+
+namespace Engine.Tests
+{
+    /// <summary>
+    /// The main monitor C variant (the groups MainMonitorBusinessCViewModel queues) and the
+    /// settings F write (SettingsBusinessFViewModel, version 61 of SIAF.sql, issue 6) against the
+    /// relay stand-in, each asserted against the register image.
+    /// </summary>
+    public class VariantsTests
+    {
+        private class Session : IDisposable
+        {
+            public RegisterImage Image;
+            public ModbusSlave Relay;
+            public EquipmentData Equipment;
+            public CommandRequests Requests;
+            public SIComEngine Engine;
+            public string TaskId = Guid.NewGuid().ToString();
+            public List<SIComEngineProgressChangedEventArgs> Reports = new List<SIComEngineProgressChangedEventArgs>();
+            public List<string> Errors = new List<string>();
+
+            public Session(int? versionId = null)
+            {
+                // The settings confirm register (0x03B0) starts at 0xFFFF, so a confirm shows.
+                string path = Path.GetTempFileName();
+                File.WriteAllText(path, File.ReadAllText("SIAF.registers").Replace("0x03B0: 0*16", "0x03B0: 0xFFFF 0*15"));
+                Image = RegisterImage.Load(path);
+                Relay = new ModbusSlave(Image, 0);
+                Relay.Start();
+                var identification = DogTagsTests.Identify(Relay.Port);
+                Assert.True(identification.Completed.IsFinishSuccessful);
+
+                Equipment = new EquipmentData(versionId ?? identification.Completed.EquipmentVersionId.Value, identification.Completed.Equipment, identification.Completed.Model, DogTagsTests.Culture);
+                Requests = new CommandRequests(Equipment);
+                Engine = new SIComEngine("1234", Requests, DogTagsTests.Culture, Equipment.TimeRequest, 0, false, null, Equipment);
+                Engine.EngineError += (s, e) => { lock (Errors) Errors.Add(e.Message); };
+                Engine.ProgressChanged += e => { lock (Reports) Reports.Add((SIComEngineProgressChangedEventArgs)e); };
+                Engine.IdentificationType = identification.DogTags.IdentificationType;
+                Engine.StartCommunicationAsync("127.0.0.1", Relay.Port, "1", 1000, TaskId);
+                Engine.WifiTypeDirty = identification.DogTags.WifiTypeDirty;
+            }
+
+            public SIComEngineProgressChangedEventArgs WaitFor(DefinitionGroup group, Func<SIComEngineProgressChangedEventArgs, bool> match)
+            {
+                for (int i = 0; i < 150; i++)
+                {
+                    lock (Reports)
+                    {
+                        var report = Reports.FirstOrDefault(x => x.Group == group && match(x));
+                        if (report != null)
+                            return report;
+                    }
+                    Thread.Sleep(100);
+                }
+                lock (Reports)
+                    throw new TimeoutException("no report for " + group + ": " + string.Join("; ", Reports.Select(x => x.Group + " " + x.ResponseName + " " + x.Error)) + " errors: " + string.Join("; ", Errors));
+            }
+
+            /// <summary>
+            /// Queues the monitor's reads as MainMonitorBusinessCViewModel does (Connect), with
+            /// its measure, state and counter groups (D queues MeasureB, StateB, CounterF).
+            /// </summary>
+            public void QueueMonitor(DefinitionGroup measure, DefinitionGroup state, DefinitionGroup counter)
+            {
+                lock (Requests)
+                {
+                    Requests.Add(DefinitionGroup.GeneralInfo);
+                    Assert.True(Requests.IsAdded);
+                    // The alias is read only when the map holds the view model's alias command.
+                    if (Equipment.GetModbusMapCommand("Identificacion - Alias") != null)
+                    {
+                        Requests.Add(DefinitionGroup.GeneralInfoAlias);
+                        Assert.True(Requests.IsAdded);
+                    }
+                    Requests.Add(DefinitionGroup.Serial);
+                    Assert.True(Requests.IsAdded);
+                    if (Equipment.IdentifierSettingItem != null)
+                    {
+                        Requests.Add(DefinitionGroup.Identifier);
+                        Assert.True(Requests.IsAdded);
+                    }
+                    Requests.Add(measure);
+                    Assert.True(Requests.IsAdded);
+                    Requests.Add(state);
+                    Assert.True(Requests.IsAdded);
+                    Requests.IsRead = true;
+                    Requests.Add(counter);
+                    Assert.True(Requests.IsAdded);
+                    Requests.IsRead = false;
+                    Requests.IsRead = true;
+                    Requests.Add(DefinitionGroup.DateTime);
+                    Requests.IsRead = false;
+                }
+            }
+
+            public void Dispose()
+            {
+                Engine.CancelAsync(TaskId);
+                Engine.Dispose();
+                Relay.Dispose();
+            }
+        }
+
+        [Fact]
+        public void MainMonitorCReadsCountersOneByOne()
+        {
+            using (var session = new Session())
+            {
+                session.QueueMonitor(DefinitionGroup.Measure, DefinitionGroup.State, DefinitionGroup.CounterC);
+
+                // CommandCounterRead at each counter's address (0x0180, 0x0182): 42 trips, 7. The
+                // Int32 read fits no kind at first (shown as "-"); the next poll's update parses it.
+                var counters = session.WaitFor(DefinitionGroup.CounterC, x => x.Responses.ResponseCountersC.Count(y => !y.Error && y.DataCounter != null && y.DataCounter.Counter != null) == 2).Responses.ResponseCountersC;
+                Assert.Equal(42u, counters.Single(x => x.Name == "Trips").DataCounter.Counter);
+                Assert.Equal(7u, counters.Single(x => x.Name == "Accumulated I2").DataCounter.Counter);
+            }
+        }
+
+        /// <summary>
+        /// As SettingsBusinessFViewModel sends a changed item: the table index and the write go
+        /// out, with no per-item confirm (settings A confirms each item at 0x03B0).
+        /// </summary>
+        [Fact]
+        public void SettingsFWritesAnItemWithoutItsConfirm()
+        {
+            using (var session = new Session(61))
+            {
+                var setting = session.Equipment.Settings.First(x => x.SettingItems.Any(y => y.Name == "Pickup"));
+                lock (session.Requests)
+                {
+                    session.Requests.IsEnabled = false;
+                    session.Requests.IsRead = false;
+                    session.Requests.Table = setting.General ? 0 : 1;
+                    session.Requests.SelectedSetting = setting;
+                    session.Requests.SelectedSettingItem = setting.SettingItems.First(x => x.Name == "Pickup");
+                    session.Requests.Data = 1.25f;
+                    session.Requests.Add(DefinitionGroup.SettingF);
+                    session.Requests.IsEnabled = true;
+                    session.Requests.Add(DefinitionGroup.SettingF);
+                }
+                session.WaitFor(DefinitionGroup.SettingF, x => x.ResponseName.Contains(Dalnonia.SICom.Infrastructure.Resources.General.IdentifierWrite) && !x.Error);
+                Thread.Sleep(1000);
+                ushort[] held;
+                Assert.True(session.Image.TryRead(914, 2, out held));
+                Assert.Equal(new ushort[] { 0x3FA0, 0 }, held);
+                Assert.True(session.Image.TryRead(944, 1, out held));
+                Assert.Equal(0xFFFF, held[0]);
+            }
+        }
+    }
+}
