@@ -50,7 +50,7 @@ namespace Data.Equipment.Tests
             Assert.All(new[] { version.MeasuresType, version.StatesType, version.CounterType, version.SettingsType, version.EventsType,
                                version.ConfigurationType, version.FaultReportType, version.OscilloType, version.DemandType, version.CurveHelpType },
                        x => Assert.Equal(1, x));
-            int dsv = Assert.Single(Service<IDefinitionSetVersionService>().FindDefintionSetVersions()).Id;
+            int dsv = structure.DefinitionSetVersion.Id;
 
             // LoadSettings, LoadSettingItems (one of each kind), LoadSettingItemEnums.
             Assert.Equal(new[] { "Sobreintensidad", "General" },

@@ -11,7 +11,8 @@ using Xunit;
 namespace Engine.Tests
 {
     /// <summary>
-    /// The main monitor C variant (the groups MainMonitorBusinessCViewModel queues) and the
+    /// The main monitor C and D variants (the groups MainMonitorBusinessC/DViewModel queue; D on
+    /// version 71 of SIAF.sql, issue 8) and the
     /// settings F write (SettingsBusinessFViewModel, version 61 of SIAF.sql, issue 6) against the
     /// relay stand-in, each asserted against the register image.
     /// </summary>
@@ -122,6 +123,34 @@ namespace Engine.Tests
                 var counters = session.WaitFor(DefinitionGroup.CounterC, x => x.Responses.ResponseCountersC.Count(y => !y.Error && y.DataCounter != null && y.DataCounter.Counter != null) == 2).Responses.ResponseCountersC;
                 Assert.Equal(42u, counters.Single(x => x.Name == "Trips").DataCounter.Counter);
                 Assert.Equal(7u, counters.Single(x => x.Name == "Accumulated I2").DataCounter.Counter);
+            }
+        }
+
+        /// <summary>
+        /// Monitor D (version 71 of SIAF.sql, issue 8): one read per measure, state and counter
+        /// group at the group's address, split among its members in address order.
+        /// </summary>
+        [Fact]
+        public void MainMonitorDReadsGroupedMeasuresStatesAndCounters()
+        {
+            using (var session = new Session(71))
+            {
+                session.QueueMonitor(DefinitionGroup.MeasureB, DefinitionGroup.StateB, DefinitionGroup.CounterF);
+
+                // CommandMeasureGroup at 0x2300: 230, 231.
+                var measures = session.WaitFor(DefinitionGroup.MeasureB, x => x.Responses.ResponseMeasuresB.Count(y => !y.Error && y.DataMeasure.Measure != null) == 2).Responses.ResponseMeasuresB;
+                Assert.Equal(230f, measures.Single(x => x.Name == "Phase voltage A").DataMeasure.Measure);
+                Assert.Equal(231f, measures.Single(x => x.Name == "Phase voltage B").DataMeasure.Measure);
+
+                // CommandStateGroup at 0x2310: 0x0003, 0x0010.
+                var states = session.WaitFor(DefinitionGroup.StateB, x => x.Responses.ResponseStatesB.Count(y => !y.Error && y.DataState.State != null) == 2).Responses.ResponseStatesB;
+                Assert.Equal(3, states.Single(x => x.Name == "Inputs 1").DataState.State);
+                Assert.Equal(0x10, states.Single(x => x.Name == "Inputs 2").DataState.State);
+
+                // CommandCounterGroup at 0x2320: 12 openings, 11 closings (parsed from the second poll on, as counters C).
+                var counters = session.WaitFor(DefinitionGroup.CounterF, x => x.Responses.ResponseCountersF.Count(y => !y.Error && y.DataCounter != null && y.DataCounter.Counter != null) == 2).Responses.ResponseCountersF;
+                Assert.Equal(12u, counters.Single(x => x.Name == "Openings").DataCounter.Counter);
+                Assert.Equal(11u, counters.Single(x => x.Name == "Closings").DataCounter.Counter);
             }
         }
 
