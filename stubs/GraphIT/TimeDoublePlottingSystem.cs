@@ -25,11 +25,6 @@ namespace TechNewLogic.GraphIT.Hv
 
         public TimeAxis TimeAxis { get; private set; }
 
-        /// <summary>
-        /// Whether the time axis follows the current time.
-        /// </summary>
-        public bool IsOnlineMode { get; private set; } = true;
-
         public TimeDoubleCurve AddCurve(string uom, double lowerBound, double upperBound, Color color, RedrawTime redrawTime,
             AxisMatchingMode axisMatchingMode, CurveDrawingMode drawingMode, FloatingCommaValueFormater valueFormater,
             ValueFetchStrategy valueFetchStrategy, AxisFormat axisFormat)
@@ -41,7 +36,7 @@ namespace TechNewLogic.GraphIT.Hv
             AxisMatchingMode axisMatchingMode, CurveDrawingMode drawingMode, FloatingCommaValueFormater valueFormater,
             ValueFetchStrategy valueFetchStrategy, AxisFormat axisFormat, int maxEntries)
         {
-            var curve = new TimeDoubleCurve(uom, color, maxEntries);
+            var curve = new TimeDoubleCurve(color, maxEntries);
             curve.DoubleAxis.SetBounds(lowerBound, upperBound);
             curve.Changed += (s, e) => OnChanged();
             CurveList.Add(curve);
@@ -55,9 +50,11 @@ namespace TechNewLogic.GraphIT.Hv
             OnChanged();
         }
 
+        /// <summary>
+        /// The time axis here never follows the current time, so there is nothing to stop.
+        /// </summary>
         public void DisableOnlineMode()
         {
-            IsOnlineMode = false;
         }
 
         private void OnChanged()
@@ -75,17 +72,14 @@ namespace TechNewLogic.GraphIT.Hv
 
         private bool _IsVisible = true;
 
-        internal TimeDoubleCurve(string uom, Color color, int maxEntries)
+        internal TimeDoubleCurve(Color color, int maxEntries)
         {
-            Uom = uom;
             Color = color;
             DoubleAxis = new DoubleAxis();
             DataSeries = new DataSeries(maxEntries);
             DoubleAxis.BoundsChanged += (s, e) => Changed?.Invoke(this, EventArgs.Empty);
             DataSeries.Appended += (s, e) => Changed?.Invoke(this, EventArgs.Empty);
         }
-
-        public string Uom { get; private set; }
 
         public Color Color { get; private set; }
 
@@ -149,9 +143,7 @@ namespace TechNewLogic.GraphIT.Hv
     /// </summary>
     public enum RedrawTime
     {
-        Ms100,
-        Ms500,
-        Ms1000
+        Ms500
     }
 
     /// <summary>
@@ -166,22 +158,18 @@ namespace TechNewLogic.GraphIT.Hv
     }
 
     /// <summary>
-    /// Formats the values of a curve as decimal numbers.
+    /// The decimal number format a curve is added with.
     /// </summary>
     public class FloatingCommaValueFormater
     {
-        public string Format(double value)
-        {
-            return value.ToString("0.###");
-        }
     }
 
     /// <summary>
-    /// How the value at a time between two entries is found.
+    /// How the value at a time between two entries is found; the stand-in draws straight lines
+    /// between entries whichever is chosen.
     /// </summary>
     public abstract class ValueFetchStrategy
     {
-        public abstract double Fetch(TimeDoubleDataEntry before, TimeDoubleDataEntry after, DateTime time);
     }
 
     /// <summary>
@@ -189,11 +177,6 @@ namespace TechNewLogic.GraphIT.Hv
     /// </summary>
     public class InterpolationValueFetchStrategy : ValueFetchStrategy
     {
-        public override double Fetch(TimeDoubleDataEntry before, TimeDoubleDataEntry after, DateTime time)
-        {
-            double span = (after.X - before.X).Ticks;
-            return span == 0 ? before.Y : before.Y + (after.Y - before.Y) * (time - before.X).Ticks / span;
-        }
     }
 
     /// <summary>
@@ -201,9 +184,5 @@ namespace TechNewLogic.GraphIT.Hv
     /// </summary>
     public class SimpleValueFetchStrategy : ValueFetchStrategy
     {
-        public override double Fetch(TimeDoubleDataEntry before, TimeDoubleDataEntry after, DateTime time)
-        {
-            return before.Y;
-        }
     }
 }

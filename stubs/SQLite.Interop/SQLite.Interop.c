@@ -9,8 +9,9 @@
  * assembly; the build compiles this file with gcc against libsqlite3 (libsqlite3-dev) and copies
  * it there.
  *
- * Helpers that need the engine's internal structures (collation sequence of a function context,
- * cursor row ids, index column details) report that the information is not available.
+ * The helpers that need the engine's internal structures are left out, as SICom never reaches
+ * them: index column details (GetSchema("IndexColumns")), cursor row ids (readers opened with
+ * CommandBehavior.KeyInfo) and a function context's collation (SQLiteFunctionEx).
  */
 #include <string.h>
 #include <sqlite3.h>
@@ -98,17 +99,6 @@ int sqlite3_table_column_metadata_interop(sqlite3 *db, const char *zDbName, cons
     return ret;
 }
 
-int sqlite3_index_column_info_interop(sqlite3 *db, const char *zDb, const char *zIndexName, const char *zColumnName,
-                                      int *sortOrder, int *onError, const char **pzColl, int *plen)
-{
-    (void)db; (void)zDb; (void)zIndexName; (void)zColumnName;
-    *sortOrder = 0;
-    *onError = 0;
-    *pzColl = 0;
-    *plen = 0;
-    return SQLITE_ERROR;
-}
-
 /* Statements. */
 
 int sqlite3_prepare_interop(sqlite3 *db, const char *sql, int nbytes, sqlite3_stmt **ppstmt, const char **pztail, int *plen)
@@ -151,20 +141,7 @@ const void *sqlite3_column_text16_interop(sqlite3_stmt *stmt, int iCol, int *ple
     return p;
 }
 
-int sqlite3_cursor_rowid_interop(sqlite3_stmt *stmt, int cursor, sqlite3_int64 *prowid)
-{
-    (void)stmt; (void)cursor;
-    *prowid = 0;
-    return SQLITE_ERROR;
-}
-
-int sqlite3_table_cursor_interop(sqlite3_stmt *stmt, int iDb, int tableRootPage)
-{
-    (void)stmt; (void)iDb; (void)tableRootPage;
-    return -1;
-}
-
-/* Values and function contexts. */
+/* Values. */
 
 const unsigned char *sqlite3_value_text_interop(sqlite3_value *val, int *plen)
 {
@@ -178,24 +155,6 @@ const void *sqlite3_value_text16_interop(sqlite3_value *val, int *plen)
     const void *p = sqlite3_value_text16(val);
     *plen = sqlite3_value_bytes16(val);
     return p;
-}
-
-void *sqlite3_context_collseq_interop(sqlite3_context *ctx, int *ptype, int *enc, int *plen)
-{
-    (void)ctx;
-    *ptype = 0;
-    *enc = 0;
-    *plen = 0;
-    return 0;
-}
-
-int sqlite3_context_collcompare_interop(sqlite3_context *ctx, const void *p1, int p1len, const void *p2, int p2len)
-{
-    int n = memcmp(p1, p2, (size_t)(p1len < p2len ? p1len : p2len));
-    (void)ctx;
-    if (n != 0)
-        return n;
-    return p1len - p2len;
 }
 
 /* Memory, backups and blobs. */

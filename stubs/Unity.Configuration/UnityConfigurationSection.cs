@@ -4,7 +4,7 @@
 //   <unity>
 //     <container name="...">
 //       <register type="Interface, Assembly" mapTo="Class, Assembly" name="optional">
-//         <lifetime type="singleton|perresolve|perthread|hierarchical|transient" />   (optional)
+//         <lifetime type="perthread" />   (optional; without it, transient)
 //         <constructor><param name="..." value="..." /></constructor>      (optional)
 //       </register>
 //     </container>
@@ -103,12 +103,6 @@ namespace Microsoft.Practices.Unity.Configuration
         {
             switch (lifetime == null ? "" : ((string)lifetime.Attribute("type") ?? "").ToLowerInvariant())
             {
-                case "singleton":
-                    return new ContainerControlledLifetimeManager();
-                case "perresolve":
-                    return new PerResolveLifetimeManager();
-                case "hierarchical":
-                    return new HierarchicalLifetimeManager();
                 case "perthread":
                     return new PerThreadLifetimeManager();
                 default:

@@ -1,10 +1,13 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Resources;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Serialization;
+using Dalnonia.SICom.Infrastructure;
 using Dalnonia.SICom.Infrastructure.Data.File;
 using Dalnonia.SICom.Presentation.FileModel;
 using Dalnonia.SICom.Presentation.Model;
@@ -19,6 +22,19 @@ namespace Dalnonia.SICom.Presentation.Tests
     public class PresentationTests
     {
         private const int Size = 128;
+
+        [Fact]
+        public void FlavourStylesAndIconThatStartLoadsAreInTheBuiltResources()
+        {
+            // Job 1: App.xaml merges the default flavour's styles, OnStartup those of the configured
+            // flavour and the splash its icon; WPF finds each by its lower-case path in SICom.g.resources.
+            var names = new List<string>();
+            using (var reader = new ResourceReader(typeof(FileSettingsModel).Assembly.GetManifestResourceStream("SICom.g.resources")))
+                foreach (DictionaryEntry entry in reader) names.Add((string)entry.Key);
+            Guid flavour = new AppConfigurationService(typeof(PresentationTests).Assembly.Location, new ConfigurationModel()).ModelConfiguration.Flavour;
+            foreach (string name in new[] { "Styles/Flavour_AEF24998-A975-41DF-B58F-C70004E9CB6B.baml", "Styles/Flavour_" + flavour + ".baml", "Images/SICom_" + flavour + ".ico" })
+                Assert.Contains(name.ToLowerInvariant(), names);
+        }
 
         // An image of two 64-byte blocks with no criteria, so that Parse needs no definitions.
         private static byte[] Image()

@@ -8,7 +8,7 @@ namespace Dalnonia.SICom.Presentation.Model
     /// written straight into the shared array in host byte order, and the position is not
     /// range-checked.
     /// </summary>
-    public partial class ConfigurationFileItemInputBusinessCModel
+    public class ConfigurationFileItemInputBusinessCModel
     {
         private byte[] _DataConfiguration;
         private int _Position;

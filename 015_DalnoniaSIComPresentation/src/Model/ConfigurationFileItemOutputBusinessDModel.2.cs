@@ -8,7 +8,7 @@ namespace Dalnonia.SICom.Presentation.Model
     /// 16-bit fields, 20 bytes from the given position. Writes go straight into the shared array,
     /// so changes show up in the buffer the caller owns.
     /// </summary>
-    public partial class ConfigurationFileItemOutputBusinessDModel
+    public class ConfigurationFileItemOutputBusinessDModel
     {
         #region Private Member
 
