@@ -1,6 +1,6 @@
 // Stand-in for System.Windows.Controls.DataVisualization.Charting.Chart of the WPF Toolkit's
-// DataVisualization assembly (not served here): the chart that HelperSettingsWindow.xaml places.
-// It shows an empty plot area.
+// DataVisualization assembly (not served here): the chart that HelperSettingsWindow.xaml places,
+// and the line series it holds.
 namespace System.Windows.Controls.DataVisualization.Charting
 {
     using System.Collections;

@@ -3,7 +3,7 @@
 // "unity" section that SICom's App.config uses:
 //   <unity>
 //     <container name="...">
-//       <register type="Interface, Assembly" mapTo="Class, Assembly" name="optional">
+//       <register type="Interface, Assembly" mapTo="Class, Assembly">
 //         <lifetime type="perthread" />   (optional; without it, transient)
 //         <constructor><param name="..." value="..." /></constructor>      (optional)
 //       </register>
@@ -51,8 +51,7 @@ namespace Microsoft.Practices.Unity.Configuration
             foreach (XElement register in containerElement.Elements("register"))
             {
                 Type from = GetType(register, "type");
-                Type to = register.Attribute("mapTo") == null ? from : GetType(register, "mapTo");
-                string registrationName = (string)register.Attribute("name");
+                Type to = GetType(register, "mapTo");
 
                 InjectionMember[] members = new InjectionMember[0];
                 XElement constructor = register.Element("constructor");
@@ -61,7 +60,7 @@ namespace Microsoft.Practices.Unity.Configuration
                     members = new InjectionMember[] { new InjectionConstructor(GetConstructorValues(to, constructor.Elements("param").ToList())) };
                 }
 
-                container.RegisterType(from, to, registrationName, GetLifetime(register.Element("lifetime")), members);
+                container.RegisterType(from, to, null, GetLifetime(register.Element("lifetime")), members);
             }
         }
 
