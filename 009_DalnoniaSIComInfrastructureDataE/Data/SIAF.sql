@@ -1547,7 +1547,7 @@ INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "La
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (12, 'DateTime', 0, 9, 12, 16);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (13, 'Value', 0, 3, 14, 2);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (14, 'Value', 0, 1, 15, 10);
-INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (15, 'Value', 0, 3, 16, 2);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (15, 'Value', 0, 3, 16, 9);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (35, 'DateTime', 0, 9, 30, 16);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (36, 'Samples', 10, 11, 30, 10);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (37, 'Cycles', 12, 13, 30, 10);
@@ -2228,8 +2228,8 @@ INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "La
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (11252, 'Value', 4, 7, 3061, 2);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (11253, 'Value', 0, 1, 3062, 10);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (11254, 'Value', 2, 3, 3062, 10);
-INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (11255, 'Value', 0, 3, 3063, 2);
-INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (11256, 'Value', 4, 7, 3063, 2);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (11255, 'Value', 0, 3, 3063, 9);
+INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (11256, 'Value', 4, 7, 3063, 9);
 INSERT INTO "MeasureGroup" ("Id", "Name", "Description", "Position", "CommandName", "ModbusAddres", "ProductionEquipmentVersion_Id") VALUES (71, 'Voltages', 'Phase voltages', 1, 'CommandMeasureGroup', 8960, 71);
 INSERT INTO "MeasureUnit" ("Id", "Unit", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (71, 'V', 'V', 'V', 'V');
 INSERT INTO "MeasureUnit" ("Id", "Unit", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (72, 'V', 'V', 'V', 'V');

@@ -13,7 +13,7 @@ namespace Engine.Tests
 {
     /// <summary>
     /// The engine started as MainWindowViewModel.DogTags() starts it, against the relay stand-in:
-    /// monitor (jobs 2, 3), date and time (12), counter (13), maneuver (14), stop (22).
+    /// monitor (jobs 2, 3), states (4), date and time (12), counter (13), maneuver (14), stop (22).
     /// </summary>
     public class EngineTests
     {
@@ -27,13 +27,13 @@ namespace Engine.Tests
             public List<SIComEngineProgressChangedEventArgs> Reports = new List<SIComEngineProgressChangedEventArgs>();
             public List<SIComEngineErrorEventArgs> Errors = new List<SIComEngineErrorEventArgs>();
 
-            public Session(int? port = null)
+            public Session(int? port = null, int? versionId = null)
             {
                 Relay = DogTagsTests.StartRelay();
                 var identification = DogTagsTests.Identify(Relay.Port);
                 Assert.True(identification.Completed.IsFinishSuccessful, string.Join(" | ", identification.Messages.Select(x => x.Message)));
 
-                Equipment = new EquipmentData(identification.Completed.EquipmentVersionId.Value, identification.Completed.Equipment, identification.Completed.Model, DogTagsTests.Culture);
+                Equipment = new EquipmentData(versionId ?? identification.Completed.EquipmentVersionId.Value, identification.Completed.Equipment, identification.Completed.Model, DogTagsTests.Culture);
                 Requests = new CommandRequests(Equipment);
                 Engine = new SIComEngine("1234", Requests, DogTagsTests.Culture, Equipment.TimeRequest, 0, false, null, Equipment);
                 Engine.EngineError += (s, e) => { lock (Errors) Errors.Add(e); };
@@ -93,6 +93,13 @@ namespace Engine.Tests
                 var time = session.WaitFor(DefinitionGroup.DateTime, x => x.Responses.ResponseDateTime.Any(y => y.DataDateTime != null && y.DataDateTime.EquipmentDateTime != null));
                 Assert.NotNull(time);
 
+                // States (job 4): the engine reports unchanged states again only when the states
+                // view, opening after the first poll, forces it.
+                session.WaitFor(DefinitionGroup.State, x => !x.Error);
+                lock (session.Reports) session.Reports.Clear();
+                session.Engine.ForceRefresh = true;
+                Assert.NotEmpty(session.WaitFor(DefinitionGroup.State, x => !x.Error).Responses.ResponseStates);
+
                 // Disconnect (job 22): after CancelAsync the date and time are no longer polled.
                 session.Engine.CancelAsync(session.TaskId);
                 Thread.Sleep(1000);
@@ -128,31 +135,44 @@ namespace Engine.Tests
             }
         }
 
-        [Fact]
-        public void WritesACounter()
+        /// <summary>
+        /// As CountersWindowViewModel writes one counter in the group SetCounters opens for the
+        /// model's CountersBusiness (1 B, 2 C, 3 and 4 F), read back through the group that
+        /// model's main monitor polls (B, C, D). No SIAF version declares code 2: its group runs
+        /// on version 1.0.0's counters.
+        /// </summary>
+        [Theory]
+        [InlineData(null, DefinitionGroup.CounterB)]
+        [InlineData(null, DefinitionGroup.CounterC)]
+        [InlineData(71, DefinitionGroup.CounterF)]
+        public void WritesACounter(int? versionId, DefinitionGroup group)
         {
-            using (var session = new Session())
+            using (var session = new Session(null, versionId))
             {
-                // As CountersWindowViewModel writes one counter (CountersBusiness 1: group B),
-                // then reads the counters back.
-                var counter = session.Equipment.Counters.First();
+                Func<SIComEngineProgressChangedEventArgs, IEnumerable<CommandResponse>> counters = x =>
+                    (group == DefinitionGroup.CounterB ? x.Responses.ResponseCountersB : group == DefinitionGroup.CounterC ? x.Responses.ResponseCountersC : x.Responses.ResponseCountersF).Where(y => y.DataCounter != null);
+                // The window builds its list from the first report: a counter shows its value, not "-".
+                string first = null;
+                session.Engine.ProgressChanged += e => { var report = (SIComEngineProgressChangedEventArgs)e; if (report.Group == group && first == null) first = counters(report).Select(y => y.DataCounter.CounterText).FirstOrDefault(); };
+                lock (session.Requests)
+                {
+                    session.Requests.IsRead = true;
+                    session.Requests.Add(group);
+                    Assert.True(session.Requests.IsAdded);
+                    session.Requests.IsRead = false;
+                }
+                var shown = counters(session.WaitFor(group, x => counters(x).Any(y => y.DataCounter.Counter != null))).First(y => y.DataCounter.Counter != null);
+                Assert.NotEqual("-", first);
+                var counter = session.Equipment.Counters.First(x => x.Name == shown.Name);
                 lock (session.Requests)
                 {
                     session.Requests.IsRead = false;
                     session.Requests.SelectedCounter = counter;
                     session.Requests.Data = 1234u;
-                    session.Requests.Add(DefinitionGroup.CounterB);
+                    session.Requests.Add(group);
                     Assert.True(session.Requests.IsAdded);
                 }
-                session.WaitFor(DefinitionGroup.CounterB, x => !x.Error && x.ResponsePackageName == counter.Name);
-                lock (session.Requests)
-                {
-                    session.Requests.IsRead = true;
-                    session.Requests.Add(DefinitionGroup.CounterB);
-                    session.Requests.IsRead = false;
-                }
-                session.WaitFor(DefinitionGroup.CounterB, x => x.Responses.ResponseCountersB.Any(y => y.Name == counter.Name && y.DataCounter != null && y.DataCounter.Counter == 1234));
-
+                session.WaitFor(group, x => counters(x).Any(y => y.Name == counter.Name && y.DataCounter.Counter == 1234));
             }
         }
 

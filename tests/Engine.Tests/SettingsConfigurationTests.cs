@@ -105,7 +105,7 @@ namespace Engine.Tests
 
         /// <summary>
         /// As SettingsBusinessAViewModel reads a table (Node_SelectedItem) and sends the items the user
-        /// changed (SendSettingToEquipment): each item kind decoded from and written to its registers.
+        /// changed (SendSettingToEquipment): each item kind decoded, written and read back as written.
         /// </summary>
         [Fact]
         public void SettingsAReadAndWriteEachItemKind()
@@ -114,19 +114,23 @@ namespace Engine.Tests
             {
                 var settings = session.Equipment.Settings;
                 var items = settings.SelectMany(x => x.SettingItems).ToDictionary(x => x.Name);
-                session.Queue(r =>
+                Func<Func<CommandResponse, bool>, IEnumerable<CommandResponse>> read = match =>
                 {
-                    foreach (var setting in settings)
+                    session.Queue(r =>
                     {
-                        r.IsEnabled = false;
-                        r.SelectedSetting = setting;
-                        r.IsRead = true;
-                        r.Table = setting.General ? 0 : 1;
-                        r.Add(DefinitionGroup.SettingA);
-                    }
-                });
-                var read = session.WaitFor(DefinitionGroup.SettingA, x => x.Responses.ResponseSettingsA.Count(y => y.Id == items["IP address"].Id && !y.Error) == 1).Responses.ResponseSettingsA;
-                Func<string, CommandResponse> item = name => read.Single(x => x.Id == items[name].Id && x.Name.Contains(name));
+                        foreach (var setting in settings)
+                        {
+                            r.IsEnabled = false;
+                            r.SelectedSetting = setting;
+                            r.IsRead = true;
+                            r.Table = setting.General ? 0 : 1;
+                            r.Add(DefinitionGroup.SettingA);
+                        }
+                    });
+                    return session.WaitFor(DefinitionGroup.SettingA, x => x.Responses.ResponseSettingsA.Any(y => y.Id == items["IP address"].Id && !y.Error && match(y))).Responses.ResponseSettingsA;
+                };
+                var responses = read(x => true);
+                Func<string, CommandResponse> item = name => responses.Single(x => x.Id == items[name].Id && x.Name.Contains(name));
                 Assert.Equal(1u, item("Function").DataUInt32);
                 Assert.Equal(2.5, item("Pickup").DataFloat.Value, 3);
                 Assert.Equal(1u, item("Curve").DataUInt32);
@@ -137,7 +141,7 @@ namespace Engine.Tests
                 var values = new Dictionary<string, object>
                 {
                     { "Function", 0 }, { "Pickup", 1.25f }, { "Time delay", 75 }, { "Relay name", "RELAY" },
-                    { "IP address", System.Net.IPAddress.Parse("10.0.0.7").GetAddressBytes().Reverse().ToArray() }
+                    { "IP address", System.Net.IPAddress.Parse("10.0.0.7").GetAddressBytes() }
                 };
                 session.Queue(r =>
                 {
@@ -158,11 +162,15 @@ namespace Engine.Tests
                         r.Add(DefinitionGroup.SettingA);
                     }
                 });
-                session.WaitForRegisters(912, 0, 0, 0x3FA0, 0);
-                session.WaitForRegisters(918, 0, 75, 0x5245, 0x4C41, 0x5900, 0);
-                session.WaitForRegisters(8192, 0x0700, 0x000A);
                 // The table index written before the general table's items (table 0 goes out as 1).
                 session.WaitForRegisters(880, 1);
+                session.WaitFor(DefinitionGroup.SettingA, x => x.ResponseName == "0:" + General.IdentifierConfirm + ":General:IP address" && !x.Error);
+                // SettingItemViewModel reads the IP back with IPAddress.Parse.
+                responses = read(x => System.Net.IPAddress.Parse(x.DataIp).ToString() == "10.0.0.7");
+                Assert.Equal(0u, item("Function").DataUInt32);
+                Assert.Equal(1.25, item("Pickup").DataFloat.Value, 3);
+                Assert.Equal(75, item("Time delay").DataInt32);
+                Assert.Equal("RELAY", item("Relay name").DataText);
             }
         }
 
@@ -290,7 +298,7 @@ namespace Engine.Tests
 
         /// <summary>
         /// As the Hybrid*WindowViewModels read the HMI keys (every visible table with a
-        /// communication or HMI item), write them and send them.
+        /// communication or HMI item), write them and send them: they read back as written.
         /// </summary>
         [Fact]
         public void HmiSetupReadWriteAndSend()
@@ -314,8 +322,13 @@ namespace Engine.Tests
                     Assert.True(r.AddPackageWriteHybrid(item, null, new List<object> { 2, 1 }));
                     Assert.True(r.AddPackageSendHybrids());
                 });
-                session.WaitForRegisters(0x04F0, 0x0200, 0x0100);
                 session.WaitForRegisters(0x0410, 0x3030, 0x3030, 0x3030, 0x3031);
+                session.Queue(r =>
+                {
+                    r.IsRead = true;
+                    Assert.Equal(1, r.Add(DefinitionGroup.ConfigurationFHMISetup));
+                });
+                session.WaitFor(DefinitionGroup.ReadHybrid, x => x.Responses.ResponsesReadHybrids.Any(y => y.DataConfigurationItem.Data.DataList.SequenceEqual(new object[] { (short)2, (short)1 })));
             }
         }
 

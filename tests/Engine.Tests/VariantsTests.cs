@@ -11,8 +11,9 @@ using Xunit;
 namespace Engine.Tests
 {
     /// <summary>
-    /// The main monitor C and D variants (the groups MainMonitorBusinessC/DViewModel queue; D on
-    /// version 71 of SIAF.sql, issue 8) and the
+    /// The main monitor C and D variants (the groups MainMonitorBusinessC/DViewModel queue; C on
+    /// version 1.0.0's counters, as no version declares CounterType 2; D on version 71 of SIAF.sql,
+    /// issue 8) and the
     /// settings F write (SettingsBusinessFViewModel, version 61 of SIAF.sql, issue 6) against the
     /// relay stand-in, each asserted against the register image.
     /// </summary>
@@ -118,8 +119,7 @@ namespace Engine.Tests
             {
                 session.QueueMonitor(DefinitionGroup.Measure, DefinitionGroup.State, DefinitionGroup.CounterC);
 
-                // CommandCounterRead at each counter's address (0x0180, 0x0182): 42 trips, 7. The
-                // Int32 read fits no kind at first (shown as "-"); the next poll's update parses it.
+                // CommandCounterRead at each counter's address (0x0180, 0x0182): 42 trips, 7.
                 var counters = session.WaitFor(DefinitionGroup.CounterC, x => x.Responses.ResponseCountersC.Count(y => !y.Error && y.DataCounter != null && y.DataCounter.Counter != null) == 2).Responses.ResponseCountersC;
                 Assert.Equal(42u, counters.Single(x => x.Name == "Trips").DataCounter.Counter);
                 Assert.Equal(7u, counters.Single(x => x.Name == "Accumulated I2").DataCounter.Counter);
@@ -147,7 +147,7 @@ namespace Engine.Tests
                 Assert.Equal(3, states.Single(x => x.Name == "Inputs 1").DataState.State);
                 Assert.Equal(0x10, states.Single(x => x.Name == "Inputs 2").DataState.State);
 
-                // CommandCounterGroup at 0x2320: 12 openings, 11 closings (parsed from the second poll on, as counters C).
+                // CommandCounterGroup at 0x2320: 12 openings, 11 closings.
                 var counters = session.WaitFor(DefinitionGroup.CounterF, x => x.Responses.ResponseCountersF.Count(y => !y.Error && y.DataCounter != null && y.DataCounter.Counter != null) == 2).Responses.ResponseCountersF;
                 Assert.Equal(12u, counters.Single(x => x.Name == "Openings").DataCounter.Counter);
                 Assert.Equal(11u, counters.Single(x => x.Name == "Closings").DataCounter.Counter);

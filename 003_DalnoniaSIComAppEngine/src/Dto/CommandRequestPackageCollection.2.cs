@@ -33,7 +33,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                             , DefinitionGroup.ConfigurationChannelA
                             , "W:Index" + channel.Index
                             , channel.CommandIndexName, equipmentData.MapModbusVersionId
-                            , once, channel.Index, equipmentData);
+                            , once, (object)channel.Index, equipmentData);
                         // Only requests whose command exists in the equipment's map are queued.
                         // The key is taken and incremented only on Add, so keys stay consecutive
                         // with no gaps for skipped requests.
@@ -118,7 +118,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             CommandRequest request = new CommandRequest(equipmentData.EquipmentName,
                 DefinitionGroup.ConfigurationMeasureA, General.IdentifierRead + General.SeparatorResponseName + General.IdentifierIndex
                 , one.CommandIndexName
-                , equipmentData.MapModbusVersionId, once, 1, equipmentData);
+                , equipmentData.MapModbusVersionId, once, (object)1, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -184,7 +184,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                         , General.IdentifierWrite + General.SeparatorResponseName + General.IdentifierIndex + "-" + measure.Id
                         , measure.CommandIndexName
                         , equipmentData.MapModbusVersionId
-                        , once, measure.Index, equipmentData);
+                        , once, (object)measure.Index, equipmentData);
                     if (request.MapCommandFound)
                     {
                         request.Key = _Key;
@@ -238,7 +238,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                             , DefinitionGroup.ConfigurationMeasureA
                             , General.IdentifierWrite + General.SeparatorResponseName + General.IdentifierIndex + "-" + measure.Id
                             , measure.CommandIndexName, equipmentData.MapModbusVersionId
-                            , once, measure.Index, equipmentData);
+                            , once, (object)measure.Index, equipmentData);
                         if (request.MapCommandFound)
                         {
                             request.Key = _Key;
@@ -390,7 +390,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                             , "W$Index" + button.Position
                             , button.CommandIndexName
                             , equipmentData.MapModbusVersionId
-                            , once, button.Position, equipmentData);
+                            , once, (object)button.Position, equipmentData);
                         if (request.MapCommandFound)
                         {
                             request.Key = _Key;
@@ -699,7 +699,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             CommandRequest request = new CommandRequest(equipmentData.EquipmentName, group,
                 "R:Index"
                 , protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId
-                , once, 1, equipmentData);
+                , once, (object)1, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -765,7 +765,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                         , group
                         , "W:Index" + position
                         , protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId
-                        , once, position, equipmentData);
+                        , once, (object)position, equipmentData);
                     if (request.MapCommandFound)
                     {
                         request.Key = _Key;
@@ -814,7 +814,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     , group
                     , "W:Index" + position
                     , protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId
-                    , once, position, equipmentData);
+                    , once, (object)position, equipmentData);
                 if (request.MapCommandFound)
                 {
                     request.Key = _Key;
@@ -889,7 +889,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             CommandRequest request = new CommandRequest(equipmentData.EquipmentName, group,
                 General.IdentifierRead + General.SeparatorResponseName + General.IdentifierIndex
                 , protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId
-                , once, 1, equipmentData);
+                , once, (object)1, equipmentData);
             if (request.MapCommandFound)
             {
                 request.Key = _Key;
@@ -955,7 +955,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                         , group
                         , General.IdentifierWrite + General.SeparatorResponseName + General.IdentifierIndex + "-" + position
                         , protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId
-                        , once, position, equipmentData);
+                        , once, (object)position, equipmentData);
                     if (request.MapCommandFound)
                     {
                         request.Key = _Key;
@@ -1006,7 +1006,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     , group
                     , General.IdentifierWrite + General.SeparatorResponseName + General.IdentifierIndex + "-" + position
                     , protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId
-                    , once, position, equipmentData);
+                    , once, (object)position, equipmentData);
                 if (request.MapCommandFound)
                 {
                     request.Key = _Key;

@@ -35,9 +35,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // Each package starts at the first repeat.
             this.RequestCurrentRepeat = 1;
 
-            // The index request is queued first, at position 1, so the device index is set before
-            // the row reads that follow.
-            CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, @group, General.IdentifierRead + General.SeparatorResponseName + General.IdentifierIndex + General.SeparatorResponseName + protocolSetting.SubType, protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId, once, 1, equipmentData);
+            // The index request is queued first and writes index 1, so the device index is set
+            // before the row reads that follow.
+            CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, @group, General.IdentifierRead + General.SeparatorResponseName + General.IdentifierIndex + General.SeparatorResponseName + protocolSetting.SubType, protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId, once, (object)1, equipmentData);
             if (commandRequest.MapCommandFound)
             {
                 commandRequest.Key = _Key;
@@ -96,9 +96,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
 
             if (protocolSetting.CommandNameWrite != null && protocolSetting.ModbusAdress != null)
             {
-                // The index request is keyed by position so it must go before the write at that
-                // same position.
-                CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, General.IdentifierWrite + General.SeparatorResponseName + General.IdentifierIndex + "-" + position.ToString() + General.SeparatorForName + protocolSetting.SubType, protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId, once, position, equipmentData);
+                // The index request writes the position as the index, so it must go before the
+                // write at that same position.
+                CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, General.IdentifierWrite + General.SeparatorResponseName + General.IdentifierIndex + "-" + position.ToString() + General.SeparatorForName + protocolSetting.SubType, protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId, once, (object)position, equipmentData);
                 if (commandRequest.MapCommandFound)
                 {
                     commandRequest.Key = _Key;
@@ -147,7 +147,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // address are set.
             if (!isConfirm)
             {
-                CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, @group, General.IdentifierWrite + General.SeparatorResponseName + General.IdentifierIndex + "-" + position.ToString() + General.SeparatorForName + protocolSetting.SubType, protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId, once, position, equipmentData);
+                CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, @group, General.IdentifierWrite + General.SeparatorResponseName + General.IdentifierIndex + "-" + position.ToString() + General.SeparatorForName + protocolSetting.SubType, protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId, once, (object)position, equipmentData);
                 if (commandRequest.MapCommandFound)
                 {
                     commandRequest.Key = _Key;
@@ -303,7 +303,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // so it must match the map entry exactly as built here.
             if (!isConfirm)
             {
-                CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, "W:Index:" + position.ToString(), protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId, once, position, equipmentData);
+                CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, "W:Index:" + position.ToString(), protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId, once, (object)position, equipmentData);
                 if (commandRequest.MapCommandFound)
                 {
                     commandRequest.Key = _Key;
@@ -368,9 +368,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
             this._IsOnce = once;
             this.RequestCurrentRepeat = 1;
 
-            // The index request with position 1 is queued ahead of the row reads so they start
+            // The index request writing index 1 is queued ahead of the row reads so they start
             // from the first entry.
-            CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, General.IdentifierRead + General.SeparatorResponseName + General.IdentifierIndex + General.SeparatorResponseName + protocolSetting.SubType, protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId, once, 1, equipmentData);
+            CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, General.IdentifierRead + General.SeparatorResponseName + General.IdentifierIndex + General.SeparatorResponseName + protocolSetting.SubType, protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId, once, (object)1, equipmentData);
             if (commandRequest.MapCommandFound)
             {
                 commandRequest.Key = _Key;
@@ -425,7 +425,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             {
                 // The index request carries the write position, so it must precede the write that
                 // uses it.
-                CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, General.IdentifierWrite + General.SeparatorResponseName + General.IdentifierIndex + "-" + position.ToString() + General.SeparatorResponseName + protocolSetting.SubType, protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId, once, position, equipmentData);
+                CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, General.IdentifierWrite + General.SeparatorResponseName + General.IdentifierIndex + "-" + position.ToString() + General.SeparatorResponseName + protocolSetting.SubType, protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId, once, (object)position, equipmentData);
                 if (commandRequest.MapCommandFound)
                 {
                     commandRequest.Key = _Key;
@@ -469,7 +469,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 // The position is joined straight to the index identifier here with no dash,
                 // unlike the add method. The request name has to match the command map, or
                 // MapCommandFound is false and nothing is added.
-                CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, General.IdentifierWrite + General.SeparatorResponseName + General.IdentifierIndex + position.ToString() + General.SeparatorResponseName + protocolSetting.SubType, protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId, once, position, equipmentData);
+                CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, group, General.IdentifierWrite + General.SeparatorResponseName + General.IdentifierIndex + position.ToString() + General.SeparatorResponseName + protocolSetting.SubType, protocolSetting.CommandIndexName, equipmentData.MapModbusVersionId, once, (object)position, equipmentData);
                 if (commandRequest.MapCommandFound)
                 {
                     commandRequest.Key = _Key;

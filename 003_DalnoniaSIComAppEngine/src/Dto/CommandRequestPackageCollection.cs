@@ -921,7 +921,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
 			var channel = equipmentData.Channels.Where(x => x.Type == "D").FirstOrDefault();
 			//----CHANNEL INDEX
 			CommandRequest idxRequest = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.ConfigurationChannelA,
-  "R:Index", channel.CommandIndexName, equipmentData.MapModbusVersionId, once, 1, equipmentData);
+  "R:Index", channel.CommandIndexName, equipmentData.MapModbusVersionId, once, (object)1, equipmentData);
 			if (idxRequest.MapCommandFound)
 			{
 				idxRequest.Key = this._Key;
@@ -980,7 +980,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
 				{
 					//----CHANNEL INDEX
 					CommandRequest idxRequest = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.ConfigurationChannelA,
-				  "W:Index"+channel.Index.ToString(), channel.CommandIndexName, equipmentData.MapModbusVersionId, once, channel.Index, equipmentData);
+				  "W:Index"+channel.Index.ToString(), channel.CommandIndexName, equipmentData.MapModbusVersionId, once, (object)channel.Index, equipmentData);
 					if (idxRequest.MapCommandFound)
 					{
 						idxRequest.Key = this._Key;

@@ -159,10 +159,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
                                     uint valorU32;
                                     if (uint.TryParse(((List<object>)value)[i].ToString(), out valorU32))
                                     {
-                                        // BitConverter uses the machine's byte order, which is
-                                        // little-endian on the usual .NET Framework platforms, so
-                                        // 0x01020304 becomes the bytes 04 03 02 01.
-                                        BitConverter.GetBytes(valorU32).CopyTo(bff, modbusMapCommandReadStreams[i].FirstBytePosition);
+                                        // High byte first, as Modbus registers hold it and 011
+                                        // reads it: 0x01020304 becomes the bytes 01 02 03 04.
+                                        BitConverter.GetBytes(valorU32).Reverse().ToArray().CopyTo(bff, modbusMapCommandReadStreams[i].FirstBytePosition);
                                     }
                                 }
                                 break;
@@ -173,7 +172,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                                     // the parse and leaves both bytes at 0.
                                     if (ushort.TryParse(((List<object>)value)[i].ToString(), out valorS16))
                                     {
-                                        BitConverter.GetBytes(valorS16).CopyTo(bff, modbusMapCommandReadStreams[i].FirstBytePosition);
+                                        BitConverter.GetBytes(valorS16).Reverse().ToArray().CopyTo(bff, modbusMapCommandReadStreams[i].FirstBytePosition);
                                     }
                                 }
                                 break;
@@ -184,7 +183,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                                     // parse and leaves the four bytes at 0.
                                     if (uint.TryParse(((List<object>)value)[i].ToString(), out valorS32))
                                     {
-                                        BitConverter.GetBytes(valorS32).CopyTo(bff, modbusMapCommandReadStreams[i].FirstBytePosition);
+                                        BitConverter.GetBytes(valorS32).Reverse().ToArray().CopyTo(bff, modbusMapCommandReadStreams[i].FirstBytePosition);
                                     }
                                 }
                                 break;

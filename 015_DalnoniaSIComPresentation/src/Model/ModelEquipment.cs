@@ -7,15 +7,16 @@ namespace Dalnonia.SICom.Presentation.Model
     public static class ModelEquipment
     {
         /// <summary>
-        /// EquipmentData.CountersBusiness: the main monitor of the model.
+        /// EquipmentData.CountersBusiness: the main monitor of the model, with the counter codes
+        /// SetCounters opens (1 B, 2 C, 3 and 4 D and E); A is a model without counters (0).
         /// </summary>
         public static class Business
         {
-            public const int A = 1;
-            public const int B = 2;
-            public const int C = 3;
-            public const int D = 4;
-            public const int E = 5;
+            public const int A = 0;
+            public const int B = 1;
+            public const int C = 2;
+            public const int D = 3;
+            public const int E = 4;
         }
 
         /// <summary>

@@ -363,7 +363,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
         /// <summary>
         /// If more than one kind is defined, the last non-null one in this order wins: enum, int,
-        /// decimal, text, IP. An IP is sent as its address bytes in reverse order.
+        /// decimal, text, IP. An IP is sent as its address bytes, high byte first.
         /// </summary>
         public object Data
         {
@@ -389,7 +389,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
                 if (_SettingItem.SettingItemRangeIp != null)
                 {
-                    dataFile = IPAddress.Parse(_DataIp).GetAddressBytes().Reverse().ToArray();
+                    dataFile = IPAddress.Parse(_DataIp).GetAddressBytes();
                 }
 
                 return dataFile;

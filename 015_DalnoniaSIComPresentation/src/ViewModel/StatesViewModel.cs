@@ -13,7 +13,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
     /// <summary>
     /// States workspace (states types A to D). The states are already polled by the main monitor,
     /// so this workspace queues no requests of its own: it shows in a tree each state reply the
-    /// engine reports, single (State) or grouped (StateB).
+    /// engine reports, single (State) or grouped (StateB). The engine reports only changes, so on
+    /// opening it asks for the current states once (ForceRefresh), as the counters window does.
     /// </summary>
     public class StatesViewModel : WorkspaceViewModel
     {
@@ -72,6 +73,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             this._SiComEngine = engine;
             this._SiComEngine.ProgressChanged += this.SiComEngine_ProgressChanged;
             this._SiComEngine.EngineError += this.SiComEngine_EngineError;
+            // Set after subscribing, so the forced report of the current states reaches this view.
+            this._SiComEngine.ForceRefresh = true;
         }
 
         #endregion
