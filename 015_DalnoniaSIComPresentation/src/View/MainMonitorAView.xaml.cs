@@ -11,7 +11,7 @@ namespace Dalnonia.SICom.Presentation.View
     {
         #region Constructor
         /// <summary>
-        /// No code-behind logic is needed here. The XAML holds only an empty grid.
+        /// No code-behind logic is needed here. The XAML only binds the monitor's values.
         /// </summary>
         public MainMonitorAView()
         {
