@@ -318,16 +318,15 @@ namespace Dalnonia.SICom.Domain.Equipment.Entities
 
         #region Association Fixup
 
+        /// <summary>
+        /// A unit row may serve several counters: the unit keeps the last one here, and the counter
+        /// that held it before keeps its unit.
+        /// </summary>
         private void FixupCounter(Counter previousValue)
         {
             if (IsDeserializing)
             {
                 return;
-            }
-
-            if (previousValue != null && ReferenceEquals(previousValue.CounterUnit, this))
-            {
-                previousValue.CounterUnit = null;
             }
 
             if (Counter != null)

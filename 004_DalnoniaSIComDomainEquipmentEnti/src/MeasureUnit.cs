@@ -318,16 +318,15 @@ namespace Dalnonia.SICom.Domain.Equipment.Entities
 
         #region Association Fixup
 
+        /// <summary>
+        /// A unit row may serve several measures: the unit keeps the last one here, and the measure
+        /// that held it before keeps its unit.
+        /// </summary>
         private void FixupMeasure(Measure previousValue)
         {
             if (IsDeserializing)
             {
                 return;
-            }
-
-            if (previousValue != null && ReferenceEquals(previousValue.MeasureUnit, this))
-            {
-                previousValue.MeasureUnit = null;
             }
 
             if (Measure != null)

@@ -1,9 +1,10 @@
 // Stand-in for the protection relay on its Modbus TCP port: a Modbus TCP slave on 127.0.0.1 that
 // answers function 03 (read holding registers) and 16 (write multiple registers) from a
-// RegisterImage. Writes persist in memory for the run. Addresses outside the image get exception
-// replies (0x83 / 0x90, code 02); other functions get code 01. While the image's WiFi protocol
-// flag holds 1, every reply is escaped as the relay's WiFi link does it (0x30 -> 0x30 0x29,
-// 0x7F -> 0x30 0x1E), the form that the TCP agent un-escapes in its "WiFi" mode.
+// RegisterImage, as the image serves reads (records by index) and takes writes (password, stored
+// blocks). Writes persist in memory for the run. Addresses outside the image, and writes that it
+// refuses, get exception replies (0x83 / 0x90, code 02); other functions get code 01. While the
+// image's WiFi protocol flag holds 1, every reply is escaped as the relay's WiFi link does it
+// (0x30 -> 0x30 0x29, 0x7F -> 0x30 0x1E), the form that the TCP agent un-escapes in its "WiFi" mode.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -174,7 +175,7 @@ namespace RelaySlave
                         break;
                     }
                     ushort[] values;
-                    if (!_Image.TryRead(address, quantity, out values))
+                    if (!_Image.TryServe(address, quantity, out values))
                     {
                         reply = Exception(function, 0x02);
                         break;

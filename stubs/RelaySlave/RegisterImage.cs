@@ -6,6 +6,14 @@
 //   # comment                     everything after '#' outside quotes is ignored
 //   <address>: <value> <value> ...  registers from <address> on, one value each
 //   wifi <address>                the register at <address> is the relay's WiFi protocol flag
+//   password <address>            the registers from <address> on hold the relay's password: a write
+//                                 there is refused (and stores nothing) unless it carries them
+//   records <index> <read> <base> <size> <step>
+//                                 a read at <read> is served from <base> + <size> * v, v being the
+//                                 value of the register <index> (the record the index last written
+//                                 selects), which then moves on by <step>
+//   store <address>               a write at <address> is stored at the address that its first two
+//                                 registers carry (high word first), not at <address>
 // Addresses and values are decimal or 0x hex, values 0..65535. A value written v*n stands for n
 // registers holding v. A quoted "text" fills registers with its characters, two per register,
 // first character in the high byte; an odd length leaves the last low byte 0.
@@ -14,6 +22,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace RelaySlave
@@ -23,6 +32,9 @@ namespace RelaySlave
         #region Fields
 
         private readonly Dictionary<int, ushort> _Registers = new Dictionary<int, ushort>();
+        private readonly List<int> _Passwords = new List<int>();
+        private readonly Dictionary<int, int[]> _Records = new Dictionary<int, int[]>();
+        private readonly List<int> _Stores = new List<int>();
         private readonly object _Lock = new object();
 
         #endregion
@@ -71,6 +83,21 @@ namespace RelaySlave
                     if (tokens[0] == "wifi")
                     {
                         image.WifiFlagAddress = ParseNumber(tokens[1]);
+                        continue;
+                    }
+                    if (tokens[0] == "password")
+                    {
+                        image._Passwords.Add(ParseNumber(tokens[1]));
+                        continue;
+                    }
+                    if (tokens[0] == "records")
+                    {
+                        image._Records[ParseNumber(tokens[2])] = new[] { ParseNumber(tokens[1]), ParseNumber(tokens[3]), ParseNumber(tokens[4]), ParseNumber(tokens[5]) };
+                        continue;
+                    }
+                    if (tokens[0] == "store")
+                    {
+                        image._Stores.Add(ParseNumber(tokens[1]));
                         continue;
                     }
 
@@ -181,13 +208,36 @@ namespace RelaySlave
         }
 
         /// <summary>
+        /// Reads as the relay answers a read request: a read at a records address is served from
+        /// the record that its index selects, and the index moves on.
+        /// </summary>
+        public bool TryServe(int address, int count, out ushort[] values)
+        {
+            int[] records;
+            lock (_Lock)
+            {
+                if (_Records.TryGetValue(address, out records) && TryRead(records[0], 1, out values))
+                {
+                    _Registers[records[0]] = (ushort)(values[0] + records[3]);
+                    address = records[1] + records[2] * values[0];
+                }
+                return TryRead(address, count, out values);
+            }
+        }
+
+        /// <summary>
         /// Writes the values from address on. Nothing is written when any register is outside the
-        /// image.
+        /// image, or when a password write does not carry the password.
         /// </summary>
         public bool TryWrite(int address, ushort[] values)
         {
             lock (_Lock)
             {
+                ushort[] held;
+                if (_Passwords.Contains(address))
+                    return TryRead(address, values.Length, out held) && held.SequenceEqual(values);
+                if (_Stores.Contains(address) && values.Length > 1)
+                    address = (values[0] << 16) | values[1];
                 for (var i = 0; i < values.Length; i++)
                 {
                     if (!_Registers.ContainsKey(address + i)) return false;

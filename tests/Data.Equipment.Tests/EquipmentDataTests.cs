@@ -81,8 +81,8 @@ namespace Data.Equipment.Tests
             var subItems = Service<IConfigurationAtomService>().FindConfigurationAtomById(atom.Id).ConfigurationAtomItems.Single().ConfigurationAtomSubItems;
             Assert.Equal(2, subItems.Single(x => x.SettingEnum != null).SettingEnum.SettingEnumItems.Count);
             Assert.All(subItems, x => Assert.NotNull(x.ConfigurationAtomSubItemUnit));
-            Assert.Equal(3, Service<IConfigurationAtomSubItemService>().FindConfigurationAtomSubItemsByDefintionVersionSetId(dsv).Count);
-            Assert.Equal(2, Service<IConfigurationService>().FindConfigurationById(Service<IConfigurationService>().FindConfigurationsByDefintionVersionSetId(dsv).Single().Id).ConfigurationItems.Count);
+            Assert.Equal(6, Service<IConfigurationAtomSubItemService>().FindConfigurationAtomSubItemsByDefintionVersionSetId(dsv).Count);
+            Assert.Equal(2, Service<IConfigurationService>().FindConfigurationById(Service<IConfigurationService>().FindConfigurationsByDefintionVersionSetId(dsv).Single(x => x.Name == "Outputs").Id).ConfigurationItems.Count);
             Assert.NotNull(Service<IConfigurationInformationService>().FindConfigurationInformationsByDefintionVersionSetId(dsv).Single().InitPosition);
 
             // The rest of what EquipmentData loads: one or more rows each.
@@ -95,7 +95,7 @@ namespace Data.Equipment.Tests
             Assert.Equal(3, Service<ILogicGateMistachedService>().FindLogicGateMistachedsByLogicGateId(2).Single().SubOperation.Id);
             Assert.Single(Service<IInputService>().FindInputsByDefintionVersionSetId(dsv));
             Assert.Equal(2, Service<IChannelService>().FindChannelsByDefintionVersionSetId(dsv).Count);
-            Assert.Single(Service<IDemandChannelService>().FindDemandChannelsByDefintionVersionSetId(dsv));
+            Assert.Equal(6, Service<IDemandChannelService>().FindDemandChannelsByDefintionVersionSetId(dsv).Count);
             Assert.Equal(2, Service<ITableInformationService>().FindTableInformationsByDefintionVersionSetId(dsv).Single().Tables);
             Assert.Single(Service<ICurveInformationService>().FindCurveInformationsByDefintionVersionSetId(dsv));
             Assert.Equal(2, Service<IFeatureService>().FindFeaturesByFeatureVersionSetId(version.FeatureSetVersion.Id).Count);
@@ -103,6 +103,15 @@ namespace Data.Equipment.Tests
             // The version's Modbus map: every command with its function, operation and read streams.
             var commands = Service<IMapCommandService>().FindModbusMapCommandByModbusMapVersionId(mapVersionId);
             Assert.Equal(5, commands.Single(x => x.Name == General.CommandIdentify).ModbusMapCommandReadStreams.Count);
+        }
+
+        [Fact]
+        public void MeasuresAndCountersThatShareAUnitEachGetIt()
+        {
+            // Version 71: two grouped measures share one unit row, as do two grouped counters.
+            var equipment = new Dalnonia.SICom.App.Engine.Dto.EquipmentData(71, Model, "A1", "en-US");
+            Assert.Equal(new[] { "V", "V" }, equipment.MeasuresGroup.SelectMany(x => x.Measures).Select(x => x.MeasureUnit.Unit));
+            Assert.Equal(new[] { "-", "-" }, equipment.CountersGroup.SelectMany(x => x.Counters).Select(x => x.CounterUnit.Unit));
         }
 
         [Fact]

@@ -52,11 +52,11 @@ namespace Engine.Tests
             public DogTags DogTags;
         }
 
-        internal static Result Identify(int port)
+        internal static Result Identify(int port, string password = null)
         {
             var result = new Result();
             var done = new ManualResetEventSlim();
-            result.DogTags = new DogTags(Flavour, Password, Culture, false, null, true);
+            result.DogTags = new DogTags(Flavour, password ?? Password, Culture, false, null, true);
             result.DogTags.ProgressChanged += e => { lock (result.Messages) result.Messages.Add((DogTagsProgressChangedEventArgs)e); };
             result.DogTags.IdentifyCompleted += (s, e) => { result.Completed = e; done.Set(); };
             result.DogTags.DogTagsAsync("127.0.0.1", port, "1", 1000, Guid.NewGuid().ToString());
@@ -93,13 +93,12 @@ namespace Engine.Tests
         }
 
         [Fact]
-        public void ARelayThatRejectsTheSessionGivesWrongPassword()
+        public void AWrongPasswordIsRefused()
         {
-            // Without the session registers the relay answers both session writes with an
-            // exception reply, as it does for a password it refuses.
-            using (var relay = StartRelay(Tuple.Create("0x0040: 0*2", ""), Tuple.Create("0x0042: 0*4", "")))
+            // The relay refuses both session writes (plain, then encrypted) with another password.
+            using (var relay = StartRelay())
             {
-                var result = Identify(relay.Port);
+                var result = Identify(relay.Port, "9999".PadRight(8, (char)0));
 
                 Assert.False(result.Completed.IsFinishSuccessful);
                 Assert.Contains(result.Messages, x => x.Error && x.Message == "Wrong password.");

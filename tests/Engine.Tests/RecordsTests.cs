@@ -15,13 +15,15 @@ namespace Engine.Tests
     /// Events (job 8), fault reports (9), oscillography (10) and demands (11) read and deleted
     /// through the engine as the Events/Faults/Oscillos/DemandsBusiness view models drive it,
     /// against the relay stand-in. Each variant's version (SIAF.sql, issue 5) is loaded by its Id.
+    /// The stand-in serves the record that the index last written selects, so records read in turn
+    /// come back distinct, as the image holds them.
     /// </summary>
     public class RecordsTests
     {
         // 2024-06-15 12:30:45 in the register image, with the milliseconds of each record.
         private static readonly DateTime When = new DateTime(2024, 6, 15, 12, 30, 45);
 
-        private class Session : IDisposable
+        internal class Session : IDisposable
         {
             public RegisterImage Image;
             public ModbusSlave Relay;
@@ -65,20 +67,32 @@ namespace Engine.Tests
             /// </summary>
             public CommandResponses Send(DefinitionGroup group, Action<CommandRequests> set, string last, int count = 1)
             {
+                return Send(r =>
+                {
+                    set(r);
+                    r.Add(group);
+                    Assert.True(r.IsAdded);
+                }, x => x.ResponseName == last, count);
+            }
+
+            /// <summary>
+            /// Queues under the lock with IsDelete cleared, as the view models do, and waits for count
+            /// reports that match; returns the responses of the last one.
+            /// </summary>
+            public CommandResponses Send(Action<CommandRequests> queue, Func<SIComEngineProgressChangedEventArgs, bool> match, int count = 1)
+            {
                 lock (Reports) Reports.Clear();
                 lock (Requests)
                 {
                     Requests.IsDelete = false;
-                    set(Requests);
-                    Requests.Add(group);
-                    Assert.True(Requests.IsAdded);
+                    queue(Requests);
                     Requests.IsDelete = false;
                 }
                 for (int i = 0; i < 300; i++)
                 {
                     lock (Reports)
                     {
-                        var reports = Reports.Where(x => x.ResponseName == last).ToList();
+                        var reports = Reports.Where(match).ToList();
                         Assert.DoesNotContain(reports, x => x.Error);
                         if (reports.Count >= count)
                             return reports.Last().Responses;
@@ -86,7 +100,7 @@ namespace Engine.Tests
                     Assert.Empty(Errors);
                     Thread.Sleep(100);
                 }
-                throw new TimeoutException("no report for " + group + " " + last);
+                throw new TimeoutException("no report: " + string.Join(" | ", Reports.Select(x => x.Group + "/" + x.ResponseName)));
             }
 
             /// <summary>
@@ -129,6 +143,7 @@ namespace Engine.Tests
                 Assert.Equal(new int?[] { 0, 1 }, events.Select(x => x.Position));
                 AssertEvent(events[0].DataEvent, 1, 123);
                 Assert.Equal((short)250, events[0].DataEvent.DataShort);
+                AssertEvent(events[1].DataEvent, 2, 15000);
 
                 session.Delete(DefinitionGroup.EventA, General.RequestDeleteEvents, 0x01F0);
             }
@@ -144,7 +159,8 @@ namespace Engine.Tests
                 var events = session.Send(DefinitionGroup.EventB, x => x.EventsToRequest = capacity, General.RequestEvent, capacity)
                     .ResponseEventsB.Where(x => x.Name == General.RequestEvent).ToList();
                 Assert.Equal(capacity, events.Count);
-                AssertEvent(events.Last().DataEvent, 1, 123);
+                Assert.Equal(new ushort[] { 1, 2, 1, 2 }, events.Select(x => x.DataEvent.EventId));
+                AssertEvent(events.Last().DataEvent, 2, 135000);
             }
             using (var session = new Session(52))
             {
@@ -158,6 +174,7 @@ namespace Engine.Tests
                 AssertEvent(events[0].DataEvent, 1, 123);
                 AssertEvent(events[1].DataEvent, 2, 15000);
                 Assert.Equal((short)100, events[1].DataEvent.DataShort);
+                Assert.Equal((short)400, events[3].DataEvent.DataShort);
             }
         }
 
@@ -175,6 +192,7 @@ namespace Engine.Tests
                 Assert.Equal(4, fault.SamplesCycles);
                 Assert.Equal(When.AddMilliseconds(500), fault.OscilloDateTime);
                 Assert.Equal("SIAF", fault.EquipmentIdentifier);
+                Assert.Equal(new DateTime(2024, 6, 15, 12, 35, 10, 250), reports[1].DataFault.OscilloDateTime);
 
                 // FaultsBusinessA on selecting a report: its events.
                 var events = session.Send(DefinitionGroup.FaultReportA, x => { x.FaultReport = reports[0].Position; x.FaultTotalEvents = version.FaultEvents; },
@@ -221,12 +239,15 @@ namespace Engine.Tests
             using (var session = new Session())
             {
                 int oscillos = session.Equipment.ProductionEquipmentVersion.Oscillos;
-                var report = session.Send(DefinitionGroup.OscilloA, x => x.Oscillos = oscillos, General.RequestOscilloReport, oscillos)
-                    .ResponseOscilloA.Where(x => x.Name == General.RequestOscilloReport).OrderBy(x => x.Position).First();
+                var reports = session.Send(DefinitionGroup.OscilloA, x => x.Oscillos = oscillos, General.RequestOscilloReport, oscillos)
+                    .ResponseOscilloA.Where(x => x.Name == General.RequestOscilloReport).OrderBy(x => x.Position).ToList();
+                var report = reports[0];
                 var data = report.DataOscilloReport;
                 Assert.True(data.IsCorrect, data.ErrorDescription);
                 Assert.Equal("20240615123045500", data.FileNameDateTime);
                 Assert.Equal(50, data.FrecuencyBis);
+                Assert.Equal("20240615123510250", reports[1].DataOscilloReport.FileNameDateTime);
+                Assert.Equal(60, reports[1].DataOscilloReport.FrecuencyBis);
 
                 // OscilloBusinessAViewModel.TotalChannels and TotalDataRows.
                 var features = session.Send(DefinitionGroup.OscilloA, x => { x.Oscillo = report.Position; x.OscilloTotalFeatures = data.AnalogChannels + data.DigialChannels; },
@@ -315,6 +336,8 @@ namespace Engine.Tests
                 Assert.True(list[0].DataDemand.IsCorrect, list[0].DataDemand.ErrorDescription);
                 Assert.Equal(new DateTime(2024, 6, 15, 12, 30, 0), list[0].DataDemand.DemandDateTime);
                 Assert.Equal(230f, list[0].DataDemand.MeasureAsociated1);
+                Assert.Equal(new DateTime(2024, 6, 15, 12, 45, 0), list[1].DataDemand.DemandDateTime);
+                Assert.Equal(50f, list[1].DataDemand.MeasureAsociated1);
                 lock (session.Requests) session.Requests.DemandsToRequest = null;
 
                 session.Delete(DefinitionGroup.DemandA, General.RequestDeleteDemands, 0x0360);

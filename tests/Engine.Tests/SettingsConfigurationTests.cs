@@ -197,9 +197,10 @@ namespace Engine.Tests
 
         /// <summary>
         /// As ConfigurationsBusinessBaseViewModel reads the configuration image (description, then
-        /// its blocks) and sends it back with a fresh checksum (SendConfigurationToEquipment);
-        /// ChangePasswordsWindowViewModel and ChangeModelWindowViewModel (A-E) take the same path
-        /// for the passwords, levels and model the image holds.
+        /// its blocks) and sends it back with a fresh checksum (SendConfigurationToEquipment): a
+        /// refresh then reads what was sent. ChangePasswordsWindowViewModel and
+        /// ChangeModelWindowViewModel (A-E) take the same path for the passwords, levels and model
+        /// the image holds.
         /// </summary>
         [Fact]
         public void ConfigurationImageReadAndSend()
@@ -215,35 +216,37 @@ namespace Engine.Tests
                 });
                 var description = session.WaitFor(DefinitionGroup.ConfigurationA, x => x.ResponseName == General.RequestConfigurationDescription && !x.Error)
                     .Responses.ResponseConfigurationA.Single(x => x.Name == General.RequestConfigurationDescription).DataListUint32;
-                Assert.Equal(new uint[] { 0x2100, 64 }, description);
+                Assert.Equal(new uint[] { 0x2400, 128 }, description);
 
-                session.Queue(r =>
+                Func<byte[]> read = () =>
                 {
-                    r.IsRead = true;
-                    r.ConfigurationInit = description[0];
-                    r.ConfigurationSize = description[1];
-                    r.Add(DefinitionGroup.ConfigurationA);
-                });
-                var block = session.WaitFor(DefinitionGroup.ConfigurationA, x => x.Position == 0 && !x.Error)
-                    .Responses.ResponseConfigurationA.Single(x => x.Position == 0).DataConfiguration;
-                Assert.Equal(0x2100u, block.Address);
-                byte[] image = block.Data;
+                    lock (session.Reports) session.Reports.Clear();
+                    session.Queue(r =>
+                    {
+                        r.IsRead = true;
+                        r.ConfigurationInit = description[0];
+                        r.ConfigurationSize = description[1];
+                        r.Add(DefinitionGroup.ConfigurationA);
+                    });
+                    var blocks = session.WaitFor(DefinitionGroup.ConfigurationA, x => x.Position == 1 && !x.Error).Responses.ResponseConfigurationA;
+                    Assert.Equal(0x2440u, blocks.Last(x => x.Position == 1).DataConfiguration.Address);
+                    return blocks.Last(x => x.Position == 0).DataConfiguration.Data.Concat(blocks.Last(x => x.Position == 1).DataConfiguration.Data).ToArray();
+                };
+                byte[] image = read();
                 Assert.Equal("SIAFCONFIG", System.Text.Encoding.ASCII.GetString(image, 0, 10));
-                Assert.Equal(CheckSum(image), BitConverter.ToUInt32(image, 60));
+                Assert.Equal(CheckSum(image), BitConverter.ToUInt32(image, 124));
 
-                image[10] = 1;
-                BitConverter.GetBytes(CheckSum(image)).CopyTo(image, 60);
+                image[67] = 3;
+                BitConverter.GetBytes(CheckSum(image)).CopyTo(image, 124);
                 session.Queue(r =>
                 {
                     r.StreamConfiguration = image;
                     r.IsRead = false;
-                    Assert.Equal(2, r.Add(DefinitionGroup.ConfigurationA));
+                    Assert.Equal(3, r.Add(DefinitionGroup.ConfigurationA));
                 });
                 session.WaitFor(DefinitionGroup.ConfigurationA, x => x.ResponseName == General.IdentifierWrite + General.SeparatorForName + General.RequestConfigurationWriteConfirm && !x.Error);
-                ushort[] written;
-                Assert.True(session.Image.TryRead(0x2140, 34, out written));
-                Assert.Equal(new ushort[] { 0, 0x2100, 0x5349, 0x4146, 0x434F, 0x4E46, 0x4947, 0x0100 }, written.Take(8));
-                session.WaitForRegisters(0x2180, 0, 0x2100, 0, 64, (ushort)(image[60] << 8 | image[61]), (ushort)(image[62] << 8));
+                session.WaitForRegisters(0x2180, 0, 0x2400, 0, 128, (ushort)(image[124] << 8 | image[125]), (ushort)(image[126] << 8));
+                Assert.Equal(image, read());
             }
         }
 
@@ -445,7 +448,7 @@ namespace Engine.Tests
                 });
                 var responses = session.WaitFor(DefinitionGroup.ConfigurationB, x => x.ResponseName == General.RequestConfigurationDescription && !x.Error).Responses;
                 Assert.Equal(0x1234, responses.ResponseConfigurationMemoryB.Single().DataInt32);
-                Assert.Equal(new uint[] { 0x2100, 64 }, responses.ResponseConfigurationB.Single(x => x.Name == General.RequestConfigurationDescription).DataListUint32);
+                Assert.Equal(new uint[] { 0x2400, 128 }, responses.ResponseConfigurationB.Single(x => x.Name == General.RequestConfigurationDescription).DataListUint32);
             }
         }
     }

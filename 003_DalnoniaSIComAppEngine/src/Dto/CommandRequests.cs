@@ -391,6 +391,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     requests = AddConfigurationE();
                     break;
                 case DefinitionGroup.ConfigurationF:
+                case DefinitionGroup.ReadConfigurationGeneralF:
                     requests = AddConfigurationF();
                     break;
 

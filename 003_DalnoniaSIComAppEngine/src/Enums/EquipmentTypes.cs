@@ -39,12 +39,13 @@ namespace Dalnonia.SICom.App.Engine
 
     /// <summary>
     /// Valores de ProductionEquipmentVersion.ConfigurationType, en orden: se comparan con
-    /// mayor y menor que.
+    /// mayor y menor que. 1 a 5 son las configuraciones de imagen (A, D, B, C, E); las de tablas
+    /// empiezan en 6 (F, G, H).
     /// </summary>
     public enum ConfigurationType
     {
         None = 0,
-        ConfigTable,
+        ConfigTable = 6,
         ConfigTable_NoHelp,
         ConfigTable_MoreItems,
         ConfigTable_NewHMI,

@@ -670,17 +670,17 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                                FirstOrDefault();
               break;
             case DefinitionGroup.ConfigurationD:
-              resp = responses.ResponseConfigurationB.
+              resp = responses.ResponseConfigurationD.
                                Where(x => x.Position == position).
                                FirstOrDefault();
               break;
             case DefinitionGroup.ConfigurationB:
-              resp = responses.ResponseConfigurationC.
+              resp = responses.ResponseConfigurationB.
                                Where(x => x.Position == position).
                                FirstOrDefault();
               break;
             case DefinitionGroup.ConfigurationC:
-              resp = responses.ResponseConfigurationD.
+              resp = responses.ResponseConfigurationC.
                                Where(x => x.Position == position).
                                FirstOrDefault();
               break;
