@@ -2247,6 +2247,9 @@ INSERT INTO "CounterGroup" ("Id", "Name", "Description", "Position", "CommandNam
 INSERT INTO "CounterUnit" ("Id", "Unit", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (71, '-', '-', '-', '-');
 INSERT INTO "Counter" ("Id", "Name", "Description", "Position", "Key", "ModbusAdress", "SizeType", "CommandReadName", "CommandWriteName", "Decimal", "GuidMaster", "ProfileId", "Guid", "DefinitionSetVersion_Id", "CounterUnit_Id", "CounterGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (71, 'Openings', 'Number of openings', 3, '3', 8992, 0, 'CommandCounterGroup', 'CommandCounterWrite', 0, '5f1a0000-0000-4000-8000-000000000821', '1', '5f1a0000-0000-4000-8000-000000000821', 2, 71, 71, 'Aperturas', 'Openings', 'Açılışlar');
 INSERT INTO "Counter" ("Id", "Name", "Description", "Position", "Key", "ModbusAdress", "SizeType", "CommandReadName", "CommandWriteName", "Decimal", "GuidMaster", "ProfileId", "Guid", "DefinitionSetVersion_Id", "CounterUnit_Id", "CounterGroup_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (72, 'Closings', 'Number of closings', 4, '4', 8994, 0, 'CommandCounterGroup', 'CommandCounterWrite', 0, '5f1a0000-0000-4000-8000-000000000822', '1', '5f1a0000-0000-4000-8000-000000000822', 2, 71, 71, 'Cierres', 'Closings', 'Kapanışlar');
+-- Version 71 also lists the counters of definition set 1 (its base structure): they are read as a group
+-- too, at their own address, so that the counters it polls are the counters it lists.
+UPDATE "CounterGroup" SET "Position" = 2, "CommandName" = 'CommandCounterGroup', "ProductionEquipmentVersion_Id" = 71 WHERE "Id" = 1;
 
 -- issue 20: change access and change model of the configuration image (business A-E; the relay image's
 -- issue-6 block, 128 bytes from 0x2400): configuration "General" (criterion 2) with the general item

@@ -161,7 +161,8 @@ namespace Engine.Tests
                     Assert.True(session.Requests.IsAdded);
                     session.Requests.IsRead = false;
                 }
-                var shown = counters(session.WaitFor(group, x => counters(x).Any(y => y.DataCounter.Counter != null))).First(y => y.DataCounter.Counter != null);
+                // The window leaves its progress state once it holds as many counters as the model lists.
+                var shown = counters(session.WaitFor(group, x => counters(x).Count(y => y.Name != Dalnonia.SICom.Infrastructure.Resources.General.RequestCounterIndex) == session.Equipment.Counters.Count)).First(y => y.DataCounter.Counter != null);
                 Assert.NotEqual("-", first);
                 var counter = session.Equipment.Counters.First(x => x.Name == shown.Name);
                 lock (session.Requests)
