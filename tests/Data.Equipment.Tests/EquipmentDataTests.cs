@@ -111,7 +111,7 @@ namespace Data.Equipment.Tests
             // Version 71: two grouped measures share one unit row, as do two grouped counters.
             var equipment = new Dalnonia.SICom.App.Engine.Dto.EquipmentData(71, Model, "A1", "en-US");
             Assert.Equal(new[] { "V", "V" }, equipment.MeasuresGroup.SelectMany(x => x.Measures).Select(x => x.MeasureUnit.Unit));
-            Assert.Equal(new[] { "-", "-" }, equipment.CountersGroup.SelectMany(x => x.Counters).Select(x => x.CounterUnit.Unit));
+            Assert.Equal(new[] { "-", "-" }, equipment.CountersGroup.Single(x => x.Name == "Maneuvers").Counters.Select(x => x.CounterUnit.Unit));
         }
 
         [Fact]
