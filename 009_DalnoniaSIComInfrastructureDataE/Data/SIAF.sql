@@ -2194,7 +2194,7 @@ INSERT INTO "StructureModbusMapVersions" ("Structure_Id", "ModbusMapVersion_Id")
 
 -- issue 6: settings G (one read of the whole setting at its address, one stream per item in address order):
 -- "Overcurrent" at 912, its items' registers (function, pickup, curve, time delay), "General" moved to 0x2010
--- (name, IP).
+-- with its items (name, IP).
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3051, 'CommandSettingReadOvercurrent', 'SettingReadOvercurrent', 3, 144, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3051, 'Function', 0, 3, 3051, 9);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3052, 'Pickup', 4, 7, 3051, 3);
@@ -2205,6 +2205,8 @@ INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "La
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3056, 'IP', 16, 19, 3052, 3001);
 UPDATE "Setting" SET "ModbusMapCommandNameRead" = 'CommandSettingReadOvercurrent', "ModbusAdress" = 912 WHERE "Id" = 1;
 UPDATE "Setting" SET "ModbusMapCommandNameRead" = 'CommandSettingReadGeneral', "ModbusAdress" = 8208 WHERE "Id" = 2;
+UPDATE "SettingItem" SET "ModbusAdress" = 8208 WHERE "Id" = 5;
+UPDATE "SettingItem" SET "ModbusAdress" = 8216 WHERE "Id" = 6;
 
 -- issue 6: configuration B and D read the states' memory addresses first (CommandConfigurationMemory at the
 -- state's RAM address, Int32).

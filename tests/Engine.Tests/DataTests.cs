@@ -77,39 +77,45 @@ namespace Engine.Tests
         {
             using (var session = new Session(62))
             {
-                var setting = session.Equipment.Settings.Single(x => x.Name == "Overcurrent");
-                var values = new Dictionary<string, object> { { "Function", 0 }, { "Pickup", 1.25f }, { "Time delay", 75 } };
-                // SettingsBusinessGViewModel.SendSettingToEquipment, then RefreshSettings.
+                var values = new Dictionary<string, object> { { "Function", 0 }, { "Pickup", 1.25f }, { "Time delay", 75 }, { "Relay name", "RELAY" } };
+                // SettingsBusinessGViewModel.SendSettingToEquipment over both tables, then RefreshSettings.
                 session.Send(r =>
                 {
                     r.Clean(DefinitionGroup.SettingG);
-                    r.IsEnabled = false;
-                    foreach (var changed in setting.SettingItems.Where(x => values.ContainsKey(x.Name)))
+                    foreach (var setting in session.Equipment.Settings)
                     {
-                        r.IsRead = false;
-                        r.Table = 1;
-                        r.SelectedSetting = setting;
-                        r.SelectedSettingItem = changed;
-                        r.Data = values[changed.Name];
+                        r.IsEnabled = false;
+                        foreach (var changed in setting.SettingItems.Where(x => values.ContainsKey(x.Name)))
+                        {
+                            r.IsRead = false;
+                            r.Table = setting.General ? 0 : 1;
+                            r.SelectedSetting = setting;
+                            r.SelectedSettingItem = changed;
+                            r.Data = values[changed.Name];
+                            r.Add(DefinitionGroup.SettingG);
+                        }
+                        r.IsEnabled = true;
                         r.Add(DefinitionGroup.SettingG);
                     }
-                    r.IsEnabled = true;
-                    r.Add(DefinitionGroup.SettingG);
-                }, x => x.ResponseName == "1" + General.SeparatorForName + General.IdentifierWrite + ":Overcurrent:Time delay");
+                }, x => x.ResponseName == "0" + General.SeparatorForName + General.IdentifierWrite + ":General:Relay name");
                 var read = session.Send(r =>
                 {
                     r.Clean(DefinitionGroup.SettingG);
-                    r.IsEnabled = false;
-                    r.IsRead = true;
-                    r.Table = 1;
-                    r.SelectedSetting = setting;
-                    r.Add(DefinitionGroup.SettingG);
-                }, x => x.Responses.ResponseSettingsG.Any(y => y.Name.EndsWith(":Time delay") && !y.Name.Contains(General.IdentifierWrite))).ResponseSettingsG;
+                    foreach (var setting in session.Equipment.Settings)
+                    {
+                        r.IsEnabled = false;
+                        r.IsRead = true;
+                        r.Table = setting.General ? 0 : 1;
+                        r.SelectedSetting = setting;
+                        r.Add(DefinitionGroup.SettingG);
+                    }
+                }, x => x.Responses.ResponseSettingsG.Count(y => !y.Error && !y.Name.Contains(General.IdentifierWrite) && y.Name != General.RequestSettingTableIndex) == 6).ResponseSettingsG;
                 Func<string, CommandResponse> item = name => read.Last(x => x.Name.EndsWith(":" + name) && !x.Name.Contains(General.IdentifierWrite));
                 Assert.Equal(0u, item("Function").DataUInt32);
                 Assert.Equal(1.25, item("Pickup").DataFloat.Value, 3);
                 Assert.Equal(1u, item("Curve").DataUInt32);
                 Assert.Equal(75, item("Time delay").DataInt32);
+                Assert.Equal("RELAY", item("Relay name").DataText);
             }
         }
 

@@ -181,7 +181,7 @@ namespace Engine.Tests
         [Fact]
         public void SettingsARejectedWriteIsReported()
         {
-            using (var session = new Session(null, Tuple.Create("0x2000: 0xC0A8 0x0164 0*14", "")))
+            using (var session = new Session(null, Tuple.Create("0x2010: \"SIAF-1\" 0*5 0xC0A8 0x0164 0*6", "")))
             {
                 var setting = session.Equipment.Settings.Single(x => x.General);
                 session.Queue(r =>
