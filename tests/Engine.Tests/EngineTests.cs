@@ -79,6 +79,7 @@ namespace Engine.Tests
                     session.Requests.Add(DefinitionGroup.Measure);
                     session.Requests.Add(DefinitionGroup.State);
                     session.Requests.IsRead = true;
+                    session.Requests.Add(DefinitionGroup.CounterB);
                     session.Requests.Add(DefinitionGroup.DateTime);
                     session.Requests.IsRead = false;
                 }
@@ -93,12 +94,12 @@ namespace Engine.Tests
                 var time = session.WaitFor(DefinitionGroup.DateTime, x => x.Responses.ResponseDateTime.Any(y => y.DataDateTime != null && y.DataDateTime.EquipmentDateTime != null));
                 Assert.NotNull(time);
 
-                // States (job 4): the engine reports unchanged states again only when the states
-                // view, opening after the first poll, forces it.
+                // States (job 4): the states view, opened after the monitor's first poll, shows the
+                // current states at once, though the engine reports only changes.
                 session.WaitFor(DefinitionGroup.State, x => !x.Error);
-                lock (session.Reports) session.Reports.Clear();
-                session.Engine.ForceRefresh = true;
-                Assert.NotEmpty(session.WaitFor(DefinitionGroup.State, x => !x.Error).Responses.ResponseStates);
+                var states = new Dalnonia.SICom.Presentation.ViewModel.StatesViewModel(new Dalnonia.SICom.Presentation.Core.RibbonStatus(), session.Equipment, session.Engine);
+                for (int i = 0; i < 50 && states.Nodes[0].Children.Count == 0; i++) Thread.Sleep(100);
+                Assert.NotEmpty(states.Nodes[0].Children);
 
                 // Disconnect (job 22): after CancelAsync the date and time are no longer polled.
                 session.Engine.CancelAsync(session.TaskId);

@@ -203,6 +203,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 case DefinitionGroup.StateB:
                     ((EquipmentNodeViewModel)this._Nodes[0]).UpdateNode(args.Responses.ResponseStatesB);
                     break;
+
+                // A counter reply may take the forced refresh set on opening: its report carries
+                // the current states too.
+                case DefinitionGroup.CounterB:
+                case DefinitionGroup.CounterC:
+                case DefinitionGroup.CounterF:
+                    ((EquipmentNodeViewModel)this._Nodes[0]).UpdateNode(args.Responses.ResponseStates);
+                    ((EquipmentNodeViewModel)this._Nodes[0]).UpdateNode(args.Responses.ResponseStatesB);
+                    break;
             }
         }
 
