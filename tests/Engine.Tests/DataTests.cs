@@ -18,8 +18,8 @@ namespace Engine.Tests
 {
     /// <summary>
     /// The jobs that rest on the sample model's data (SIAF.sql, SIAF.registers) against the relay
-    /// stand-in, driven as their view models drive the engine: settings G (job 5), change access
-    /// (15), change model (16), demands (11). The view models' WPF-free models (015) take the
+    /// stand-in, driven as their view models drive the engine: change access (job 15), change
+    /// model (16), demands (11). The view models' WPF-free models (015) take the
     /// responses as the view models give them.
     /// </summary>
     public class DataTests
@@ -70,53 +70,6 @@ namespace Engine.Tests
                 r.IsRead = false;
                 r.Add(DefinitionGroup.ConfigurationA);
             }, x => x.ResponseName == General.IdentifierWrite + General.SeparatorForName + General.RequestConfigurationWriteConfirm);
-        }
-
-        [Fact]
-        public void SettingsGReadsBackWhatWasSent()
-        {
-            using (var session = new Session(62))
-            {
-                var values = new Dictionary<string, object> { { "Function", 0 }, { "Pickup", 1.25f }, { "Time delay", 75 }, { "Relay name", "RELAY" } };
-                // SettingsBusinessGViewModel.SendSettingToEquipment over both tables, then RefreshSettings.
-                session.Send(r =>
-                {
-                    r.Clean(DefinitionGroup.SettingG);
-                    foreach (var setting in session.Equipment.Settings)
-                    {
-                        r.IsEnabled = false;
-                        foreach (var changed in setting.SettingItems.Where(x => values.ContainsKey(x.Name)))
-                        {
-                            r.IsRead = false;
-                            r.Table = setting.General ? 0 : 1;
-                            r.SelectedSetting = setting;
-                            r.SelectedSettingItem = changed;
-                            r.Data = values[changed.Name];
-                            r.Add(DefinitionGroup.SettingG);
-                        }
-                        r.IsEnabled = true;
-                        r.Add(DefinitionGroup.SettingG);
-                    }
-                }, x => x.ResponseName == "0" + General.SeparatorForName + General.IdentifierWrite + ":General:Relay name");
-                var read = session.Send(r =>
-                {
-                    r.Clean(DefinitionGroup.SettingG);
-                    foreach (var setting in session.Equipment.Settings)
-                    {
-                        r.IsEnabled = false;
-                        r.IsRead = true;
-                        r.Table = setting.General ? 0 : 1;
-                        r.SelectedSetting = setting;
-                        r.Add(DefinitionGroup.SettingG);
-                    }
-                }, x => x.Responses.ResponseSettingsG.Count(y => !y.Error && !y.Name.Contains(General.IdentifierWrite) && y.Name != General.RequestSettingTableIndex) == 6).ResponseSettingsG;
-                Func<string, CommandResponse> item = name => read.Last(x => x.Name.EndsWith(":" + name) && !x.Name.Contains(General.IdentifierWrite));
-                Assert.Equal(0u, item("Function").DataUInt32);
-                Assert.Equal(1.25, item("Pickup").DataFloat.Value, 3);
-                Assert.Equal(1u, item("Curve").DataUInt32);
-                Assert.Equal(75, item("Time delay").DataInt32);
-                Assert.Equal("RELAY", item("Relay name").DataText);
-            }
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using Dalnonia.SICom.App.Engine;
 using Dalnonia.SICom.App.Engine.Dto;
+using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Resources;
 using RelaySlave;
 using Xunit;
@@ -104,6 +105,44 @@ namespace Engine.Tests
         }
 
         /// <summary>
+        /// As the settings view models read each setting of both tables (RefreshSettings).
+        /// </summary>
+        private static void QueueRead(CommandRequests r, IEnumerable<Setting> settings, DefinitionGroup group)
+        {
+            foreach (var setting in settings)
+            {
+                r.IsEnabled = false;
+                r.SelectedSetting = setting;
+                r.IsRead = true;
+                r.Table = setting.General ? 0 : 1;
+                r.Add(group);
+            }
+        }
+
+        /// <summary>
+        /// As SendSettingToEquipment sends the items the user changed, setting by setting.
+        /// </summary>
+        private static void QueueSend(CommandRequests r, IEnumerable<Setting> settings, DefinitionGroup group, IDictionary<string, object> values)
+        {
+            r.Clean(group);
+            foreach (var setting in settings)
+            {
+                r.IsEnabled = false;
+                foreach (var changed in setting.SettingItems.Where(x => values.ContainsKey(x.Name)))
+                {
+                    r.IsRead = false;
+                    r.Table = setting.General ? 0 : 1;
+                    r.SelectedSetting = setting;
+                    r.SelectedSettingItem = changed;
+                    r.Data = values[changed.Name];
+                    r.Add(group);
+                }
+                r.IsEnabled = true;
+                r.Add(group);
+            }
+        }
+
+        /// <summary>
         /// As SettingsBusinessAViewModel reads a table (Node_SelectedItem) and sends the items the user
         /// changed (SendSettingToEquipment): each item kind decoded, written and read back as written.
         /// </summary>
@@ -116,17 +155,7 @@ namespace Engine.Tests
                 var items = settings.SelectMany(x => x.SettingItems).ToDictionary(x => x.Name);
                 Func<Func<CommandResponse, bool>, IEnumerable<CommandResponse>> read = match =>
                 {
-                    session.Queue(r =>
-                    {
-                        foreach (var setting in settings)
-                        {
-                            r.IsEnabled = false;
-                            r.SelectedSetting = setting;
-                            r.IsRead = true;
-                            r.Table = setting.General ? 0 : 1;
-                            r.Add(DefinitionGroup.SettingA);
-                        }
-                    });
+                    session.Queue(r => QueueRead(r, settings, DefinitionGroup.SettingA));
                     return session.WaitFor(DefinitionGroup.SettingA, x => x.Responses.ResponseSettingsA.Any(y => y.Id == items["IP address"].Id && !y.Error && match(y))).Responses.ResponseSettingsA;
                 };
                 var responses = read(x => true);
@@ -143,25 +172,7 @@ namespace Engine.Tests
                     { "Function", 0 }, { "Pickup", 1.25f }, { "Time delay", 75 }, { "Relay name", "RELAY" },
                     { "IP address", System.Net.IPAddress.Parse("10.0.0.7").GetAddressBytes() }
                 };
-                session.Queue(r =>
-                {
-                    r.Clean(DefinitionGroup.SettingA);
-                    foreach (var setting in settings)
-                    {
-                        r.IsEnabled = false;
-                        foreach (var changed in setting.SettingItems.Where(x => values.ContainsKey(x.Name)))
-                        {
-                            r.IsRead = false;
-                            r.Table = setting.General ? 0 : 1;
-                            r.SelectedSetting = setting;
-                            r.SelectedSettingItem = changed;
-                            r.Data = values[changed.Name];
-                            r.Add(DefinitionGroup.SettingA);
-                        }
-                        r.IsEnabled = true;
-                        r.Add(DefinitionGroup.SettingA);
-                    }
-                });
+                session.Queue(r => QueueSend(r, settings, DefinitionGroup.SettingA, values));
                 // The table index written before the general table's items (table 0 goes out as 1).
                 session.WaitForRegisters(880, 1);
                 session.WaitFor(DefinitionGroup.SettingA, x => x.ResponseName == "0:" + General.IdentifierConfirm + ":General:IP address" && !x.Error);
@@ -413,33 +424,37 @@ namespace Engine.Tests
 
         /// <summary>
         /// Settings G (SettingsBusinessGViewModel): each setting is read whole, its items decoded from
-        /// the one reply in address order.
+        /// the one reply in address order; the items sent, in both tables, read back as sent.
         /// </summary>
         [Fact]
-        public void SettingsGReadWholeSettings()
+        public void SettingsGReadWholeSettingsAndReadBackWhatWasSent()
         {
             using (var session = new Session(62))
             {
                 Assert.Equal(3, session.Equipment.SettingsBusiness);
                 var settings = session.Equipment.Settings;
-                session.Queue(r =>
+                IEnumerable<CommandResponse> read = null;
+                // The general setting is read last: its relay name tells that this read is complete.
+                Action<string> refresh = relayName =>
                 {
-                    foreach (var setting in settings)
-                    {
-                        r.IsEnabled = false;
-                        r.SelectedSetting = setting;
-                        r.IsRead = true;
-                        r.Table = setting.General ? 0 : 1;
-                        r.Add(DefinitionGroup.SettingG);
-                    }
-                });
-                var read = session.WaitFor(DefinitionGroup.SettingG, x => x.Responses.ResponseSettingsG.Count(y => !y.Error && y.Name != General.RequestSettingTableIndex) == 6).Responses.ResponseSettingsG;
-                Func<string, CommandResponse> item = name => read.Single(x => x.Name.EndsWith(":" + name));
+                    session.Queue(r => { r.Clean(DefinitionGroup.SettingG); QueueRead(r, settings, DefinitionGroup.SettingG); });
+                    read = session.WaitFor(DefinitionGroup.SettingG, x => x.Responses.ResponseSettingsG.Any(y => y.Name.EndsWith(":Relay name") && !y.Name.Contains(General.IdentifierWrite) && y.DataText == relayName)).Responses.ResponseSettingsG;
+                };
+                Func<string, CommandResponse> item = name => read.Last(x => x.Name.EndsWith(":" + name) && !x.Name.Contains(General.IdentifierWrite));
+                refresh("SIAF-1");
                 Assert.Equal(1u, item("Function").DataUInt32);
                 Assert.Equal(2.5, item("Pickup").DataFloat.Value, 3);
                 Assert.Equal(40, item("Time delay").DataInt32);
-                Assert.Equal("SIAF-1", item("Relay name").DataText);
                 Assert.Equal("3232235876", item("IP address").DataIp);
+
+                var values = new Dictionary<string, object> { { "Function", 0 }, { "Pickup", 1.25f }, { "Time delay", 75 }, { "Relay name", "RELAY" } };
+                session.Queue(r => QueueSend(r, settings, DefinitionGroup.SettingG, values));
+                session.WaitFor(DefinitionGroup.SettingG, x => x.ResponseName == "0" + General.SeparatorForName + General.IdentifierWrite + ":General:Relay name");
+                refresh("RELAY");
+                Assert.Equal(0u, item("Function").DataUInt32);
+                Assert.Equal(1.25, item("Pickup").DataFloat.Value, 3);
+                Assert.Equal(1u, item("Curve").DataUInt32);
+                Assert.Equal(75, item("Time delay").DataInt32);
             }
         }
 
