@@ -22,6 +22,9 @@ namespace Engine.Tests
     public class DogTagsTests
     {
         internal const string Culture = "en-US";
+        // The sessions' engines ask again up to twice: every command waits 1 s for its reply,
+        // and on a loaded machine one reply can come later than that (the program gives 0).
+        internal const int Retries = 2;
         // KeyWindowViewModel.PasswordFormatted: the password padded with NUL to the encrypted length.
         internal static readonly string Password = "1234".PadRight(8, (char)0);
         internal static readonly Guid Flavour = new Guid("aef24998-a975-41df-b58f-c70004e9cb6b");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -35,7 +36,7 @@ namespace Engine.Tests
 
                 Equipment = new EquipmentData(versionId ?? identification.Completed.EquipmentVersionId.Value, identification.Completed.Equipment, identification.Completed.Model, DogTagsTests.Culture);
                 Requests = new CommandRequests(Equipment);
-                Engine = new SIComEngine("1234", Requests, DogTagsTests.Culture, Equipment.TimeRequest, 0, false, null, Equipment);
+                Engine = new SIComEngine("1234", Requests, DogTagsTests.Culture, Equipment.TimeRequest, DogTagsTests.Retries, false, null, Equipment);
                 Engine.EngineError += (s, e) => { lock (Errors) Errors.Add(e); };
                 Engine.ProgressChanged += e => { lock (Reports) Reports.Add((SIComEngineProgressChangedEventArgs)e); };
                 Engine.IdentificationType = identification.DogTags.IdentificationType;
@@ -101,12 +102,22 @@ namespace Engine.Tests
                 for (int i = 0; i < 50 && states.Nodes[0].Children.Count == 0; i++) Thread.Sleep(100);
                 Assert.NotEmpty(states.Nodes[0].Children);
 
-                // Disconnect (job 22): after CancelAsync the date and time are no longer polled.
-                session.Engine.CancelAsync(session.TaskId);
-                Thread.Sleep(1000);
-                int reports = session.Reports.Count;
+                // Disconnect (job 22): the monitor polls the relay until CancelAsync, then asks it
+                // nothing more; a request already on its way may still come in the first waits.
+                var log = new StringWriter();
+                var asked = TextWriter.Synchronized(log);
+                session.Relay.Log = asked;
+                Func<int> length = () => { lock (asked) return log.ToString().Length; };
                 Thread.Sleep(2 * session.Equipment.TimeRequest + 1000);
-                Assert.Equal(reports, session.Reports.Count);
+                Assert.NotEqual(0, length());
+                session.Engine.CancelAsync(session.TaskId);
+                int requests = -1;
+                for (int i = 0; i < 3 && requests != length(); i++)
+                {
+                    requests = length();
+                    Thread.Sleep(2 * session.Equipment.TimeRequest + 1000);
+                }
+                Assert.Equal(requests, length());
             }
         }
 

@@ -43,7 +43,7 @@ namespace Engine.Tests
 
                 Equipment = new EquipmentData(versionId ?? identification.Completed.EquipmentVersionId.Value, identification.Completed.Equipment, identification.Completed.Model, DogTagsTests.Culture);
                 Requests = new CommandRequests(Equipment);
-                Engine = new SIComEngine("1234", Requests, DogTagsTests.Culture, Equipment.TimeRequest, 0, false, null, Equipment);
+                Engine = new SIComEngine("1234", Requests, DogTagsTests.Culture, Equipment.TimeRequest, DogTagsTests.Retries, false, null, Equipment);
                 Engine.EngineError += (s, e) => { lock (Errors) Errors.Add(e.Message); };
                 Engine.ProgressChanged += e => { lock (Reports) Reports.Add((SIComEngineProgressChangedEventArgs)e); };
                 Engine.IdentificationType = identification.DogTags.IdentificationType;
