@@ -22,18 +22,14 @@ namespace Engine.Tests
     public class DogTagsTests
     {
         internal const string Culture = "en-US";
-        // The sessions' engines ask again up to twice: every command waits 1 s for its reply,
-        // and on a loaded machine one reply can come later than that (the program gives 0).
-        internal const int Retries = 2;
         // KeyWindowViewModel.PasswordFormatted: the password padded with NUL to the encrypted length.
         internal static readonly string Password = "1234".PadRight(8, (char)0);
         internal static readonly Guid Flavour = new Guid("aef24998-a975-41df-b58f-c70004e9cb6b");
 
         /// <summary>
-        /// The stand-in on a free loopback port, serving the sample image with each given
-        /// (old, new) text replaced.
+        /// The sample image with each given (old, new) text replaced.
         /// </summary>
-        internal static ModbusSlave StartRelay(params Tuple<string, string>[] changes)
+        internal static RegisterImage LoadImage(params Tuple<string, string>[] changes)
         {
             string image = File.ReadAllText("SIAF.registers");
             foreach (var change in changes)
@@ -43,7 +39,15 @@ namespace Engine.Tests
             }
             string path = Path.GetTempFileName();
             File.WriteAllText(path, image);
-            var slave = new ModbusSlave(RegisterImage.Load(path), 0);
+            return RegisterImage.Load(path);
+        }
+
+        /// <summary>
+        /// The stand-in on a free loopback port, serving the image.
+        /// </summary>
+        internal static ModbusSlave StartRelay(RegisterImage image)
+        {
+            var slave = new ModbusSlave(image, 0);
             slave.Start();
             return slave;
         }
@@ -70,7 +74,7 @@ namespace Engine.Tests
         [Fact]
         public void IdentifiesTheRelay()
         {
-            using (var relay = StartRelay())
+            using (var relay = StartRelay(LoadImage()))
             {
                 var result = Identify(relay.Port);
 
@@ -86,7 +90,7 @@ namespace Engine.Tests
         [Fact]
         public void AnUnknownModelIsNotSupported()
         {
-            using (var relay = StartRelay(Tuple.Create("\"SIAFA1\"", "\"XYZWA1\"")))
+            using (var relay = StartRelay(LoadImage(Tuple.Create("\"SIAFA1\"", "\"XYZWA1\""))))
             {
                 var result = Identify(relay.Port);
 
@@ -99,7 +103,7 @@ namespace Engine.Tests
         public void AWrongPasswordIsRefused()
         {
             // The relay refuses both session writes (plain, then encrypted) with another password.
-            using (var relay = StartRelay())
+            using (var relay = StartRelay(LoadImage()))
             {
                 var result = Identify(relay.Port, "9999".PadRight(8, (char)0));
 

@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using System.Threading;
 using Dalnonia.SICom.App.Engine;
 using Dalnonia.SICom.App.Engine.Dto;
-using RelaySlave;
 using Xunit;
 
 namespace Engine.Tests
@@ -18,60 +17,10 @@ namespace Engine.Tests
     /// </summary>
     public class EngineTests
     {
-        private class Session : IDisposable
-        {
-            public ModbusSlave Relay;
-            public EquipmentData Equipment;
-            public CommandRequests Requests;
-            public SIComEngine Engine;
-            public string TaskId = Guid.NewGuid().ToString();
-            public List<SIComEngineProgressChangedEventArgs> Reports = new List<SIComEngineProgressChangedEventArgs>();
-            public List<SIComEngineErrorEventArgs> Errors = new List<SIComEngineErrorEventArgs>();
-
-            public Session(int? port = null, int? versionId = null)
-            {
-                Relay = DogTagsTests.StartRelay();
-                var identification = DogTagsTests.Identify(Relay.Port);
-                Assert.True(identification.Completed.IsFinishSuccessful, string.Join(" | ", identification.Messages.Select(x => x.Message)));
-
-                Equipment = new EquipmentData(versionId ?? identification.Completed.EquipmentVersionId.Value, identification.Completed.Equipment, identification.Completed.Model, DogTagsTests.Culture);
-                Requests = new CommandRequests(Equipment);
-                Engine = new SIComEngine("1234", Requests, DogTagsTests.Culture, Equipment.TimeRequest, DogTagsTests.Retries, false, null, Equipment);
-                Engine.EngineError += (s, e) => { lock (Errors) Errors.Add(e); };
-                Engine.ProgressChanged += e => { lock (Reports) Reports.Add((SIComEngineProgressChangedEventArgs)e); };
-                Engine.IdentificationType = identification.DogTags.IdentificationType;
-                Engine.StartCommunicationAsync("127.0.0.1", port ?? Relay.Port, "1", 1000, TaskId);
-                Engine.WifiTypeDirty = identification.DogTags.WifiTypeDirty;
-            }
-
-            public SIComEngineProgressChangedEventArgs WaitFor(DefinitionGroup group, Func<SIComEngineProgressChangedEventArgs, bool> match)
-            {
-                for (int i = 0; i < 300; i++)
-                {
-                    lock (Reports)
-                    {
-                        var report = Reports.FirstOrDefault(x => x.Group == group && match(x));
-                        if (report != null)
-                            return report;
-                    }
-                    Assert.Empty(Errors);
-                    Thread.Sleep(100);
-                }
-                throw new TimeoutException("no report for " + group + ": " + string.Join(" | ", Reports.Select(x => x.Group + "/" + x.ResponseName + "/" + x.Error)));
-            }
-
-            public void Dispose()
-            {
-                Engine.CancelAsync(TaskId);
-                Engine.Dispose();
-                Relay.Dispose();
-            }
-        }
-
         [Fact]
         public void MonitorsTheRelay()
         {
-            using (var session = new Session())
+            using (var session = new RelaySession())
             {
                 lock (session.Requests)
                 {
@@ -124,7 +73,7 @@ namespace Engine.Tests
         [Fact]
         public void WritesTheDateTime()
         {
-            using (var session = new Session())
+            using (var session = new RelaySession())
             {
                 var when = new DateTime(2021, 3, 4, 5, 6, 7);
                 lock (session.Requests)
@@ -159,7 +108,7 @@ namespace Engine.Tests
         [InlineData(71, DefinitionGroup.CounterF)]
         public void WritesACounter(int? versionId, DefinitionGroup group)
         {
-            using (var session = new Session(null, versionId))
+            using (var session = new RelaySession(versionId))
             {
                 Func<SIComEngineProgressChangedEventArgs, IEnumerable<CommandResponse>> counters = x =>
                     (group == DefinitionGroup.CounterB ? x.Responses.ResponseCountersB : group == DefinitionGroup.CounterC ? x.Responses.ResponseCountersC : x.Responses.ResponseCountersF).Where(y => y.DataCounter != null);
@@ -192,7 +141,7 @@ namespace Engine.Tests
         [Fact]
         public void SendsAManeuver()
         {
-            using (var session = new Session())
+            using (var session = new RelaySession())
             {
                 // As ManeuverWindowViewModel sends one.
                 lock (session.Requests)
@@ -212,7 +161,7 @@ namespace Engine.Tests
             listener.Start();
             try
             {
-                using (var session = new Session(((IPEndPoint)listener.LocalEndpoint).Port))
+                using (var session = new RelaySession(port: ((IPEndPoint)listener.LocalEndpoint).Port))
                 {
                     for (int i = 0; i < 100 && session.Errors.Count == 0; i++)
                         Thread.Sleep(100);

@@ -1,12 +1,9 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Dalnonia.SICom.App.Engine;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Infrastructure.Resources;
-using RelaySlave;
 using Xunit;
 
 namespace Engine.Tests
@@ -23,42 +20,15 @@ namespace Engine.Tests
         // 2024-06-15 12:30:45 in the register image, with the milliseconds of each record.
         private static readonly DateTime When = new DateTime(2024, 6, 15, 12, 30, 45);
 
-        internal class Session : IDisposable
+        internal class Session : RelaySession
         {
-            public RegisterImage Image;
-            public ModbusSlave Relay;
-            public EquipmentData Equipment;
-            public CommandRequests Requests;
-            public SIComEngine Engine;
-            public string TaskId = Guid.NewGuid().ToString();
-            public List<SIComEngineProgressChangedEventArgs> Reports = new List<SIComEngineProgressChangedEventArgs>();
-            public List<SIComEngineErrorEventArgs> Errors = new List<SIComEngineErrorEventArgs>();
-
             /// <summary>
             /// Identifies the relay, then loads the given production version, as DogTags() does
             /// with the identified one. Each written delete register starts at 0xFFFF.
             /// </summary>
             public Session(int versionId = 1)
+                : base(versionId, null, new[] { "0x01F0", "0x0210", "0x0320", "0x0360" }.Select(x => Tuple.Create(x + ": 0*16", x + ": 0xFFFF 0*15")).ToArray())
             {
-                string image = File.ReadAllText("SIAF.registers");
-                foreach (var address in new[] { "0x01F0", "0x0210", "0x0320", "0x0360" })
-                    image = image.Replace(address + ": 0*16", address + ": 0xFFFF 0*15");
-                string path = Path.GetTempFileName();
-                File.WriteAllText(path, image);
-                Image = RegisterImage.Load(path);
-                Relay = new ModbusSlave(Image, 0);
-                Relay.Start();
-                var identification = DogTagsTests.Identify(Relay.Port);
-                Assert.True(identification.Completed.IsFinishSuccessful);
-
-                Equipment = new EquipmentData(versionId, identification.Completed.Equipment, identification.Completed.Model, DogTagsTests.Culture);
-                Requests = new CommandRequests(Equipment);
-                Engine = new SIComEngine("1234", Requests, DogTagsTests.Culture, Equipment.TimeRequest, DogTagsTests.Retries, false, null, Equipment);
-                Engine.EngineError += (s, e) => { lock (Errors) Errors.Add(e); };
-                Engine.ProgressChanged += e => { lock (Reports) Reports.Add((SIComEngineProgressChangedEventArgs)e); };
-                Engine.IdentificationType = identification.DogTags.IdentificationType;
-                Engine.StartCommunicationAsync("127.0.0.1", Relay.Port, "1", 1000, TaskId);
-                Engine.WifiTypeDirty = identification.DogTags.WifiTypeDirty;
             }
 
             /// <summary>
@@ -112,13 +82,6 @@ namespace Engine.Tests
                 ushort[] value;
                 Assert.True(Image.TryRead(address, 1, out value));
                 Assert.Equal(0, value[0]);
-            }
-
-            public void Dispose()
-            {
-                Engine.CancelAsync(TaskId);
-                Engine.Dispose();
-                Relay.Dispose();
             }
         }
 

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Dalnonia.SICom.App.Engine;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Resources;
-using RelaySlave;
 using Xunit;
 
 namespace Engine.Tests
@@ -19,66 +17,21 @@ namespace Engine.Tests
     /// </summary>
     public class SettingsConfigurationTests
     {
-        private class Session : IDisposable
+        private class Session : RelaySession
         {
-            public ModbusSlave Relay;
-            public RegisterImage Image;
-            public EquipmentData Equipment;
-            public CommandRequests Requests;
-            public SIComEngine Engine;
-            public string TaskId = Guid.NewGuid().ToString();
-            public List<SIComEngineProgressChangedEventArgs> Reports = new List<SIComEngineProgressChangedEventArgs>();
-            public List<string> Errors = new List<string>();
-
             /// <summary>
             /// Identifies the stand-in, then loads the definitions of the given production
             /// version (the business variant under test) and starts the engine on it.
             /// </summary>
             public Session(int? versionId = null, params Tuple<string, string>[] changes)
+                : base(versionId, null, changes)
             {
-                string text = File.ReadAllText("SIAF.registers");
-                foreach (var change in changes)
-                {
-                    Assert.Contains(change.Item1, text);
-                    text = text.Replace(change.Item1, change.Item2);
-                }
-                string path = Path.GetTempFileName();
-                File.WriteAllText(path, text);
-                Image = RegisterImage.Load(path);
-                Relay = new ModbusSlave(Image, 0);
-                Relay.Start();
-                var identification = DogTagsTests.Identify(Relay.Port);
-                Assert.True(identification.Completed.IsFinishSuccessful);
-
-                Equipment = new EquipmentData(versionId ?? identification.Completed.EquipmentVersionId.Value, identification.Completed.Equipment, identification.Completed.Model, DogTagsTests.Culture);
-                Requests = new CommandRequests(Equipment);
-                Engine = new SIComEngine("1234", Requests, DogTagsTests.Culture, Equipment.TimeRequest, DogTagsTests.Retries, false, null, Equipment);
-                Engine.EngineError += (s, e) => { lock (Errors) Errors.Add(e.Message); };
-                Engine.ProgressChanged += e => { lock (Reports) Reports.Add((SIComEngineProgressChangedEventArgs)e); };
-                Engine.IdentificationType = identification.DogTags.IdentificationType;
-                Engine.StartCommunicationAsync("127.0.0.1", Relay.Port, "1", 1000, TaskId);
-                Engine.WifiTypeDirty = identification.DogTags.WifiTypeDirty;
+                WaitTries = 100;
             }
 
             public void Queue(Action<CommandRequests> queue)
             {
                 lock (Requests) queue(Requests);
-            }
-
-            public SIComEngineProgressChangedEventArgs WaitFor(DefinitionGroup group, Func<SIComEngineProgressChangedEventArgs, bool> match)
-            {
-                for (int i = 0; i < 100; i++)
-                {
-                    lock (Reports)
-                    {
-                        var report = Reports.FirstOrDefault(x => x.Group == group && match(x));
-                        if (report != null)
-                            return report;
-                    }
-                    Thread.Sleep(100);
-                }
-                lock (Reports)
-                    throw new TimeoutException("no report for " + group + ": " + string.Join("; ", Reports.Select(x => x.Group + " " + x.ResponsePackageName + " " + x.ResponseName + " " + x.Error)) + " errors: " + string.Join("; ", Errors));
             }
 
             /// <summary>
@@ -94,13 +47,6 @@ namespace Engine.Tests
                     Thread.Sleep(100);
                 }
                 Assert.Equal(values, held);
-            }
-
-            public void Dispose()
-            {
-                Engine.CancelAsync(TaskId);
-                Engine.Dispose();
-                Relay.Dispose();
             }
         }
 

@@ -1,11 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading;
-using Dalnonia.SICom.App.Engine;
 using Dalnonia.SICom.App.Engine.Dto;
-using RelaySlave;
 using Xunit;
 
 namespace Engine.Tests
@@ -19,52 +15,13 @@ namespace Engine.Tests
     /// </summary>
     public class VariantsTests
     {
-        private class Session : IDisposable
+        private class Session : RelaySession
         {
-            public RegisterImage Image;
-            public ModbusSlave Relay;
-            public EquipmentData Equipment;
-            public CommandRequests Requests;
-            public SIComEngine Engine;
-            public string TaskId = Guid.NewGuid().ToString();
-            public List<SIComEngineProgressChangedEventArgs> Reports = new List<SIComEngineProgressChangedEventArgs>();
-            public List<string> Errors = new List<string>();
-
+            // The settings confirm register (0x03B0) starts at 0xFFFF, so a confirm shows.
             public Session(int? versionId = null)
+                : base(versionId, null, Tuple.Create("0x03B0: 0*16", "0x03B0: 0xFFFF 0*15"))
             {
-                // The settings confirm register (0x03B0) starts at 0xFFFF, so a confirm shows.
-                string path = Path.GetTempFileName();
-                File.WriteAllText(path, File.ReadAllText("SIAF.registers").Replace("0x03B0: 0*16", "0x03B0: 0xFFFF 0*15"));
-                Image = RegisterImage.Load(path);
-                Relay = new ModbusSlave(Image, 0);
-                Relay.Start();
-                var identification = DogTagsTests.Identify(Relay.Port);
-                Assert.True(identification.Completed.IsFinishSuccessful);
-
-                Equipment = new EquipmentData(versionId ?? identification.Completed.EquipmentVersionId.Value, identification.Completed.Equipment, identification.Completed.Model, DogTagsTests.Culture);
-                Requests = new CommandRequests(Equipment);
-                Engine = new SIComEngine("1234", Requests, DogTagsTests.Culture, Equipment.TimeRequest, DogTagsTests.Retries, false, null, Equipment);
-                Engine.EngineError += (s, e) => { lock (Errors) Errors.Add(e.Message); };
-                Engine.ProgressChanged += e => { lock (Reports) Reports.Add((SIComEngineProgressChangedEventArgs)e); };
-                Engine.IdentificationType = identification.DogTags.IdentificationType;
-                Engine.StartCommunicationAsync("127.0.0.1", Relay.Port, "1", 1000, TaskId);
-                Engine.WifiTypeDirty = identification.DogTags.WifiTypeDirty;
-            }
-
-            public SIComEngineProgressChangedEventArgs WaitFor(DefinitionGroup group, Func<SIComEngineProgressChangedEventArgs, bool> match)
-            {
-                for (int i = 0; i < 150; i++)
-                {
-                    lock (Reports)
-                    {
-                        var report = Reports.FirstOrDefault(x => x.Group == group && match(x));
-                        if (report != null)
-                            return report;
-                    }
-                    Thread.Sleep(100);
-                }
-                lock (Reports)
-                    throw new TimeoutException("no report for " + group + ": " + string.Join("; ", Reports.Select(x => x.Group + " " + x.ResponseName + " " + x.Error)) + " errors: " + string.Join("; ", Errors));
+                WaitTries = 150;
             }
 
             /// <summary>
@@ -102,13 +59,6 @@ namespace Engine.Tests
                     Requests.Add(DefinitionGroup.DateTime);
                     Requests.IsRead = false;
                 }
-            }
-
-            public void Dispose()
-            {
-                Engine.CancelAsync(TaskId);
-                Engine.Dispose();
-                Relay.Dispose();
             }
         }
 
