@@ -386,6 +386,23 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         }
 
         /// <summary>
+        /// Opens the curve helper window of the current settings file; any other tab is left
+        /// alone.
+        /// </summary>
+        private void HelperSettings()
+        {
+            if (_CurrentWorkspace is SettingsTemplateBusinessAViewModel)
+            {
+                ((SettingsTemplateBusinessAViewModel)_CurrentWorkspace).HelperSettings();
+            }
+
+            if (_CurrentWorkspace is SettingsTemplateBusinessFViewModel)
+            {
+                ((SettingsTemplateBusinessFViewModel)_CurrentWorkspace).HelperSettings();
+            }
+        }
+
+        /// <summary>
         /// cuando SiComEngine lanza la excepción es porque hubo un error en el PortCom
         /// </summary>
         /// <param name="sender">SiComEngine</param>

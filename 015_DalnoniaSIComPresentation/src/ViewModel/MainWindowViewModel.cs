@@ -499,6 +499,24 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             }
         }
 
+        private RelayCommand _HelperSettingsCommand;
+
+        /// <summary>
+        /// Show the curve helper of the current settings file
+        /// </summary>
+        public RelayCommand HelperSettingsCommand
+        {
+            get
+            {
+                if (_HelperSettingsCommand == null)
+                {
+                    _HelperSettingsCommand = new RelayCommand((x) => { HelperSettings(); });
+                }
+
+                return _HelperSettingsCommand;
+            }
+        }
+
         /// <summary>
         /// Backing fields for the equipment and file commands below. A field listed here without a
         /// matching property in this file stays null until code elsewhere in the class creates its
