@@ -357,8 +357,8 @@ namespace Dalnonia.SICom.App.Engine
                     _Reponses.AddResponseDataInt32(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.SelectedRequest.Position, (List<object>)e.ResponseList, e.ResponseDateTime, _SelectedRequestPackage.SelectedRequest.Id);
                     ret = _SelectedRequestPackage.SelectedRequest.Position;
                 }
-                // Configuration reads are not cleared, so stale reads from earlier runs stay until
-                // the next memory read.
+                // A configuration read replaces only the block at its position; blocks at other
+                // positions from earlier runs stay until the next memory read.
                 if (_SelectedRequestPackage.SelectedRequest.Name == General.IdentifierRead + General.SeparatorForName + General.RequestConfiguration)
                 {
                     _Reponses.AddResponseDataConfiguration(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.SelectedRequest.Position, (List<object>)e.ResponseList, e.ResponseDateTime);

@@ -51,7 +51,7 @@ namespace Engine.Tests
             }, x => x.ResponseName == General.IdentifierRead + General.SeparatorForName + General.RequestConfiguration, blocks);
             var model = new ConfigurationFileModel((uint)information.Size, session.Equipment) { ConfigurationBlock = blocks };
             for (int i = 0; i < blocks; i++)
-                model.LoadDataConfigurationStream(responses.ResponseConfigurationA.Last(x => x.Position == i).DataConfiguration.Data, i);
+                model.LoadDataConfigurationStream(responses.ResponseConfigurationA.Where(x => x.Position == i).FirstOrDefault().DataConfiguration.Data, i);
             Assert.True(model.IsCheckSumOK);
             return model;
         }

@@ -218,6 +218,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
             dataResponseLst.Address = (UInt32)dataResponse[0];
             dataResponseLst.Data = (byte[])dataResponse[1];
 
+            // A new read of a block replaces the one kept at its position, so a reader that picks
+            // the block by position gets the latest read.
+            RemoveAll(x => x.Group == group && x.Name == name && x.Position == position);
             Add(new CommandResponse(group, packageName, name, position.Value, dataResponseLst, dateTime));
         }
 

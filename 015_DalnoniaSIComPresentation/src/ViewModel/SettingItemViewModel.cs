@@ -554,7 +554,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
                 if (_SettingItem.SettingItemRangeIp != null)
                 {
-                    DataIp = response.DataIp;
+                    // The engine gives the register pair as one number, high byte first; Parse
+                    // takes that number as the address and ToString shows it dotted.
+                    DataIp = IPAddress.Parse(response.DataIp).ToString();
                 }
                 ImageStatus = "/SICom;component/Images/16x16/None.png";
             }
