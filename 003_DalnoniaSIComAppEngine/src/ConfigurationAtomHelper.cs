@@ -80,9 +80,17 @@ namespace Dalnonia.SICom.App.Engine
 
         private void LoadConfigurationsAtomDelegateCompleted(IAsyncResult result)
         {
-            // EndInvoke is never called, so an exception from the load is not observed here and
-            // LoadCompleted still fires as if loading succeeded.
+            // EndInvoke rethrows any exception from the load. It is caught here, as a throw on this
+            // pool thread would end the process, and LoadCompleted fires only when loading succeeded.
             AsyncResult asyncResult = (AsyncResult)result;
+            try
+            {
+                ((LoadConfigurationsAtomDelegate)asyncResult.AsyncDelegate).EndInvoke(result);
+            }
+            catch (Exception)
+            {
+                return;
+            }
             if (LoadCompleted != null)
             {
                 LoadCompleted(this, new EventArgs());
