@@ -372,6 +372,9 @@ namespace Dalnonia.SICom.App.Engine
             {
                 SetLanguage();
                 _ConfigPort = configPort;
+                _IsFinishSuccessful = false;
+                _ProductionEquipmentVersion = null;
+                _Retry = 0;
                 _Speed = speedPort;
                 _Interval = interval;
                 _AsyncOp = asyncOp;
