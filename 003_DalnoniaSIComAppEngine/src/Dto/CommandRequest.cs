@@ -115,6 +115,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             {
                 this.Name = requestName;
                 this.Group = group;
+                this.Amount = amount;
             }
         }
 
@@ -190,13 +191,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 if (MapCommandFound)
                 {
                     InitConfirmButtonConfiguration(group, button, once, data);
-                }
 
-                // Confirm requests always take their address from the map command itself, not from
-                // the item. CommandExtension is null here if the command was not found, so this
-                // line then throws NullReferenceException.
-                CommandExtension.AddrHigh = MapCommad.AddrHigh;
-                CommandExtension.AddrLow = MapCommad.AddrLow;
+                    // Confirm requests always take their address from the map command itself, not from
+                    // the item.
+                    CommandExtension.AddrHigh = MapCommad.AddrHigh;
+                    CommandExtension.AddrLow = MapCommad.AddrLow;
+                }
             }
         }
 
@@ -244,10 +244,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 if (MapCommandFound)
                 {
                     InitConfirmManeuverConfiguration(group, button, once, data);
+                    CommandExtension.AddrHigh = MapCommad.AddrHigh;
+                    CommandExtension.AddrLow = MapCommad.AddrLow;
                 }
-
-                CommandExtension.AddrHigh = MapCommad.AddrHigh;
-                CommandExtension.AddrLow = MapCommad.AddrLow;
             }
         }
 
@@ -482,10 +481,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 if (MapCommandFound)
                 {
                     InitConfirmStateConfiguration(group, state, once, data);
+                    CommandExtension.AddrHigh = MapCommad.AddrHigh;
+                    CommandExtension.AddrLow = MapCommad.AddrLow;
                 }
-
-                CommandExtension.AddrHigh = MapCommad.AddrHigh;
-                CommandExtension.AddrLow = MapCommad.AddrLow;
             }
         }
 
@@ -527,9 +525,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 if (MapCommandFound)
                 {
                     InitConfirmChannelConfiguration(group, channel, once, data);
+                    CommandExtension.AddrHigh = MapCommad.AddrHigh;
+                    CommandExtension.AddrLow = MapCommad.AddrLow;
                 }
-                CommandExtension.AddrHigh = MapCommad.AddrHigh;
-                CommandExtension.AddrLow = MapCommad.AddrLow;
             }
         }
 
@@ -559,10 +557,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 if (MapCommandFound)
                 {
                     InitConfirmMeasureConfiguration(group, measure, once, data);
+                    CommandExtension.AddrHigh = MapCommad.AddrHigh;
+                    CommandExtension.AddrLow = MapCommad.AddrLow;
                 }
-
-                CommandExtension.AddrHigh = MapCommad.AddrHigh;
-                CommandExtension.AddrLow = MapCommad.AddrLow;
             }
         }
 
@@ -610,10 +607,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 if (MapCommandFound)
                 {
                     InitConfirmInputConfiguration(group, input, once, data);
+                    CommandExtension.AddrHigh = MapCommad.AddrHigh;
+                    CommandExtension.AddrLow = MapCommad.AddrLow;
                 }
-
-                CommandExtension.AddrHigh = MapCommad.AddrHigh;
-                CommandExtension.AddrLow = MapCommad.AddrLow;
             }
         }
 
@@ -637,10 +633,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 if (MapCommandFound)
                 {
                     InitConfirm104Configuration(group, protocolSetting, once, data);
+                    CommandExtension.AddrHigh = MapCommad.AddrHigh;
+                    CommandExtension.AddrLow = MapCommad.AddrLow;
                 }
-
-                CommandExtension.AddrHigh = MapCommad.AddrHigh;
-                CommandExtension.AddrLow = MapCommad.AddrLow;
             }
         }
 
@@ -678,10 +673,10 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     {
                         InitConfirm103Configuration(group, protocolSetting, once, data);
                     }
-                }
 
-                CommandExtension.AddrHigh = MapCommad.AddrHigh;
-                CommandExtension.AddrLow = MapCommad.AddrLow;
+                    CommandExtension.AddrHigh = MapCommad.AddrHigh;
+                    CommandExtension.AddrLow = MapCommad.AddrLow;
+                }
             }
         }
 
@@ -707,10 +702,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 if (MapCommandFound)
                 {
                     InitConfirmLogicConfiguration(group, logic, once, data);
+                    CommandExtension.AddrHigh = MapCommad.AddrHigh;
+                    CommandExtension.AddrLow = MapCommad.AddrLow;
                 }
-
-                CommandExtension.AddrHigh = MapCommad.AddrHigh;
-                CommandExtension.AddrLow = MapCommad.AddrLow;
             }
         }
 
@@ -940,6 +934,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             Name = maneuver.NameTranslated;
             Position = maneuver.Position;
             Key = maneuver.Key;
+            Group = group;
             Once = once;
             CommandExtension = new MapCommandExtension();
             CommandExtension.AddrHigh = Convert.ToByte(maneuver.ModbusAddressConfig / 256);
