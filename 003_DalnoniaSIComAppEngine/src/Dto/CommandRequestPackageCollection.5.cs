@@ -204,9 +204,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
                                 count++;
                                 Add(crwci);
                                 MeasureName = crwci.MapCommad.Name;
-                                // count3 starts at 0 here, so the offset is NumBytes * count3 with
-                                // count3 counted from zero, not from one as in the protocol loops.
-                                numBytesTmpMeasure = crwci.MapCommad.NumBytes.Value * count3;
+                                // count3 starts at 0 here, so the offset is NumBytes * (count3 + 1),
+                                // the chunks sent so far, as in the protocol loops.
+                                numBytesTmpMeasure = crwci.MapCommad.NumBytes.Value * (count3 + 1);
                             }
                         }
 
@@ -304,8 +304,8 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 }
             }
 
-            // With a null item, count is 0, so the check compares against an empty expectation.
-            if (Count == count)
+            // With a null item, count is 0 and nothing was added, so the package is not enabled.
+            if (Count == count && Count > 0)
             {
                 _SelectedCommandRequest = this[_PositionRequest];
                 IsEnabled = true;
