@@ -407,6 +407,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                                 IsEnabled = false;
                             IsCompleted = true;
                         }
+                        this._SelectedCommandRequest = this[_PositionRequest];
                     }
                     else
                         this._SelectedCommandRequest = this[_PositionRequest];
