@@ -79,6 +79,10 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 General.CommandConfigurationRead103)
                 TypeConfigurationItem = ConfigurationAtomItems.Configuration103;
             
+            if (configurationAtomItem.CommandNameRead ==
+                General.CommandConfigurationMeasures)
+                TypeConfigurationItem = ConfigurationAtomItems.ConfigurationMeasures;
+
             // 104
             if (configurationAtomItem.CommandNameRead == General.CommandConfigurationRead104Binary)
                 TypeConfigurationItem = ConfigurationAtomItems.Configuration104Binary;
@@ -98,8 +102,8 @@ namespace Dalnonia.SICom.App.Engine.Dto
         }
 
         /// <summary>
-        /// Same mapping as the constructor above, but without an amount, and it also recognises the
-        /// measures command. The first constructor leaves that command unmapped.
+        /// Same mapping as the constructor above, but without an amount; it also recognises the
+        /// measures command.
         /// </summary>
         public CommandRequestReadConfigurationItem(DefinitionGroup group, EquipmentData equipmentData, string requestName,
             string commandName, int mapModbusVersionId, bool once,
@@ -161,8 +165,8 @@ namespace Dalnonia.SICom.App.Engine.Dto
             if (configurationAtomItem.CommandNameRead ==
                 General.CommandConfigurationRead103)
                 TypeConfigurationItem = ConfigurationAtomItems.Configuration103;
-            // This constructor maps the measures command to a category, while the first
-            // constructor does not.
+            // This constructor maps the measures command to a category, as the first
+            // constructor does.
             if (configurationAtomItem.CommandNameRead ==
                 General.CommandConfigurationMeasures)
                 TypeConfigurationItem = ConfigurationAtomItems.ConfigurationMeasures;
