@@ -167,10 +167,10 @@ namespace Dalnonia.SICom.App.Engine.Dto
                                 break;
                             case (int)ModbusMapOperation.Operations.S16:
                                 {
-                                    ushort valorS16;
-                                    // The S16 value is parsed as unsigned, so negative text fails
-                                    // the parse and leaves both bytes at 0.
-                                    if (ushort.TryParse(((List<object>)value)[i].ToString(), out valorS16))
+                                    short valorS16;
+                                    // The S16 value is parsed as signed; if parsing fails, both
+                                    // bytes are left at 0.
+                                    if (short.TryParse(((List<object>)value)[i].ToString(), out valorS16))
                                     {
                                         BitConverter.GetBytes(valorS16).Reverse().ToArray().CopyTo(bff, modbusMapCommandReadStreams[i].FirstBytePosition);
                                     }
@@ -178,10 +178,10 @@ namespace Dalnonia.SICom.App.Engine.Dto
                                 break;
                             case (int)ModbusMapOperation.Operations.S32:
                                 {
-                                    uint valorS32;
-                                    // The S32 value is parsed as uint, so negative text fails the
-                                    // parse and leaves the four bytes at 0.
-                                    if (uint.TryParse(((List<object>)value)[i].ToString(), out valorS32))
+                                    int valorS32;
+                                    // The S32 value is parsed as int; if parsing fails, the four
+                                    // bytes are left at 0.
+                                    if (int.TryParse(((List<object>)value)[i].ToString(), out valorS32))
                                     {
                                         BitConverter.GetBytes(valorS32).Reverse().ToArray().CopyTo(bff, modbusMapCommandReadStreams[i].FirstBytePosition);
                                     }
