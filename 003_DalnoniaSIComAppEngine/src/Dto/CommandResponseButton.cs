@@ -56,7 +56,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
 		{
 			if (dataResponse != null)
 			{
-				DataResponse = dataResponse;
+				DataResponse = dataResponse.Count > 0
+								? dataResponse
+								: null;
                 IsChange = true;
 			}
 		}
