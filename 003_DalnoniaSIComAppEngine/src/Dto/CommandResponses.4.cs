@@ -803,9 +803,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
             }
             else
             {
-                // On error, the states are filled only when the reply is longer than the full
-                // state list. The last item is then passed to each state as its error message.
-                if (dataResponse.Count > stateGroup.States.Count)
+                // On error, the states are filled only when the reply is longer than the list of
+                // states used in the group. The last item is then passed to each state as its error message.
+                if (dataResponse.Count > lst.Count)
                 {
                     int j = 0;
                     for (int i = 0; i < lst.Count; i++)
