@@ -306,10 +306,10 @@ namespace Dalnonia.SICom.App.Engine.Dto
             {
                 // The error answer must hold one element per member plus a trailing message. With
                 // three members it needs at least four elements, and element 3 is the message.
-                if (dataResponse.Count > measureGroup.Measures.Count)
+                if (dataResponse.Count > measures.Count)
                 {
                     int j = 0;
-                    for (int i = 0; i < measureGroup.Measures.Count; i++)
+                    for (int i = 0; i < measures.Count; i++)
                     {
                         Int16 adress = measures[i].ModbusAdress;
                         // Here the lookup uses the address only, so the first measure defined at
@@ -463,10 +463,10 @@ namespace Dalnonia.SICom.App.Engine.Dto
             else
             {
                 // Needs one element per counter plus a trailing message, as in the measure group.
-                if (dataResponse.Count > counterGroup.Counters.Count)
+                if (dataResponse.Count > counters.Count)
                 {
                     int j = 0;
-                    for (int i = 0; i < counterGroup.Counters.Count; i++)
+                    for (int i = 0; i < counters.Count; i++)
                     {
                         Int16 adress = counters[i].ModbusAdress.Value;
                         Counter counter = equipmentData.Counters.Where(x => x.ModbusAdress == adress).FirstOrDefault();
