@@ -536,7 +536,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 commandResponseFaultExtendJ.ActiveSettingGroup = (ushort)dataResponse[17];
                 commandResponseFaultExtendJ.FaultType = dataResponse[18].ToString();
                 // For pair n, the index is at slot 17 + 2n and the measure at 18 + 2n. Reading
-                // stops at slot 33, so the list needs at least 34 values.
+                // stops at slot 34, so the list needs at least 35 values.
                 commandResponseFaultExtendJ.MeasureIndex1 = (ushort)dataResponse[19];
                 commandResponseFaultExtendJ.Measure1 = (float)dataResponse[20];
                 commandResponseFaultExtendJ.MeasureIndex2 = (ushort)dataResponse[21];
@@ -552,6 +552,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 commandResponseFaultExtendJ.MeasureIndex7 = (ushort)dataResponse[31];
                 commandResponseFaultExtendJ.Measure7 = (float)dataResponse[32];
                 commandResponseFaultExtendJ.MeasureIndex8 = (ushort)dataResponse[33];
+                commandResponseFaultExtendJ.Measure8 = (float)dataResponse[34];
 
                 commandResponseFaultExtendJ.IsCorrect = true;
                 Add(new CommandResponse(group, packageName, name, position.Value, commandResponseFaultExtendJ, dateTime));
