@@ -352,8 +352,8 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 xdata.AddDigitalData((ushort) dataResponse[14]);
                 xdata.AddDigitalData((ushort) dataResponse[15]);
                 xdata.AddDigitalData((ushort) dataResponse[16]);
-                // Unlike the other layouts, this success path does not set IsCorrect before adding
-                // the entry.
+                // Like the other layouts, this success path sets IsCorrect before adding the entry.
+                xdata.IsCorrect = true;
                 this.Add(new CommandResponse(group, packageName, name, position.Value, xdata, dateTime));
             }
             catch (Exception ex)
@@ -540,8 +540,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     xdata.AddDigitalData((uint) dataResponse[index + 13]);
                     xdata.IsCorrect = true;
                     this.Add(new CommandResponse(group, packageName, name, position.Value, xdata, dateTime));
-                    // Set only after the entry is added. In the catch path, result stays equal to
-                    // index.
+                    // Set only after the entry is added. The catch path also moves past the row.
                     result = index + 14;
                 }
                 catch (Exception ex)
@@ -549,6 +548,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     xdata.IsCorrect = false;
                     xdata.ErrorDescription = ex.Message;
                     this.Add(new CommandResponse(group, packageName, name, position.Value, xdata, dateTime));
+                    result = index + 14;
                 }
             }
             else
@@ -678,6 +678,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     xdata.IsCorrect = false;
                     xdata.ErrorDescription = ex.Message;
                     this.Add(new CommandResponse(group, packageName, name, position.Value, xdata, dateTime));
+                    result = index + 12;
                 }
             }
             else
