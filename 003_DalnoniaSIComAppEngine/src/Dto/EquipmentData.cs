@@ -145,10 +145,10 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // This also sets HasManeuvers when at least one maneuver exists.
             LoadManeuvers();
             LoadIdentifier();
-            // This constructor has no upper bound on ConfigurationType, so every value at or above
-            // ConfigTable takes the atom path. The culture constructor excludes ConfigNewHMI and
-            // above from it.
-            if (ProductionEquipmentVersion.ConfigurationType >= (int)ConfigurationType.ConfigTable)
+            // ConfigurationType values from ConfigTable up to, but not including, ConfigNewHMI take
+            // the atom path, as in the culture constructor.
+            if ((ProductionEquipmentVersion.ConfigurationType >= (int)ConfigurationType.ConfigTable) &&
+                (ProductionEquipmentVersion.ConfigurationType < (int)ConfigurationType.ConfigNewHMI))
             {
                 LoadConfigurationsAtom();
                 LoadConfigurationAtomSubItems();
@@ -229,8 +229,8 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 LoadMeasuresGroupFilter();
             LoadManeuvers();
             LoadIdentifier();
-            // Unlike the first constructor, ConfigurationType values at or above ConfigNewHMI fall
-            // back to the plain configurations path here.
+            // As in the first constructor, ConfigurationType values at or above ConfigNewHMI fall
+            // back to the plain configurations path.
             if ((ProductionEquipmentVersion.ConfigurationType >= (int)ConfigurationType.ConfigTable) && 
                 (ProductionEquipmentVersion.ConfigurationType < (int)ConfigurationType.ConfigNewHMI))
             {
