@@ -457,6 +457,7 @@ namespace Dalnonia.SICom.App.Engine
         /// <param name="e">Argumentos que devuelve el agente</param>
         private void GenResponseForConfigurationInputA(CompletedAgentEventArgs e)
         {
+            this._Error = e.Error;
             //Observamos si existe error en la respuesta del control
             if (e.Error)
             {
