@@ -365,6 +365,7 @@ namespace Dalnonia.SICom.App.Engine
             if (_SelectedRequestPackage.SelectedRequest.MapCommad.Name == General.CommandConfigurationOsciloInit || 
                 _SelectedRequestPackage.SelectedRequest.MapCommad.Name == General.CommandConfigurationDNP3Init ||
                 _SelectedRequestPackage.SelectedRequest.MapCommad.Name == General.CommandConfigurationDNP3AnalogInit ||
+                _SelectedRequestPackage.SelectedRequest.MapCommad.Name == General.CommandConfiguration103Init ||
                 _SelectedRequestPackage.SelectedRequest.MapCommad.Name == General.CommandConfiguration104Init ||
                 _SelectedRequestPackage.SelectedRequest.MapCommad.Name == General.CommandConfigurationMeasuresInit)
             {
