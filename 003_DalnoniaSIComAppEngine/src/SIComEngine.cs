@@ -105,8 +105,7 @@ namespace Dalnonia.SICom.App.Engine
                 // settings, maneuver, reset, simulation and the configuration tables) always
                 // produce a report for every reply.
                 bool sendProgressReportChanged = true;
-                // With no selected package nothing is dispatched, but the report block below still
-                // reads _SelectedRequestPackage.
+                // With no selected package nothing is dispatched and no report is sent.
                 if (_SelectedRequestPackage != null)
                 {
                     #region Select response
@@ -614,7 +613,7 @@ namespace Dalnonia.SICom.App.Engine
                 }
                 #endregion
 
-                if (sendProgressReportChanged)
+                if (sendProgressReportChanged && _SelectedRequestPackage != null)
                 {
                     ProgressChangedEventArgs pceargs = null;
                     // The report always carries a percentage of 100 and the caller's own state
