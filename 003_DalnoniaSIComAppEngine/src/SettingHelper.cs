@@ -54,7 +54,10 @@ namespace Dalnonia.SICom.App.Engine
                     Setting SettingUpdate = this._SettingService.FindSettingById(setting.Id);
                     if (SettingUpdate != null)
                     {
-                        this._Settings.Add(SettingUpdate);
+                        lock (this._Settings)
+                        {
+                            this._Settings.Add(SettingUpdate);
+                        }
                     }
                 }
             }
