@@ -185,7 +185,8 @@ namespace Dalnonia.SICom.Infrastructure.CrossCutting.IoC
             if (_DataBaseMainUnitySection != null)
             {
                 IUnityContainer rootContext = new UnityContainer();
-                _ContainersDictionary.Add("RootContext", rootContext);
+                if (!_ContainersDictionary.ContainsKey("RootContext"))
+                    _ContainersDictionary.Add("RootContext", rootContext);
                 _DataBaseMainUnitySection.Configure(rootContext, "RootContext");
 
                 IUnityContainer SiComContextD = rootContext.CreateChildContainer();
@@ -212,7 +213,8 @@ namespace Dalnonia.SICom.Infrastructure.CrossCutting.IoC
             if (_DataBaseEquipmentUnitySection != null)
             {
                 IUnityContainer rootContext = new UnityContainer();
-                _ContainersDictionary.Add("RootContext", rootContext);
+                if (!_ContainersDictionary.ContainsKey("RootContext"))
+                    _ContainersDictionary.Add("RootContext", rootContext);
                 _DataBaseEquipmentUnitySection.Configure(rootContext, "RootContext");
 
                 IUnityContainer SIAFContext = rootContext.CreateChildContainer();
