@@ -65,10 +65,11 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         {
             // Include makes the version's combinations load together with the version in one
             // query. Only the first version matching the id is used, and its combinations
-            // collection is what comes back.
-            return (from selected in (base.StoreContext as Dalnonia.SICom.Infrastructure.Data.Equipment.Context.IEquipmentContext)
+            // collection is what comes back, or an empty set when no version has that id.
+            var version = (from selected in (base.StoreContext as Dalnonia.SICom.Infrastructure.Data.Equipment.Context.IEquipmentContext)
                 .FirmwareSetVersions.Include(x => x.FirmareCombinations).Where(x => x.Id == firmwareSetVersion)
-                    select selected).FirstOrDefault().FirmareCombinations;
+                    select selected).FirstOrDefault();
+            return version != null ? version.FirmareCombinations : Enumerable.Empty<FirmwareCombination>();
         }
     }
 }
