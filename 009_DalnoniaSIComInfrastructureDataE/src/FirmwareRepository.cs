@@ -66,7 +66,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             // the collection of the first version whose Id matches.
             return (from selected in (base.StoreContext as Dalnonia.SICom.Infrastructure.Data.Equipment.Context.IEquipmentContext)
                 .FirmwareSetVersions.Include(x => x.Firmwares).Where(x => x.Id == firmwareSetVersionId)
-                    select selected).FirstOrDefault().Firmwares;
+                    select selected).FirstOrDefault()?.Firmwares ?? Enumerable.Empty<Firmware>();
         }
     }
 }
