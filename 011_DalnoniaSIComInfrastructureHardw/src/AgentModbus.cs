@@ -23,6 +23,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
         private bool _Log;
         private string _Baudrate;
         private string _Culture;
+        private int _ReplyHandled;
 
         public event EventHandler<ErrorAgentEventArgs> ErrorAgent;
         public event EventHandler<CompletedAgentEventArgs> CompletedAgent;
@@ -112,6 +113,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                 {
                     // Unlike SendMessage, this keeps whatever timer interval was last set, either
                     // the configured one or one extended by an earlier map command.
+                    Interlocked.Exchange(ref _ReplyHandled, 0);
                     _Timer.Start();
                     // Each send that expects a reply adds the handler once. It is removed again on
                     // reply, timeout or port error, so a second send before that would attach it
@@ -173,6 +175,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                         // The command's Timeout is added to the configured interval: an interval
                         // of 500 and a Timeout of 300 give 800 ms.
                         if (mapCommand.Timeout != null) _Timer.Interval = _Interval + mapCommand.Timeout.Value; else _Timer.Interval = _Interval;
+                        Interlocked.Exchange(ref _ReplyHandled, 0);
                         _Timer.Start();
                         _Port.DataReceived += new SerialDataReceivedEventHandler(Port_DataReceived);
                     }
@@ -392,7 +395,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                     bool end = false;
                     List<byte> lMessage = new List<byte>();
 
-                    while (!end)
+                    while (!end && Thread.VolatileRead(ref _ReplyHandled) == 0)
                     {
                         // When no byte is waiting, CheckMessageEnd decides from what has been read
                         // whether the reply is complete or has failed.
@@ -416,6 +419,9 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                     }
 
                     if (_Timer != null) _Timer.Stop();
+
+                    // The timeout has already been reported for this request.
+                    if (Interlocked.CompareExchange(ref _ReplyHandled, 1, 0) != 0) return;
 
                     // After a stream error, a break is set and pending input is read and dropped
                     // before the buffers are cleared.
@@ -512,6 +518,9 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
         {
             // In this class this is the only ErrorAgent raised with Timeout true.
             SetLanguage();
+
+            // The reader has already finished this request.
+            if (Interlocked.CompareExchange(ref _ReplyHandled, 1, 0) != 0) return;
 
             if (_Port.IsOpen)
             {
