@@ -35,6 +35,10 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
         /// Being a ushort, incrementing past 65535 wraps to 0.
         /// </summary>
         private ushort _Transaction = 1;
+        /// <summary>
+        /// True while a BeginReceive is outstanding, so no second receive is started over it.
+        /// </summary>
+        private volatile bool _Receiving;
 
         public bool WifiTypeDirty
         {
@@ -98,9 +102,9 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                 {
                     if (_Socket.Connected)
                     {
-                        // A fresh buffer is made per request, so a receive still pending from an
-                        // earlier request keeps writing into the old array.
-                        _BytesReceived = new byte[512];
+                        // A fresh buffer is made only when no receive is pending; otherwise the
+                        // pending receive, which writes into the current array, takes the reply.
+                        if (!_Receiving) _BytesReceived = new byte[512];
 
                         _Modbus.IsTcp = true;
                         // The number is set into the request here. It is advanced only when a
@@ -115,8 +119,12 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                         // The Guid must be set before BeginReceive and is passed as its state.
                         // Socket_DataReceived drops any callback whose state is not the latest
                         // Guid.
-                        _Guid = Guid.NewGuid().ToString();
-                        _Socket.BeginReceive(_BytesReceived, 0, _BytesReceived.Length, SocketFlags.None, Socket_DataReceived, _Guid);
+                        if (!_Receiving)
+                        {
+                            _Receiving = true;
+                            _Guid = Guid.NewGuid().ToString();
+                            _Socket.BeginReceive(_BytesReceived, 0, _BytesReceived.Length, SocketFlags.None, Socket_DataReceived, _Guid);
+                        }
 
                         _Socket.Send(bMessage);
                     }
@@ -150,7 +158,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                     // With no connected socket nothing is sent and no event is raised.
                     if (_Socket != null && _Socket.Connected)
                     {
-                        _BytesReceived = new byte[512];
+                        if (!_Receiving) _BytesReceived = new byte[512];
 
                         _Modbus.IsTcp = true;
                         _Modbus.Transaction = _Transaction;
@@ -165,8 +173,12 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                         // Comienza timeout
                         _Timer.Start();
 
-                        _Guid = Guid.NewGuid().ToString();
-                        _Socket.BeginReceive(_BytesReceived, 0, _BytesReceived.Length, SocketFlags.None, Socket_DataReceived, _Guid);
+                        if (!_Receiving)
+                        {
+                            _Receiving = true;
+                            _Guid = Guid.NewGuid().ToString();
+                            _Socket.BeginReceive(_BytesReceived, 0, _BytesReceived.Length, SocketFlags.None, Socket_DataReceived, _Guid);
+                        }
 
                         _Socket.Send(bMessage);
                     }
@@ -241,6 +253,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
 
         private void Socket_DataReceived(IAsyncResult result)
         {
+            _Receiving = false;
             // Callbacks from superseded receives end here without touching the buffers or the
             // transaction counter.
             if (result.AsyncState.ToString() == _Guid)
@@ -335,6 +348,15 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                             }
                         }
                     }
+                    else if ((short)(_Transaction - BitConverter.ToUInt16(new byte[2] { _BytesReceivedProcessed[1], _BytesReceivedProcessed[0] }, 0)) > 0)
+                    {
+                        // A late reply to a request that timed out: the receive waits on for the
+                        // reply to the current request.
+                        _Receiving = true;
+                        _BytesReceived = new byte[512];
+                        if (_Timer != null) _Timer.Start();
+                        _Socket.BeginReceive(_BytesReceived, 0, _BytesReceived.Length, SocketFlags.None, Socket_DataReceived, _Guid);
+                    }
                     else
                     {
                         // el circuito responde con errores incoherentes, por lo que lanzamos evento de reintento de mensaje.
@@ -380,9 +402,8 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
             try
             {
                 // Advancing the transaction makes a late reply to the timed-out request fail the
-                // check in Socket_DataReceived. If no new send has replaced _Guid, that reply
-                // raises RepeatRequestAgent. Timeout in the event args is false here, so callers
-                // must check TypeError.
+                // check in Socket_DataReceived, which passes it over and waits on. Timeout in the
+                // event args is false here, so callers must check TypeError.
                 SetLanguage();
 
                 _ErrorMessage = Resources.ErrorTimeout;
