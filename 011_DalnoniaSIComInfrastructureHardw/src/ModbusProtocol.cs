@@ -606,7 +606,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
             var dataBytes = new byte[modbusItem.NumBytes.Value];
 
             // When serialization throws, CreateByteArray returns false, and then no frame is built
-            // and _Message keeps its previous contents.
+            // and an ArgumentException is thrown.
             if (CreateByteArray(modbusItem.SiComModbusMapOperation.Operation, ref dataBytes, data))
             {
                 // 7 header bytes + 2 bytes per register (NumLow) + 2 CRC bytes. For example, 2
@@ -630,6 +630,10 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                 }
 
                 GetCRC(_Message);
+            }
+            else
+            {
+                throw new ArgumentException("Data could not be converted for the write operation.", "data");
             }
         }
 
@@ -673,7 +677,8 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                         // Stream width is inclusive. For example, positions 0..3 give 4 bytes.
                         var dataBytesTmp = new byte[read.LastBytePosition.Value - read.FirstBytePosition + 1];
 
-                        CreateByteArray(read.ModbusMapOperation.Operation, ref dataBytesTmp, arrayData[arrayPos]);
+                        if (!CreateByteArray(read.ModbusMapOperation.Operation, ref dataBytesTmp, arrayData[arrayPos]))
+                            throw new ArgumentException("Data could not be converted for the write operation.", "data");
 
                         arrayPos++;
 
@@ -684,8 +689,8 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                         }
                     }
 
-                    // Stream serialization results are not checked, so a stream write always
-                    // builds a frame.
+                    // A stream value that cannot be serialized throws, so a frame is built only
+                    // when every stream value converted.
                     isWrite = true;
                 }
                 else
@@ -850,7 +855,8 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                     {
                         var dataBytesTmp = new byte[read.LastBytePosition.Value - read.FirstBytePosition + 1];
 
-                        CreateByteArray(read.ModbusMapOperation.Operation, ref dataBytesTmp, arrayData[arrayPos]);
+                        if (!CreateByteArray(read.ModbusMapOperation.Operation, ref dataBytesTmp, arrayData[arrayPos]))
+                            throw new ArgumentException("Data could not be converted for the write operation.", "data");
 
                         arrayPos++;
 
