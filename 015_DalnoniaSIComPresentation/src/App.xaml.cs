@@ -106,8 +106,8 @@ namespace Dalnonia.SICom.Presentation
 
             MessageListener.Instance.ReceiveMessage(ResourcesHelper.InfoLoadUserSettings);
 
-            // When user settings fail to load, the main window is never created and the splash is
-            // not closed.
+            // When user settings fail to load, the main window is never created; the splash is
+            // closed and the application shuts down.
             if (this.LoadUserSettings() == true)
             {
                 // The two sleeps hold the UI thread for 500 ms in total while the splash shows
@@ -119,6 +119,11 @@ namespace Dalnonia.SICom.Presentation
                 this.LoadMainWindow();
                
                 Splasher.CloseSplash();
+            }
+            else
+            {
+                Splasher.CloseSplash();
+                this.Shutdown();
             }
         }
 
@@ -144,10 +149,10 @@ namespace Dalnonia.SICom.Presentation
         {
             this.ModelConfiguration = new ConfigurationModel();
             string strIni = Path.GetFileName(Assembly.GetExecutingAssembly().Location);
-            // The file name is taken from the assembly but joined to the current working
-            // directory. For example, starting D:\App\SICom.exe from C:\Tools gives
-            // C:\Tools\SICom.exe.
-            AppConfigurationService configurationService = new AppConfigurationService(Path.Combine(Environment.CurrentDirectory, strIni), this.ModelConfiguration);
+            // The file name is taken from the assembly and joined to the assembly's own
+            // folder. For example, starting D:\App\SICom.exe from C:\Tools gives
+            // D:\App\SICom.exe.
+            AppConfigurationService configurationService = new AppConfigurationService(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), strIni), this.ModelConfiguration);
         }
 
         /// <summary>
@@ -161,8 +166,9 @@ namespace Dalnonia.SICom.Presentation
                 _UserSettingHelper = new UserSettingHelper();
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
                 return false;
             }
             
