@@ -222,7 +222,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 {
                     for (int i = 0; i < currentConfigurationAtom.ConfigurationAtomItems.Count(); i++)
                     {
-                        if (currentConfigurationAtom.ConfigurationAtomItems[i].ConfigurationAtomSubItems != null && !currentConfigurationAtom.ConfigurationAtomItems[i].IsHidden)
+                        if (currentConfigurationAtom.ConfigurationAtomItems[i].ConfigurationAtomSubItems != null && !currentConfigurationAtom.ConfigurationAtomItems[i].IsHidden && currentConfigurationAtom.ConfigurationAtomItems[i].Id == _SelectedConfigurationAtomItem.Id)
                         {
                             int count = currentConfigurationAtom.ConfigurationAtomItems[i].ConfigurationAtomSubItems.Count();
                             for (int j = 0; j < count; j++)
