@@ -230,13 +230,13 @@ namespace Dalnonia.SICom.Presentation.Model
                 {
                     for (Int32 countAtomItem = 0; countAtomItem < _ConfigurationAtom.ConfigurationAtomItems.Count(); countAtomItem++)
                     {
-                        if ((_ConfigurationAtom.ConfigurationAtomItems[countAtomItem].ConfigurationAtomSubItems != null) && (!_ConfigurationAtom.ConfigurationAtomItems[countAtomItem].IsHidden))
+                        if ((_ConfigurationAtom.ConfigurationAtomItems[countAtomItem].ConfigurationAtomSubItems != null) && (!_ConfigurationAtom.ConfigurationAtomItems[countAtomItem].IsHidden) && (_ConfigurationAtom.ConfigurationAtomItems[countAtomItem].Id == _SelectedConfigurationAtomItem.Id))
                         {
                             countsubItem = _ConfigurationAtom.ConfigurationAtomItems[countAtomItem].ConfigurationAtomSubItems.Count();
                             for (Int32 countsubatomitem = 0; countsubatomitem < countsubItem; countsubatomitem++)
                             {
-                                // Sub items of every visible item are appended in order, so
-                                // positions 0 and 1 come from the first visible item that has any.
+                                // Only the selected item's own sub items are appended in order,
+                                // so positions 0 and 1 are its level and time.
                                 _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Add(_ConfigurationAtom.ConfigurationAtomItems[countAtomItem].ConfigurationAtomSubItems[countsubatomitem]);
                             }
                         }
