@@ -259,6 +259,12 @@ namespace Dalnonia.SICom.Presentation.Model
                         }
                     }
                 }
+
+                // No child was created, so no child will report a load.
+                if (_ConfigurationItemOutputs.Count == 0 && _SelectedConfigurationItemDemand == null)
+                {
+                    this.Model_LoadedItem(this, EventArgs.Empty);
+                }
             }
             else
             {
