@@ -504,14 +504,16 @@ namespace Dalnonia.SICom.Presentation.Model
         }
 
         /// <summary>
-        /// The reset flag is OR-ed only with the selected output editor, which is the first one.
+        /// The reset flag is OR-ed only with the output editor that raised the change.
         /// Changes in demand or model editors forward the event but leave the flag as it is.
         /// </summary>
         private void Model_ChangedItem(object sender, EventArgs e)
         {
-            if (_SelectedConfigurationItemOutptut != null)
+            ConfigurationItemOutputBusinessEViewModel changedOutput = sender as ConfigurationItemOutputBusinessEViewModel;
+
+            if (changedOutput != null)
             {
-                IsNeedReset = IsNeedReset || _SelectedConfigurationItemOutptut.IsNeedReset;
+                IsNeedReset = IsNeedReset || changedOutput.IsNeedReset;
             }
             else
             {
