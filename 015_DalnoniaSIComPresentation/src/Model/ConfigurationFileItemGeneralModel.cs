@@ -52,11 +52,11 @@ namespace Dalnonia.SICom.Presentation.Model
             }
             set
             {
-                // Writes only value.Length bytes and clears nothing, so the tail of an older,
-                // longer value stays. Characters above 255 throw in Convert.ToByte.
-                for (int i = 0; i < value.Length; i++)
+                // Writes all 16 bytes, padding with zeros and dropping characters past the
+                // sixteenth. Characters above 255 throw in Convert.ToByte.
+                for (int i = 0; i < 16; i++)
                 {
-                    _DataConfiguration[_Position + i] = Convert.ToByte(value[i]);
+                    _DataConfiguration[_Position + i] = i < value.Length ? Convert.ToByte(value[i]) : (byte)0x00;
                 }
             }
 
@@ -69,9 +69,8 @@ namespace Dalnonia.SICom.Presentation.Model
                 List<char> stringBuilder = new List<char>();
                 for (int i = 0; i < 16; i++)
                 {
-                    // Whether a name character is kept depends on the pattern byte at the same
-                    // index, not on the name byte.
-                    if (_DataConfiguration[_Position + i] != 0x00)
+                    // Whether a name character is kept depends on the name byte itself.
+                    if (_DataConfiguration[_Position + 16 + i] != 0x00)
                     {
                         stringBuilder.Add(Convert.ToChar(_DataConfiguration[_Position + 16 + i]));
                     }
@@ -85,9 +84,9 @@ namespace Dalnonia.SICom.Presentation.Model
             }
             set
             {
-                for (int i = 0; i < value.Length; i++)
+                for (int i = 0; i < 16; i++)
                 {
-                    _DataConfiguration[_Position + 16 + i] = Convert.ToByte(value[i]);
+                    _DataConfiguration[_Position + 16 + i] = i < value.Length ? Convert.ToByte(value[i]) : (byte)0x00;
                 }
             }
 
