@@ -561,7 +561,8 @@ namespace Dalnonia.SICom.Presentation.Model
                     // therefore be set before this setter runs, which is why LoadLogicDoors fills
                     // both fields first.
                     LogicDoorResultModel matchResult = _LogicDoorResults.Where(x => x.Operation.Value == value.Value).Where(x => x.SubOperation.Value == _SelectedSubLogicDoor.Value).FirstOrDefault();
-                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].LogicDoorType = (ushort)matchResult.Value;
+                    if (_ConfigurationFileItemModel != null)
+                        _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].LogicDoorType = (ushort)matchResult.Value;
 
                     // Value 0 is the NA gate added first in LoadLogicDoors. Choosing it also
                     // resets the sub-gate to its NA entry, so the stored type becomes the NA × NA
@@ -593,7 +594,8 @@ namespace Dalnonia.SICom.Presentation.Model
                     // Mirrors the gate setter: the pair is looked up using the current gate
                     // together with the new sub-gate.
                     LogicDoorResultModel matchResult = _LogicDoorResults.Where(x => x.Operation.Value == _SelectedLogicDoor.Value).Where(x => x.SubOperation.Value == value.Value).FirstOrDefault();
-                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].LogicDoorType = (ushort)matchResult.Value;
+                    if (_ConfigurationFileItemModel != null)
+                        _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].LogicDoorType = (ushort)matchResult.Value;
                     if (this.ChangedItem != null) { this.ChangedItem(this, new EventArgs()); }
                 }
             }
@@ -610,7 +612,8 @@ namespace Dalnonia.SICom.Presentation.Model
                 // targets stay equal.
                 _TimePulse = value;
                 this.RaisePropertyChanged("TimePulse");
-                _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].TimePulse = (ushort)value;
+                if (_ConfigurationFileItemModel != null)
+                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].TimePulse = (ushort)value;
                 _ConfigurationFileItemTemplateOutput.TimePulse = (ushort)value;
                 if (this.ChangedItem != null) { this.ChangedItem(this, new EventArgs()); }
             }
