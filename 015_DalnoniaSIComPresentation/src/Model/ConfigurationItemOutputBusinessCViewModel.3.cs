@@ -70,7 +70,8 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedConfigurationStateModelOne = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault();
+                _SelectedConfigurationStateModelOne = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Resources.IdentifierNA).FirstOrDefault();
                 // The field is assigned directly, bypassing the property setter, so the binding is
                 // told by hand. This happens before the items are loaded so the state box updates
                 // first.
