@@ -26,7 +26,8 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedConfigurationStateModelThirteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThirteen).FirstOrDefault();
+                _SelectedConfigurationStateModelThirteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThirteen).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Resources.IdentifierNA).FirstOrDefault();
                 // The backing field was set directly, so the property change is raised by hand to
                 // refresh the binding.
                 RaisePropertyChanged("SelectedStateThirteen");
