@@ -939,7 +939,10 @@ namespace Dalnonia.SICom.Presentation.Model
                 {
                     // No file entry for this criterion: fall back to the first gate, the N/A entry
                     // added with value 0.
-                    this.SelectedLogicDoor = _LogicDoors.FirstOrDefault();
+                    _SelectedLogicDoor = _LogicDoors.FirstOrDefault();
+                    _ConfigurationFileItemTemplateOutput.LogicGate = _SelectedLogicDoor.LogicDoorGuid;
+                    this.RaisePropertyChanged("SelectedLogicDoor");
+                    this.IsEnabledTimePulse = _SelectedLogicDoor.TimeEnabled;
                 }
             }
             // Cleared only after the gate has been selected from the file, so that selection never
@@ -962,7 +965,9 @@ namespace Dalnonia.SICom.Presentation.Model
                 }
                 else
                 {
-                    this.TimePulse = 0;
+                    _TimePulse = 0;
+                    this.RaisePropertyChanged("TimePulse");
+                    _ConfigurationFileItemTemplateOutput.TimePulse = 0;
                 }
             }
             // Cleared after the stored pulse time is applied, so only later edits can set
