@@ -145,7 +145,9 @@ namespace Dalnonia.SICom.Presentation.Model
             // item with the same criterion is used, and failing that the equipment's own name.
             if (_IndependentFile)
             {
-                EquipmentName = _RelaysName.Where(x => x.Name == _ConfigurationFileItemTemplateModel.EquipmentName).FirstOrDefault();
+                RelayNameModel relay = _RelaysName.Where(x => x.Name == _ConfigurationFileItemTemplateModel.EquipmentName).FirstOrDefault();
+                if (relay != null)
+                    EquipmentName = relay;
             }
             else
             {
@@ -153,14 +155,18 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 if (match != null)
                 {
-                    EquipmentName = _RelaysName.Where(x => x.Name == match.ConfigurationFileItemGeneralModels[0].EquipmentName).FirstOrDefault();
+                    RelayNameModel relay = _RelaysName.Where(x => x.Name == match.ConfigurationFileItemGeneralModels[0].EquipmentName).FirstOrDefault();
+                    if (relay != null)
+                        EquipmentName = relay;
                     // The template is written directly as well, so it holds the name even when it
                     // is not one of the listed models.
                     _ConfigurationFileItemTemplateModel.EquipmentName = match.ConfigurationFileItemGeneralModels[0].EquipmentName;
                 }
                 else
                 {
-                    EquipmentName = _RelaysName.Where(x => x.Name == _EquipmentData.EquipmentName).FirstOrDefault();
+                    RelayNameModel relay = _RelaysName.Where(x => x.Name == _EquipmentData.EquipmentName).FirstOrDefault();
+                    if (relay != null)
+                        EquipmentName = relay;
                     _ConfigurationFileItemTemplateModel.EquipmentName = _EquipmentData.EquipmentName;
                 }
             }
