@@ -322,6 +322,8 @@ namespace Dalnonia.SICom.Presentation.Model
                         _ConfigurationFileItemTemplate.StateFourItem = value.StateItemGuid;
                     else
                         _ConfigurationFileItemTemplate.StateFourItem = null;
+                    if (ChangedItem != null)
+                        ChangedItem(this, new EventArgs());
                 }
             }
         }
@@ -351,11 +353,10 @@ namespace Dalnonia.SICom.Presentation.Model
             {
                 
                 _SelectedLogicDoor = value;
-                // The gate guid is written to the template before the null test, so the template
-                // always reflects the last assignment.
-                _ConfigurationFileItemTemplate.LogicGate = value.LogicDoorGuid;
+                // The gate guid is written to the template only when a gate is assigned.
                 if (value != null)
                 {
+                    _ConfigurationFileItemTemplate.LogicGate = value.LogicDoorGuid;
                     base.RaisePropertyChanged("SelectedLogicDoor");
                     // The pulse time is editable only for gates that carry a time.
                     IsEnabledTimePulse = value.TimeEnabled;
@@ -779,7 +780,7 @@ namespace Dalnonia.SICom.Presentation.Model
         /// </summary>
         private void LoadFirstState()
         {
-            _SelectedFirstConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateOne).FirstOrDefault();
+            _SelectedFirstConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateOne).FirstOrDefault() ?? _States.FirstOrDefault();
             base.RaisePropertyChanged("SelectedFirstState");
             // The state's item models are rebuilt before they are read, so the list matches the
             // current equipment data.
