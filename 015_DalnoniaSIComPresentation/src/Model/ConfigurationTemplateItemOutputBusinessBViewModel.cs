@@ -626,9 +626,9 @@ namespace Dalnonia.SICom.Presentation.Model
         /// </summary>
         private void LoadFirstState()
         {
-            // The stored StateOne guid must match one entry in _States. A null guid selects the
-            // N/A entry, since that entry carries a null guid.
-            _SelectedFirstConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault();
+            // A stored StateOne guid that matches no entry in _States falls back to the N/A entry.
+            // A null guid selects the N/A entry, since that entry carries a null guid.
+            _SelectedFirstConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault() ?? _States.FirstOrDefault();
             RaisePropertyChanged("SelectedFirstState");
 
             // The positions for the selected state are built before they are read on the next
@@ -1085,8 +1085,8 @@ namespace Dalnonia.SICom.Presentation.Model
                 {
                     _SelectedFourthConfigurationStateItemModel = value;
                     RaisePropertyChanged("SelectedFourthStateItem");
-                    // Follows the same null rule as SelectedFirstStateItem. This setter raises no
-                    // ChangedItem.
+                    // Follows the same null rule as SelectedFirstStateItem. This setter raises
+                    // ChangedItem like the others.
                     if (value.Position.HasValue)
                     {
                         _ConfigurationFileItemTemplateOutput.StateFourItem = value.StateItemGuid;
@@ -1094,6 +1094,12 @@ namespace Dalnonia.SICom.Presentation.Model
                     else
                     {
                         _ConfigurationFileItemTemplateOutput.StateFourItem = null;
+                    }
+
+                    var handler = ChangedItem;
+                    if (handler != null)
+                    {
+                        handler(this, new EventArgs());
                     }
                 }
             }
