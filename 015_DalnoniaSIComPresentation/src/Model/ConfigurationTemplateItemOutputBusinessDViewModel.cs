@@ -456,7 +456,7 @@ namespace Dalnonia.SICom.Presentation.Model
         }
 
         /// <summary>
-        /// Unlike the first three item setters, this one raises no ChangedItem.
+        /// Like the first three item setters, this one raises ChangedItem.
         /// </summary>
         public ConfigurationStateItemModel SelectedFourthStateItem
         {
@@ -477,6 +477,10 @@ namespace Dalnonia.SICom.Presentation.Model
                         _ConfigurationFileItemTemplateOutput.StateFourItem = null;
                     }
 
+                    if (ChangedItem != null)
+                    {
+                        ChangedItem(this, new EventArgs());
+                    }
                 }
             }
         }
@@ -941,7 +945,7 @@ namespace Dalnonia.SICom.Presentation.Model
             RaisePropertyChanged("States");
 
             // Each slot looks up its saved guid in _States and then dereferences the result. A
-            // saved guid that matches no entry gives a null selection here.
+            // saved guid that matches no entry falls back to the N/A entry here.
             LoadFirstState();
             LoadSecondState();
             LoadThirdState();
@@ -1012,7 +1016,7 @@ namespace Dalnonia.SICom.Presentation.Model
         /// </summary>
         private void LoadFirstState()
         {
-            _SelectedFirstConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault();
+            _SelectedFirstConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault() ?? _States.FirstOrDefault();
             RaisePropertyChanged("SelectedFirstState");
 
             _SelectedFirstConfigurationStateModel.LoadStateItemModels();
@@ -1027,7 +1031,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
         private void LoadSecondState()
         {
-            _SelectedSecondConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault();
+            _SelectedSecondConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault() ?? _States.FirstOrDefault();
             RaisePropertyChanged("SelectedSecondState");
 
             _SelectedSecondConfigurationStateModel.LoadStateItemModels();
@@ -1039,7 +1043,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
         private void LoadThirdState()
         {
-            _SelectedThirdConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault();
+            _SelectedThirdConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault() ?? _States.FirstOrDefault();
             RaisePropertyChanged("SelectedThirdState");
 
             _SelectedThirdConfigurationStateModel.LoadStateItemModels();
@@ -1051,7 +1055,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
         private void LoadFourthState()
         {
-            _SelectedFourthConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault();
+            _SelectedFourthConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault() ?? _States.FirstOrDefault();
             RaisePropertyChanged("SelectedFourthState");
 
             _SelectedFourthConfigurationStateModel.LoadStateItemModels();
