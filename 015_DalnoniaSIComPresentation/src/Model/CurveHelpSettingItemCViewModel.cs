@@ -804,8 +804,8 @@ namespace Dalnonia.SICom.Presentation.Model
 
         private string ValidateDataText()
         {
-            // Throws when DataText is null, which can happen before any read or import.
-            if (_DataText.Length <= _SettingItem.SettingItemText.Max)
+            // DataText is null before any read or import; that counts as within the limit.
+            if (_DataText == null || _DataText.Length <= _SettingItem.SettingItemText.Max)
             {
                 if (_ComError)
                 {
