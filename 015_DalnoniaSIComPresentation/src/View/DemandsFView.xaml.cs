@@ -127,10 +127,10 @@ namespace Dalnonia.SICom.Presentation.View
             for (int i = 0; i < _DemandSelected.DemandChannels.Count; i++)
             {
                 // The value axis is widened by 20% of each limit, e.g. MinScreen -10 and MaxScreen
-                // 50 give -12 to 60. A negative maximum moves further from zero, which narrows the
-                // top margin instead of widening it.
+                // 50 give -12 to 60. The margin uses the magnitude of each limit, so it always
+                // widens the range whatever the sign.
                 CurveDemandsDisplay.TimeDoublePlottingSystem.AddCurve(_DemandSelected.DemandChannels[i].Unity,
-                                                                      ((0.2) * _DemandSelected.MinScreen + _DemandSelected.MinScreen), (0.2) * _DemandSelected.MaxScreen + _DemandSelected.MaxScreen,
+                                                                      (_DemandSelected.MinScreen - (0.2) * Math.Abs(_DemandSelected.MinScreen)), (0.2) * Math.Abs(_DemandSelected.MaxScreen) + _DemandSelected.MaxScreen,
                                                                       ((System.Windows.Media.SolidColorBrush)_DemandSelected.DemandChannels[i].ChannelColor).Color, RedrawTime.Ms500,
                                                                       AxisMatchingMode.WhenCurveVisible, CurveDrawingMode.SimpleLine(),
                                                                       new FloatingCommaValueFormater(), new InterpolationValueFetchStrategy(), AxisFormat.Double, int.MaxValue).DataSeries.Append(_DemandSelected.DemandDataRows[i].DataScreen);
