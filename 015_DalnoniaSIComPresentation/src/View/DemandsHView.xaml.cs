@@ -99,11 +99,11 @@ namespace Dalnonia.SICom.Presentation.View
             for (var count = 0; count < _DemandSelected.DemandChannels.Count; count++)
             {
                 // Each bound is pushed out by 20% of itself. For example, MinScreen 10 and
-                // MaxScreen 100 give 12 to 120, and MinScreen -10 gives -12. DemandDataRows needs
+                // MaxScreen 100 give 8 to 120, and MinScreen -10 gives -12. DemandDataRows needs
                 // at least as many entries as DemandChannels.
                 CurveDemandsDisplay.TimeDoublePlottingSystem
                     .AddCurve(_DemandSelected.DemandChannels[count].Unity,
-                    0.2 * _DemandSelected.MinScreen + _DemandSelected.MinScreen,
+                    _DemandSelected.MinScreen - 0.2 * Math.Abs(_DemandSelected.MinScreen),
                     0.2 * _DemandSelected.MaxScreen + _DemandSelected.MaxScreen,
                     ((System.Windows.Media.SolidColorBrush)_DemandSelected.DemandChannels[count].ChannelColor).Color,
                     TechNewLogic.GraphIT.Hv.RedrawTime.Ms500, TechNewLogic.GraphIT.Hv.Vertical.AxisMatchingMode.ToMasterAxis,
