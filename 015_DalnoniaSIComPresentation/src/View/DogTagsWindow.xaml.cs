@@ -58,7 +58,7 @@ namespace Dalnonia.SICom.Presentation.View
 
         private void ButtonOk_Click(object sender, RoutedEventArgs e)
         {
-            this.DialogResult = false;
+            this.DialogResult = true;
         }
 
 
@@ -74,8 +74,9 @@ namespace Dalnonia.SICom.Presentation.View
             {
                 // Waits one second before closing, so the final state stays visible briefly.
                 _Timer.Interval = TimeSpan.FromMilliseconds(1000);
-                // Each time both buttons become collapsed, another Tick handler is attached to the
+                // The Tick handler is detached first, so only one stays attached to the
                 // same timer.
+                _Timer.Tick -= new EventHandler(Timer_Tick);
                 _Timer.Tick += new EventHandler(Timer_Tick);
                 _Timer.Start();
             }
