@@ -165,10 +165,10 @@ namespace Dalnonia.SICom.Presentation.View
                         TechNewLogic.GraphIT.Hv.Vertical.AxisMatchingMode.LowerBoundAndSpanDominant, CurveDrawingMode.SimpleLine(), new FloatingCommaValueFormater(),
                         new InterpolationValueFetchStrategy(), TechNewLogic.GraphIT.Hv.Vertical.AxisFormat.Double);
 
-                // Takes the data row whose Index equals the Index of row i. FirstOrDefault
+                // Takes the data row whose Index equals the Index of channel i. FirstOrDefault
                 // returning null would throw on DataScreen.
                 objCurveAux.DataSeries.Append(
-                    this._OscilloSelected.ChannelsAnalogsDataRows.Where(x => x.Index == this._OscilloSelected.ChannelsAnalogsDataRows[i].Index).
+                    this._OscilloSelected.ChannelsAnalogsDataRows.Where(x => x.Index == this._OscilloSelected.AnalogChannels[i].Index).
                     FirstOrDefault().DataScreen); 
             }
         }
