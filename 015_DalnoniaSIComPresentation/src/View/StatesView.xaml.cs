@@ -32,9 +32,9 @@ namespace Dalnonia.SICom.Presentation.View
         // se declara el efecto graficos Mouse en GridSplitter
         private void GridSplitter_MouseLeave(object sender, MouseEventArgs e)
         {
-            // Restores the arrow override on leave, and leaves a wait cursor untouched.
-            if (this.Cursor != Cursors.Wait)
-                Mouse.OverrideCursor = Cursors.Arrow;
+            // Clears the splitter override on leave, and leaves a wait cursor untouched.
+            if (this.Cursor != Cursors.Wait && Mouse.OverrideCursor == Cursors.SizeWE)
+                Mouse.OverrideCursor = null;
         }
         #endregion GridSplitter_MouseLeave
     }
