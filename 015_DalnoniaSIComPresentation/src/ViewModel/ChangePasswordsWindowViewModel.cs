@@ -785,11 +785,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             if (_EquipmentData.ConfigurationInformation != null)
             {
-                // When the configuration start and size are both unknown, the read is queued
+                // When the configuration start or size is unknown, the read is queued
                 // without them; the description response then supplies both in CheckResponseInit,
                 // which creates the configuration model there. In that path
                 // _ConfigurationFileModel stays null until that response arrives.
-                if (_EquipmentData.ConfigurationInformation.InitPosition == null && _EquipmentData.ConfigurationInformation.Size == null)
+                if (_EquipmentData.ConfigurationInformation.InitPosition == null || _EquipmentData.ConfigurationInformation.Size == null)
                 {
 
                     // The request list is shared with the engine, so it is changed only under its
@@ -825,7 +825,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         // Same rounding as the init response path: the number of 64-byte blocks is
                         // the size divided by 64, plus one when a remainder is left. A size of 64
                         // gives 1, a size of 65 gives 2. The .Value throws if Size is null, which
-                        // this branch only reaches when InitPosition or Size is set.
+                        // this branch only reaches when both InitPosition and Size are set.
                         _ConfigurationFileModel.ConfigurationBlock = (((_EquipmentData.ConfigurationInformation.Size - ((_EquipmentData.ConfigurationInformation.Size / 64) * 64)) > 0) ? 1 : 0) + (_EquipmentData.ConfigurationInformation.Size / 64).Value;
                     }
                 }
@@ -854,13 +854,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 if (modbusModel != null)
                 {
-                    // SelectedLevel1 to SelectedLevel4 are dereferenced without checks; they are
-                    // set by LoadPasswords only when a local item was found, and to null when the
-                    // stored level is not among those offered.
-                    modbusModel.FirstLevel = SelectedLevel1.Level;
-                    modbusModel.SecondLevel = SelectedLevel2.Level;
-                    modbusModel.ThirdLevel = SelectedLevel3.Level;
-                    modbusModel.FourthLevel = SelectedLevel4.Level;
+                    // A null selection among SelectedLevel1 to SelectedLevel4 keeps the stored
+                    // level; they are set by LoadPasswords only when a local item was found, and
+                    // to null when the stored level is not among those offered.
+                    modbusModel.FirstLevel = SelectedLevel1 != null ? SelectedLevel1.Level : modbusModel.FirstLevel;
+                    modbusModel.SecondLevel = SelectedLevel2 != null ? SelectedLevel2.Level : modbusModel.SecondLevel;
+                    modbusModel.ThirdLevel = SelectedLevel3 != null ? SelectedLevel3.Level : modbusModel.ThirdLevel;
+                    modbusModel.FourthLevel = SelectedLevel4 != null ? SelectedLevel4.Level : modbusModel.FourthLevel;
                     modbusModel.FirstPassword = this._Password1;
                     modbusModel.SecondPassword = this._Password2;
                     modbusModel.ThirdPassword = this._Password3;
