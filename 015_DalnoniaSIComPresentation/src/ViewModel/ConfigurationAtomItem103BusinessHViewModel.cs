@@ -332,7 +332,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 configurationAtomSubItem.LoadCot(configurationAtomItemFileModel.ConfigurationAtomSubItem103[index].Address, null, configurationAtomItemFileModel.ConfigurationAtomSubItem103[index].Cot);
                 configurationAtomSubItem.Function = configurationAtomItemFileModel.ConfigurationAtomSubItem103[index].Function;
                 configurationAtomSubItem.Information = configurationAtomItemFileModel.ConfigurationAtomSubItem103[index].Information;
-                configurationAtomSubItem.LoadType(configurationAtomItemFileModel.ConfigurationAtomSubItem103[index].Address, null, configurationAtomItemFileModel.ConfigurationAtomSubItem103[index].Cot);
+                configurationAtomSubItem.LoadType(configurationAtomItemFileModel.ConfigurationAtomSubItem103[index].Address, null, configurationAtomItemFileModel.ConfigurationAtomSubItem103[index].Type);
                 configurationAtomSubItem.LoadOnCommand103(configurationAtomItemFileModel.ConfigurationAtomSubItem103[index].OnCommand);
                 configurationAtomSubItem.LoadOffCommand103(configurationAtomItemFileModel.ConfigurationAtomSubItem103[index].OffCommand);
                 _ConfigurationAtomSubItem103.Add(configurationAtomSubItem);
