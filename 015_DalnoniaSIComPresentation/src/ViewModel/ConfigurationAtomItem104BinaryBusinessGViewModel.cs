@@ -333,8 +333,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 item.Position104 = configurationAtomItemFileModel.ConfigurationAtomSubItem104Binary[i].Position104;
                 item.LoadCriterion104Bit0(configurationAtomItemFileModel.ConfigurationAtomSubItem104Binary[i].Address, configurationAtomItemFileModel.ConfigurationAtomSubItem104Binary[i].Criterion, configurationAtomItemFileModel.ConfigurationAtomSubItem104Binary[i].Bit0);
                 item.LoadCriterion104Bit1(configurationAtomItemFileModel.ConfigurationAtomSubItem104Binary[i].Address, configurationAtomItemFileModel.ConfigurationAtomSubItem104Binary[i].Criterion, configurationAtomItemFileModel.ConfigurationAtomSubItem104Binary[i].Bit1);
-                // The saved Cot value is passed to LoadType as well as to LoadCot.
-                item.LoadType(configurationAtomItemFileModel.ConfigurationAtomSubItem104Binary[i].Address, null, configurationAtomItemFileModel.ConfigurationAtomSubItem104Binary[i].Cot);
+                // The saved Type value is passed to LoadType and the saved Cot value to LoadCot.
+                item.LoadType(configurationAtomItemFileModel.ConfigurationAtomSubItem104Binary[i].Address, null, configurationAtomItemFileModel.ConfigurationAtomSubItem104Binary[i].Type);
                 item.LoadCot(configurationAtomItemFileModel.ConfigurationAtomSubItem104Binary[i].Address, null, configurationAtomItemFileModel.ConfigurationAtomSubItem104Binary[i].Cot);
                 item.Load0Bit104(configurationAtomItemFileModel.ConfigurationAtomSubItem104Binary[i].Bit0);
                 item.Load1Bit104(configurationAtomItemFileModel.ConfigurationAtomSubItem104Binary[i].Bit1);                
