@@ -365,9 +365,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                 viewModel.IsReadingFromEquipment = false;
                 viewModel.Position104 = configurationAtomItemFileModel.ConfigurationAtomSubItem104Counter[iterator].Position104;
                 viewModel.LoadCounter(configurationAtomItemFileModel.ConfigurationAtomSubItem104Counter[iterator].Address, configurationAtomItemFileModel.ConfigurationAtomSubItem104Counter[iterator].Key);
-                // The saved entry's Cot value is passed as the type argument here, while the
+                // The saved entry's Type value is passed as the type argument here, as the
                 // device path passes Type.
-                viewModel.LoadType(configurationAtomItemFileModel.ConfigurationAtomSubItem104Counter[iterator].Address, null, configurationAtomItemFileModel.ConfigurationAtomSubItem104Counter[iterator].Cot);
+                viewModel.LoadType(configurationAtomItemFileModel.ConfigurationAtomSubItem104Counter[iterator].Address, null, configurationAtomItemFileModel.ConfigurationAtomSubItem104Counter[iterator].Type);
                 viewModel.LoadCot(configurationAtomItemFileModel.ConfigurationAtomSubItem104Counter[iterator].Address, null, configurationAtomItemFileModel.ConfigurationAtomSubItem104Counter[iterator].Cot);
 
 
