@@ -372,7 +372,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                 }
                 else {
                     if (this._ConfigurationAtomSubItem104 == null) {
-                        this._ConfigurationAtomSubItem104 = new ObservableCollection<ConfigurationAtomSubItem104ManeuversBusinessGViewModel>();
+                        this.ConfigurationAtomSubItemList104ManeuversBusinessG = new ObservableCollection<ConfigurationAtomSubItem104ManeuversBusinessGViewModel>();
                     }
 
                     if (this._PositionIterator == 0) {
