@@ -265,7 +265,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // Tratamento do response
                 //
                 if (_ConfigurationAtomSubItem104 == null)
-                    _ConfigurationAtomSubItem104 = new ObservableCollection<ConfigurationAtomSubItem104MeasurementsBusinessGViewModel>();
+                    ConfigurationAtomSubItemList104MeasurementsBusinessG = new ObservableCollection<ConfigurationAtomSubItem104MeasurementsBusinessGViewModel>();
                 
                 // Only the first four blocks, up to 64 points, are turned into items. Later
                 // responses still advance the counter but add nothing, so their contents are
