@@ -1033,13 +1033,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
                 else
                 {
-                    // These two types fill the demand sub item, but
-                    // LoadConfigurationSubItemViewModels creates that sub item only for the demand
-                    // type.
-                    this._ConfigurationAtomSubItemDemand.IsReadingFromEquipment = true;
-                    this._ConfigurationAtomSubItemDemand.LevelDemand = Convert.ToByte(((System.Collections.Generic.List<object>)response.DataConfigurationItem.Data.DataList)[0]);
-                    this._ConfigurationAtomSubItemDemand.TimeDemand = Convert.ToByte(((System.Collections.Generic.List<object>)response.DataConfigurationItem.Data.DataList)[1]);
-                    this._ConfigurationAtomSubItemDemand.IsReadingFromEquipment = false;
+                    // These two types fill the demand sub item only where there is one:
+                    // LoadConfigurationSubItemViewModels creates it only for the demand type.
+                    if (this._ConfigurationAtomSubItemDemand != null)
+                    {
+                        this._ConfigurationAtomSubItemDemand.IsReadingFromEquipment = true;
+                        this._ConfigurationAtomSubItemDemand.LevelDemand = Convert.ToByte(((System.Collections.Generic.List<object>)response.DataConfigurationItem.Data.DataList)[0]);
+                        this._ConfigurationAtomSubItemDemand.TimeDemand = Convert.ToByte(((System.Collections.Generic.List<object>)response.DataConfigurationItem.Data.DataList)[1]);
+                        this._ConfigurationAtomSubItemDemand.IsReadingFromEquipment = false;
+                    }
                     this.VisibilityConfigurationItem = Visibility.Visible;
                 }
 
