@@ -1931,7 +1931,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                     MessageProgress = Resources.XamlWindowConfigurationsProgress1;
 
-                    if (!response.Error)
+                    if (response.Error)
+                    {
+                        instruction = false;
+                    }
+                    else
                     {
                         _ConfigurationAtomItemListDNP3.VisibilityStatus = Visibility.Collapsed;
                     }
