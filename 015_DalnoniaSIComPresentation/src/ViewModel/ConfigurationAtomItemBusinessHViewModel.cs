@@ -156,7 +156,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 				{
 					if (handler != null)
 					{
-						handler(this, new Dalnonia.SICom.Presentation.Helpers.ConfigurationAtomItemEventArgs(SelectedConfigurationAtomItem.Id, true));
+						handler(this, new Dalnonia.SICom.Presentation.Helpers.ConfigurationAtomItemEventArgs(SelectedConfigurationAtomItem.Id, false));
 					}
 				}
 			}
