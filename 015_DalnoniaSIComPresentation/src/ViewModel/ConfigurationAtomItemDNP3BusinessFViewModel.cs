@@ -495,7 +495,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // present.
                 if (_ConfigurationAtomSubItemDNP3 == null)
                 {
-                    _ConfigurationAtomSubItemDNP3 = new ObservableCollection<ConfigurationAtomSubItemDNP3BusinessFViewModel>();
+                    ConfigurationAtomSubItemListDNP3BusinessF = new ObservableCollection<ConfigurationAtomSubItemDNP3BusinessFViewModel>();
                 }
 
                 for (int i = 0; i < response.DataConfigurationItem._DataDNP3.Count(); i++)
@@ -530,8 +530,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 VisibilityConfigurationItem = Visibility.Visible;
 
                 // For lists of 256 or more entries, a change notice for the whole list property is
-                // raised on top of the per-item Add notices. Below 256, only the Add notices reach
-                // the view.
+                // raised on top of the per-item Add notices. Below 256, only the Add notices and the
+                // notice for a newly created list reach the view.
                 if (_ConfigurationAtomSubItemDNP3.Count() >= 256)
                 {
 
