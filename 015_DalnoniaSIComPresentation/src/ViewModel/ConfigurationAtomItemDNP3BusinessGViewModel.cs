@@ -343,7 +343,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             else
             {
                 if (_ConfigurationAtomSubItemDNP3 == null)
-                    _ConfigurationAtomSubItemDNP3 = new ObservableCollection<ConfigurationAtomSubItemDNP3BusinessGViewModel>();
+                    ConfigurationAtomSubItemListDNP3BusinessG = new ObservableCollection<ConfigurationAtomSubItemDNP3BusinessGViewModel>();
 
                 var items = new ObservableCollection<ConfigurationStateBusinessGViewModel>();
                 items.Add(new ConfigurationStateBusinessGViewModel(Resources.IdentifierNA, null, _EquipmentData, 0, new ObservableCollection<StateItem>()));
