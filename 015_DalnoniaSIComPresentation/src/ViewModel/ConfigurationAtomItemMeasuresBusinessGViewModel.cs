@@ -278,7 +278,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 _ConfigurationAtomSubItemMeasure = new ObservableCollection<ConfigurationAtomSubItemMeasuresBusinessGViewModel>();
             }
             ConfigurationAtomSubItemMeasuresBusinessGViewModel nodo;
-            for (int i = 0; i < _EquipmentData.Measures.Count(); i++)
+            for (int i = 0; i < configurationAtomItemFileModel.ConfigurationAtomSubItemMeasure.Count(); i++)
             {
                 nodo = new ConfigurationAtomSubItemMeasuresBusinessGViewModel(_EquipmentData, SelectedConfigurationAtomItem, _Offline);
                 // Handlers are attached before LoadValue, so loading a value can reach
