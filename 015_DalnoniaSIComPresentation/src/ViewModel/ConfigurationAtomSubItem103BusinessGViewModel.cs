@@ -221,7 +221,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 _Position = value;
 
-                RaisePropertyChanged("Position");
+                RaisePropertyChanged("Position103");
             }
         }
 
@@ -1003,7 +1003,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             uint information;
 
-            var informationMax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max;
+            var informationMax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Max;
 
             if (informationMax != null)
                 information = (uint)informationMax;
