@@ -376,7 +376,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     _SelectedOnCommand = value;
                 }
-                RaisePropertyChanged("_SelectedOnCommand");
+                RaisePropertyChanged("SelectedOnCommand");
             }
         }
 
@@ -396,7 +396,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     _SelectedOffCommand = value;
                 }
-                RaisePropertyChanged("_SelectedOffCommand");
+                RaisePropertyChanged("SelectedOffCommand");
             }
         }
 
