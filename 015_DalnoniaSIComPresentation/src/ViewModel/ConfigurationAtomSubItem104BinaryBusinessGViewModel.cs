@@ -417,7 +417,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
               // reset, and the maneuvers, state and both bits go to their "-" entries. Each of
               // these goes through its own setter, so outside loading each one raises another user
               // update.
-              if (_SelectedTypeSettingEnumItem.Name == "-")
+              if (_SelectedTypeSettingEnumItem != null && _SelectedTypeSettingEnumItem.Name == "-")
               {
                   SelectedCotSettingEnumItem = 0;
                   CotDisplay = "COT SELECTOR";
@@ -909,7 +909,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             var test = States.Where(x => x.Criterion == criterion).FirstOrDefault();
 
-            SelectedState = test;
+            if (SelectedState != test)
+            {
+                SelectedState = test;
+            }
             StateItems1 = SelectedState.StateItemModels;
 
             var test2 = SelectedState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
