@@ -565,10 +565,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             // The lookup uses the maneuver key. If no maneuver has that key, the first entry is
             // used, which is the N/A entry with key 0.
-            this.SelectedManeuverOn = _ManeuverModelsOn.Where(x => x.Key == key).FirstOrDefault();
+            this.SelectedManeuverOn = _ManeuverModelsOn.Where(x => x.Key == key).FirstOrDefault() ?? _ManeuverModelsOn.FirstOrDefault();
 
-            // This null check reads the property back. Because the setter ignores null, it only
-            // catches the case where no earlier selection existed.
             if (this.SelectedManeuverOn == null)
             {
                 this.SelectedManeuverOn = _ManeuverModelsOn.FirstOrDefault();
@@ -582,7 +580,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             // This mirrors LoadManeuverOn for the off list, with the same fallback to the N/A
             // entry.
-            this.SelectedManeuverOff = this._ManeuverModelsOff.Where(x => x.Key == key).FirstOrDefault();
+            this.SelectedManeuverOff = this._ManeuverModelsOff.Where(x => x.Key == key).FirstOrDefault() ?? this._ManeuverModelsOff.FirstOrDefault();
 
             if (this.SelectedManeuverOff == null)
             {
@@ -595,8 +593,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         /// </summary>
         public void LoadDefault()
         {
-            this._ManeuverModelsOn.Where(x => x.Key == _SelectedConfigurationAtomItem.DefaultBitOne).FirstOrDefault();
-            this._ManeuverModelsOff.Where(x => x.Key == _SelectedConfigurationAtomItem.DefaultBitOne).FirstOrDefault();
+            this.SelectedManeuverOn = this._ManeuverModelsOn.Where(x => x.Key == _SelectedConfigurationAtomItem.DefaultBitOne).FirstOrDefault();
+            this.SelectedManeuverOff = this._ManeuverModelsOff.Where(x => x.Key == _SelectedConfigurationAtomItem.DefaultBitOne).FirstOrDefault();
         }
 
         /// <summary>
