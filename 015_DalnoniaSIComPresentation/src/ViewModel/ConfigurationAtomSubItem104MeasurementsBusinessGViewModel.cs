@@ -725,9 +725,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // The caller's index is one-based against the zero-based Index of the measures. For
             // example, index 3 selects the measure with Index 2. Index 0 compares against -1,
             // matches nothing and falls back to the first entry.
-            this.SelectedMeasure = Measures.Where(x => x.Index == index - 1).FirstOrDefault();
-            if (this.SelectedMeasure == null)
-                this.SelectedMeasure = Measures.FirstOrDefault();
+            var measure = Measures.Where(x => x.Index == index - 1).FirstOrDefault();
+            if (measure == null)
+                measure = Measures.FirstOrDefault();
+            this.SelectedMeasure = measure;
         }
 
         public void LoadCot(uint memory, ushort? settingEnum, uint settingEnumItem)
@@ -745,11 +746,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // 12 characters and the padding loop below never reaches exactly 12.
             int[] binaryVal = new int[12];
             string val = Convert.ToString((int)SelectedCotSettingEnumItem, 2);
-            // A mask of 0 gives "0", so the display keeps its "COT SELECTOR" placeholder. Any
+            // A mask of 0 gives "0", so the display shows its "COT SELECTOR" placeholder. Any
             // other mask replaces it with a blank before the codes are appended.
             if (val != "0")
             {
                 this.CotDisplay = " ";
+            }
+            else
+            {
+                this.CotDisplay = "COT SELECTOR";
             }
             // Pads on the left so that index 11 is always the least significant bit. The checks
             // below depend on this fixed alignment.
