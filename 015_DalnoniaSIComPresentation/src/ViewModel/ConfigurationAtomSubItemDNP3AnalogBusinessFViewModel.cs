@@ -98,9 +98,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 _Position = value;
-                // Raises "Position" rather than "PositionDNP3Analog", so a binding on the property
-                // name does not refresh from this notification.
-                this.RaisePropertyChanged("Position");
+                // Raises "PositionDNP3Analog", so a binding on the property name refreshes from
+                // this notification.
+                this.RaisePropertyChanged("PositionDNP3Analog");
             }
         }
         #endregion
