@@ -92,9 +92,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 _Position = value;
-                // The notification uses the name "Position", not the property name
+                // The notification uses the property name
                 // PositionDNP3Analog.
-                RaisePropertyChanged("Position");
+                RaisePropertyChanged("PositionDNP3Analog");
             }
         }
 
