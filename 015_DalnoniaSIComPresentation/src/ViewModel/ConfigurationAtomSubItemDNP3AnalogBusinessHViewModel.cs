@@ -169,9 +169,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 _Position = value;
-                // The change notice is raised under the name "Position", not under the property's
-                // own name.
-                RaisePropertyChanged("Position");
+                // The change notice is raised under the property's own name.
+                RaisePropertyChanged("PositionDNP3Analog");
             }
         }
 
@@ -248,9 +247,12 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (!_IsReadingFromEquipment)
                 {
                     UserUpdate = true;
-                    // This call is repeated on the line after the null check below. It throws if
-                    // value is null.
-                    ValidateMeasure(value);
+                    // This call is repeated on the line after the null check below. It is skipped
+                    // when value is null.
+                    if (value != null)
+                    {
+                        ValidateMeasure(value);
+                    }
                     ChangeStatus();
                 }
                 // A null selection is ignored and the previous measure stays selected.
