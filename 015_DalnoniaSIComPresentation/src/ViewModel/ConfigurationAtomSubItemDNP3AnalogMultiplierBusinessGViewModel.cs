@@ -110,10 +110,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 _Position = value;
-                // The notification names "Position" while the property is
-                // PositionDNP3AnalogMultiplier, so bindings to this property's name are not told
-                // of changes.
-                RaisePropertyChanged("Position");
+                // The notification names PositionDNP3AnalogMultiplier, so bindings to this
+                // property's name are told of changes.
+                RaisePropertyChanged("PositionDNP3AnalogMultiplier");
             }
         }
 
@@ -301,14 +300,14 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         }
 
         /// <summary>
-        /// Selects the measure whose Id equals DefaultStateOne. Its Index is passed on to
+        /// Selects the measure whose Id equals DefaultStateOne. Its Index plus one is passed on to
         /// LoadMeasure, which subtracts one. When no Id matches, 0 is passed, nothing is found, and
         /// the selection stays unchanged.
         /// </summary>
         public void LoadDefault()
         {
             ConfigurationMeasureBusinessGViewModel defaultConfigurationMeasureBusinessGViewModel = _MeasureModels.Where(x => x.Id == _SelectedConfigurationAtomItem.DefaultStateOne).FirstOrDefault();
-            LoadMeasure(0, (ushort)(defaultConfigurationMeasureBusinessGViewModel == null ? 0 : defaultConfigurationMeasureBusinessGViewModel.Index));
+            LoadMeasure(0, (ushort)(defaultConfigurationMeasureBusinessGViewModel == null ? 0 : defaultConfigurationMeasureBusinessGViewModel.Index + 1));
         }
 
         private void UpdatePermission(bool enabled)
