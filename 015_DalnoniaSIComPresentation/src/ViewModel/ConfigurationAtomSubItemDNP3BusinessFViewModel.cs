@@ -97,9 +97,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 _Position = value;
-                // Notifies "Position", not "PositionDNP3", so bindings on the property name do not
-                // pick this change up.
-                this.RaisePropertyChanged("Position");
+                // Notifies "PositionDNP3", so bindings on the property name pick this change up.
+                this.RaisePropertyChanged("PositionDNP3");
             }
         }
         #endregion
