@@ -180,7 +180,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 _Position = value;
-                RaisePropertyChanged("Position");
+                RaisePropertyChanged("PositionDNP3");
             }
         }
 
@@ -442,6 +442,12 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             SelectedState = States.Where(x => x.Criterion.Equals(criterion)).FirstOrDefault();
 
+            if (SelectedState == null)
+            {
+                SelectedStateItem = null;
+                return;
+            }
+
             var stateItemModel = SelectedState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
 
             if (stateItemModel == null)
@@ -505,6 +511,12 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             ConfigurationStateBusinessGViewModel state = States.Where(x => x.Criterion == criterion).FirstOrDefault();
 
             SelectedState = state;
+
+            if (SelectedState == null)
+            {
+                SelectedStateItem = null;
+                return;
+            }
 
             var stateItemModel = SelectedState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
 
