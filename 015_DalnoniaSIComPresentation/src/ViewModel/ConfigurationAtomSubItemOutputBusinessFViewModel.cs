@@ -647,7 +647,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // Setting the state first replaces the item with the first item of the new state. The
             // item assignment below must come after it, or that replacement would undo the chosen
             // bit.
-            SelectedFirstState = States.Where(x => x.Criterion == criterion).FirstOrDefault();
+            SelectedFirstState = States.Where(x => x.Criterion == criterion).FirstOrDefault() ?? States.FirstOrDefault();
             ConfigurationStateItemModel stateItemModel = SelectedFirstState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
             if (stateItemModel == null)
                 SelectedFirstStateItem = SelectedFirstState.StateItemModels.FirstOrDefault();
@@ -657,7 +657,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         public void LoadSecondCriterion(uint memory, UInt16 criterion, UInt16 bit)
         {
             SecondMemory = memory;
-            SelectedSecondState = States.Where(x => x.Criterion == criterion).FirstOrDefault();
+            SelectedSecondState = States.Where(x => x.Criterion == criterion).FirstOrDefault() ?? States.FirstOrDefault();
             ConfigurationStateItemModel stateItemModel = SelectedSecondState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
             if (stateItemModel == null)
                 SelectedSecondStateItem = SelectedSecondState.StateItemModels.FirstOrDefault();
@@ -667,7 +667,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         public void LoadThirdCriterion(uint memory, UInt16 criterion, UInt16 bit)
         {
             ThirdMemory = memory;
-            SelectedThirdState = States.Where(x => x.Criterion == criterion).FirstOrDefault();
+            SelectedThirdState = States.Where(x => x.Criterion == criterion).FirstOrDefault() ?? States.FirstOrDefault();
             ConfigurationStateItemModel stateItemModel = SelectedThirdState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
             if (stateItemModel == null)
                 SelectedThirdStateItem = SelectedThirdState.StateItemModels.FirstOrDefault();
@@ -677,7 +677,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         public void LoadFourthCriterion(uint memory, UInt16 criterion, UInt16 bit)
         {
             FourthMemory = memory;
-            SelectedFourthState = States.Where(x => x.Criterion == criterion).FirstOrDefault();
+            SelectedFourthState = States.Where(x => x.Criterion == criterion).FirstOrDefault() ?? States.FirstOrDefault();
             ConfigurationStateItemModel stateItemModel = SelectedFourthState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
             if (stateItemModel == null)
                 SelectedFourthStateItem = SelectedFourthState.StateItemModels.FirstOrDefault();
@@ -760,6 +760,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 RaisePropertyChanged("SelectedFirstState");
                 // The N/A state has no selectable bits, so its item list is disabled.
                 IsEnabledFirstStateItem = _SelectedFirstState.Name == Properties.Resources.IdentifierNA ? false : true;
+                CheckLogicGates();
             }
         }
         public ConfigurationStateBusinessFViewModel SelectedSecondState
@@ -778,6 +779,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 _SelectedSecondState = value;
                 RaisePropertyChanged("SelectedSecondState");
                 IsEnabledSecondStateItem = _SelectedSecondState.Name == Properties.Resources.IdentifierNA ? false : true;
+                CheckLogicGates();
             }
         }
         public ConfigurationStateBusinessFViewModel SelectedThirdState
@@ -796,6 +798,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 _SelectedThirdState = value;
                 RaisePropertyChanged("SelectedThirdState");
                 IsEnabledThirdStateItem = _SelectedThirdState.Name == Properties.Resources.IdentifierNA ? false : true;
+                CheckLogicGates();
             }
         }
         public ConfigurationStateBusinessFViewModel SelectedFourthState
@@ -814,6 +817,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 _SelectedFourthState = value;
                 RaisePropertyChanged("SelectedFourthState");
                 IsEnabledFourthStateItem = _SelectedFourthState.Name == Properties.Resources.IdentifierNA ? false : true;
+                CheckLogicGates();
             }
         }
 
