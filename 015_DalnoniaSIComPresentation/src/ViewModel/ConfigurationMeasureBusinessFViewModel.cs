@@ -38,12 +38,12 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 SelectedMeasure = _EquipmentData.Measures.Where(x => x.Id == Id).FirstOrDefault();
 
-                // When no loaded measure has this Id, the lookup inside the service call also
-                // returns null and dereferencing it throws.
+                // When no loaded measure has this Id, the measure is looked up through the
+                // service by the Id itself.
                 if (SelectedMeasure == null)
                 {
                     SelectedMeasure = _EquipmentData.Measures.Where(x => x.Id == Id).FirstOrDefault();
-                    SelectedMeasure = measureService.FindMeasureById(_EquipmentData.Measures.Where(x => x.Id == Id).FirstOrDefault().Id);
+                    SelectedMeasure = measureService.FindMeasureById(Id.Value);
                 }
             }
             else
