@@ -60,11 +60,12 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 if (SelectedState == null)
                 {
-                    // If the id is in neither list, SelectedState stays null and a null entry is
+                    // If the id is in neither list, SelectedState stays null and nothing is
                     // appended to StatesWithItems.
                     SelectedState = _EquipmentData.States.Where(x => x.Id == Id).FirstOrDefault();
 
-                    _EquipmentData.StatesWithItems.Add(SelectedState);
+                    if (SelectedState != null)
+                        _EquipmentData.StatesWithItems.Add(SelectedState);
                 }
 
                 foreach (var item in stateItems)
