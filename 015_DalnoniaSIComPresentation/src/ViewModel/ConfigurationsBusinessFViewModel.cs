@@ -904,13 +904,21 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     this.CheckRibbonStatus(ConfigurationsAtomViewModelStatusEnum.DisabledConfigurationsOptions);
                     this._FileName = dialog.FileName;
-                    this.LoadConfigurationsToExport(this._FileName);
+                    if (!this.LoadConfigurationsToExport(this._FileName))
+                    {
+                        this._ConfToSave = false;
+                    }
+                }
+                else
+                {
+                    this._ConfToSave = false;
                 }
 
                 CheckRibbonStatus(ConfigurationsAtomViewModelStatusEnum.EnabledConfigurationsOptions);
             }
             catch (Exception)
             {
+                this._ConfToSave = false;
                 WarningWindowViewModel warningDialog = new WarningWindowViewModel(Resources.XamlTitleApp, Resources.XamlWindowConfigurationsError3);
                 _DialogService.ShowDialog<WarningWindow>(this._Parent, warningDialog);
                 warningDialog.Dispose();
