@@ -582,12 +582,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     saveFileDialogService.FileName = _EquipmentData.EquipmentName + _EquipmentData.Model + Dalnonia.SICom.Presentation.Properties.Resources.ExtensionSec;
                 }
-                _ConfToSave = true;
                 if (this._DialogService.ShowSaveFileDialog(this._Parent, saveFileDialogService) == System.Windows.Forms.DialogResult.OK)
                 {
                     this.CheckRibbonStatus(ConfigurationsAtomViewModelStatusEnum.DisabledConfigurationsOptions);
                     _FileName = saveFileDialogService.FileName;
-                    LoadConfigurationsToExport(_FileName);
+                    _ConfToSave = true;
+                    if (!LoadConfigurationsToExport(_FileName))
+                    {
+                        _ConfToSave = false;
+                    }
                 }
                 this.CheckRibbonStatus(ConfigurationsAtomViewModelStatusEnum.EnabledConfigurationsOptions);
             }
@@ -1398,7 +1401,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     {
                         ConfigurationAtomSubItemDNP3AnalogMultiplierFileModel ConfigurationAtomSubItemDNP3AnalogMultiplier = new ConfigurationAtomSubItemDNP3AnalogMultiplierFileModel();
                         ConfigurationAtomSubItemDNP3AnalogMultiplier.Index = (UInt32)itemConfigurationItemViewModel.ConfigurationAtomItemListDNP3AnalogMultiplierBusinessG.ConfigurationAtomSubItemListDNP3AnalogMultiplierBusinessG[i].SelectedMeasure.Index;
-                        ConfigurationAtomSubItemDNP3AnalogMultiplier.Value = (Single)itemConfigurationItemViewModel.ConfigurationAtomItemListMeasuresBusinessG.ConfigurationAtomSubItemListMeasuresBusinessG[i].Value;
+                        ConfigurationAtomSubItemDNP3AnalogMultiplier.Value = (Single)itemConfigurationItemViewModel.ConfigurationAtomItemListDNP3AnalogMultiplierBusinessG.ConfigurationAtomSubItemListDNP3AnalogMultiplierBusinessG[i].Value;
                         configurationItem.ConfigurationAtomSubItemDNP3AnalogMultiplier.Add(ConfigurationAtomSubItemDNP3AnalogMultiplier);
                     }
                 }
