@@ -744,6 +744,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // target and the method. The fields are nulled afterwards, so nothing on this instance
             // may run after Free.
             this._SiComEngine.ProgressChanged -= new Dalnonia.SICom.App.Engine.ProgressChangedEventHandler(this.SiComEngine_ProgressChanged);
+            ((App)Application.Current).NotMvwmHelperServiceDemand.InverseMark -= this.NotMvwmHelperServiceDemand_InverseMark;
             this._SiComEngine = null;
             this._Requests = null;
             this._EquipmentData = null;
@@ -911,7 +912,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             if (error)
             {
                 // Obtienen el Identificador de Error
-                var messageError = responses.ResponseDemandsG.Where(x => x.Name == Infrastructure.Resources.General.RequestDeleteDemands).FirstOrDefault().MessageError;
+                var messageError = responses.ResponseDemandsG.Where(x => x.Name == Infrastructure.Resources.General.RequestDeleteDemands).Select(x => x.MessageError).FirstOrDefault();
                 this._IsError = true;
                 this.ErrorMessage = Resources.MessageDemandsErrorDeleteDemands;
 
