@@ -380,11 +380,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
 
                 #endregion Engine Task
-            }
 
-            // This runs even when the confirmation is cancelled; isAdded is then false, so the
-            // not-supported message is also shown in that case.
-            OperationNotSupported(isAdded, true, General.IdentifierPackageDeleteDemands);
+                // This runs only when the confirmation is accepted.
+                OperationNotSupported(isAdded, true, General.IdentifierPackageDeleteDemands);
+            }
 
             if (isAdded)
             {
@@ -519,6 +518,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // The handler is removed before the references are cleared, because a late engine
             // progress event would otherwise reach fields that are now null.
             _SiComEngine.ProgressChanged -= SiComEngine_ProgressChanged;
+            (Application.Current as App).NotMvwmHelperServiceDemand.InverseMark -= NotMvwmHelperServiceDemand_InverseMark;
             _SiComEngine = null;
             _Requests = null;
             _EquipmentData = null;
