@@ -611,7 +611,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             // The old collection is cleared before being replaced, so any binding still holding it
             // sees it empty.
-            this._FaultReports.Clear();
+            if (this._FaultReports != null)
+            {
+                this._FaultReports.Clear();
+            }
 
             this._FaultReports = new ObservableCollection<FaultBusinessAViewModel>();
             
@@ -783,7 +786,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 this._IsError = true;
                 // On error the count was already advanced, so the pair still counts toward
                 // completion while its data is skipped.
-                return;
+                if (this._TotalFaultReportsRequests != this._FaultReportsRequests)
+                {
+                    return;
+                }
             }
 
             // The list is built only when every expected response has arrived; a refused or lost
@@ -825,7 +831,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             if (error)
             {
                 this._IsError = true;
-                return;
+                if ((this._FaultEventsRequests - AmountIndex) != this._EquipmentData.ProductionEquipmentVersion.FaultEvents)
+                {
+                    return;
+                }
             }
 
             // Completion needs exactly FaultEvents events after the AmountIndex leading responses,
@@ -933,10 +942,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     if (this.VisibilityEvents == Visibility.Visible)
                     {
-                        this.CheckRibbonStatus(StatusSelector.EnableEventsOptions);
+                        this.CheckRibbonStatus(StatusSelector.EnableFaultsOptions);
                         return;
                     }
-                    this.CheckRibbonStatus(StatusSelector.DisableEventsOptions);
+                    this.CheckRibbonStatus(StatusSelector.EnablePartialFaultsOptions);
                 }
                 return;
             }
