@@ -464,7 +464,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             _SelectedFault = null;
             // The old collection is cleared and then replaced, so any view bound to the previous
             // instance is left showing an empty list.
-            _FaultReports.Clear();
+            _FaultReports?.Clear();
             _FaultReports = new ObservableCollection<FaultBusinessFViewModel>();
             _IsError = false;
             CheckError();
@@ -793,13 +793,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     if (VisibilityEvents == Visibility.Visible)
                     {
-                        // Reuse the events-related ribbon state only when event details are
-                        // already visible; otherwise turn the event options off.
-                        CheckRibbonStatus(StatusSelector.EnableEventsOptions);
+                        // Reuse the full fault ribbon state only when event details are
+                        // already visible; otherwise enable only refresh and delete.
+                        CheckRibbonStatus(StatusSelector.EnableFaultsOptions);
                     }
                     else
                     {
-                        CheckRibbonStatus(StatusSelector.DisableEventsOptions);
+                        CheckRibbonStatus(StatusSelector.EnablePartialFaultsOptions);
                     }
                 }
             }
