@@ -741,8 +741,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 			// for display; with 5 reports the total is 10, and after 3 responses this shows 1 of
 			// 5.
 			ProgressLoad = General.CharStartCounter + (_FaultReportsRequests / RequestMultiplier) + General.CharSeparatorCounter + (_TotalFaultReportsRequests / RequestMultiplier) + General.CharEndCounter;
-			// A failed response still counts towards the total, but it returns before the
-			// completion check, so the tree is only filled if the last response succeeds.
+			// A failed response still counts towards the total; only the last response goes on
+			// to the completion check.
 			if (error)
 			{
 				// An even count marks the second response of a report's pair and gets the
@@ -758,7 +758,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 				}
 
 				_IsError = true;
-				return;
+				if (_TotalFaultReportsRequests != _FaultReportsRequests)
+				{
+					return;
+				}
 			}
 
 			// The total is only set in LoadPackageNumberFaultReports, so this completion check
@@ -795,7 +798,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 			if (error)
 			{
 				_IsError = true;
-				return;
+				if ((_FaultEventsRequests - AmountIndex) != _EquipmentData.ProductionEquipmentVersion.FaultEvents)
+				{
+					return;
+				}
 			}
 
 			// Completion is tested with equality, so the counter must be reset to 0 before each
@@ -874,6 +880,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 			{
 				ErrorMessage = (string.IsNullOrEmpty(ErrorMessage) ? string.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Resources.MessageFaultsErrorReadFault;
 				_IsError = true;
+				IsSpin = false;
+				CheckRibbonStatus(StatusSelector.EnablePartialFaultsOptions);
+				CheckError();
 				return;
 			}
 
@@ -924,15 +933,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 					}));
 				if (controlVisibility)
 				{
-					// With the events view visible, events options stay enabled; otherwise they
-					// are disabled.
+					// With the events view visible, all faults options are enabled; otherwise
+					// only delete and refresh are enabled.
 					if (VisibilityEvents == Visibility.Visible)
 					{
-						CheckRibbonStatus(StatusSelector.EnableEventsOptions);
+						CheckRibbonStatus(StatusSelector.EnableFaultsOptions);
 					}
 					else
 					{
-						CheckRibbonStatus(StatusSelector.DisableEventsOptions);
+						CheckRibbonStatus(StatusSelector.EnablePartialFaultsOptions);
 					}
 				}
 			}
