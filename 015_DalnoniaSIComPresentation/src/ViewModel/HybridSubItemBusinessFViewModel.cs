@@ -1112,8 +1112,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                     ToolTipImageStatus = response.MessageError;
                     ImageStatus = "/SICom;component/Images/16x16/Error.png";
                 } else {
-                    // The index is read without subtracting one, unlike the text screen type
-                    // above, so the two screen types address the data list differently.
+                    // StreamPosition counts from zero, as in HybridItemBusinessFViewModel, which
+                    // hands slot i to the sub-item whose StreamPosition is i.
                     switch (_ConfigurationAtomSubItem.ScreenType) {
                         case 0:
                         case 1:
@@ -1125,9 +1125,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                             if (_Locked) {
                                 DataText = "----------";
                             } else {
-                                // StreamPosition counts from one here, so the value for position 1
-                                // is element 0 of the list.
-                                DataText = ((List<object>)response.DataConfigurationItem.Data.DataList)[_ConfigurationAtomSubItem.StreamPosition.Value - 1].ToString();
+                                DataText = ((List<object>)response.DataConfigurationItem.Data.DataList)[_ConfigurationAtomSubItem.StreamPosition.Value].ToString();
                             }
 
                             break;
