@@ -553,10 +553,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 _SelectedLanguage = value;
                 RaisePropertyChanged("SelectedLanguage");
                 // The match is by Name against value.Original, not by reference. A null value
-                // throws here, after the warning is shown and the field and notification are
-                // already updated. If no language matches, the selection still changes but the
+                // matches no language. If no language matches, the selection still changes but the
                 // preference is not saved.
-                var language = _Languages.Where(x => x.Name == value.Original).FirstOrDefault();
+                var language = value == null ? null : _Languages.Where(x => x.Name == value.Original).FirstOrDefault();
                 if (language != null)
                 {
                     ((App)System.Windows.Application.Current).ModelConfiguration.DefaultLanguage = language.Culture;
@@ -629,8 +628,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 _SelectedModbusAdress = value;
                 RaisePropertyChanged("SelectedModbusAdress");
-                ((App)System.Windows.Application.Current).ModelConfiguration.DefaultAddress = value.Name;
-                _ConfigurationService.SaveConfig();
+                if (value != null)
+                {
+                    ((App)System.Windows.Application.Current).ModelConfiguration.DefaultAddress = value.Name;
+                    _ConfigurationService.SaveConfig();
+                }
             }
         }
 
