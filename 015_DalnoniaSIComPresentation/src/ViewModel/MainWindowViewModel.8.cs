@@ -381,6 +381,14 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     switch (mainVm2.SettingsType)
                     {
                         case 0:
+                            if (Areas.Count == 0)
+                            {
+                                VisibilityMonitoring = Visibility.Visible;
+                                VisibilityFileOperations = Visibility.Collapsed;
+                                IsSelectedMonitoring = true;
+                                IsSelectedFileOperations = false;
+                                CheckRibbonStatus(StatusSelector.EnabledComForFileMode);
+                            }
                             break;
                         case 1:
                             // Null as the file name starts a new file instead of loading an
