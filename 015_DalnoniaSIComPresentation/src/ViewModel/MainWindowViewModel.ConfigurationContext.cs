@@ -9,6 +9,8 @@ using Dalnonia.SICom.Presentation.View;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows;
 using System.IO;
@@ -427,6 +429,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     FileStream objFileStream = new FileStream(fileName, FileMode.Open);
                     BinaryFormatter objBinaryFormatter = new BinaryFormatter();
+                    objBinaryFormatter.Binder = new ConfigurationFileBinder();
                     int? versionId;
 
                     Object fileReaded = (objBinaryFormatter.Deserialize(objFileStream));
@@ -523,6 +526,44 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 VisibilityFileOperations = Visibility.Collapsed;
                 IsSelectedFileOperations = false;
                 IsSelectedMonitoring = true;
+            }
+        }
+
+        private sealed class ConfigurationFileBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Assembly.Load(assemblyName).GetType(typeName, true);
+                if (!IsAllowed(type))
+                {
+                    throw new SerializationException(typeName);
+                }
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsAllowed(type.GetElementType());
+                }
+                if (typeof(Delegate).IsAssignableFrom(type))
+                {
+                    return false;
+                }
+                if (type.IsGenericType && !type.GetGenericArguments().All(IsAllowed))
+                {
+                    return false;
+                }
+                Assembly assembly = type.Assembly;
+                if (assembly == typeof(DeviceSetupFileModel).Assembly || assembly == typeof(FileConfigurationModel).Assembly || assembly.GetName().Name.StartsWith("Dalnonia."))
+                {
+                    return true;
+                }
+                string typeNamespace = type.Namespace ?? string.Empty;
+                return type.IsPrimitive || type.IsEnum || type == typeof(string)
+                    || (type.IsValueType && assembly == typeof(object).Assembly)
+                    || typeNamespace.StartsWith("System.Collections");
             }
         }
 
