@@ -300,10 +300,14 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 _SelectedDefinitionVector = value;
-                // Picking a definition enables Next; clearing the selection leaves Next as it was.
+                // Picking a definition enables Next; clearing the selection in stage two disables it.
                 if (_SelectedDefinitionVector != null)
                 {
                     EnabledNext = true;
+                }
+                else if (_Stage == 2)
+                {
+                    EnabledNext = false;
                 }
                 RaisePropertyChanged("SelectedDefinitonVector");
             }
@@ -424,6 +428,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     VisibilityStageFour = Visibility.Visible;
                     // Stage four is the last one, so Next is hidden; Back brings it back.
                     VisibilityNext = Visibility.Collapsed;
+                    _Stage++;
                     if (_OptionAdd)
                     {
                         // The firmware is written when leaving stage three. Going back to stage
@@ -431,7 +436,6 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         AddFirmware();
                     }
 
-                    _Stage++;
                     break;
             }
         }
@@ -500,7 +504,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             }
             catch (InvalidFirmwareException)
             {
-                
+                MessageBox.Show("The firmware is not valid and was not added.");
+                BackStage();
             }
             catch (Exception)
             {
