@@ -327,9 +327,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (error)
                 {
                     // The error text is taken from the select-maneuver response; if it is absent,
-                    // response is null and the next line throws.
+                    // the fixed fallback below is used.
                     var response = responses.Where(x => x.Name == General.RequestSelectManeuver).FirstOrDefault();
-                    if (response.MessageError != null)
+                    if (response != null && response.MessageError != null)
                     {
                         Message = response.MessageError;
                     }
