@@ -286,7 +286,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 + TotalDataRows + Resources.General.CharEndCounter;
                         
             RaisePropertyChanged("AnalogChannels");
-            RaisePropertyChanged("DigitalChannels");
+            RaisePropertyChanged("DigitalChannelsWithChanges");
 
             // Chart X bounds are set in UTC, from the start time to the start time plus the record
             // duration.
@@ -486,15 +486,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 lineToWrite.Append(faultDateTime.Second.ToString().PadLeft(2, '0'));
                 lineToWrite.Append(".");
                 // The fractional seconds field has six digits, in microseconds. A three-digit
-                // value such as 123 ms becomes 123000. A two-digit value such as 45 ms becomes
-                // 45000 and is then left-padded to 045000.
+                // value such as 123 ms becomes 123000. A shorter value is first left-padded to
+                // three digits, so 45 ms becomes 045000 and 5 ms becomes 005000.
                 if (faultDateTime.Millisecond > 99)
                 {
                     lineToWrite.Append(faultDateTime.Millisecond.ToString().PadRight(6, '0'));
                 }
                 else
                 {
-                    lineToWrite.Append(faultDateTime.Millisecond.ToString().PadRight(5, '0').PadLeft(6, '0'));
+                    lineToWrite.Append(faultDateTime.Millisecond.ToString().PadLeft(3, '0').PadRight(6, '0'));
                 }
                 fileWriter.WriteLine(lineToWrite.ToString());
 
@@ -521,7 +521,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
                 else
                 {
-                    lineToWrite.Append(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond.ToString().PadRight(5, '0').PadLeft(6, '0'));
+                    lineToWrite.Append(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond.ToString().PadLeft(3, '0').PadRight(6, '0'));
                 }
                 fileWriter.WriteLine(lineToWrite.ToString());
 
