@@ -191,12 +191,12 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond
                     );
                 // Moves the timestamp back by the pre-fault cycles to get the time of the first
-                // sample. 1000 / Frecuency is integer division: at 60 Hz it gives 16 ms per cycle,
-                // so 5 pre-fault cycles subtract 80 ms.
+                // sample. The shift is computed in ticks: at 60 Hz, 5 pre-fault cycles subtract
+                // 83.33 ms.
                 oscilloDate = oscilloDate.
-                    Subtract(new TimeSpan(0, 0, 0, 0, (1000 /
-                    _SelectedResponseOscillo.DataOscilloReport.Frecuency) *
-                    _SelectedResponseOscillo.DataOscilloReport.FaultCycles));
+                    Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond *
+                    (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles /
+                    _SelectedResponseOscillo.DataOscilloReport.Frecuency)));
                 return oscilloDate;
             }
         }
@@ -388,7 +388,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             // GENERAR EVENTO PARA QUE SE REESCRIBA LOS DATOS EN LA TABLA
             RaisePropertyChanged("AnalogChannels");
-            RaisePropertyChanged("DigitalChannels");
+            RaisePropertyChanged("DigitalChannelsWithChanges");
 
             // The chart's X range runs from the pre-fault start to start plus TotalTime, converted
             // to UTC so both bounds use the same kind of DateTime.
@@ -603,8 +603,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 
                 // CONVERTIR LA HORA DE OSCILOGRAFIA AL FORMATO QUE DA EL ALGORITMO
                 stringContent = new StringBuilder();
-                // First-sample time is computed here the same way as StarDateTime, including the
-                // integer millisecond step per cycle.
+                // First-sample time is computed here the same way as StarDateTime.
                 DateTime oscilloDate =
                     new DateTime(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Year,
                     _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Month,
@@ -615,9 +614,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond
                     );
                 oscilloDate = oscilloDate.
-                    Subtract(new TimeSpan(0, 0, 0, 0, (1000 /
-                    _SelectedResponseOscillo.DataOscilloReport.Frecuency) *
-                    _SelectedResponseOscillo.DataOscilloReport.FaultCycles));
+                    Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond *
+                    (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles /
+                    _SelectedResponseOscillo.DataOscilloReport.Frecuency)));
                 stringContent.Append(oscilloDate.Month.
                     ToString().PadLeft(2,'0'));
                 stringContent.Append("/");
