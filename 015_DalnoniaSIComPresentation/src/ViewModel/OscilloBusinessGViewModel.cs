@@ -244,7 +244,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 TotalDataRowsLoaded = General.CharStartCounter + _ChannelsAnalogsDataRows[0].TotalData + General.CharSeparatorCounter + (_SelectedResponseOscillo.DataOscilloReport.TotalCycles * _SelectedResponseOscillo.DataOscilloReport.SamplesCycles) + General.CharEndCounter;
 
             RaisePropertyChanged("AnalogChannels");
-            RaisePropertyChanged("DigitalChannels");
+            RaisePropertyChanged("DigitalChannelsWithChanges");
 
             // Because StarDateTime has Kind Unspecified, ToUniversalTime treats it as local time
             // when it converts.
@@ -447,7 +447,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (StarDateTime.Millisecond > 99)
                     Row.Append(StarDateTime.Millisecond.ToString().PadRight(6, '0'));
                 else
-                    Row.Append(StarDateTime.Millisecond.ToString().PadRight(5, '0').PadLeft(6, '0'));
+                    Row.Append(StarDateTime.Millisecond.ToString().PadLeft(3, '0').PadRight(6, '0'));
 
                 objWriter.WriteLine(Row.ToString());
 
@@ -467,7 +467,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond > 99)
                     Row.Append(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond.ToString().PadRight(6, '0'));
                 else
-                    Row.Append(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond.ToString().PadRight(5, '0').PadLeft(6, '0'));
+                    Row.Append(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond.ToString().PadLeft(3, '0').PadRight(6, '0'));
 
                 objWriter.WriteLine(Row.ToString());
 
