@@ -273,6 +273,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
       // Dejamos de suscribirnos a los eventos controlados
       _SiComEngine.ProgressChanged -= SiComEngine_ProgressChanged;
+      ((App)Application.Current).NotMvwmHelperServiceOscillo.InverseMark -= NotMvwmHelperServiceOscillo_InverseMark;
 
       // Eliminamos cualquier información cargada
       _SiComEngine = null;
@@ -479,9 +480,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         if (_OscillosRequests % 2 == 0) ErrorMessage = Resources.MessageOscillosErrorWriteIndex;
         else ErrorMessage = Resources.MessageOscillosErrorReadOscillo;
         _IsError = true;
-        // After an error this method returns early, so the counter is advanced but the completion
-        // check is skipped for this response.
-        return;
+        // After an error this method returns early unless this was the last response, so the
+        // completion check still runs for the final one.
+        if (_TotalOscillosRequests != _OscillosRequests) return;
       }
 
       // Si ya se cargaron todos los oscillos
@@ -521,7 +522,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
       if (error)
       {
-        if (_OscilloFeaturesRequets > AmountIndex) { ErrorMessage = Resources.MessageOscillosErrorWriteIndex; }
+        if (_OscilloFeaturesRequets <= AmountIndex) { ErrorMessage = Resources.MessageOscillosErrorWriteIndex; }
         else
         {
           ErrorMessage = (string.IsNullOrEmpty(ErrorMessage) ? string.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Resources.MessageOscillosErrorReadChannel + General.CharStartCounter + (_OscilloFeaturesRequets - AmountIndex) + General.CharEndCounter;
@@ -671,6 +672,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
           // Generamos procesos del helper para el grid
           ((App)Application.Current).NotMvwmHelperServiceOscillo.IsEnabled = true;
+          ((App)Application.Current).NotMvwmHelperServiceOscillo.InverseMark -= NotMvwmHelperServiceOscillo_InverseMark;
           ((App)Application.Current).NotMvwmHelperServiceOscillo.InverseMark += NotMvwmHelperServiceOscillo_InverseMark;
 
           ((App)Application.Current).NotMvwmHelperServiceOscillo.Lauch(_SelectedOscillo);
