@@ -552,6 +552,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             }
 
             _SiComEngine.ProgressChanged -= this.SiComEngine_ProgressChanged;
+            ((App)Application.Current).NotMvwmHelperServiceOscillo.InverseMark -= this.NotMvwmHelperServiceOscillo_InverseMark;
             // After this the instance cannot be reused: any later call that touches the engine,
             // requests or equipment will fail on null.
             _SiComEngine = null;
@@ -796,11 +797,14 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     this.ErrorMessage = Resources.MessageOscillosErrorReadOscillo;
                 }
 
-                // After an error the method returns before the completion check, so if the last
-                // response fails, the list is never built and the spinner stays on.
+                // After an error the method returns before the completion check unless it was the
+                // last expected response, so the list is still built and the spinner cleared.
                 _IsError = true;
 
-                return;
+                if (_TotalOscillosRequests != _OscillosRequests)
+                {
+                    return;
+                }
             }
 
             // The list is built only when every expected response has arrived, from the report
@@ -960,6 +964,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                     this.RaisePropertyChanged("SelectedOscillo");
                     ((App)Application.Current).NotMvwmHelperServiceOscillo.IsEnabled = true;
+                    ((App)Application.Current).NotMvwmHelperServiceOscillo.InverseMark -= this.NotMvwmHelperServiceOscillo_InverseMark;
                     ((App)Application.Current).NotMvwmHelperServiceOscillo.InverseMark += this.NotMvwmHelperServiceOscillo_InverseMark;
                     ((App)Application.Current).NotMvwmHelperServiceOscillo.Lauch(_SelectedOscillo);
                     VisibilityOscillo = Visibility.Visible;
