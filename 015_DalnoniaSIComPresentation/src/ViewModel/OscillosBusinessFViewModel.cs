@@ -590,6 +590,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // Unsubscribing must come before the engine reference is cleared. After this, every
             // member that uses the engine, requests or equipment data would fail.
             _SiComEngine.ProgressChanged -= SiComEngine_ProgressChanged;
+            ((App)Application.Current).NotMvwmHelperServiceOscillo.InverseMark -= NotMvwmHelperServiceOscillo_InverseMark;
             _SiComEngine = null;
             _Requests = null;
             _EquipmentData = null;
@@ -827,9 +828,12 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
 
                 _IsError = true;
-                // The early return skips the completion check. After an error, the list is never
-                // shown and the spinner keeps running.
-                return;
+                // The early return skips the completion check only while more responses are
+                // expected. An error on the last response still completes the list.
+                if (_TotalOscillosRequests != _OscillosRequests)
+                {
+                    return;
+                }
             }
 
             // The list is built only when the last expected response has arrived.
@@ -869,9 +873,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             if (error)
             {
-                // Responses past the leading ones get the write-index message. Earlier ones are
-                // appended as per-channel errors and counted on the recording.
-                if (_OscilloFeaturesRequets > AmountIndex)
+                // The leading responses get the write-index message. Later ones are appended as
+                // per-channel errors and counted on the recording.
+                if (_OscilloFeaturesRequets <= AmountIndex)
                 {
                     ErrorMessage = Resources.MessageOscillosErrorWriteIndex;
                 }
@@ -997,6 +1001,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     // recording when drawing starts.
                     RaisePropertyChanged("SelectedOscillo");
                     ((App)Application.Current).NotMvwmHelperServiceOscillo.IsEnabled = true;
+                    ((App)Application.Current).NotMvwmHelperServiceOscillo.InverseMark -= NotMvwmHelperServiceOscillo_InverseMark;
                     ((App)Application.Current).NotMvwmHelperServiceOscillo.InverseMark += NotMvwmHelperServiceOscillo_InverseMark;
                     ((App)Application.Current).NotMvwmHelperServiceOscillo.Lauch(_SelectedOscillo);
                     VisibilityOscillo = Visibility.Visible;
