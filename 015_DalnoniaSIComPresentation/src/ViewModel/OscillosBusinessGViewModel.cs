@@ -628,6 +628,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
             }
 
+            //// Quita el evento del servicio de gráficas
+            ((App)Application.Current).NotMvwmHelperServiceOscillo.InverseMark -= this.NotMvwmHelperServiceOscillo_InverseMark;
+
             //// Quita el evento para el engine y libera la referencia
             this._SiComEngine.ProgressChanged -= this.SiComEngine_ProgressChanged;
             // After Free the engine, requests and equipment fields are null, so Free has to be the
@@ -960,12 +963,14 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     this.ErrorMessage = Resources.MessageOscillosErrorReadOscillo;
                 }
 
-                // The method returns before the completion test, so when a record fails, the
-                // equality below can only be reached if later responses keep counting up to the
-                // total.
+                // The method returns before the completion test unless this was the last expected
+                // response, so a failed last response still completes the read.
                 this._IsError = true;
                 
-                return;
+                if (this._TotalOscillosRequests != this._OscillosRequests)
+                {
+                    return;
+                }
             }
 
             ////Actuación: Compara el total de requerimientos con el cumplido
@@ -1015,7 +1020,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 // Which error text is used depends on whether the response count has passed the
                 // AmountIndex responses that come before the channel responses.
-                if (this._OscilloFeaturesRequets > AmountIndex)
+                if (this._OscilloFeaturesRequets <= AmountIndex)
                 {
                     this.ErrorMessage = Resources.MessageOscillosErrorWriteIndex;
                 }
@@ -1123,7 +1128,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             ////Actuación: Verifica que exista un error
             if (error)
             {
-                if (this._OscilloFeaturesRequets > AmountIndex)
+                if (this._OscilloDataRowsRequets <= AmountIndex)
                 {
                     this.ErrorMessage += (string.IsNullOrEmpty(this.ErrorMessage) ? string.Empty : General.SeparatorToolTipErrors) + Resources.MessageOscillosErrorWriteIndex;
                 }
@@ -1187,6 +1192,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                     ////Actuación: Lanzar el servicio de gráficas de la oscillo
                     ((App)Application.Current).NotMvwmHelperServiceOscillo.IsEnabled = true;
+                    ((App)Application.Current).NotMvwmHelperServiceOscillo.InverseMark -= this.NotMvwmHelperServiceOscillo_InverseMark;
                     ((App)Application.Current).NotMvwmHelperServiceOscillo.InverseMark += this.NotMvwmHelperServiceOscillo_InverseMark;
                     ((App)Application.Current).NotMvwmHelperServiceOscillo.Lauch(this._SelectedOscillo);
 
@@ -1266,6 +1272,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 ////Actuación: Indicar que hubo un error.
                 this._IsError = true;
 
+                this.IsSpin = false;
+                this.CheckRibbonStatus(StatusSelector.EnablePartialOscillosOptions);
+                this.CheckError();
+
                 return;
             }
 
@@ -1287,6 +1297,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // NumberFaultReports is now non-null, so this Add requests the records themselves
             // rather than the count. The total is set to twice the record count, matching the two
             // responses counted per record in LoadPackageOscillos.
+            bool isAdded = false;
+
             lock (this._Requests)
             {
                 ////Actuación: Indica que no es una búsqueda para eliminar
@@ -1305,8 +1317,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 this._Requests.Add(DefinitionGroup.OscilloG);
 
                 //// Actuación: Verifica si se envio correctamente al puerto de comunicación
-                bool isAdded = this._Requests.IsAdded;
+                isAdded = this._Requests.IsAdded;
             }
+
+            ////Actuación: Si un paquete no esta soportado deshabilita para la clase
+            this.OperationNotSupported(isAdded, true, General.IdentifierPackageOscillos);
 
             ////Actuación: Verifica que existan errores y los muestra
             this.CheckError();
