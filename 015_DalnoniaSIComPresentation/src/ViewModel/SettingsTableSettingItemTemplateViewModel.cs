@@ -500,7 +500,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 // The enum value is saved in DataInt of the file model, the same field the integer
                 // editor uses. The constructor reads it back from there when a file is opened.
-                _FileSettingItemModel.DataInt = _SelectedSettingEnumItem.Value.Value;
+                if (_SelectedSettingEnumItem != null)
+                    _FileSettingItemModel.DataInt = _SelectedSettingEnumItem.Value.Value;
 
                 RaisePropertyChanged("SelectedSettingEnumItem");
 
@@ -812,7 +813,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
         private string ValidateDataIp()
         {
-            if (_SettingItem != null)
+            if (_SettingItem == null)
                 return null;
 
 			if(String.IsNullOrEmpty(_DataIp))
