@@ -398,6 +398,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         /// </summary>
         public void SaveAs()
         {
+            bool saved = false;
             System.Windows.Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
             {
                 ISaveFileDialog saveFileDialog = ServiceLocator.Resolve<ISaveFileDialog>();
@@ -408,6 +409,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 if (_DialogService.ShowSaveFileDialog(this, saveFileDialog) == System.Windows.Forms.DialogResult.OK)
                 {
+                    saved = true;
                     if (saveFileDialog.FileName.Substring(saveFileDialog.FileName.Length - 3, 3) != "xml")
                     {
                         // Create file
@@ -445,10 +447,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
             });
 
-            _FlagNotSaved = string.Empty;
-            this.NameArea = Resources.WorkspaceNameSettings + Resources.TitleSeparator + _FileName;
-            this.CheckRibbonStatus(StatusSelector.EnableSettingsFileOptions);
-            this.CleanStatus();
+            if (saved)
+            {
+                _FlagNotSaved = string.Empty;
+                this.NameArea = Resources.WorkspaceNameSettings + Resources.TitleSeparator + _FileName;
+                this.CheckRibbonStatus(StatusSelector.EnableSettingsFileOptions);
+                this.CleanStatus();
+            }
         }
 
         /// <summary>
