@@ -262,6 +262,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
         public void SaveAs()
         {
+            bool saved = false;
             App.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
             {
                 ISaveFileDialog dialog = ServiceLocator.Resolve<ISaveFileDialog>();
@@ -273,6 +274,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 if (_DialogService.ShowSaveFileDialog(this, dialog) == WindowsFormsDialogResult.OK)
                 {
+                    saved = true;
                     if (dialog.FileName.Substring(dialog.FileName.Length - 3, 3).Equals("xml") == false)
                     {
                         FileStream fileStream = new FileStream(dialog.FileName, FileMode.Create);
@@ -308,6 +310,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
 
             }));
+
+            if (!saved)
+            {
+                return;
+            }
 
             _FlagNotSaved = string.Empty;
             NameArea = Resources.WorkspaceNameSettings + Resources.TitleSeparator + _FileName;
