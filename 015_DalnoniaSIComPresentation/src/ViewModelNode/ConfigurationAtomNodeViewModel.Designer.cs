@@ -149,7 +149,7 @@ namespace Dalnonia.SICom.Presentation.ViewModelNode
             }
         }
 
-        string INode.Id { get; set; }
+        string INode.Id { get { return Id; } set { Id = value; } }
 
         #endregion
 
