@@ -54,10 +54,11 @@ namespace Dalnonia.SICom.Presentation.Worker
         private void LoadEquipmentData(int productionEquipmentVersionId, string equipmentName, string model)
         {
             // Any exception from the constructor is stored in Error rather than thrown, so the
-            // completion event still fires. This method never resets Error, so a value left by an
-            // earlier call remains after a successful load.
+            // completion event still fires. This method clears Error first, so a value left by an
+            // earlier call does not remain after a successful load.
             try
             {
+                this.Error = null;
                 this.DataEquipment = new EquipmentData(productionEquipmentVersionId, equipmentName, model);
             }
             catch (Exception ex)
@@ -79,6 +80,7 @@ namespace Dalnonia.SICom.Presentation.Worker
             // EquipmentData.
             try
             {
+                this.Error = null;
                 this.DataEquipment = new EquipmentData(productionEquipmentVersionId, equipmentName, model, culture);
             }
             catch (Exception ex)
@@ -103,6 +105,7 @@ namespace Dalnonia.SICom.Presentation.Worker
             // Writes the caller's FileConfigurationModel with BinaryFormatter. Every object
             // reachable from it must be marked [Serializable], or Serialize throws and the
             // exception ends up in Error.
+            FileStream fileStream = null;
             try
             {
                 // Cleared first so that a completed save with Error still null means this run
@@ -112,7 +115,7 @@ namespace Dalnonia.SICom.Presentation.Worker
                 // FileMode.Create truncates an existing file as soon as it opens, before any data
                 // is written. A failure in the loop below therefore leaves an empty file in place
                 // of the old one.
-                FileStream fileStream = new FileStream(fileName, FileMode.Create);
+                fileStream = new FileStream(fileName, FileMode.Create);
                 BinaryFormatter formatter = new BinaryFormatter();
 
                 // Loop through the groups
@@ -151,6 +154,11 @@ namespace Dalnonia.SICom.Presentation.Worker
                 // Exceptions are swallowed here by design of the worker contract: the caller
                 // learns of them only through Error.
                 this.Error = ex;
+
+                if (fileStream != null)
+                {
+                    fileStream.Dispose();
+                }
             }
         }
 
@@ -171,12 +179,13 @@ namespace Dalnonia.SICom.Presentation.Worker
         {
             // Same sequence as BusinessA. It also passes memoryAddresses and
             // ConfigurationItemDemand to each view model.
+            FileStream fileStream = null;
             try
             {
                 this.Error = null;
 
                 // Truncates any existing file on open, as in BusinessA.
-                FileStream fileStream = new FileStream(fileName, FileMode.Create);
+                fileStream = new FileStream(fileName, FileMode.Create);
                 BinaryFormatter formatter = new BinaryFormatter();
 
                 // Loop through the groups
@@ -209,6 +218,11 @@ namespace Dalnonia.SICom.Presentation.Worker
             catch (Exception ex)
             {
                 this.Error = ex;
+
+                if (fileStream != null)
+                {
+                    fileStream.Dispose();
+                }
             }
         }
 
@@ -227,12 +241,13 @@ namespace Dalnonia.SICom.Presentation.Worker
         {
             // Same sequence as BusinessA. It also passes ConfigurationItemInputs to each view
             // model.
+            FileStream fileStream = null;
             try
             {
                 this.Error = null;
 
                 // Truncates any existing file on open, as in BusinessA.
-                FileStream fileStream = new FileStream(fileName, FileMode.Create);
+                fileStream = new FileStream(fileName, FileMode.Create);
                 BinaryFormatter formatter = new BinaryFormatter();
 
                 // Loop through the groups
@@ -264,6 +279,11 @@ namespace Dalnonia.SICom.Presentation.Worker
             catch (Exception ex)
             {
                 this.Error = ex;
+
+                if (fileStream != null)
+                {
+                    fileStream.Dispose();
+                }
             }
         }
 
@@ -283,12 +303,13 @@ namespace Dalnonia.SICom.Presentation.Worker
                                                        List<ConfigurationItemMemoryModel> memoryAddresses)
         {
             // Same sequence as BusinessA. It also passes memoryAddresses to each view model.
+            FileStream fileStream = null;
             try
             {
                 this.Error = null;
 
                 // Truncates any existing file on open, as in BusinessA.
-                FileStream fileStream = new FileStream(fileName, FileMode.Create);
+                fileStream = new FileStream(fileName, FileMode.Create);
                 BinaryFormatter formatter = new BinaryFormatter();
 
                 // Loop through the groups
@@ -320,6 +341,11 @@ namespace Dalnonia.SICom.Presentation.Worker
             catch (Exception ex)
             {
                 this.Error = ex;
+
+                if (fileStream != null)
+                {
+                    fileStream.Dispose();
+                }
             }
         }
 
@@ -342,6 +368,8 @@ namespace Dalnonia.SICom.Presentation.Worker
             // This is the only save that supports XML output. Both branches build the same view
             // models from the same arguments and clear Configurations. They differ only in the
             // serializer and in how the file is opened.
+            FileStream fileStream = null;
+            StreamWriter sw = null;
             try
             {
                 // false, the default, writes BinaryFormatter output and true writes XML. The two
@@ -351,7 +379,7 @@ namespace Dalnonia.SICom.Presentation.Worker
                     this.Error = null;
 
                     // Truncates any existing file on open, as in BusinessA.
-                    FileStream fileStream = new FileStream(fileName, FileMode.Create);
+                    fileStream = new FileStream(fileName, FileMode.Create);
                     BinaryFormatter formatter = new BinaryFormatter();
 
                     // Loop through the groups
@@ -393,7 +421,7 @@ namespace Dalnonia.SICom.Presentation.Worker
                     // parameterless constructor), the existing file is left untouched. Passing
                     // false for append overwrites the file. Encoding.UTF8 makes StreamWriter emit
                     // a byte order mark at the start.
-                    var sw = new StreamWriter(fileName, false, System.Text.Encoding.UTF8);
+                    sw = new StreamWriter(fileName, false, System.Text.Encoding.UTF8);
 
                     // Loop through the groups
                     foreach (INode child in equipmentNode.Children)
@@ -429,6 +457,16 @@ namespace Dalnonia.SICom.Presentation.Worker
                 // Catches failures from both branches alike, so the caller cannot tell from the
                 // event alone which format was attempted.
                 this.Error = ex;
+
+                if (fileStream != null)
+                {
+                    fileStream.Dispose();
+                }
+
+                if (sw != null)
+                {
+                    sw.Dispose();
+                }
             }
         }
 
