@@ -38,11 +38,8 @@ namespace Dalnonia.SICom.App.Engine.Dto
         public Single Measure6 { get; set; }
         public UInt32 MeasureIndex7 { get; set; }
         public Single Measure7 { get; set; }
-        /// <summary>
-        /// MeasureIndex8 has no Measure8 value after it, so this record carries seven complete
-        /// index and value pairs.
-        /// </summary>
         public UInt32 MeasureIndex8 { get; set; }
+        public Single Measure8 { get; set; }
 
         public string FileNameDateTime { get; set; }
     }
