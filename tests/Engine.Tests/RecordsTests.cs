@@ -257,6 +257,17 @@ namespace Engine.Tests
         }
 
         [Fact]
+        public void OscillographyBRowsAreReadAsCorrect()
+        {
+            using (var session = new Session(51))
+            {
+                var row = session.Send(DefinitionGroup.OscilloB, x => { x.Oscillo = 1; x.OscilloTotalDataRows = 1; }, General.RequestOscilloDataRow)
+                    .Single(x => x.Group == DefinitionGroup.OscilloB && x.Name == General.RequestOscilloDataRow).DataOscilloDataRow;
+                Assert.True(row.IsCorrect, row.ErrorDescription);
+            }
+        }
+
+        [Fact]
         public void OscillographyFAndGReadTheCountSixteenBitReportsAndRows()
         {
             using (var session = new Session(52))

@@ -293,6 +293,20 @@ namespace Engine.Tests
         }
 
         /// <summary>
+        /// A negative value of a signed 16-bit stream (the Buttons item's F1) is written as such.
+        /// </summary>
+        [Fact]
+        public void HmiSetupWritesANegativeSigned16BitValue()
+        {
+            using (var session = new Session())
+            {
+                var item = session.Equipment.ConfigurationsAtom.SelectMany(x => x.ConfigurationAtomItems).Single(x => x.Name == "Buttons");
+                session.Queue(r => Assert.True(r.AddPackageWriteHybrid(item, null, new List<object> { -2, 1 })));
+                session.WaitForRegisters(0x04F0, 0xFFFE, 1);
+            }
+        }
+
+        /// <summary>
         /// As StatesBusinessCViewModel reads the states' event masks and sends them with a confirm.
         /// </summary>
         [Fact]
