@@ -68,12 +68,19 @@ namespace Dalnonia.SICom.App.Engine
         }
 
         /// <summary>
-        /// Raised on the worker thread, even when LoadSettings threw, because EndInvoke is never
-        /// called.
+        /// Raised on the worker thread, only when LoadSettings did not throw.
         /// </summary>
         private void LoadSettingsDelegateCompleted(IAsyncResult result)
         {
             AsyncResult asyncResult = (AsyncResult)result;
+            try
+            {
+                ((LoadSettingsDelegate)asyncResult.AsyncDelegate).EndInvoke(result);
+            }
+            catch (Exception)
+            {
+                return;
+            }
             if (LoadCompleted != null)
             {
                 LoadCompleted(this, new EventArgs());
