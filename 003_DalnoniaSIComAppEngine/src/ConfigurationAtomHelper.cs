@@ -69,7 +69,10 @@ namespace Dalnonia.SICom.App.Engine
                         }
                     }
                     // Every atom is added, even one with no items or no lookup match.
-                    this._ConfigurationsAtom.Add(configurationAtom);
+                    lock (this._ConfigurationsAtom)
+                    {
+                        this._ConfigurationsAtom.Add(configurationAtom);
+                    }
                 }
             }
             catch (Exception ex)
