@@ -552,6 +552,9 @@ namespace Dalnonia.SICom.App.Engine
 
                 _Ip = ip;
                 _Port = port;
+                _IsFinishSuccessful = false;
+                _ProductionEquipmentVersion = null;
+                _Retry = 0;
                 _Interval = interval;
                 _AsyncOp = asyncOp;
                 _Step = DogTagsOperations.IdentifyWifiProtocol;
