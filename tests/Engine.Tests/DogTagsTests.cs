@@ -59,11 +59,11 @@ namespace Engine.Tests
             public DogTags DogTags;
         }
 
-        internal static Result Identify(int port, string password = null)
+        internal static Result Identify(int port, string password = null, DogTags dogTags = null)
         {
             var result = new Result();
             var done = new ManualResetEventSlim();
-            result.DogTags = new DogTags(Flavour, password ?? Password, Culture, false, null, true);
+            result.DogTags = dogTags ?? new DogTags(Flavour, password ?? Password, Culture, false, null, true);
             result.DogTags.ProgressChanged += e => { lock (result.Messages) result.Messages.Add((DogTagsProgressChangedEventArgs)e); };
             result.DogTags.IdentifyCompleted += (s, e) => { result.Completed = e; done.Set(); };
             result.DogTags.DogTagsAsync("127.0.0.1", port, "1", 1000, Guid.NewGuid().ToString());
@@ -96,6 +96,25 @@ namespace Engine.Tests
 
                 Assert.False(result.Completed.IsFinishSuccessful);
                 Assert.Contains(result.Messages, x => x.Error && x.Message == "Equipment not supported.");
+            }
+        }
+
+        [Fact]
+        public void ASecondIdentificationDoesNotReportTheFirstOnesResult()
+        {
+            DogTags dogTags;
+            using (var relay = StartRelay(LoadImage()))
+            {
+                var first = Identify(relay.Port);
+                Assert.True(first.Completed.IsFinishSuccessful);
+                dogTags = first.DogTags;
+            }
+            using (var relay = StartRelay(LoadImage(Tuple.Create("\"SIAFA1\"", "\"XYZWA1\""))))
+            {
+                var second = Identify(relay.Port, null, dogTags);
+
+                Assert.False(second.Completed.IsFinishSuccessful);
+                Assert.Null(second.Completed.EquipmentVersionId);
             }
         }
 
