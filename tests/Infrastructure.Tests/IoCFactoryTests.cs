@@ -49,6 +49,50 @@ namespace Infrastructure.Tests
             }
         }
 
+        [Fact]
+        public void UnitySectionTogetherWithTheMainDatabaseSectionBuildsBoth()
+        {
+            // Both sections configure a "RootContext"; every container each of them names is there, empty.
+            string section = "<section name=\"{0}\" type=\"Microsoft.Practices.Unity.Configuration.UnityConfigurationSection, Microsoft.Practices.Unity.Configuration\" />";
+            Func<string, string, string> containers = (name, list) => "<" + name + ">"
+                + string.Join("", Array.ConvertAll(list.Split(' '), x => "<container name=\"" + x + "\" />")) + "</" + name + ">";
+            string config = Path.Combine(Path.GetTempPath(), "sicom-twosections-" + Guid.NewGuid() + ".config");
+            File.WriteAllText(config, "<?xml version=\"1.0\"?><configuration><configSections>"
+                + string.Format(section, "unity") + string.Format(section, "DataBaseMainUnity") + "</configSections>"
+                + containers("unity", "RootContext SiComContext SIAF SIAB SIAC SILA SILB SILC SILG SILV SIUC SILD SIRB SIRA SIRC SILS SDRC MVCO")
+                + containers("DataBaseMainUnity", "RootContext SiComContextD SiComContextT SiComContextQ SiComContextP")
+                + "</configuration>");
+            AppDomainSetup setup = new AppDomainSetup
+            {
+                ApplicationBase = Path.GetDirectoryName(typeof(IoCFactoryTests).Assembly.Location),
+                ConfigurationFile = config
+            };
+            AppDomain domain = AppDomain.CreateDomain("TwoSections", null, setup);
+            try
+            {
+                domain.DoCallBack(ResolveFromMainDatabaseContainer);
+                Assert.Equal(typeof(ResolutionFailedException).FullName, domain.GetData("result"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                File.Delete(config);
+            }
+        }
+
+        private static void ResolveFromMainDatabaseContainer()
+        {
+            try
+            {
+                IoCFactory.Resolve<INotRegistered>("SiComContextD");
+                AppDomain.CurrentDomain.SetData("result", "resolved");
+            }
+            catch (Exception ex)
+            {
+                AppDomain.CurrentDomain.SetData("result", ex.GetType().FullName);
+            }
+        }
+
         private static void ResolveWithDefaultContainer()
         {
             try
