@@ -645,8 +645,8 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
         /// <param name="data">Dado que será escrito.</param>
         private void CreateWitreMessageRTU(ModbusMapCommand modbusItem, int address, object data)
         {
-            // Only when isWrite is true is a new frame built. Otherwise _Message is left
-            // unchanged.
+            // Only when isWrite is true is a new frame built. Otherwise an ArgumentException is
+            // thrown.
             var isWrite = false;
             byte[] dataBytes;
 
@@ -768,6 +768,10 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
 
                 GetCRC(_Message);
             }
+            else
+            {
+                throw new ArgumentException("Data could not be converted for the write operation.", "data");
+            }
         }
 
         /// <summary>
@@ -819,6 +823,10 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                 {
                     _Message[13 + i] = dataBytes[i];
                 }
+            }
+            else
+            {
+                throw new ArgumentException("Data could not be converted for the write operation.", "data");
             }
         }
 
@@ -953,6 +961,10 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                         }
                     }
                 }
+            }
+            else
+            {
+                throw new ArgumentException("Data could not be converted for the write operation.", "data");
             }
         }
 
