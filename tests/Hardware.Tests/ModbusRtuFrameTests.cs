@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Infrastructure.Hardware;
 using Xunit;
 
@@ -21,6 +22,29 @@ namespace Hardware.Tests
 
             Assert.Equal(new byte[] { 0x01, 0x10, 0x00, 0x20, 0x00, 0x01, 0x02, 0x12, 0x34, 0xAC, 0x47 },
                 protocol.GenerateMessage(AgentModbusTcpTests.Write(0x20, 1, 4), null, 1, "4660"));
+        }
+
+        [Fact]
+        public void AWriteWhoseValueCannotBeConvertedBuildsNoFrame()
+        {
+            var protocol = new ModbusProtocol("en-US");
+            protocol.GenerateMessage(AgentModbusTcpTests.Write(0x20, 1, 4), null, 1, "4660");
+
+            // Not the previous write again.
+            Assert.Throws<ArgumentException>(() => protocol.GenerateMessage(AgentModbusTcpTests.Write(0x21, 1, 4), null, 1, "x"));
+
+            // Not a frame with zeros for the stream that cannot be converted.
+            var write = AgentModbusTcpTests.Write(0x22, 4, 0);
+            foreach (var range in new[] { Tuple.Create(0, 3), Tuple.Create(4, 7) })
+            {
+                write.ModbusMapCommandReadStreams.Add(new ModbusMapCommandReadStream
+                {
+                    FirstBytePosition = range.Item1, LastBytePosition = range.Item2,
+                    ModbusMapOperation = new ModbusMapOperation { Operation = 3 }
+                });
+            }
+            Assert.Equal(17, protocol.GenerateMessage(write, null, 1, new List<object> { 1u, 2u }).Length);
+            Assert.Throws<ArgumentException>(() => protocol.GenerateMessage(write, null, 1, new List<object> { 1u, "x" }));
         }
 
         [Fact]
