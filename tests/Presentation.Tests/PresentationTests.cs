@@ -11,6 +11,7 @@ using Dalnonia.SICom.Infrastructure;
 using Dalnonia.SICom.Infrastructure.Data.File;
 using Dalnonia.SICom.Presentation.FileModel;
 using Dalnonia.SICom.Presentation.Model;
+using Dalnonia.SICom.Presentation.Worker;
 using Xunit;
 
 namespace Dalnonia.SICom.Presentation.Tests
@@ -178,6 +179,20 @@ namespace Dalnonia.SICom.Presentation.Tests
             var readTemplate = (FileConfigurationModel)RoundTrip(template, null);
             Assert.Equal(template.ConfigurationItemOutputs[0].StateSixteenItem, readTemplate.ConfigurationItemOutputs[0].StateSixteenItem);
             Assert.Equal(15, readTemplate.ConfigurationItemDemand.Time);
+        }
+
+        [Fact]
+        public void ALoadOfTheConfigurationWorkerClearsTheErrorOfAnEarlierOne()
+        {
+            // Job 19: the template's worker loads the definitions of the chosen model.
+            var worker = new ConfigurationsFileWorker();
+            MethodInfo load = typeof(ConfigurationsFileWorker).GetMethod("LoadEquipmentData", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(int), typeof(string), typeof(string) }, null);
+            load.Invoke(worker, new object[] { 1, "XYZW", "A1" });
+            Assert.NotNull(worker.Error);
+
+            load.Invoke(worker, new object[] { 1, "SIAF", "A1" });
+            Assert.Null(worker.Error);
+            Assert.NotNull(worker.DataEquipment);
         }
 
         private static T XmlRoundTrip<T>(T file)
