@@ -221,6 +221,44 @@ namespace Hardware.Tests
         }
 
         [Fact]
+        public void ALateReplyToARequestThatTimedOutIsPassedOver()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                using (var agent = new AgentModbusTCP("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, Culture, 300, false, null))
+                using (var peer = listener.AcceptTcpClient())
+                {
+                    agent.WifiTypeDirty = false;
+                    var first = new byte[12];
+                    var second = new byte[12];
+
+                    var error = (ErrorAgentEventArgs)Exchange(agent, () => agent.SendMessage(Read(0, 1, Tuple.Create(0, 1, 9)), 1, null, null));
+                    Assert.Equal(AgentModbusErrorType.Timeout, error.TypeError);
+                    peer.GetStream().Read(first, 0, 12);
+
+                    // The first request is answered once the second has been sent, then the second.
+                    var replier = new Thread(() =>
+                    {
+                        peer.GetStream().Read(second, 0, 12);
+                        peer.GetStream().Write(new byte[] { first[0], first[1], 0, 0, 0, 5, 1, 3, 2, 0, 6 }, 0, 11);
+                        Thread.Sleep(100);
+                        peer.GetStream().Write(new byte[] { second[0], second[1], 0, 0, 0, 5, 1, 3, 2, 0, 7 }, 0, 11);
+                    });
+                    replier.Start();
+
+                    var read = Assert.IsType<CompletedAgentEventArgs>(Exchange(agent, () => agent.SendMessage(Read(0, 1, Tuple.Create(0, 1, 9)), 1, null, null)));
+                    Assert.Equal(new List<object> { (ushort)7 }, read.ResponseList);
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void AReplyToAnotherTransactionAsksForARepeat()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
