@@ -440,7 +440,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         private void LoadConfiguration()
         {
             string exeName = Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-            string exeConfigPath = Path.Combine(Environment.CurrentDirectory, exeName);
+            string exeConfigPath = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), exeName);
             _ConfigurationService = new AppConfigurationService(exeConfigPath, ((App)Application.Current).ModelConfiguration);
         }
 
