@@ -798,7 +798,7 @@ namespace Dalnonia.SICom.Presentation.Model
         /// </summary>
         private void LoadSecondState()
         {
-            _SelectedSecondConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateTwo).FirstOrDefault();
+            _SelectedSecondConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateTwo).FirstOrDefault() ?? _States.FirstOrDefault();
             base.RaisePropertyChanged("SelectedSecondState");
             _SelectedSecondConfigurationStateModel.LoadStateItemModels();
             _SecondStateItems = _SelectedSecondConfigurationStateModel.StateItemModels;
@@ -810,7 +810,7 @@ namespace Dalnonia.SICom.Presentation.Model
         /// </summary>
         private void LoadThirdState()
         {
-            _SelectedThirdConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateThree).FirstOrDefault();
+            _SelectedThirdConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateThree).FirstOrDefault() ?? _States.FirstOrDefault();
             base.RaisePropertyChanged("SelectedThirdState");
             _SelectedThirdConfigurationStateModel.LoadStateItemModels();
             _ThirdStateItems = _SelectedThirdConfigurationStateModel.StateItemModels;
@@ -822,7 +822,7 @@ namespace Dalnonia.SICom.Presentation.Model
         /// </summary>
         private void LoadFourthState()
         {
-            _SelectedFourthConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateFour).FirstOrDefault();
+            _SelectedFourthConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateFour).FirstOrDefault() ?? _States.FirstOrDefault();
             base.RaisePropertyChanged("SelectedFourthState");
             _SelectedFourthConfigurationStateModel.LoadStateItemModels();
             _FourthStateItems = _SelectedFourthConfigurationStateModel.StateItemModels;
