@@ -647,7 +647,7 @@ namespace Dalnonia.SICom.Presentation.Model
         private void LoadSecondState()
         {
             // Follows the same rule as LoadFirstState, using StateTwo and StateTwoItem.
-            _SelectedSecondConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault();
+            _SelectedSecondConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault() ?? _States.FirstOrDefault();
             RaisePropertyChanged("SelectedSecondState");
 
             _SelectedSecondConfigurationStateModel.LoadStateItemModels();
@@ -662,7 +662,7 @@ namespace Dalnonia.SICom.Presentation.Model
         private void LoadThirdState()
         {
             // Follows the same rule as LoadFirstState, using StateThree and StateThreeItem.
-            _SelectedThirdConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault();
+            _SelectedThirdConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault() ?? _States.FirstOrDefault();
             RaisePropertyChanged("SelectedThirdState");
 
             _SelectedThirdConfigurationStateModel.LoadStateItemModels(); 
@@ -677,7 +677,7 @@ namespace Dalnonia.SICom.Presentation.Model
         private void LoadFourthState()
         {
             // Follows the same rule as LoadFirstState, using StateFour and StateFourItem.
-            _SelectedFourthConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault();
+            _SelectedFourthConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault() ?? _States.FirstOrDefault();
             RaisePropertyChanged("SelectedFourthState");
 
             _SelectedFourthConfigurationStateModel.LoadStateItemModels();
