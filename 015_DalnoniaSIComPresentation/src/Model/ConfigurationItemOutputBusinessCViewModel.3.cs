@@ -160,7 +160,8 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedConfigurationStateModelTwo = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault();
+                _SelectedConfigurationStateModelTwo = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Resources.IdentifierNA).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateTwo");
 
                 _SelectedConfigurationStateModelTwo.LoadStateItemModels();
@@ -222,7 +223,8 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedConfigurationStateModelThree = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault();
+                _SelectedConfigurationStateModelThree = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Resources.IdentifierNA).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateThree");
 
                 _SelectedConfigurationStateModelThree.LoadStateItemModels();
@@ -284,7 +286,8 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedConfigurationStateModelFour = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault();
+                _SelectedConfigurationStateModelFour = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Resources.IdentifierNA).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateFour");
 
                 _SelectedConfigurationStateModelFour.LoadStateItemModels();

@@ -25,7 +25,8 @@ namespace Dalnonia.SICom.Presentation.Model
                 // Loads state five for the output row at _ConfigurationItem.Position. The steps
                 // run in this order: select the state, notify the UI, load and publish its items,
                 // then select the item, so the item list is in place before the selection is made.
-                _SelectedConfigurationStateModelFive = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFive select x).FirstOrDefault();
+                _SelectedConfigurationStateModelFive = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFive select x).FirstOrDefault()
+                    ?? (from x in _States where x.Name == Resources.IdentifierNA select x).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateFive");
 
                 // StateItemModels is read only after LoadStateItemModels has filled it. The
@@ -122,7 +123,8 @@ namespace Dalnonia.SICom.Presentation.Model
             if (_IndependentFile)
             {
                 // Same steps as state five, applied to the state six fields.
-                _SelectedConfigurationStateModelSix = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateSix select x).FirstOrDefault();
+                _SelectedConfigurationStateModelSix = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateSix select x).FirstOrDefault()
+                    ?? (from x in _States where x.Name == Resources.IdentifierNA select x).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateSix");
 
                 _SelectedConfigurationStateModelSix.LoadStateItemModels();
@@ -197,7 +199,8 @@ namespace Dalnonia.SICom.Presentation.Model
             if (_IndependentFile)
             {
                 // Same steps as state five, applied to the state seven fields.
-                _SelectedConfigurationStateModelSeven = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateSeven select x).FirstOrDefault();
+                _SelectedConfigurationStateModelSeven = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateSeven select x).FirstOrDefault()
+                    ?? (from x in _States where x.Name == Resources.IdentifierNA select x).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateSeven");
 
                 _SelectedConfigurationStateModelSeven.LoadStateItemModels();
@@ -271,7 +274,8 @@ namespace Dalnonia.SICom.Presentation.Model
             if (_IndependentFile)
             {
                 // Same steps as state five, applied to the state eight fields.
-                _SelectedConfigurationStateModelEight = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateEight select x).FirstOrDefault();
+                _SelectedConfigurationStateModelEight = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateEight select x).FirstOrDefault()
+                    ?? (from x in _States where x.Name == Resources.IdentifierNA select x).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateEight");
 
                 _SelectedConfigurationStateModelEight.LoadStateItemModels();

@@ -109,7 +109,8 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedConfigurationStateModelFourteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFourteen).FirstOrDefault();
+                _SelectedConfigurationStateModelFourteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFourteen).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Resources.IdentifierNA).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateFourteen");
 
                 _SelectedConfigurationStateModelFourteen.LoadStateItemModels();
@@ -175,7 +176,8 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedConfigurationStateModelFifteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFifteen).FirstOrDefault();
+                _SelectedConfigurationStateModelFifteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFifteen).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Resources.IdentifierNA).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateFifteen");
 
                 _SelectedConfigurationStateModelFifteen.LoadStateItemModels();
@@ -239,7 +241,8 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedConfigurationStateModelSixteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateSixteen).FirstOrDefault();
+                _SelectedConfigurationStateModelSixteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateSixteen).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Resources.IdentifierNA).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateSixteen");
 
                 _SelectedConfigurationStateModelSixteen.LoadStateItemModels();

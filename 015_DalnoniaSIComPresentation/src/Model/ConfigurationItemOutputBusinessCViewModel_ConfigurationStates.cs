@@ -21,10 +21,10 @@ namespace Dalnonia.SICom.Presentation.Model
             // stored criterion.
             if (_IndependentFile)
             {
-                // FirstOrDefault returns null when the template Guid is null or missing from
-                // _States, and the call to LoadStateItemModels below would then throw. The
-                // template must therefore always name an existing state.
-                _SelectedConfigurationStateModelNine = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateNine).FirstOrDefault();
+                // A template Guid missing from _States falls back to the N/A entry, so
+                // LoadStateItemModels below always has a state.
+                _SelectedConfigurationStateModelNine = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateNine).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Properties.Resources.IdentifierNA).FirstOrDefault();
                 // The change is raised on the backing field, after it is set, so the property
                 // setter's side effects do not run during loading.
                 RaisePropertyChanged("SelectedStateNine");
@@ -140,7 +140,8 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedConfigurationStateModelTen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTen).FirstOrDefault();
+                _SelectedConfigurationStateModelTen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTen).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Properties.Resources.IdentifierNA).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateTen");
 
                 _SelectedConfigurationStateModelTen.LoadStateItemModels();
@@ -214,7 +215,8 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedConfigurationStateModelEleven = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateEleven).FirstOrDefault();
+                _SelectedConfigurationStateModelEleven = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateEleven).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Properties.Resources.IdentifierNA).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateEleven");
 
                 _SelectedConfigurationStateModelEleven.LoadStateItemModels();
@@ -287,7 +289,8 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedConfigurationStateModelTwelve = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwelve).FirstOrDefault();
+                _SelectedConfigurationStateModelTwelve = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwelve).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Properties.Resources.IdentifierNA).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateTwelve");
 
                 _SelectedConfigurationStateModelTwelve.LoadStateItemModels();
