@@ -937,7 +937,7 @@ namespace Dalnonia.SICom.Presentation.Model
             if (_IndependentFile)
             {
                 //Carga del estado
-                _SelectedFirstConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne select x).FirstOrDefault();
+                _SelectedFirstConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne select x).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedFirstState");
                 //Carga de items del estado
                 _SelectedFirstConfigurationStateModel.LoadStateItemModels();
@@ -1003,7 +1003,7 @@ namespace Dalnonia.SICom.Presentation.Model
             if (_IndependentFile)
             {
                 //Carga del estado
-                _SelectedSecondConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo select x).FirstOrDefault();
+                _SelectedSecondConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo select x).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedSecondState");
                 //Carga de items del estado
                 _SelectedSecondConfigurationStateModel.LoadStateItemModels();
@@ -1062,7 +1062,7 @@ namespace Dalnonia.SICom.Presentation.Model
             if (_IndependentFile)
             {
                 //Carga del estado
-                _SelectedThirdConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree select x).FirstOrDefault();
+                _SelectedThirdConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree select x).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedThirdState");
                 //Carga de items del estado
                 _SelectedThirdConfigurationStateModel.LoadStateItemModels();
@@ -1122,7 +1122,7 @@ namespace Dalnonia.SICom.Presentation.Model
             if (_IndependentFile)
             {
                 //Carga del estado
-                _SelectedFourthConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour select x).FirstOrDefault();
+                _SelectedFourthConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour select x).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedFourthState");
                 //Carga de items del estado
                 _SelectedFourthConfigurationStateModel.LoadStateItemModels();
