@@ -1018,7 +1018,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 // The state is matched by the Guid stored in the template. It is assigned to the
                 // backing field so that UpdateFirstState does not reset the saved bit to the first
                 // item.
-                this._SelectedFirstConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault();
+                this._SelectedFirstConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault() ?? this._States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedFirstState");
                 this._SelectedFirstConfigurationStateModel.LoadStateItemModels();
                 this._FirstStateItems = this._SelectedFirstConfigurationStateModel.StateItemModels;
@@ -1092,7 +1092,7 @@ namespace Dalnonia.SICom.Presentation.Model
             // address matching with +16 for the high word.
             if (_IndependentFile)
             {
-                this._SelectedSecondConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault();
+                this._SelectedSecondConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault() ?? this._States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedSecondState");
                 this._SelectedSecondConfigurationStateModel.LoadStateItemModels();
                 this._SecondStateItems = this._SelectedSecondConfigurationStateModel.StateItemModels;
@@ -1155,7 +1155,7 @@ namespace Dalnonia.SICom.Presentation.Model
             // Same restore rules as LoadFirstState, applied to the third combination.
             if (_IndependentFile)
             {
-                this._SelectedThirdConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault();
+                this._SelectedThirdConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault() ?? this._States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedThirdState");
                 this._SelectedThirdConfigurationStateModel.LoadStateItemModels();
                 this._ThirdStateItems = this._SelectedThirdConfigurationStateModel.StateItemModels;
@@ -1218,7 +1218,7 @@ namespace Dalnonia.SICom.Presentation.Model
             // Same restore rules as LoadFirstState, applied to the fourth combination.
             if (_IndependentFile)
             {
-                this._SelectedFourthConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault();
+                this._SelectedFourthConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault() ?? this._States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedFourthState");
                 this._SelectedFourthConfigurationStateModel.LoadStateItemModels();
                 this._FourthStateItems = this._SelectedFourthConfigurationStateModel.StateItemModels;
