@@ -982,7 +982,7 @@ namespace Dalnonia.SICom.Presentation.Model
             {
                 // Independent template: state and item come from the template Guids, and the
                 // matching file entry is rewritten from them through the item setter.
-                _SelectedFirstConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault();
+                _SelectedFirstConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedFirstState");
 
                 _SelectedFirstConfigurationStateModel.LoadStateItemModels();
@@ -1054,7 +1054,7 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedSecondConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault();
+                _SelectedSecondConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedSecondState");
 
                 _SelectedSecondConfigurationStateModel.LoadStateItemModels();
@@ -1114,7 +1114,7 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedThirdConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault();
+                _SelectedThirdConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedThirdState");
 
                 _SelectedThirdConfigurationStateModel.LoadStateItemModels();
@@ -1173,7 +1173,7 @@ namespace Dalnonia.SICom.Presentation.Model
             if (_IndependentFile)
             {
                 _SelectedFourthConfigurationStateModel = 
-                    _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault();
+                    _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedFourthState");
 
                 _SelectedFourthConfigurationStateModel.LoadStateItemModels();
