@@ -2645,12 +2645,12 @@ namespace Dalnonia.SICom.Presentation.Model
     /// Assigns the backing fields directly instead of the SelectedStateOne setter. The setter would
     /// write back to the template, reset the item to the first entry through UpdateStateOne, and
     /// call CheckAllStates. CheckAllStates reads _LogicDoors, which is still unset at this point,
-    /// and the other fifteen selections, which are still null. The template's StateOne must match
-    /// one entry of _States. Otherwise FirstOrDefault yields null and the next call throws.
+    /// and the other fifteen selections, which are still null. A template StateOne that matches no
+    /// entry of _States falls back to the N/A entry.
     /// </summary>
     private void LoadStateOne()
     {
-      _SelectedConfigurationStateModelOne = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault();
+      _SelectedConfigurationStateModelOne = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateOne");
 
       // Item models are loaded on the selected state model itself. StateItemsOne then refers to
@@ -2667,7 +2667,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
     private void LoadStateTwo()
     {
-      _SelectedConfigurationStateModelTwo = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault();
+      _SelectedConfigurationStateModelTwo = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateTwo");
 
       _SelectedConfigurationStateModelTwo.LoadStateItemModels();
@@ -2679,7 +2679,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
     private void LoadStateThree()
     {
-      _SelectedConfigurationStateModelThree = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault();
+      _SelectedConfigurationStateModelThree = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateThree");
 
       _SelectedConfigurationStateModelThree.LoadStateItemModels();
@@ -2691,7 +2691,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
     private void LoadStateFour()
     {
-      _SelectedConfigurationStateModelFour = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault();
+      _SelectedConfigurationStateModelFour = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateFour");
 
       _SelectedConfigurationStateModelFour.LoadStateItemModels();
@@ -2703,7 +2703,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
     private void LoadStateFive()
     {
-      _SelectedConfigurationStateModelFive = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFive).FirstOrDefault();
+      _SelectedConfigurationStateModelFive = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFive).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateFive");
 
       _SelectedConfigurationStateModelFive.LoadStateItemModels();
@@ -2715,7 +2715,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
     private void LoadStateSix()
     {
-      _SelectedConfigurationStateModelSix = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateSix).FirstOrDefault();
+      _SelectedConfigurationStateModelSix = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateSix).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateSix");
 
       _SelectedConfigurationStateModelSix.LoadStateItemModels();
@@ -2727,7 +2727,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
     private void LoadStateSeven()
     {
-      _SelectedConfigurationStateModelSeven = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateSeven).FirstOrDefault();
+      _SelectedConfigurationStateModelSeven = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateSeven).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateSeven");
 
       _SelectedConfigurationStateModelSeven.LoadStateItemModels();
@@ -2739,7 +2739,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
     private void LoadStateEight()
     {
-      _SelectedConfigurationStateModelEight = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateEight).FirstOrDefault();
+      _SelectedConfigurationStateModelEight = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateEight).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateEight");
 
       _SelectedConfigurationStateModelEight.LoadStateItemModels();
@@ -2751,7 +2751,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
     private void LoadStateNine()
     {
-      _SelectedConfigurationStateModelNine = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateNine).FirstOrDefault();
+      _SelectedConfigurationStateModelNine = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateNine).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateNine");
 
       _SelectedConfigurationStateModelNine.LoadStateItemModels();
@@ -2763,7 +2763,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
     private void LoadStateTen()
     {
-      _SelectedConfigurationStateModelTen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTen).FirstOrDefault();
+      _SelectedConfigurationStateModelTen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTen).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateTen");
 
       _SelectedConfigurationStateModelTen.LoadStateItemModels();
@@ -2775,7 +2775,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
     private void LoadStateEleven()
     {
-      _SelectedConfigurationStateModelEleven = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateEleven).FirstOrDefault();
+      _SelectedConfigurationStateModelEleven = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateEleven).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateEleven");
 
       _SelectedConfigurationStateModelEleven.LoadStateItemModels();
@@ -2787,7 +2787,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
     private void LoadStateTwelve()
     {
-      _SelectedConfigurationStateModelTwelve = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwelve).FirstOrDefault();
+      _SelectedConfigurationStateModelTwelve = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwelve).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateTwelve");
 
       _SelectedConfigurationStateModelTwelve.LoadStateItemModels();
@@ -2799,7 +2799,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
     private void LoadStateThirteen()
     {
-      _SelectedConfigurationStateModelThirteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThirteen).FirstOrDefault();
+      _SelectedConfigurationStateModelThirteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThirteen).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateThirteen");
 
       _SelectedConfigurationStateModelThirteen.LoadStateItemModels();
@@ -2811,7 +2811,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
     private void LoadStateFourteen()
     {
-      _SelectedConfigurationStateModelFourteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFourteen).FirstOrDefault();
+      _SelectedConfigurationStateModelFourteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFourteen).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateFourteen");
 
       _SelectedConfigurationStateModelFourteen.LoadStateItemModels();
@@ -2823,7 +2823,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
     private void LoadStateFifteen()
     {
-      _SelectedConfigurationStateModelFifteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFifteen).FirstOrDefault();
+      _SelectedConfigurationStateModelFifteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFifteen).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateFifteen");
 
       _SelectedConfigurationStateModelFifteen.LoadStateItemModels();
@@ -2835,7 +2835,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
     private void LoadStateSixteen()
     {
-      _SelectedConfigurationStateModelSixteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateSixteen).FirstOrDefault();
+      _SelectedConfigurationStateModelSixteen = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateSixteen).FirstOrDefault() ?? _States.FirstOrDefault();
       RaisePropertyChanged("SelectedStateSixteen");
 
       _SelectedConfigurationStateModelSixteen.LoadStateItemModels();
