@@ -891,7 +891,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 // This assigns the field instead of the property. As a result, ChangedItem is not
                 // raised and IsEnabledTimePulse is not updated from the gate here. The door type
                 // is then copied back from the template into the file.
-                _SelectedLogicDoor = (from x in _LogicDoors where x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.LogicGate select x).FirstOrDefault();
+                _SelectedLogicDoor = (from x in _LogicDoors where x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.LogicGate select x).FirstOrDefault() ?? _LogicDoors.FirstOrDefault();
                 _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessAModels[_ConfigurationItem.Position].LogicDoorType = (ushort)_SelectedLogicDoor.Value;
             }
             else
