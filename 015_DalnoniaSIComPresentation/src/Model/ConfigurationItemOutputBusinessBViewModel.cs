@@ -947,8 +947,8 @@ namespace Dalnonia.SICom.Presentation.Model
             // is then written into the file model immediately.
             if (_IndependentFile)
             {
-                this._SelectedLogicDoor = this._LogicDoors.Where(x => x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.LogicGate).FirstOrDefault();
-                this._SelectedSubLogicDoor = this._SubLogicDoors.Where(x => x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.SubLogicGate).FirstOrDefault();
+                this._SelectedLogicDoor = this._LogicDoors.Where(x => x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.LogicGate).FirstOrDefault() ?? this._LogicDoors.FirstOrDefault();
+                this._SelectedSubLogicDoor = this._SubLogicDoors.Where(x => x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.SubLogicGate).FirstOrDefault() ?? this._SubLogicDoors.FirstOrDefault();
                 LogicDoorResultModel matchResult = this._LogicDoorResults.Where(x => x.Operation.Value == _SelectedLogicDoor.Value).Where(x => x.SubOperation.Value == _SelectedSubLogicDoor.Value).FirstOrDefault();
                 _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].LogicDoorType = (ushort)matchResult.Value;
             }
