@@ -922,7 +922,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 // directly, so IsEnabledTimePulse and ChangedItem are not touched, and it expects
                 // LoadStates to have found _ConfigurationFileItemModel for the criterion.
                 _SelectedLogicDoor = 
-                    _LogicDoors.Where(x => x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.LogicGate).FirstOrDefault();
+                    _LogicDoors.Where(x => x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.LogicGate).FirstOrDefault() ?? _LogicDoors.FirstOrDefault();
                 _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessDModels[_ConfigurationItem.Position].LogicDoorType = (UInt16)_SelectedLogicDoor.Value;
             }
             else
