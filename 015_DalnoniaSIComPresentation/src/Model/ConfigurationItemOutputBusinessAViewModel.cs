@@ -713,7 +713,8 @@ namespace Dalnonia.SICom.Presentation.Model
                 _ConfigurationFileItemTemplateOutput.LogicGate = value.LogicDoorGuid;
                 this.RaisePropertyChanged("SelectedLogicDoor");
                 IsEnabledTimePulse = value.TimeEnabled;
-                _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessAModels[_ConfigurationItem.Position].LogicDoorType = (ushort)value.Value;
+                if (_ConfigurationFileItemModel != null)
+                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessAModels[_ConfigurationItem.Position].LogicDoorType = (ushort)value.Value;
 
                 if (ChangedItem != null)
                     ChangedItem(this, new EventArgs());
@@ -735,7 +736,8 @@ namespace Dalnonia.SICom.Presentation.Model
             {
                 _TimePulse = value;
                 this.RaisePropertyChanged("TimePulse");
-                _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessAModels[_ConfigurationItem.Position].TimePulse = value;
+                if (_ConfigurationFileItemModel != null)
+                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessAModels[_ConfigurationItem.Position].TimePulse = value;
                 _ConfigurationFileItemTemplateOutput.TimePulse = value;
                 if (ChangedItem != null)
                     ChangedItem(this, new EventArgs());
