@@ -228,7 +228,8 @@ namespace Dalnonia.SICom.Presentation.Model
                 {
                     // The gate's Value is narrowed to ushort for the file. The same Position
                     // precondition as the state slots applies.
-                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessCModels[_ConfigurationItem.Position].OperationLogicDoor = (ushort)value.Value;
+                    if (_ConfigurationFileItemModel != null)
+                        _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessCModels[_ConfigurationItem.Position].OperationLogicDoor = (ushort)value.Value;
                     // ChangedItem is raised only when a gate was actually given; clearing the gate
                     // is silent.
                     if (ChangedItem != null) { ChangedItem(this, new EventArgs()); }
