@@ -282,7 +282,8 @@ namespace Dalnonia.SICom.Presentation.Model
         /// <summary>Model changed</summary>
         private void Model_ChangedItem(Object sender, EventArgs e)
         {
-            if (this._SelectedConfigurationItemOutptut == null)
+            var changedOutput = sender as ConfigurationItemOutputBusinessDViewModel;
+            if (changedOutput == null)
             {
                 // Setting the value to itself changes nothing but raises IsNeedReset again for
                 // bindings.
@@ -291,8 +292,8 @@ namespace Dalnonia.SICom.Presentation.Model
             else
             {
                 // IsNeedReset only ever turns on: once true it stays true, otherwise it takes the
-                // selected item's flag, not the flag of the item that sent the change.
-                this.IsNeedReset = this.IsNeedReset ? this.IsNeedReset : this._SelectedConfigurationItemOutptut.IsNeedReset;
+                // flag of the item that sent the change.
+                this.IsNeedReset = this.IsNeedReset ? this.IsNeedReset : changedOutput.IsNeedReset;
             }
             if (this.ChangedConfiguration != null) this.ChangedConfiguration(this, new EventArgs());
         }
