@@ -459,6 +459,12 @@ namespace Dalnonia.SICom.Presentation.Model
                         LoadConfigurationItemInput(filter, configurationItem);
                     }
                 }
+
+                // No row was created, so no row will report a load.
+                if (_ConfigurationItemOutputs.Count == 0 && _ConfigurationItemInputs.Count == 0)
+                {
+                    Model_LoadedItem(this, EventArgs.Empty);
+                }
             }
             else
             {
