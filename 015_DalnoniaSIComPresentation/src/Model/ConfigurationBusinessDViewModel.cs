@@ -193,6 +193,11 @@ namespace Dalnonia.SICom.Presentation.Model
                         this.LoadConfigurationItemOutput(filter, configurationItem);
                     }
                 }
+                // No output was created, so no output will report a load.
+                if (this._ConfigurationItemOutputs.Count == 0)
+                {
+                    this.Model_LoadedItem(this, EventArgs.Empty);
+                }
             }
             else
             {
