@@ -98,14 +98,13 @@ namespace Dalnonia.SICom.Presentation.View
         {
             for (var count = 0; count < _DemandSelected.DemandChannels.Count; count++)
             {
-                // The lower bound is pushed down by 20% of its size and the upper bound by 20% of
-                // itself. For example, MinScreen 10 and MaxScreen 100 give 8 to 120, and
-                // MinScreen -10 gives -12. DemandDataRows needs
+                // Each bound is pushed out by 20% of its size. For example, MinScreen 10 and
+                // MaxScreen 100 give 8 to 120, and MinScreen -10 gives -12. DemandDataRows needs
                 // at least as many entries as DemandChannels.
                 CurveDemandsDisplay.TimeDoublePlottingSystem
                     .AddCurve(_DemandSelected.DemandChannels[count].Unity,
                     _DemandSelected.MinScreen - 0.2 * Math.Abs(_DemandSelected.MinScreen),
-                    0.2 * _DemandSelected.MaxScreen + _DemandSelected.MaxScreen,
+                    0.2 * Math.Abs(_DemandSelected.MaxScreen) + _DemandSelected.MaxScreen,
                     ((System.Windows.Media.SolidColorBrush)_DemandSelected.DemandChannels[count].ChannelColor).Color,
                     TechNewLogic.GraphIT.Hv.RedrawTime.Ms500, TechNewLogic.GraphIT.Hv.Vertical.AxisMatchingMode.ToMasterAxis,
                     TechNewLogic.GraphIT.Hv.CurveDrawingMode.SimpleLine(),
