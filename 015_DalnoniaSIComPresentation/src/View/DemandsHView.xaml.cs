@@ -104,7 +104,7 @@ namespace Dalnonia.SICom.Presentation.View
                 CurveDemandsDisplay.TimeDoublePlottingSystem
                     .AddCurve(_DemandSelected.DemandChannels[count].Unity,
                     _DemandSelected.MinScreen - 0.2 * Math.Abs(_DemandSelected.MinScreen),
-                    0.2 * _DemandSelected.MaxScreen + _DemandSelected.MaxScreen,
+                    0.2 * Math.Abs(_DemandSelected.MaxScreen) + _DemandSelected.MaxScreen,
                     ((System.Windows.Media.SolidColorBrush)_DemandSelected.DemandChannels[count].ChannelColor).Color,
                     TechNewLogic.GraphIT.Hv.RedrawTime.Ms500, TechNewLogic.GraphIT.Hv.Vertical.AxisMatchingMode.ToMasterAxis,
                     TechNewLogic.GraphIT.Hv.CurveDrawingMode.SimpleLine(),
