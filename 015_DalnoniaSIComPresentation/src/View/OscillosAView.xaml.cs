@@ -129,14 +129,13 @@ namespace Dalnonia.SICom.Presentation.View
         #region CreateAnalogCurves
         private void CreateAnalogCurves()
         {
-            // Each Y range is widened by 20% on both sides, for example MinScreen -100 and
-            // MaxScreen 100 give -120 to 120. This assumes MinScreen is negative and MaxScreen is
-            // positive.
+            // Each Y range is widened by 20% of each limit's size on both sides, for example
+            // MinScreen -100 and MaxScreen 100 give -120 to 120, and MinScreen 10 gives 8.
             for (Int32 i = 0; i < this._OscilloSelected.AnalogChannels.Count; i++)
                 this.CurveAnalogDisplay.TimeDoublePlottingSystem.AddCurve
                                         (this._OscilloSelected.AnalogChannels[i].Unity,
-                                        0.2 * this._OscilloSelected.MinScreen + this._OscilloSelected.MinScreen,
-                                         0.2 * this._OscilloSelected.MaxScreen + this._OscilloSelected.MaxScreen,
+                                        this._OscilloSelected.MinScreen - 0.2 * Math.Abs(this._OscilloSelected.MinScreen),
+                                         0.2 * Math.Abs(this._OscilloSelected.MaxScreen) + this._OscilloSelected.MaxScreen,
                                         ((SolidColorBrush)this._OscilloSelected.AnalogChannels[i].ChannelColor).Color,
                                          RedrawTime.Ms500,
                                          AxisMatchingMode.ClosestPoint,
