@@ -103,8 +103,8 @@ namespace Dalnonia.SICom.Presentation.View
                 // The Y range is widened by 20% on both ends, for example MinScreen -10 and
                 // MaxScreen 10 give -12 to 12.
                 CurveAnalogDisplay.TimeDoublePlottingSystem.AddCurve(_OscilloSelected.AnalogChannels[i].Unity
-                    , 0.2 * _OscilloSelected.MinScreen + _OscilloSelected.MinScreen
-                    , 0.2 * _OscilloSelected.MaxScreen + _OscilloSelected.MaxScreen
+                    , _OscilloSelected.MinScreen - 0.2 * Math.Abs(_OscilloSelected.MinScreen)
+                    , 0.2 * Math.Abs(_OscilloSelected.MaxScreen) + _OscilloSelected.MaxScreen
                     , ((SolidColorBrush)_OscilloSelected.AnalogChannels[i].ChannelColor).Color
                     , TechNewLogic.GraphIT.Hv.RedrawTime.Ms500
                     , TechNewLogic.GraphIT.Hv.Vertical.AxisMatchingMode.AutoASAP
