@@ -118,11 +118,11 @@ namespace Dalnonia.SICom.Presentation.View
             // Create Analog
             for (int i = 0; i < this._OscilloSelected.AnalogChannels.Count; i++)
             {
-                // Both screen limits are scaled by 1.2. For example, MinScreen -10 and MaxScreen
-                // 50 give an axis from -12 to 60.
+                // Both screen limits are pushed out by 20% of their size. For example, MinScreen -10
+                // and MaxScreen 50 give an axis from -12 to 60.
                 TimeDoubleCurve curve = this.CurveAnalogDisplay.TimeDoublePlottingSystem.AddCurve(this._OscilloSelected.AnalogChannels[i].Unity,
-                                                                                            0.2 * this._OscilloSelected.MinScreen + this._OscilloSelected.MinScreen,
-                                                                                            0.2 * this._OscilloSelected.MaxScreen + this._OscilloSelected.MaxScreen,
+                                                                                            this._OscilloSelected.MinScreen - 0.2 * Math.Abs(this._OscilloSelected.MinScreen),
+                                                                                            0.2 * Math.Abs(this._OscilloSelected.MaxScreen) + this._OscilloSelected.MaxScreen,
                                                                                              ((SolidColorBrush) this._OscilloSelected.AnalogChannels[i].ChannelColor).Color,
                                                                                             TechNewLogic.GraphIT.Hv.RedrawTime.Ms500,
                                                                                             TechNewLogic.GraphIT.Hv.Vertical.AxisMatchingMode.AutoAdjustOnSpill,
