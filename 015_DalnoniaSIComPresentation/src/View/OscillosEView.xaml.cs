@@ -145,8 +145,8 @@ namespace Dalnonia.SICom.Presentation.View
                 // The value axis extends 20% past each screen limit, e.g. MinScreen -100 and
                 // MaxScreen 50 give -120 to 60.
                 this.CurveAnalogDisplay.TimeDoublePlottingSystem.AddCurve(_OscilloSelected.AnalogChannels[j].Unity,
-                                                               0.2 * _OscilloSelected.MinScreen + _OscilloSelected.MinScreen,
-                                                               0.2 * _OscilloSelected.MaxScreen + _OscilloSelected.MaxScreen,
+                                                               _OscilloSelected.MinScreen - 0.2 * Math.Abs(_OscilloSelected.MinScreen),
+                                                               0.2 * Math.Abs(_OscilloSelected.MaxScreen) + _OscilloSelected.MaxScreen,
                                                                ((SolidColorBrush)_OscilloSelected.AnalogChannels[j].ChannelColor).Color,
                                                                RedrawTime.Ms500,
                                                                AxisMatchingMode.Default,
