@@ -160,7 +160,7 @@ namespace Dalnonia.SICom.Presentation.View
                 // The vertical range is widened by 20% at each end; e.g. MinScreen -10 and
                 // MaxScreen 10 give -12 to 12.
                 objCurveAux = this.CurveAnalogDisplay.TimeDoublePlottingSystem.AddCurve(this._OscilloSelected.AnalogChannels[i].Unity,
-                        0.2 * this._OscilloSelected.MinScreen + this._OscilloSelected.MinScreen, 0.2 * this._OscilloSelected.MaxScreen + this._OscilloSelected.MaxScreen,
+                        this._OscilloSelected.MinScreen - 0.2 * Math.Abs(this._OscilloSelected.MinScreen), 0.2 * Math.Abs(this._OscilloSelected.MaxScreen) + this._OscilloSelected.MaxScreen,
                         ((SolidColorBrush)this._OscilloSelected.AnalogChannels[i].ChannelColor).Color, RedrawTime.Ms500,
                         TechNewLogic.GraphIT.Hv.Vertical.AxisMatchingMode.LowerBoundAndSpanDominant, CurveDrawingMode.SimpleLine(), new FloatingCommaValueFormater(),
                         new InterpolationValueFetchStrategy(), TechNewLogic.GraphIT.Hv.Vertical.AxisFormat.Double);
