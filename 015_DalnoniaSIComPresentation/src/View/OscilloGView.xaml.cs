@@ -140,11 +140,11 @@ namespace Dalnonia.SICom.Presentation.View
         {
             for (int i = 0; i < _OscilloSelected.AnalogChannels.Count; i++)
             {
-                // Each curve's vertical range is MinScreen and MaxScreen each scaled by 1.2. For
-                // example, -10..10 becomes -12..12, and a minimum of 5 becomes 6.
+                // Each curve's vertical range is MinScreen and MaxScreen each pushed out by 20% of
+                // their size. For example, -10..10 becomes -12..12, and a minimum of 5 becomes 4.
                 CurveAnalogDisplay.TimeDoublePlottingSystem.AddCurve(_OscilloSelected.AnalogChannels[i].Unity,
-                    (0.2 * _OscilloSelected.MinScreen) + _OscilloSelected.MinScreen,
-                    (0.2 * _OscilloSelected.MaxScreen) + _OscilloSelected.MaxScreen,
+                    _OscilloSelected.MinScreen - 0.2 * Math.Abs(_OscilloSelected.MinScreen),
+                    (0.2 * Math.Abs(_OscilloSelected.MaxScreen)) + _OscilloSelected.MaxScreen,
                     ((SolidColorBrush)_OscilloSelected.AnalogChannels[i].ChannelColor).Color,
                     TechNewLogic.GraphIT.Hv.RedrawTime.Ms500,
                     TechNewLogic.GraphIT.Hv.Vertical.AxisMatchingMode.Affected,
