@@ -140,7 +140,7 @@ namespace Dalnonia.SICom.Presentation.View
             {
                 // The vertical range is widened by 20 percent on each side, e.g. MinScreen -10 and
                 // MaxScreen 10 give -12 to 12.
-                CurveAnalogDisplay.TimeDoublePlottingSystem.AddCurve(_OscilloSelected.AnalogChannels[i].Unity, 0.2 * (double)_OscilloSelected.MinScreen + (double)_OscilloSelected.MinScreen, 0.2 * (double)_OscilloSelected.MaxScreen + (double)_OscilloSelected.MaxScreen, ((SolidColorBrush)_OscilloSelected.AnalogChannels[i].ChannelColor).Color,
+                CurveAnalogDisplay.TimeDoublePlottingSystem.AddCurve(_OscilloSelected.AnalogChannels[i].Unity, (double)_OscilloSelected.MinScreen - 0.2 * Math.Abs((double)_OscilloSelected.MinScreen), 0.2 * Math.Abs((double)_OscilloSelected.MaxScreen) + (double)_OscilloSelected.MaxScreen, ((SolidColorBrush)_OscilloSelected.AnalogChannels[i].ChannelColor).Color,
                          RedrawTime.Ms500, TechNewLogic.GraphIT.Hv.Vertical.AxisMatchingMode.AutoMatch, CurveDrawingMode.SimpleLine(), new FloatingCommaValueFormater(), new InterpolationValueFetchStrategy(), TechNewLogic.GraphIT.Hv.Vertical.AxisFormat.Double).DataSeries.Append(_OscilloSelected.ChannelsAnalogsDataRows.Where(x => x.Index ==
                         _OscilloSelected.ChannelsAnalogsDataRows[i].Index).FirstOrDefault().DataScreen);
             }
