@@ -332,9 +332,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 object data = null;
                 if (_SettingItem.SettingItemEnum != null)
                 {
-                    // Throws if no enum item is selected, because the selected item is
-                    // dereferenced without a null check.
-                    data = _SelectedSettingEnumItem.Value;
+                    data = _SelectedSettingEnumItem == null ? null : (object)_SelectedSettingEnumItem.Value;
                 }
                 if (_SettingItem.SettingItemRangeInt != null)
                 {
