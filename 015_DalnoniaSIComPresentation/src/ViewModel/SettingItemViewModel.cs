@@ -373,7 +373,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 if (_SettingItem.SettingItemEnum != null)
                 {
-                    dataFile = _SelectedSettingEnumItem.Value;
+                    dataFile = _SelectedSettingEnumItem == null ? null : (object)_SelectedSettingEnumItem.Value;
                 }
                 if (_SettingItem.SettingItemRangeInt != null)
                 {
@@ -849,7 +849,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         private string ValidateDataText()
         {
             // The check is on the number of characters, with Max as an inclusive limit.
-            if (_DataText.Length <= _SettingItem.SettingItemText.Max)
+            if (_DataText == null || _DataText.Length <= _SettingItem.SettingItemText.Max)
             {
                 if (_ComError)
                 {
