@@ -124,6 +124,32 @@ namespace Dalnonia.SICom.Presentation.Tests
             Assert.Equal("134", Get(modbus, "FirstPassword"));
         }
 
+        [Fact]
+        public void ChangedModelNameIsWrittenWholeAndReadBack()
+        {
+            // Job 16: ChangeModel writes the new model name over the general item of the image.
+            byte[] data = new byte[Size];
+            var general = new ConfigurationFileItemGeneralModel(data, 16);
+            Set(general, "Pattern", "SIAF**");
+            Set(general, "Name", "SIAFA1");
+            Set(general, "Name", "SIAFB");
+            Assert.Equal("SIAFB", Get(general, "Name"));
+            Set(general, "Name", "SIAFB12");
+            Assert.Equal("SIAFB12", Get(general, "Name"));
+            Assert.Equal("SIAF**", Get(general, "Pattern"));
+        }
+
+        [Fact]
+        public void RelayModelOfAStandaloneFileWithoutANameLoads()
+        {
+            // Job 19: the relay model section of a new configuration file has no name yet.
+            var item = new Dalnonia.SICom.Domain.Equipment.Entities.ConfigurationItem { Configuration = new Dalnonia.SICom.Domain.Equipment.Entities.Configuration() };
+            var relayModel = new ConfigurationItemRelayModelBusinessEViewModel(item, null, Load(Sign(Image())), new ConfigurationFileItemTemplateRelayModel(), true);
+            relayModel.InitData();
+            Assert.True(relayModel.IsLoaded);
+            Assert.Null(relayModel.EquipmentName);
+        }
+
         private static object RoundTrip(object file, SerializationBinder binder)
         {
             using (var stream = new MemoryStream())
