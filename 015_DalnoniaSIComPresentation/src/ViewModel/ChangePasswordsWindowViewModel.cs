@@ -881,10 +881,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                     if (modbusRemoteModel != null)
                     {
-                        modbusRemoteModel.FirstLevel = SelectedLevelRemote1.Level;
-                        modbusRemoteModel.SecondLevel = SelectedLevelRemote2.Level;
-                        modbusRemoteModel.ThirdLevel = SelectedLevelRemote3.Level;
-                        modbusRemoteModel.FourthLevel = SelectedLevelRemote4.Level;
+                        modbusRemoteModel.FirstLevel = SelectedLevelRemote1 != null ? SelectedLevelRemote1.Level : modbusRemoteModel.FirstLevel;
+                        modbusRemoteModel.SecondLevel = SelectedLevelRemote2 != null ? SelectedLevelRemote2.Level : modbusRemoteModel.SecondLevel;
+                        modbusRemoteModel.ThirdLevel = SelectedLevelRemote3 != null ? SelectedLevelRemote3.Level : modbusRemoteModel.ThirdLevel;
+                        modbusRemoteModel.FourthLevel = SelectedLevelRemote4 != null ? SelectedLevelRemote4.Level : modbusRemoteModel.FourthLevel;
                         modbusRemoteModel.FirstPassword = this._PasswordRemote1;
                         modbusRemoteModel.SecondPassword = this._PasswordRemote2;
                         modbusRemoteModel.ThirdPassword = this._PasswordRemote3;
