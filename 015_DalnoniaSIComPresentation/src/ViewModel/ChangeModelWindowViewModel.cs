@@ -272,7 +272,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
       if (_EquipmentData.ConfigurationInformation != null)
       {
-        if (_EquipmentData.ConfigurationInformation.InitPosition != null ||
+        if (_EquipmentData.ConfigurationInformation.InitPosition != null &&
           _EquipmentData.ConfigurationInformation.Size != null)
         {
           // The request queue is shared with the engine, so the read mode, bounds and queued group
@@ -280,7 +280,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
           lock (_Requests)
           {
             _Requests.IsRead = true;
-            // When the position or size is already known, the reads are bounded directly and no
+            // When the position and size are both known, the reads are bounded directly and no
             // description request is needed; otherwise both bounds are cleared and the device is
             // asked for them first.
             _Requests.ConfigurationInit =
@@ -288,8 +288,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             _Requests.ConfigurationSize =
                                (uint?)_EquipmentData.ConfigurationInformation.Size;
 
-            // Size is cast without a null check, so this branch needs a size even when only the
-            // start position is set.
+            // This branch is only reached with both the start position and the size set.
             _ConfigurationFileModel = new ConfigurationFileModel((uint)_EquipmentData.ConfigurationInformation.Size,
                                                                  _EquipmentData);
             _TotalReadRequets = _Requests.Add(_Group);
