@@ -338,9 +338,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 item.IsReadingFromEquipment = false;
                 item.Position103 = configurationAtomItemFileModel.ConfigurationAtomSubItem103[i].Position103;
                 item.LoadCriterion103(configurationAtomItemFileModel.ConfigurationAtomSubItem103[i].Address, configurationAtomItemFileModel.ConfigurationAtomSubItem103[i].Criterion, configurationAtomItemFileModel.ConfigurationAtomSubItem103[i].BitCriterion);
-                // The saved Cot value is passed to LoadType as well as to LoadCot; the saved file
-                // supplies no separate type value here.
-                item.LoadType(configurationAtomItemFileModel.ConfigurationAtomSubItem103[i].Address, null, configurationAtomItemFileModel.ConfigurationAtomSubItem103[i].Cot);
+                item.LoadType(configurationAtomItemFileModel.ConfigurationAtomSubItem103[i].Address, null, configurationAtomItemFileModel.ConfigurationAtomSubItem103[i].Type);
                 item.LoadCot(configurationAtomItemFileModel.ConfigurationAtomSubItem103[i].Address, null, configurationAtomItemFileModel.ConfigurationAtomSubItem103[i].Cot);
                 item.Function = configurationAtomItemFileModel.ConfigurationAtomSubItem103[i].Function;
                 item.Information = configurationAtomItemFileModel.ConfigurationAtomSubItem103[i].Information;
