@@ -368,7 +368,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 if (_ConfigurationAtomSubItem103 == null)
                 {
-                    _ConfigurationAtomSubItem103 = new ObservableCollection<ConfigurationAtomSubItem103BusinessGViewModel>();
+                    ConfigurationAtomSubItemList103BusinessG = new ObservableCollection<ConfigurationAtomSubItem103BusinessGViewModel>();
                 }
                 for (int i = 0; i < response.DataConfigurationItem._Data103.Count(); i++)
                 {
