@@ -359,7 +359,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 if (_ConfigurationAtomSubItem103 == null)
                 {
-                    _ConfigurationAtomSubItem103 = new ObservableCollection<ConfigurationAtomSubItem103BusinessHViewModel>();
+                    ConfigurationAtomSubItemList103BusinessH = new ObservableCollection<ConfigurationAtomSubItem103BusinessHViewModel>();
                 }
                 int index;
                 // Items are added to the backing field directly, without raising a property change
