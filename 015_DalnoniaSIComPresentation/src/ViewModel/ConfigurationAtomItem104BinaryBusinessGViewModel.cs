@@ -361,7 +361,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     if (_ConfigurationAtomSubItem104Binary == null)
                     {
-                        _ConfigurationAtomSubItem104Binary = new ObservableCollection<ConfigurationAtomSubItem104BinaryBusinessGViewModel>();
+                        ConfigurationAtomSubItemList104BinaryBusinessG = new ObservableCollection<ConfigurationAtomSubItem104BinaryBusinessGViewModel>();
                     }
 
                     // Only pages 0 to 15 add rows; later pages only advance the counter.
