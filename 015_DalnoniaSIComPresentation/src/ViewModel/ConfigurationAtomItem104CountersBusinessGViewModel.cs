@@ -390,7 +390,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                 }
                 else {
                     if (this._ConfigurationAtomSubItem104 == null) {
-                        this._ConfigurationAtomSubItem104 = new ObservableCollection<ConfigurationAtomSubItem104CountersBusinessGViewModel>();
+                        this.ConfigurationAtomSubItemList104CountersBusinessG = new ObservableCollection<ConfigurationAtomSubItem104CountersBusinessGViewModel>();
                     }
 
                     // Only the first four successful responses contribute entries, at most 64
