@@ -1060,10 +1060,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
                 else
                 {
-                    this._ConfigurationAtomSubItemDemand.IsReadingFromEquipment = true;
-                    this._ConfigurationAtomSubItemDemand.LevelDemand = Convert.ToByte(((System.Collections.Generic.List<object>)response.DataConfigurationItem.Data.DataList)[0]);
-                    this._ConfigurationAtomSubItemDemand.TimeDemand = Convert.ToByte(((System.Collections.Generic.List<object>)response.DataConfigurationItem.Data.DataList)[1]);
-                    this._ConfigurationAtomSubItemDemand.IsReadingFromEquipment = false;
+                    if (this._ConfigurationAtomSubItemDemand != null)
+                    {
+                        this._ConfigurationAtomSubItemDemand.IsReadingFromEquipment = true;
+                        this._ConfigurationAtomSubItemDemand.LevelDemand = Convert.ToByte(((System.Collections.Generic.List<object>)response.DataConfigurationItem.Data.DataList)[0]);
+                        this._ConfigurationAtomSubItemDemand.TimeDemand = Convert.ToByte(((System.Collections.Generic.List<object>)response.DataConfigurationItem.Data.DataList)[1]);
+                        this._ConfigurationAtomSubItemDemand.IsReadingFromEquipment = false;
+                    }
                     this.VisibilityConfigurationItem = Visibility.Visible;
                 }
 
