@@ -1917,8 +1917,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                     MessageProgress = Resources.XamlWindowConfigurationsProgress1;
 
-                    // For this type an error response does not change instruction.
-                    if (!response.Error)
+                    if (response.Error)
+                    {
+                        instruction = false;
+                    }
+                    else
                     {
                         _ConfigurationAtomItemListDNP3Analog.VisibilityStatus = Visibility.Collapsed;
                     }
@@ -1948,7 +1951,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                     MessageProgress = Resources.XamlWindowConfigurationsProgress1;
 
-                    if (!response.Error)
+                    if (response.Error)
+                    {
+                        instruction = false;
+                    }
+                    else
                     {
                         _ConfigurationAtomSubItemRelayModel.VisibilityStatus = Visibility.Collapsed;
                     }
