@@ -171,7 +171,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 else
                 {
                     if (this.ConfigurationItemExpanded != null)
-                        this.ConfigurationItemExpanded(this, new ConfigurationAtomItemEventArgs(this.SelectedConfigurationAtomItem.Id, true));
+                        this.ConfigurationItemExpanded(this, new ConfigurationAtomItemEventArgs(this.SelectedConfigurationAtomItem.Id, false));
                 }
             }
         }
