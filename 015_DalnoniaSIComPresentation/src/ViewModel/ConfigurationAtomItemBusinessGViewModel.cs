@@ -156,7 +156,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
                 else
                 {
-                    ConfigurationItemExpanded?.Invoke(this, new ConfigurationAtomItemEventArgs(SelectedConfigurationAtomItem.Id, true));
+                    ConfigurationItemExpanded?.Invoke(this, new ConfigurationAtomItemEventArgs(SelectedConfigurationAtomItem.Id, false));
                 }
             }
         }
