@@ -185,7 +185,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 _Position = value;
-                RaisePropertyChanged("Position");
+                RaisePropertyChanged("Position103");
             }
         }
 
