@@ -941,11 +941,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             int[] vet = new int[12];
 
             string value = Convert.ToString((int)SelectedCotSettingEnumItem, 2);
-            // A zero mask leaves the current display text as it is. Any other mask clears it
+            // A zero mask shows the "COT SELECTOR" placeholder. Any other mask clears the text
             // before the causes are appended.
             if (value != "0")
             {
                 this.CotDisplay = " ";
+            }
+            else
+            {
+                this.CotDisplay = "COT SELECTOR";
             }
             // Pads on the left to 12 digits so that each bit has a fixed index. For example, 5
             // becomes "000000000101".
