@@ -745,11 +745,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // 12 characters and the padding loop below never reaches exactly 12.
             int[] binaryVal = new int[12];
             string val = Convert.ToString((int)SelectedCotSettingEnumItem, 2);
-            // A mask of 0 gives "0", so the display keeps its "COT SELECTOR" placeholder. Any
+            // A mask of 0 gives "0", so the display shows its "COT SELECTOR" placeholder. Any
             // other mask replaces it with a blank before the codes are appended.
             if (val != "0")
             {
                 this.CotDisplay = " ";
+            }
+            else
+            {
+                this.CotDisplay = "COT SELECTOR";
             }
             // Pads on the left so that index 11 is always the least significant bit. The checks
             // below depend on this fixed alignment.
