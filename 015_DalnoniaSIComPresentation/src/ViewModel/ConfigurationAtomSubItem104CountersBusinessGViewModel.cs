@@ -725,9 +725,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             // Unlike measures, the key read from the device is the counter's own key. An unknown
             // key falls back to the not-assigned entry.
-            this.SelectedCounter = Counters.Where(x => x.Key == key).FirstOrDefault();
-            if (this.SelectedCounter == null)
-                this.SelectedCounter = Counters.FirstOrDefault();
+            var counter = Counters.Where(x => x.Key == key).FirstOrDefault();
+            if (counter == null)
+                counter = Counters.FirstOrDefault();
+            this.SelectedCounter = counter;
         }
 
         public void LoadCot(uint memory, ushort? settingEnum, uint settingEnumItem)
