@@ -840,9 +840,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
         public void LoadDefault()
         {
-            // The default is looked up by DefaultBitOne against counter Key. The result is not
-            // applied to SelectedCounter.
-            var item = _CounterModels.Where(x => x.Key == this._SelectedConfigurationAtomItem.DefaultBitOne).FirstOrDefault();
+            // The default is looked up by DefaultBitOne against counter Key.
+            this.SelectedCounter = _CounterModels.Where(x => x.Key == this._SelectedConfigurationAtomItem.DefaultBitOne).FirstOrDefault();
         }
 
         public void LoadIOA(uint ioa)
