@@ -167,7 +167,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set 
             { 
                 _Position = value;
-                RaisePropertyChanged("Position");
+                RaisePropertyChanged("Position104");
             }
         }
         public ObservableCollection<ConfigurationStateBusinessGViewModel> States
