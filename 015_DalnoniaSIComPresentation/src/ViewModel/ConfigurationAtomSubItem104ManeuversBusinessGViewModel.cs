@@ -247,7 +247,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 this._Position = value;
-                this.RaisePropertyChanged("Position");
+                this.RaisePropertyChanged("Position104");
             }
         }
 
