@@ -97,7 +97,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 _Position = value;
-                RaisePropertyChanged("Position");
+                RaisePropertyChanged("Position104");
             }
         }
 
