@@ -460,9 +460,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
 
                 this.RaisePropertyChanged("SelectedFirstState");
-                // An N/A state disables its bit picker. This flag is set after CheckLogicGates has
-                // already run for the new item.
+                // An N/A state disables its bit picker; CheckLogicGates runs again with the new flag.
                 this.IsEnabledFirstStateItem = this._SelectedFirstState.Name == Resources.IdentifierNA ? false : true;
+                this.CheckLogicGates();
             }
         }
 
@@ -503,6 +503,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 this.RaisePropertyChanged("SelectedSecondState");
                 this.IsEnabledSecondStateItem = this._SelectedSecondState.Name == Resources.IdentifierNA ? false : true;
+                this.CheckLogicGates();
             }
         }
 
@@ -543,6 +544,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 this.RaisePropertyChanged("SelectedThirdState");
                 this.IsEnabledThirdStateItem = this._SelectedThirdState.Name == Resources.IdentifierNA ? false : true;
+                this.CheckLogicGates();
             }
         }
 
@@ -583,6 +585,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 this.RaisePropertyChanged("SelectedFourthState");
                 this.IsEnabledFourthStateItem = this._SelectedFourthState.Name == Resources.IdentifierNA ? false : true;
+                this.CheckLogicGates();
             }
         }
 
