@@ -574,10 +574,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 			_SelectedFault = null;
 			// The old collection is cleared before it is replaced, so views still bound to it also
 			// end up empty.
-			_FaultReports.Clear();
+			_FaultReports?.Clear();
 			_FaultReports = new ObservableCollection<FaultBusinessHViewModel>();
-			// The error flag is cleared on refresh, while the ErrorMessage text is kept.
+			// The error flag and the ErrorMessage text are cleared on refresh.
 			_IsError = false;
+			ErrorMessage = string.Empty;
 			CheckError();
 
 			// Communicate with addin and read data
