@@ -620,6 +620,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             
             // A refresh starts with the error mark hidden; errors from the new read set it again.
             this._IsError = false;
+            this.ErrorMessage = String.Empty;
 
             this.CheckError();
 
