@@ -467,6 +467,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             _FaultReports?.Clear();
             _FaultReports = new ObservableCollection<FaultBusinessFViewModel>();
             _IsError = false;
+            ErrorMessage = String.Empty;
             CheckError();
 
             lock (_Requests)
@@ -633,7 +634,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     ErrorMessage = (String.IsNullOrEmpty(ErrorMessage) ? String.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Properties.Resources.MessageFaultsErrorReadFault;
                 }
                 _IsError = true;
-                return;
+                if (_TotalFaultReportsRequests != _FaultReportsRequests)
+                {
+                    return;
+                }
             }
 
             // Check status
@@ -669,7 +673,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 // Write error
                 _IsError = true;
-                return;
+                if ((_FaultEventsRequests - AmountIndex) != _EquipmentData.ProductionEquipmentVersion.FaultEvents)
+                {
+                    return;
+                }
             }
 
             // Check status
@@ -741,6 +748,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 ErrorMessage = (String.IsNullOrEmpty(ErrorMessage) ? String.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Properties.Resources.MessageFaultsErrorReadFault;
                 _IsError = true;
+                IsSpin = false;
+                CheckRibbonStatus(StatusSelector.EnablePartialFaultsOptions);
+                CheckError();
                 return;
             }
 
