@@ -542,7 +542,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // Show Message Confirm The Process of Delete Demands
             var confirDelete = new ConfirmWindowViewModel(Resources.XamlDemandTitle, Resources.ConfirmDeleteDemands);
             // Only an explicit true from the dialog starts the delete. Both false and null (closed
-            // without choosing) leave result false, and the not-supported notice then follows.
+            // without choosing) leave result false, and no notice follows.
             Boolean? resultDialog = this._DialogService.ShowDialog<ConfirmWindow>(this, confirDelete);
             if (resultDialog == true)
             {
@@ -563,10 +563,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     // get value
                     result = this._Requests.IsAdded;
                 }
-            }
 
-            // Validar Operación.
-            this.OperationNotSupported(result, true, Infrastructure.Resources.General.IdentifierPackageDeleteDemands);
+                // Validar Operación.
+                this.OperationNotSupported(result, true, Infrastructure.Resources.General.IdentifierPackageDeleteDemands);
+            }
 
             if (result)
             {
@@ -619,6 +619,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             // Reset Error Indicator.
             this._IsError = false;
+            this.ErrorMessage = String.Empty;
 
             // Check Error.
             this.CheckError();
