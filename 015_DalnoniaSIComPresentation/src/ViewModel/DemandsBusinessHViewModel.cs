@@ -418,6 +418,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             _SelectedDemand = new DemandBusinessHViewModel(_EquipmentData);
 
             _IsError = false;
+            ErrorMessage = string.Empty;
             // The error flag is cleared before the new read so that the error panel hides until a
             // response in this read fails.
             CheckError();
