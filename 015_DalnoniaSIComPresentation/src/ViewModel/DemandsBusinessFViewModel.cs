@@ -245,7 +245,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
 
             // When the request could not be queued, this shows the not-supported message and
             // restores the ribbon according to whether demands are on screen.
-            OperationNotSupported(sent, true, General.IdentifierPackageDeleteDemands);
+            if (result == true)
+                OperationNotSupported(sent, true, General.IdentifierPackageDeleteDemands);
             if (sent) {
                 VisibilityDemands = Visibility.Collapsed;
                 VisibilityDemandStatus = Visibility.Collapsed;
@@ -277,6 +278,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
             _ReadRequests = 0;
             _SelectedDemand = new DemandBusinessFViewModel(_EquipmentData);
             _IsError = false;
+            ErrorMessage = string.Empty;
             CheckError();
 
             ((App)System.Windows.Application.Current).NotMvwmHelperServiceDemand.IsEnabled = false;
@@ -345,6 +347,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
             // Unsubscribing before nulling the fields keeps late progress events from reaching a
             // view model whose engine, requests and data are gone.
             _SiComEngine.ProgressChanged -= SiComEngine_ProgressChanged;
+            ((App)System.Windows.Application.Current).NotMvwmHelperServiceDemand.InverseMark -= NotMvwmHelperServiceDemand_InverseMark;
 
             _SiComEngine = null;
             _Requests = null;
