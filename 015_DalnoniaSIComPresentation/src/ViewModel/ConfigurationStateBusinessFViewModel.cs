@@ -51,10 +51,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (SelectedState == null)
                 {
                     SelectedState = _EquipmentData.States.Where(x => x.Id == Id).FirstOrDefault();
-                    // This requires the Id to exist in _EquipmentData.States; otherwise the lookup
-                    // yields null and this line throws.
-                    SelectedState = stateService.FindStateById(_EquipmentData.States.Where(x => x.Id == Id).FirstOrDefault().Id);
-                    _EquipmentData.StatesWithItems.Add(SelectedState);
+                    SelectedState = stateService.FindStateById(Id.Value);
+                    if (SelectedState != null)
+                        _EquipmentData.StatesWithItems.Add(SelectedState);
                 }
 
                 foreach (StateItem stateItem in SelectedState.StateItems)
