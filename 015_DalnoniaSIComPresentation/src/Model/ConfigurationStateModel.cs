@@ -71,7 +71,8 @@ namespace Dalnonia.SICom.Presentation.Model
                 {
                     IStateService stateService = IoCFactory.Resolve<IStateService>(_EquipmentData.EquipmentName);
                     SelectedState = stateService.FindStateById(Id.Value);
-                    _EquipmentData.StatesWithItems.Add(SelectedState);
+                    if (SelectedState != null)
+                        _EquipmentData.StatesWithItems.Add(SelectedState);
                 }
 
                 foreach (StateItem stateItem in SelectedState.StateItems)
