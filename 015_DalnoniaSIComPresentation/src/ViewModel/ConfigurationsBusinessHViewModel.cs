@@ -510,12 +510,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     saveFileDialogService.FileName = _EquipmentData.EquipmentName + _EquipmentData.Model + Dalnonia.SICom.Presentation.Properties.Resources.ExtensionSec;
                 }
-                _ConfToSave = true;
                 if (this._DialogService.ShowSaveFileDialog(this._Parent, saveFileDialogService) == System.Windows.Forms.DialogResult.OK)
                 {
                     this.CheckRibbonStatus(ConfigurationsAtomViewModelStatusEnum.DisabledConfigurationsOptions);
                     _FileName = saveFileDialogService.FileName;
-                    LoadConfigurationsToExport(_FileName);
+                    _ConfToSave = true;
+                    if (!LoadConfigurationsToExport(_FileName))
+                    {
+                        _ConfToSave = false;
+                    }
                 }
                 this.CheckRibbonStatus(ConfigurationsAtomViewModelStatusEnum.EnabledConfigurationsOptions);
             }
