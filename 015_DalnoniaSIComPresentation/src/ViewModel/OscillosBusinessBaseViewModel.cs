@@ -490,9 +490,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         if (_OscillosRequests % 2 == 0) ErrorMessage = Resources.MessageOscillosErrorWriteIndex;
         else ErrorMessage = Resources.MessageOscillosErrorReadOscillo;
         _IsError = true;
-        // After an error this method returns early, so the counter is advanced but the completion
-        // check is skipped for this response.
-        return;
+        // After an error this method returns early unless this was the last response, so the
+        // completion check still runs for the final one.
+        if (_TotalOscillosRequests != _OscillosRequests) return;
       }
 
       // Si ya se cargaron todos los oscillos
