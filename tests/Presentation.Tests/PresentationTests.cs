@@ -244,5 +244,26 @@ namespace Dalnonia.SICom.Presentation.Tests
             Assert.Equal("6", readDemands.Demands[0].Measure2);
             Assert.Equal("1", readDemands.Demands[0].Measure6);
         }
+
+        [Fact]
+        public void ConfigurationOptionOfAnIdMissingFromTheLoadedListsIsFoundThroughTheServiceOrLeftOut()
+        {
+            // Job 6: a DNP3 option (business F) whose measure or state is not among the loaded ones
+            // asks the service; a state option (business G) of an unknown state adds no entry to
+            // the shared StatesWithItems.
+            var equipment = new Dalnonia.SICom.App.Engine.Dto.EquipmentData(1, "SIAF", "A1", "en-US");
+            var measure = equipment.Measures[0];
+            equipment.Measures.Remove(measure);
+            var measureOption = new Dalnonia.SICom.Presentation.ViewModel.ConfigurationMeasureBusinessFViewModel("Measure:", measure.Id, equipment, 0);
+            Assert.Equal(measure.Id, measureOption.SelectedMeasure.Id);
+            var state = equipment.States[0];
+            equipment.States.Remove(state);
+            var stateOption = new Dalnonia.SICom.Presentation.ViewModel.ConfigurationStateBusinessFViewModel("State", state.Id, equipment, 0);
+            Assert.Equal(state.Id, stateOption.SelectedState.Id);
+
+            new Dalnonia.SICom.Presentation.ViewModel.ConfigurationStateBusinessGViewModel("State", -1, equipment, 0,
+                new System.Collections.ObjectModel.ObservableCollection<Dalnonia.SICom.Domain.Equipment.Entities.StateItem>());
+            Assert.DoesNotContain(null, equipment.StatesWithItems);
+        }
     }
 }
