@@ -737,9 +737,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // general info, and the alias values are stored back into the shared equipment
                 // data.
                 Equipment = responses.ResponseGeneralInfoAlias.FirstOrDefault().DataGeneralInfo.EquipmentName;
-                // Substring(0, 4) throws if the alias name is shorter than four characters; the
+                // A name shorter than four characters is kept whole; the
                 // short alias keeps the first four, e.g. "ABCD-12" gives "ABCD".
-                _EquipmentData.EquipmentNameAlias = Equipment.Substring(0, 4);
+                _EquipmentData.EquipmentNameAlias = Equipment.Substring(0, Math.Min(4, Equipment.Length));
                 _EquipmentData.EquipmentFullNameAlias = Equipment;
 
                 // Evento
