@@ -141,17 +141,16 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         }
 
         /// <summary>
-        /// Start of the recording: the trigger time moved back by the pre-fault cycles. 1000 /
-        /// frequency is integer division, so at 60 Hz a cycle counts as 16 ms and 5 pre-fault
-        /// cycles give 80 ms. Rebuilding the DateTime keeps only components down to the millisecond
-        /// and drops finer ticks.
+        /// Start of the recording: the trigger time moved back by the pre-fault cycles, computed in
+        /// ticks, so at 60 Hz 5 pre-fault cycles give 83.33 ms. Rebuilding the DateTime keeps only
+        /// components down to the millisecond and drops finer ticks.
         /// </summary>
         public DateTime StarDateTime
         {
             get
             {
                 var startDateTime = new DateTime(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Year, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Month, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Day, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Hour, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Minute, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Second, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond);
-                startDateTime = startDateTime.Subtract(new TimeSpan(000, 0, 0, 0, (1000 / (_SelectedResponseOscillo.DataOscilloReport.FrecuencyCalculate)) * _SelectedResponseOscillo.DataOscilloReport.FaultCycles));
+                startDateTime = startDateTime.Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond * (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles / _SelectedResponseOscillo.DataOscilloReport.FrecuencyCalculate)));
                 return startDateTime;
             }
         }
@@ -467,10 +466,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 //Linea 7 Falla Inicio
                 lineToWrite = new StringBuilder();
-                // First-sample time, computed the same way as StarDateTime, including the integer
-                // cycle length in milliseconds.
+                // First-sample time, computed the same way as StarDateTime.
                 var faultDateTime = new DateTime(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Year, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Month, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Day, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Hour, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Minute, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Second, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond);
-                faultDateTime = faultDateTime.Subtract(new TimeSpan(000, 0, 0, 0, (1000 / (_SelectedResponseOscillo.DataOscilloReport.FrecuencyCalculate)) * _SelectedResponseOscillo.DataOscilloReport.FaultCycles));
+                faultDateTime = faultDateTime.Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond * (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles / _SelectedResponseOscillo.DataOscilloReport.FrecuencyCalculate)));
 
                 lineToWrite.Append(faultDateTime.Month.ToString().PadLeft(2, '0'));
                 lineToWrite.Append("/");
