@@ -117,10 +117,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond);
 
                 // Rebuilding from the date parts drops sub-millisecond ticks and leaves Kind as
-                // Unspecified. The pre-fault span uses integer milliseconds per cycle, so 50 Hz
-                // gives 20 ms per cycle and 5 fault cycles give 100 ms, while 60 Hz truncates to
-                // 16 ms per cycle. A Frecuency of zero throws DivideByZeroException.
-                StarDateTime = StarDateTime.Subtract(new TimeSpan(0, 0, 0, 0, (1000 / _SelectedResponseOscillo.DataOscilloReport.Frecuency) * _SelectedResponseOscillo.DataOscilloReport.FaultCycles));
+                // Unspecified. The pre-fault span is computed in ticks, so 50 Hz gives 20 ms per
+                // cycle and 5 fault cycles give 100 ms, while at 60 Hz they give 83.33 ms. A
+                // Frecuency of zero throws OverflowException.
+                StarDateTime = StarDateTime.Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond * (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles / _SelectedResponseOscillo.DataOscilloReport.Frecuency)));
                 return StarDateTime;
             }
         }
@@ -425,7 +425,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // This must match the StarDateTime property, which computes the same first-sample
                 // time, or the configuration file and the plot will disagree on when the recording
                 // starts.
-                StarDateTime = StarDateTime.Subtract(new TimeSpan(0, 0, 0, 0, (1000 / _SelectedResponseOscillo.DataOscilloReport.Frecuency) * _SelectedResponseOscillo.DataOscilloReport.FaultCycles));
+                StarDateTime = StarDateTime.Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond * (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles / _SelectedResponseOscillo.DataOscilloReport.Frecuency)));
 
                 // The first timestamp is the first-sample time and the second is the recorded
                 // trigger time. Both use the mm/dd/yy,hh:mm:ss form. Substring(2, 2) requires a
