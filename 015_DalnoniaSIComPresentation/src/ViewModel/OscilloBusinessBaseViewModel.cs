@@ -143,17 +143,16 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         }
 
         /// <summary>
-        /// Start of the recording: the trigger time moved back by the pre-fault cycles. 1000 /
-        /// frequency is integer division, so at 60 Hz a cycle counts as 16 ms and 5 pre-fault
-        /// cycles give 80 ms. Rebuilding the DateTime keeps only components down to the millisecond
-        /// and drops finer ticks.
+        /// Start of the recording: the trigger time moved back by the pre-fault cycles, computed in
+        /// ticks, so at 60 Hz 5 pre-fault cycles give 83.33 ms. Rebuilding the DateTime keeps only
+        /// components down to the millisecond and drops finer ticks.
         /// </summary>
         public DateTime StarDateTime
         {
             get
             {
                 var startDateTime = new DateTime(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Year, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Month, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Day, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Hour, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Minute, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Second, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond);
-                startDateTime = startDateTime.Subtract(new TimeSpan(000, 0, 0, 0, (1000 / (_SelectedResponseOscillo.DataOscilloReport.FrecuencyCalculate)) * _SelectedResponseOscillo.DataOscilloReport.FaultCycles));
+                startDateTime = startDateTime.Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond * (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles / _SelectedResponseOscillo.DataOscilloReport.FrecuencyCalculate)));
                 return startDateTime;
             }
         }
@@ -300,7 +299,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 + TotalDataRows + Resources.General.CharEndCounter;
                         
             RaisePropertyChanged("AnalogChannels");
-            RaisePropertyChanged("DigitalChannels");
+            RaisePropertyChanged("DigitalChannelsWithChanges");
 
             // Chart X bounds are set in UTC, from the start time to the start time plus the record
             // duration.
@@ -481,10 +480,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 //Linea 7 Falla Inicio
                 lineToWrite = new StringBuilder();
-                // First-sample time, computed the same way as StarDateTime, including the integer
-                // cycle length in milliseconds.
+                // First-sample time, computed the same way as StarDateTime.
                 var faultDateTime = new DateTime(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Year, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Month, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Day, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Hour, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Minute, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Second, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond);
-                faultDateTime = faultDateTime.Subtract(new TimeSpan(000, 0, 0, 0, (1000 / (_SelectedResponseOscillo.DataOscilloReport.FrecuencyCalculate)) * _SelectedResponseOscillo.DataOscilloReport.FaultCycles));
+                faultDateTime = faultDateTime.Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond * (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles / _SelectedResponseOscillo.DataOscilloReport.FrecuencyCalculate)));
 
                 lineToWrite.Append(faultDateTime.Month.ToString().PadLeft(2, '0'));
                 lineToWrite.Append("/");
@@ -500,15 +498,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 lineToWrite.Append(faultDateTime.Second.ToString().PadLeft(2, '0'));
                 lineToWrite.Append(".");
                 // The fractional seconds field has six digits, in microseconds. A three-digit
-                // value such as 123 ms becomes 123000. A two-digit value such as 45 ms becomes
-                // 45000 and is then left-padded to 045000.
+                // value such as 123 ms becomes 123000. A shorter value is first left-padded to
+                // three digits, so 45 ms becomes 045000 and 5 ms becomes 005000.
                 if (faultDateTime.Millisecond > 99)
                 {
                     lineToWrite.Append(faultDateTime.Millisecond.ToString().PadRight(6, '0'));
                 }
                 else
                 {
-                    lineToWrite.Append(faultDateTime.Millisecond.ToString().PadRight(5, '0').PadLeft(6, '0'));
+                    lineToWrite.Append(faultDateTime.Millisecond.ToString().PadLeft(3, '0').PadRight(6, '0'));
                 }
                 fileWriter.WriteLine(lineToWrite.ToString());
 
@@ -535,7 +533,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
                 else
                 {
-                    lineToWrite.Append(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond.ToString().PadRight(5, '0').PadLeft(6, '0'));
+                    lineToWrite.Append(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond.ToString().PadLeft(3, '0').PadRight(6, '0'));
                 }
                 fileWriter.WriteLine(lineToWrite.ToString());
 
