@@ -614,7 +614,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
       // Comprobamos la respuesta
       if (error)
       {
-        if (_OscilloFeaturesRequets > AmountIndex) { ErrorMessage = (string.IsNullOrEmpty(ErrorMessage) ? string.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Resources.MessageOscillosErrorWriteIndex; }
+        if (_OscilloDataRowsRequets <= AmountIndex) { ErrorMessage = (string.IsNullOrEmpty(ErrorMessage) ? string.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Resources.MessageOscillosErrorWriteIndex; }
         else
         {
           ErrorMessage = (string.IsNullOrEmpty(ErrorMessage) ? string.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Resources.MessageOscillosErrorReadDataRow + General.CharStartCounter + (_OscilloDataRowsRequets - AmountIndex) + General.CharEndCounter;
