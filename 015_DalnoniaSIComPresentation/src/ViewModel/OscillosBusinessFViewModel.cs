@@ -955,9 +955,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             if (error)
             {
-                // This checks the channel counter, which is zero once the channel load has
-                // completed, so this branch is normally the per-row one.
-                if (_OscilloFeaturesRequets > AmountIndex)
+                // The leading responses get the write-index message. Later ones are appended as
+                // per-row errors and counted on the recording.
+                if (_OscilloDataRowsRequets <= AmountIndex)
                 {
                     ErrorMessage = (string.IsNullOrEmpty(ErrorMessage) ? string.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Resources.MessageOscillosErrorWriteIndex;
                 }
