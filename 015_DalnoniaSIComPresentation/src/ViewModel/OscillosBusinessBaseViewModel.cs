@@ -284,6 +284,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
       // Dejamos de suscribirnos a los eventos controlados
       _SiComEngine.ProgressChanged -= SiComEngine_ProgressChanged;
+      ((App)Application.Current).NotMvwmHelperServiceOscillo.InverseMark -= NotMvwmHelperServiceOscillo_InverseMark;
 
       // Eliminamos cualquier información cargada
       _SiComEngine = null;
@@ -532,7 +533,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
       if (error)
       {
-        if (_OscilloFeaturesRequets > AmountIndex) { ErrorMessage = Resources.MessageOscillosErrorWriteIndex; }
+        if (_OscilloFeaturesRequets <= AmountIndex) { ErrorMessage = Resources.MessageOscillosErrorWriteIndex; }
         else
         {
           ErrorMessage = (string.IsNullOrEmpty(ErrorMessage) ? string.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Resources.MessageOscillosErrorReadChannel + General.CharStartCounter + (_OscilloFeaturesRequets - AmountIndex) + General.CharEndCounter;
@@ -624,7 +625,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
       // Comprobamos la respuesta
       if (error)
       {
-        if (_OscilloFeaturesRequets > AmountIndex) { ErrorMessage = (string.IsNullOrEmpty(ErrorMessage) ? string.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Resources.MessageOscillosErrorWriteIndex; }
+        if (_OscilloDataRowsRequets <= AmountIndex) { ErrorMessage = (string.IsNullOrEmpty(ErrorMessage) ? string.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Resources.MessageOscillosErrorWriteIndex; }
         else
         {
           ErrorMessage = (string.IsNullOrEmpty(ErrorMessage) ? string.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Resources.MessageOscillosErrorReadDataRow + General.CharStartCounter + (_OscilloDataRowsRequets - AmountIndex) + General.CharEndCounter;
@@ -682,6 +683,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
           // Generamos procesos del helper para el grid
           ((App)Application.Current).NotMvwmHelperServiceOscillo.IsEnabled = true;
+          ((App)Application.Current).NotMvwmHelperServiceOscillo.InverseMark -= NotMvwmHelperServiceOscillo_InverseMark;
           ((App)Application.Current).NotMvwmHelperServiceOscillo.InverseMark += NotMvwmHelperServiceOscillo_InverseMark;
 
           ((App)Application.Current).NotMvwmHelperServiceOscillo.Lauch(_SelectedOscillo);
