@@ -1067,6 +1067,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 ErrorMessage = (string.IsNullOrEmpty(ErrorMessage) ? string.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Resources.MessageFaultsErrorReadFault;
                 _IsError = true;
+                IsSpin = false;
+                CheckRibbonStatus(StatusSelector.EnablePartialOscillosOptions);
+                CheckError();
                 return;
             }
 
@@ -1083,6 +1086,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
             }
 
+            bool supported = false;
             lock (_Requests)
             {
                 _Requests.IsDelete = false;
@@ -1092,10 +1096,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // detect completion. For example, 4 recordings give 8.
                 _TotalOscillosRequests = _EquipmentData.ProductionEquipmentVersion.Oscillos * RequestMultiplier;
                 _Requests.Add(DefinitionGroup.OscilloF);
+                supported = _Requests.IsAdded;
             }
 
-            // Error display is refreshed here, but an error above returns before it, so that path
-            // leaves VisibilityError as it was.
+            OperationNotSupported(supported, true, General.IdentifierPackageOscillos);
             CheckError();
         }
 
