@@ -325,7 +325,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     FileConfigurationModel file;
                     using (var fileStream = new FileStream(openFileDialogService.FileName, FileMode.Open))
-                        file = (FileConfigurationModel)new BinaryFormatter().Deserialize(fileStream);
+                        file = (FileConfigurationModel)new BinaryFormatter { Binder = new MainWindowViewModel.ConfigurationFileBinder() }.Deserialize(fileStream);
 
                     // Only a file made for this equipment and version is applied.
                     if (file.Equipment != _EquipmentData.EquipmentName || file.Version != _EquipmentData.ProductionEquipmentVersionId.ToString())

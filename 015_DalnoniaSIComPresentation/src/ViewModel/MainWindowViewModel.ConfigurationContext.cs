@@ -529,7 +529,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             }
         }
 
-        private sealed class ConfigurationFileBinder : SerializationBinder
+        internal sealed class ConfigurationFileBinder : SerializationBinder
         {
             public override Type BindToType(string assemblyName, string typeName)
             {
