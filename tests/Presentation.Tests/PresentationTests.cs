@@ -221,6 +221,33 @@ namespace Dalnonia.SICom.Presentation.Tests
             Assert.NotNull(worker.DataEquipment);
         }
 
+        private static SerializationBinder ConfigurationBinder()
+        {
+            Type binder = typeof(FileSettingsModel).Assembly.GetType("Dalnonia.SICom.Presentation.ViewModel.MainWindowViewModel+ConfigurationFileBinder", true);
+            return (SerializationBinder)Activator.CreateInstance(binder, true);
+        }
+
+        [Fact]
+        public void ConfigurationFilesOpenThroughTheirBinderWhichRefusesOtherTypes()
+        {
+            // OpenConfigurationFile reads both kinds of configuration file through this binder.
+            var setup = new DeviceSetupFileModel { Equipment = "EQ", VersionId = 4, LastUpdate = new DateTime(2020, 1, 2),
+                ConfigurationItems = new List<ConfigurationAtomItemFileModel> { new ConfigurationAtomItemFileModel { ConfigurationItemId = 3,
+                    ConfigurationAtomSubItemDNP3 = new System.Collections.ObjectModel.ObservableCollection<ConfigurationAtomSubItemDNP3FileModel> {
+                        new ConfigurationAtomSubItemDNP3FileModel { Address = 7, PositionDNP3 = 2 } } } } };
+            var readSetup = (DeviceSetupFileModel)RoundTrip(setup, ConfigurationBinder());
+            Assert.Equal(4, readSetup.VersionId);
+            Assert.Equal(7u, readSetup.ConfigurationItems[0].ConfigurationAtomSubItemDNP3[0].Address);
+
+            var template = new FileConfigurationModel { Equipment = "EQ", Version = "3",
+                ConfigurationItemOutputs = new List<ConfigurationFileItemTemplateOutput> { new ConfigurationFileItemTemplateOutput { TimePulse = 5, StateSixteenItem = Guid.NewGuid() } } };
+            var readTemplate = (FileConfigurationModel)RoundTrip(template, ConfigurationBinder());
+            Assert.Equal(template.ConfigurationItemOutputs[0].StateSixteenItem, readTemplate.ConfigurationItemOutputs[0].StateSixteenItem);
+
+            // A file holding a type from outside the program's file models is refused.
+            Assert.Throws<SerializationException>(() => RoundTrip(new List<Version> { new Version(1, 2) }, ConfigurationBinder()));
+        }
+
         private static T XmlRoundTrip<T>(T file)
         {
             var serializer = new XmlSerializer(typeof(T));
