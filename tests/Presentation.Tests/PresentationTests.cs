@@ -248,6 +248,25 @@ namespace Dalnonia.SICom.Presentation.Tests
             Assert.Throws<SerializationException>(() => RoundTrip(new List<Version> { new Version(1, 2) }, ConfigurationBinder()));
         }
 
+        // A recording report as the engine gives it to the oscillo view models.
+        private static Dalnonia.SICom.App.Engine.Dto.CommandResponse OscilloReport(DateTime trigger, ushort frequency, ushort faultCycles)
+        {
+            var response = (Dalnonia.SICom.App.Engine.Dto.CommandResponse)FormatterServices.GetUninitializedObject(typeof(Dalnonia.SICom.App.Engine.Dto.CommandResponse));
+            response.DataOscilloReport = new Dalnonia.SICom.App.Engine.Dto.CommandResponseOscilloReport { OscilloDateTime = trigger, Frecuency = frequency, FaultCycles = faultCycles };
+            return response;
+        }
+
+        [Fact]
+        public void OscilloStartsThePreFaultCyclesBeforeTheTriggerAt60Hz()
+        {
+            // Job 10: the chart and COMTRADE files start five 60 Hz cycles (83.33 ms) before the trigger.
+            var trigger = new DateTime(2020, 1, 2, 12, 0, 0, 500);
+            // Built without its constructor, whose channel lists need WPF's PresentationCore.
+            var oscillo = (Dalnonia.SICom.Presentation.ViewModel.OscilloBusinessFViewModel)FormatterServices.GetUninitializedObject(typeof(Dalnonia.SICom.Presentation.ViewModel.OscilloBusinessFViewModel));
+            oscillo.GetType().GetField("_SelectedResponseOscillo", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oscillo, OscilloReport(trigger, 60, 5));
+            Assert.Equal(trigger.AddTicks(-5 * TimeSpan.TicksPerSecond / 60), oscillo.StarDateTime);
+        }
+
         private static T XmlRoundTrip<T>(T file)
         {
             var serializer = new XmlSerializer(typeof(T));
