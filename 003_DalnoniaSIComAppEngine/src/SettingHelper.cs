@@ -54,7 +54,10 @@ namespace Dalnonia.SICom.App.Engine
                     Setting SettingUpdate = this._SettingService.FindSettingById(setting.Id);
                     if (SettingUpdate != null)
                     {
-                        this._Settings.Add(SettingUpdate);
+                        lock (this._Settings)
+                        {
+                            this._Settings.Add(SettingUpdate);
+                        }
                     }
                 }
             }
@@ -65,12 +68,19 @@ namespace Dalnonia.SICom.App.Engine
         }
 
         /// <summary>
-        /// Raised on the worker thread, even when LoadSettings threw, because EndInvoke is never
-        /// called.
+        /// Raised on the worker thread, only when LoadSettings did not throw.
         /// </summary>
         private void LoadSettingsDelegateCompleted(IAsyncResult result)
         {
             AsyncResult asyncResult = (AsyncResult)result;
+            try
+            {
+                ((LoadSettingsDelegate)asyncResult.AsyncDelegate).EndInvoke(result);
+            }
+            catch (Exception)
+            {
+                return;
+            }
             if (LoadCompleted != null)
             {
                 LoadCompleted(this, new EventArgs());

@@ -606,7 +606,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
             var dataBytes = new byte[modbusItem.NumBytes.Value];
 
             // When serialization throws, CreateByteArray returns false, and then no frame is built
-            // and _Message keeps its previous contents.
+            // and an ArgumentException is thrown.
             if (CreateByteArray(modbusItem.SiComModbusMapOperation.Operation, ref dataBytes, data))
             {
                 // 7 header bytes + 2 bytes per register (NumLow) + 2 CRC bytes. For example, 2
@@ -631,6 +631,10 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
 
                 GetCRC(_Message);
             }
+            else
+            {
+                throw new ArgumentException("Data could not be converted for the write operation.", "data");
+            }
         }
 
         /// <summary>
@@ -641,8 +645,8 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
         /// <param name="data">Dado que será escrito.</param>
         private void CreateWitreMessageRTU(ModbusMapCommand modbusItem, int address, object data)
         {
-            // Only when isWrite is true is a new frame built. Otherwise _Message is left
-            // unchanged.
+            // Only when isWrite is true is a new frame built. Otherwise an ArgumentException is
+            // thrown.
             var isWrite = false;
             byte[] dataBytes;
 
@@ -673,7 +677,8 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                         // Stream width is inclusive. For example, positions 0..3 give 4 bytes.
                         var dataBytesTmp = new byte[read.LastBytePosition.Value - read.FirstBytePosition + 1];
 
-                        CreateByteArray(read.ModbusMapOperation.Operation, ref dataBytesTmp, arrayData[arrayPos]);
+                        if (!CreateByteArray(read.ModbusMapOperation.Operation, ref dataBytesTmp, arrayData[arrayPos]))
+                            throw new ArgumentException("Data could not be converted for the write operation.", "data");
 
                         arrayPos++;
 
@@ -684,8 +689,8 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                         }
                     }
 
-                    // Stream serialization results are not checked, so a stream write always
-                    // builds a frame.
+                    // A stream value that cannot be serialized throws, so a frame is built only
+                    // when every stream value converted.
                     isWrite = true;
                 }
                 else
@@ -763,6 +768,10 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
 
                 GetCRC(_Message);
             }
+            else
+            {
+                throw new ArgumentException("Data could not be converted for the write operation.", "data");
+            }
         }
 
         /// <summary>
@@ -815,6 +824,10 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                     _Message[13 + i] = dataBytes[i];
                 }
             }
+            else
+            {
+                throw new ArgumentException("Data could not be converted for the write operation.", "data");
+            }
         }
 
         /// <summary>
@@ -850,7 +863,8 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                     {
                         var dataBytesTmp = new byte[read.LastBytePosition.Value - read.FirstBytePosition + 1];
 
-                        CreateByteArray(read.ModbusMapOperation.Operation, ref dataBytesTmp, arrayData[arrayPos]);
+                        if (!CreateByteArray(read.ModbusMapOperation.Operation, ref dataBytesTmp, arrayData[arrayPos]))
+                            throw new ArgumentException("Data could not be converted for the write operation.", "data");
 
                         arrayPos++;
 
@@ -947,6 +961,10 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                         }
                     }
                 }
+            }
+            else
+            {
+                throw new ArgumentException("Data could not be converted for the write operation.", "data");
             }
         }
 

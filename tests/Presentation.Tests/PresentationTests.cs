@@ -11,6 +11,7 @@ using Dalnonia.SICom.Infrastructure;
 using Dalnonia.SICom.Infrastructure.Data.File;
 using Dalnonia.SICom.Presentation.FileModel;
 using Dalnonia.SICom.Presentation.Model;
+using Dalnonia.SICom.Presentation.Worker;
 using Xunit;
 
 namespace Dalnonia.SICom.Presentation.Tests
@@ -123,6 +124,32 @@ namespace Dalnonia.SICom.Presentation.Tests
             Assert.Equal("134", Get(modbus, "FirstPassword"));
         }
 
+        [Fact]
+        public void ChangedModelNameIsWrittenWholeAndReadBack()
+        {
+            // Job 16: ChangeModel writes the new model name over the general item of the image.
+            byte[] data = new byte[Size];
+            var general = new ConfigurationFileItemGeneralModel(data, 16);
+            Set(general, "Pattern", "SIAF**");
+            Set(general, "Name", "SIAFA1");
+            Set(general, "Name", "SIAFB");
+            Assert.Equal("SIAFB", Get(general, "Name"));
+            Set(general, "Name", "SIAFB12");
+            Assert.Equal("SIAFB12", Get(general, "Name"));
+            Assert.Equal("SIAF**", Get(general, "Pattern"));
+        }
+
+        [Fact]
+        public void RelayModelOfAStandaloneFileWithoutANameLoads()
+        {
+            // Job 19: the relay model section of a new configuration file has no name yet.
+            var item = new Dalnonia.SICom.Domain.Equipment.Entities.ConfigurationItem { Configuration = new Dalnonia.SICom.Domain.Equipment.Entities.Configuration() };
+            var relayModel = new ConfigurationItemRelayModelBusinessEViewModel(item, null, Load(Sign(Image())), new ConfigurationFileItemTemplateRelayModel(), true);
+            relayModel.InitData();
+            Assert.True(relayModel.IsLoaded);
+            Assert.Null(relayModel.EquipmentName);
+        }
+
         private static object RoundTrip(object file, SerializationBinder binder)
         {
             using (var stream = new MemoryStream())
@@ -180,6 +207,66 @@ namespace Dalnonia.SICom.Presentation.Tests
             Assert.Equal(15, readTemplate.ConfigurationItemDemand.Time);
         }
 
+        [Fact]
+        public void ALoadOfTheConfigurationWorkerClearsTheErrorOfAnEarlierOne()
+        {
+            // Job 19: the template's worker loads the definitions of the chosen model.
+            var worker = new ConfigurationsFileWorker();
+            MethodInfo load = typeof(ConfigurationsFileWorker).GetMethod("LoadEquipmentData", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(int), typeof(string), typeof(string) }, null);
+            load.Invoke(worker, new object[] { 1, "XYZW", "A1" });
+            Assert.NotNull(worker.Error);
+
+            load.Invoke(worker, new object[] { 1, "SIAF", "A1" });
+            Assert.Null(worker.Error);
+            Assert.NotNull(worker.DataEquipment);
+        }
+
+        private static SerializationBinder ConfigurationBinder()
+        {
+            Type binder = typeof(FileSettingsModel).Assembly.GetType("Dalnonia.SICom.Presentation.ViewModel.MainWindowViewModel+ConfigurationFileBinder", true);
+            return (SerializationBinder)Activator.CreateInstance(binder, true);
+        }
+
+        [Fact]
+        public void ConfigurationFilesOpenThroughTheirBinderWhichRefusesOtherTypes()
+        {
+            // OpenConfigurationFile reads both kinds of configuration file through this binder.
+            var setup = new DeviceSetupFileModel { Equipment = "EQ", VersionId = 4, LastUpdate = new DateTime(2020, 1, 2),
+                ConfigurationItems = new List<ConfigurationAtomItemFileModel> { new ConfigurationAtomItemFileModel { ConfigurationItemId = 3,
+                    ConfigurationAtomSubItemDNP3 = new System.Collections.ObjectModel.ObservableCollection<ConfigurationAtomSubItemDNP3FileModel> {
+                        new ConfigurationAtomSubItemDNP3FileModel { Address = 7, PositionDNP3 = 2 } } } } };
+            var readSetup = (DeviceSetupFileModel)RoundTrip(setup, ConfigurationBinder());
+            Assert.Equal(4, readSetup.VersionId);
+            Assert.Equal(7u, readSetup.ConfigurationItems[0].ConfigurationAtomSubItemDNP3[0].Address);
+
+            var template = new FileConfigurationModel { Equipment = "EQ", Version = "3",
+                ConfigurationItemOutputs = new List<ConfigurationFileItemTemplateOutput> { new ConfigurationFileItemTemplateOutput { TimePulse = 5, StateSixteenItem = Guid.NewGuid() } } };
+            var readTemplate = (FileConfigurationModel)RoundTrip(template, ConfigurationBinder());
+            Assert.Equal(template.ConfigurationItemOutputs[0].StateSixteenItem, readTemplate.ConfigurationItemOutputs[0].StateSixteenItem);
+
+            // A file holding a type from outside the program's file models is refused.
+            Assert.Throws<SerializationException>(() => RoundTrip(new List<Version> { new Version(1, 2) }, ConfigurationBinder()));
+        }
+
+        // A recording report as the engine gives it to the oscillo view models.
+        private static Dalnonia.SICom.App.Engine.Dto.CommandResponse OscilloReport(DateTime trigger, ushort frequency, ushort faultCycles)
+        {
+            var response = (Dalnonia.SICom.App.Engine.Dto.CommandResponse)FormatterServices.GetUninitializedObject(typeof(Dalnonia.SICom.App.Engine.Dto.CommandResponse));
+            response.DataOscilloReport = new Dalnonia.SICom.App.Engine.Dto.CommandResponseOscilloReport { OscilloDateTime = trigger, Frecuency = frequency, FaultCycles = faultCycles };
+            return response;
+        }
+
+        [Fact]
+        public void OscilloStartsThePreFaultCyclesBeforeTheTriggerAt60Hz()
+        {
+            // Job 10: the chart and COMTRADE files start five 60 Hz cycles (83.33 ms) before the trigger.
+            var trigger = new DateTime(2020, 1, 2, 12, 0, 0, 500);
+            // Built without its constructor, whose channel lists need WPF's PresentationCore.
+            var oscillo = (Dalnonia.SICom.Presentation.ViewModel.OscilloBusinessFViewModel)FormatterServices.GetUninitializedObject(typeof(Dalnonia.SICom.Presentation.ViewModel.OscilloBusinessFViewModel));
+            oscillo.GetType().GetField("_SelectedResponseOscillo", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oscillo, OscilloReport(trigger, 60, 5));
+            Assert.Equal(trigger.AddTicks(-5 * TimeSpan.TicksPerSecond / 60), oscillo.StarDateTime);
+        }
+
         private static T XmlRoundTrip<T>(T file)
         {
             var serializer = new XmlSerializer(typeof(T));
@@ -202,6 +289,27 @@ namespace Dalnonia.SICom.Presentation.Tests
             DemandsFileModelA readDemands = XmlRoundTrip(demands);
             Assert.Equal("6", readDemands.Demands[0].Measure2);
             Assert.Equal("1", readDemands.Demands[0].Measure6);
+        }
+
+        [Fact]
+        public void ConfigurationOptionOfAnIdMissingFromTheLoadedListsIsFoundThroughTheServiceOrLeftOut()
+        {
+            // Job 6: a DNP3 option (business F) whose measure or state is not among the loaded ones
+            // asks the service; a state option (business G) of an unknown state adds no entry to
+            // the shared StatesWithItems.
+            var equipment = new Dalnonia.SICom.App.Engine.Dto.EquipmentData(1, "SIAF", "A1", "en-US");
+            var measure = equipment.Measures[0];
+            equipment.Measures.Remove(measure);
+            var measureOption = new Dalnonia.SICom.Presentation.ViewModel.ConfigurationMeasureBusinessFViewModel("Measure:", measure.Id, equipment, 0);
+            Assert.Equal(measure.Id, measureOption.SelectedMeasure.Id);
+            var state = equipment.States[0];
+            equipment.States.Remove(state);
+            var stateOption = new Dalnonia.SICom.Presentation.ViewModel.ConfigurationStateBusinessFViewModel("State", state.Id, equipment, 0);
+            Assert.Equal(state.Id, stateOption.SelectedState.Id);
+
+            new Dalnonia.SICom.Presentation.ViewModel.ConfigurationStateBusinessGViewModel("State", -1, equipment, 0,
+                new System.Collections.ObjectModel.ObservableCollection<Dalnonia.SICom.Domain.Equipment.Entities.StateItem>());
+            Assert.DoesNotContain(null, equipment.StatesWithItems);
         }
     }
 }

@@ -713,7 +713,8 @@ namespace Dalnonia.SICom.Presentation.Model
                 _ConfigurationFileItemTemplateOutput.LogicGate = value.LogicDoorGuid;
                 this.RaisePropertyChanged("SelectedLogicDoor");
                 IsEnabledTimePulse = value.TimeEnabled;
-                _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessAModels[_ConfigurationItem.Position].LogicDoorType = (ushort)value.Value;
+                if (_ConfigurationFileItemModel != null)
+                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessAModels[_ConfigurationItem.Position].LogicDoorType = (ushort)value.Value;
 
                 if (ChangedItem != null)
                     ChangedItem(this, new EventArgs());
@@ -735,7 +736,8 @@ namespace Dalnonia.SICom.Presentation.Model
             {
                 _TimePulse = value;
                 this.RaisePropertyChanged("TimePulse");
-                _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessAModels[_ConfigurationItem.Position].TimePulse = value;
+                if (_ConfigurationFileItemModel != null)
+                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessAModels[_ConfigurationItem.Position].TimePulse = value;
                 _ConfigurationFileItemTemplateOutput.TimePulse = value;
                 if (ChangedItem != null)
                     ChangedItem(this, new EventArgs());
@@ -891,7 +893,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 // This assigns the field instead of the property. As a result, ChangedItem is not
                 // raised and IsEnabledTimePulse is not updated from the gate here. The door type
                 // is then copied back from the template into the file.
-                _SelectedLogicDoor = (from x in _LogicDoors where x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.LogicGate select x).FirstOrDefault();
+                _SelectedLogicDoor = (from x in _LogicDoors where x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.LogicGate select x).FirstOrDefault() ?? _LogicDoors.FirstOrDefault();
                 _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessAModels[_ConfigurationItem.Position].LogicDoorType = (ushort)_SelectedLogicDoor.Value;
             }
             else
@@ -937,7 +939,7 @@ namespace Dalnonia.SICom.Presentation.Model
             if (_IndependentFile)
             {
                 //Carga del estado
-                _SelectedFirstConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne select x).FirstOrDefault();
+                _SelectedFirstConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne select x).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedFirstState");
                 //Carga de items del estado
                 _SelectedFirstConfigurationStateModel.LoadStateItemModels();
@@ -1003,7 +1005,7 @@ namespace Dalnonia.SICom.Presentation.Model
             if (_IndependentFile)
             {
                 //Carga del estado
-                _SelectedSecondConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo select x).FirstOrDefault();
+                _SelectedSecondConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo select x).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedSecondState");
                 //Carga de items del estado
                 _SelectedSecondConfigurationStateModel.LoadStateItemModels();
@@ -1062,7 +1064,7 @@ namespace Dalnonia.SICom.Presentation.Model
             if (_IndependentFile)
             {
                 //Carga del estado
-                _SelectedThirdConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree select x).FirstOrDefault();
+                _SelectedThirdConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree select x).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedThirdState");
                 //Carga de items del estado
                 _SelectedThirdConfigurationStateModel.LoadStateItemModels();
@@ -1122,7 +1124,7 @@ namespace Dalnonia.SICom.Presentation.Model
             if (_IndependentFile)
             {
                 //Carga del estado
-                _SelectedFourthConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour select x).FirstOrDefault();
+                _SelectedFourthConfigurationStateModel = (from x in _States where x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour select x).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedFourthState");
                 //Carga de items del estado
                 _SelectedFourthConfigurationStateModel.LoadStateItemModels();

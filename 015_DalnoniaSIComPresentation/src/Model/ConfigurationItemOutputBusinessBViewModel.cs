@@ -561,7 +561,8 @@ namespace Dalnonia.SICom.Presentation.Model
                     // therefore be set before this setter runs, which is why LoadLogicDoors fills
                     // both fields first.
                     LogicDoorResultModel matchResult = _LogicDoorResults.Where(x => x.Operation.Value == value.Value).Where(x => x.SubOperation.Value == _SelectedSubLogicDoor.Value).FirstOrDefault();
-                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].LogicDoorType = (ushort)matchResult.Value;
+                    if (_ConfigurationFileItemModel != null)
+                        _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].LogicDoorType = (ushort)matchResult.Value;
 
                     // Value 0 is the NA gate added first in LoadLogicDoors. Choosing it also
                     // resets the sub-gate to its NA entry, so the stored type becomes the NA × NA
@@ -593,7 +594,8 @@ namespace Dalnonia.SICom.Presentation.Model
                     // Mirrors the gate setter: the pair is looked up using the current gate
                     // together with the new sub-gate.
                     LogicDoorResultModel matchResult = _LogicDoorResults.Where(x => x.Operation.Value == _SelectedLogicDoor.Value).Where(x => x.SubOperation.Value == value.Value).FirstOrDefault();
-                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].LogicDoorType = (ushort)matchResult.Value;
+                    if (_ConfigurationFileItemModel != null)
+                        _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].LogicDoorType = (ushort)matchResult.Value;
                     if (this.ChangedItem != null) { this.ChangedItem(this, new EventArgs()); }
                 }
             }
@@ -610,7 +612,8 @@ namespace Dalnonia.SICom.Presentation.Model
                 // targets stay equal.
                 _TimePulse = value;
                 this.RaisePropertyChanged("TimePulse");
-                _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].TimePulse = (ushort)value;
+                if (_ConfigurationFileItemModel != null)
+                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].TimePulse = (ushort)value;
                 _ConfigurationFileItemTemplateOutput.TimePulse = (ushort)value;
                 if (this.ChangedItem != null) { this.ChangedItem(this, new EventArgs()); }
             }
@@ -944,8 +947,8 @@ namespace Dalnonia.SICom.Presentation.Model
             // is then written into the file model immediately.
             if (_IndependentFile)
             {
-                this._SelectedLogicDoor = this._LogicDoors.Where(x => x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.LogicGate).FirstOrDefault();
-                this._SelectedSubLogicDoor = this._SubLogicDoors.Where(x => x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.SubLogicGate).FirstOrDefault();
+                this._SelectedLogicDoor = this._LogicDoors.Where(x => x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.LogicGate).FirstOrDefault() ?? this._LogicDoors.FirstOrDefault();
+                this._SelectedSubLogicDoor = this._SubLogicDoors.Where(x => x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.SubLogicGate).FirstOrDefault() ?? this._SubLogicDoors.FirstOrDefault();
                 LogicDoorResultModel matchResult = this._LogicDoorResults.Where(x => x.Operation.Value == _SelectedLogicDoor.Value).Where(x => x.SubOperation.Value == _SelectedSubLogicDoor.Value).FirstOrDefault();
                 _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].LogicDoorType = (ushort)matchResult.Value;
             }
@@ -1015,7 +1018,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 // The state is matched by the Guid stored in the template. It is assigned to the
                 // backing field so that UpdateFirstState does not reset the saved bit to the first
                 // item.
-                this._SelectedFirstConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault();
+                this._SelectedFirstConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault() ?? this._States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedFirstState");
                 this._SelectedFirstConfigurationStateModel.LoadStateItemModels();
                 this._FirstStateItems = this._SelectedFirstConfigurationStateModel.StateItemModels;
@@ -1089,7 +1092,7 @@ namespace Dalnonia.SICom.Presentation.Model
             // address matching with +16 for the high word.
             if (_IndependentFile)
             {
-                this._SelectedSecondConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault();
+                this._SelectedSecondConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault() ?? this._States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedSecondState");
                 this._SelectedSecondConfigurationStateModel.LoadStateItemModels();
                 this._SecondStateItems = this._SelectedSecondConfigurationStateModel.StateItemModels;
@@ -1152,7 +1155,7 @@ namespace Dalnonia.SICom.Presentation.Model
             // Same restore rules as LoadFirstState, applied to the third combination.
             if (_IndependentFile)
             {
-                this._SelectedThirdConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault();
+                this._SelectedThirdConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault() ?? this._States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedThirdState");
                 this._SelectedThirdConfigurationStateModel.LoadStateItemModels();
                 this._ThirdStateItems = this._SelectedThirdConfigurationStateModel.StateItemModels;
@@ -1215,7 +1218,7 @@ namespace Dalnonia.SICom.Presentation.Model
             // Same restore rules as LoadFirstState, applied to the fourth combination.
             if (_IndependentFile)
             {
-                this._SelectedFourthConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault();
+                this._SelectedFourthConfigurationStateModel = this._States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault() ?? this._States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedFourthState");
                 this._SelectedFourthConfigurationStateModel.LoadStateItemModels();
                 this._FourthStateItems = this._SelectedFourthConfigurationStateModel.StateItemModels;

@@ -70,7 +70,8 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedConfigurationStateModelOne = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault();
+                _SelectedConfigurationStateModelOne = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Resources.IdentifierNA).FirstOrDefault();
                 // The field is assigned directly, bypassing the property setter, so the binding is
                 // told by hand. This happens before the items are loaded so the state box updates
                 // first.
@@ -159,7 +160,8 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedConfigurationStateModelTwo = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault();
+                _SelectedConfigurationStateModelTwo = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Resources.IdentifierNA).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateTwo");
 
                 _SelectedConfigurationStateModelTwo.LoadStateItemModels();
@@ -221,7 +223,8 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedConfigurationStateModelThree = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault();
+                _SelectedConfigurationStateModelThree = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Resources.IdentifierNA).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateThree");
 
                 _SelectedConfigurationStateModelThree.LoadStateItemModels();
@@ -283,7 +286,8 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedConfigurationStateModelFour = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault();
+                _SelectedConfigurationStateModelFour = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault()
+                    ?? _States.Where(x => x.Name == Resources.IdentifierNA).FirstOrDefault();
                 RaisePropertyChanged("SelectedStateFour");
 
                 _SelectedConfigurationStateModelFour.LoadStateItemModels();

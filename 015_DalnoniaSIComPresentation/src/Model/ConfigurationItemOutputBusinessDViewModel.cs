@@ -922,7 +922,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 // directly, so IsEnabledTimePulse and ChangedItem are not touched, and it expects
                 // LoadStates to have found _ConfigurationFileItemModel for the criterion.
                 _SelectedLogicDoor = 
-                    _LogicDoors.Where(x => x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.LogicGate).FirstOrDefault();
+                    _LogicDoors.Where(x => x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.LogicGate).FirstOrDefault() ?? _LogicDoors.FirstOrDefault();
                 _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessDModels[_ConfigurationItem.Position].LogicDoorType = (UInt16)_SelectedLogicDoor.Value;
             }
             else
@@ -939,7 +939,10 @@ namespace Dalnonia.SICom.Presentation.Model
                 {
                     // No file entry for this criterion: fall back to the first gate, the N/A entry
                     // added with value 0.
-                    this.SelectedLogicDoor = _LogicDoors.FirstOrDefault();
+                    _SelectedLogicDoor = _LogicDoors.FirstOrDefault();
+                    _ConfigurationFileItemTemplateOutput.LogicGate = _SelectedLogicDoor.LogicDoorGuid;
+                    this.RaisePropertyChanged("SelectedLogicDoor");
+                    this.IsEnabledTimePulse = _SelectedLogicDoor.TimeEnabled;
                 }
             }
             // Cleared only after the gate has been selected from the file, so that selection never
@@ -962,7 +965,9 @@ namespace Dalnonia.SICom.Presentation.Model
                 }
                 else
                 {
-                    this.TimePulse = 0;
+                    _TimePulse = 0;
+                    this.RaisePropertyChanged("TimePulse");
+                    _ConfigurationFileItemTemplateOutput.TimePulse = 0;
                 }
             }
             // Cleared after the stored pulse time is applied, so only later edits can set
@@ -977,7 +982,7 @@ namespace Dalnonia.SICom.Presentation.Model
             {
                 // Independent template: state and item come from the template Guids, and the
                 // matching file entry is rewritten from them through the item setter.
-                _SelectedFirstConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault();
+                _SelectedFirstConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateOne).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedFirstState");
 
                 _SelectedFirstConfigurationStateModel.LoadStateItemModels();
@@ -1049,7 +1054,7 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedSecondConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault();
+                _SelectedSecondConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateTwo).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedSecondState");
 
                 _SelectedSecondConfigurationStateModel.LoadStateItemModels();
@@ -1109,7 +1114,7 @@ namespace Dalnonia.SICom.Presentation.Model
         {
             if (_IndependentFile)
             {
-                _SelectedThirdConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault();
+                _SelectedThirdConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateThree).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedThirdState");
 
                 _SelectedThirdConfigurationStateModel.LoadStateItemModels();
@@ -1168,7 +1173,7 @@ namespace Dalnonia.SICom.Presentation.Model
             if (_IndependentFile)
             {
                 _SelectedFourthConfigurationStateModel = 
-                    _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault();
+                    _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplateOutput.StateFour).FirstOrDefault() ?? _States.FirstOrDefault();
                 this.RaisePropertyChanged("SelectedFourthState");
 
                 _SelectedFourthConfigurationStateModel.LoadStateItemModels();

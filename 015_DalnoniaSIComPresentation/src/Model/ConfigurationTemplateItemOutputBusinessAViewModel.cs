@@ -322,6 +322,8 @@ namespace Dalnonia.SICom.Presentation.Model
                         _ConfigurationFileItemTemplate.StateFourItem = value.StateItemGuid;
                     else
                         _ConfigurationFileItemTemplate.StateFourItem = null;
+                    if (ChangedItem != null)
+                        ChangedItem(this, new EventArgs());
                 }
             }
         }
@@ -351,11 +353,10 @@ namespace Dalnonia.SICom.Presentation.Model
             {
                 
                 _SelectedLogicDoor = value;
-                // The gate guid is written to the template before the null test, so the template
-                // always reflects the last assignment.
-                _ConfigurationFileItemTemplate.LogicGate = value.LogicDoorGuid;
+                // The gate guid is written to the template only when a gate is assigned.
                 if (value != null)
                 {
+                    _ConfigurationFileItemTemplate.LogicGate = value.LogicDoorGuid;
                     base.RaisePropertyChanged("SelectedLogicDoor");
                     // The pulse time is editable only for gates that carry a time.
                     IsEnabledTimePulse = value.TimeEnabled;
@@ -779,7 +780,7 @@ namespace Dalnonia.SICom.Presentation.Model
         /// </summary>
         private void LoadFirstState()
         {
-            _SelectedFirstConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateOne).FirstOrDefault();
+            _SelectedFirstConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateOne).FirstOrDefault() ?? _States.FirstOrDefault();
             base.RaisePropertyChanged("SelectedFirstState");
             // The state's item models are rebuilt before they are read, so the list matches the
             // current equipment data.
@@ -797,7 +798,7 @@ namespace Dalnonia.SICom.Presentation.Model
         /// </summary>
         private void LoadSecondState()
         {
-            _SelectedSecondConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateTwo).FirstOrDefault();
+            _SelectedSecondConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateTwo).FirstOrDefault() ?? _States.FirstOrDefault();
             base.RaisePropertyChanged("SelectedSecondState");
             _SelectedSecondConfigurationStateModel.LoadStateItemModels();
             _SecondStateItems = _SelectedSecondConfigurationStateModel.StateItemModels;
@@ -809,7 +810,7 @@ namespace Dalnonia.SICom.Presentation.Model
         /// </summary>
         private void LoadThirdState()
         {
-            _SelectedThirdConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateThree).FirstOrDefault();
+            _SelectedThirdConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateThree).FirstOrDefault() ?? _States.FirstOrDefault();
             base.RaisePropertyChanged("SelectedThirdState");
             _SelectedThirdConfigurationStateModel.LoadStateItemModels();
             _ThirdStateItems = _SelectedThirdConfigurationStateModel.StateItemModels;
@@ -821,7 +822,7 @@ namespace Dalnonia.SICom.Presentation.Model
         /// </summary>
         private void LoadFourthState()
         {
-            _SelectedFourthConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateFour).FirstOrDefault();
+            _SelectedFourthConfigurationStateModel = _States.Where(x => x.StateGuid == _ConfigurationFileItemTemplate.StateFour).FirstOrDefault() ?? _States.FirstOrDefault();
             base.RaisePropertyChanged("SelectedFourthState");
             _SelectedFourthConfigurationStateModel.LoadStateItemModels();
             _FourthStateItems = _SelectedFourthConfigurationStateModel.StateItemModels;

@@ -332,9 +332,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 object data = null;
                 if (_SettingItem.SettingItemEnum != null)
                 {
-                    // Throws if no enum item is selected, because the selected item is
-                    // dereferenced without a null check.
-                    data = _SelectedSettingEnumItem.Value;
+                    data = _SelectedSettingEnumItem == null ? null : (object)_SelectedSettingEnumItem.Value;
                 }
                 if (_SettingItem.SettingItemRangeInt != null)
                 {
@@ -804,8 +802,8 @@ namespace Dalnonia.SICom.Presentation.Model
 
         private string ValidateDataText()
         {
-            // Throws when DataText is null, which can happen before any read or import.
-            if (_DataText.Length <= _SettingItem.SettingItemText.Max)
+            // DataText is null before any read or import; that counts as within the limit.
+            if (_DataText == null || _DataText.Length <= _SettingItem.SettingItemText.Max)
             {
                 if (_ComError)
                 {

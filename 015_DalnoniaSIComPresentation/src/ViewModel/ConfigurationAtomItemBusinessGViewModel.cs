@@ -156,7 +156,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
                 else
                 {
-                    ConfigurationItemExpanded?.Invoke(this, new ConfigurationAtomItemEventArgs(SelectedConfigurationAtomItem.Id, true));
+                    ConfigurationItemExpanded?.Invoke(this, new ConfigurationAtomItemEventArgs(SelectedConfigurationAtomItem.Id, false));
                 }
             }
         }
@@ -1917,8 +1917,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                     MessageProgress = Resources.XamlWindowConfigurationsProgress1;
 
-                    // For this type an error response does not change instruction.
-                    if (!response.Error)
+                    if (response.Error)
+                    {
+                        instruction = false;
+                    }
+                    else
                     {
                         _ConfigurationAtomItemListDNP3Analog.VisibilityStatus = Visibility.Collapsed;
                     }
@@ -1931,7 +1934,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                     MessageProgress = Resources.XamlWindowConfigurationsProgress1;
 
-                    if (!response.Error)
+                    if (response.Error)
+                    {
+                        instruction = false;
+                    }
+                    else
                     {
                         _ConfigurationAtomItemListDNP3.VisibilityStatus = Visibility.Collapsed;
                     }
@@ -1944,7 +1951,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                     MessageProgress = Resources.XamlWindowConfigurationsProgress1;
 
-                    if (!response.Error)
+                    if (response.Error)
+                    {
+                        instruction = false;
+                    }
+                    else
                     {
                         _ConfigurationAtomSubItemRelayModel.VisibilityStatus = Visibility.Collapsed;
                     }

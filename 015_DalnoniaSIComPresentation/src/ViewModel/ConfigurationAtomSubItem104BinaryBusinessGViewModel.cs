@@ -167,7 +167,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set 
             { 
                 _Position = value;
-                RaisePropertyChanged("Position");
+                RaisePropertyChanged("Position104");
             }
         }
         public ObservableCollection<ConfigurationStateBusinessGViewModel> States
@@ -417,7 +417,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
               // reset, and the maneuvers, state and both bits go to their "-" entries. Each of
               // these goes through its own setter, so outside loading each one raises another user
               // update.
-              if (_SelectedTypeSettingEnumItem.Name == "-")
+              if (_SelectedTypeSettingEnumItem != null && _SelectedTypeSettingEnumItem.Name == "-")
               {
                   SelectedCotSettingEnumItem = 0;
                   CotDisplay = "COT SELECTOR";
@@ -909,7 +909,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             var test = States.Where(x => x.Criterion == criterion).FirstOrDefault();
 
-            SelectedState = test;
+            if (SelectedState != test)
+            {
+                SelectedState = test;
+            }
             StateItems1 = SelectedState.StateItemModels;
 
             var test2 = SelectedState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
@@ -938,11 +941,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             int[] vet = new int[12];
 
             string value = Convert.ToString((int)SelectedCotSettingEnumItem, 2);
-            // A zero mask leaves the current display text as it is. Any other mask clears it
+            // A zero mask shows the "COT SELECTOR" placeholder. Any other mask clears the text
             // before the causes are appended.
             if (value != "0")
             {
                 this.CotDisplay = " ";
+            }
+            else
+            {
+                this.CotDisplay = "COT SELECTOR";
             }
             // Pads on the left to 12 digits so that each bit has a fixed index. For example, 5
             // becomes "000000000101".

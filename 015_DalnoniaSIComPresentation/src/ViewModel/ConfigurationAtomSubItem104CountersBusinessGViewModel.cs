@@ -97,7 +97,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 _Position = value;
-                RaisePropertyChanged("Position");
+                RaisePropertyChanged("Position104");
             }
         }
 
@@ -725,9 +725,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             // Unlike measures, the key read from the device is the counter's own key. An unknown
             // key falls back to the not-assigned entry.
-            this.SelectedCounter = Counters.Where(x => x.Key == key).FirstOrDefault();
-            if (this.SelectedCounter == null)
-                this.SelectedCounter = Counters.FirstOrDefault();
+            var counter = Counters.Where(x => x.Key == key).FirstOrDefault();
+            if (counter == null)
+                counter = Counters.FirstOrDefault();
+            this.SelectedCounter = counter;
         }
 
         public void LoadCot(uint memory, ushort? settingEnum, uint settingEnumItem)
@@ -745,11 +746,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // 12 characters and the padding loop below never reaches exactly 12.
             int[] binaryVal = new int[12];
             string val = Convert.ToString((int)SelectedCotSettingEnumItem, 2);
-            // A mask of 0 gives "0", so the display keeps its "COT SELECTOR" placeholder. Any
+            // A mask of 0 gives "0", so the display shows its "COT SELECTOR" placeholder. Any
             // other mask replaces it with a blank before the codes are appended.
             if (val != "0")
             {
                 this.CotDisplay = " ";
+            }
+            else
+            {
+                this.CotDisplay = "COT SELECTOR";
             }
             // Pads on the left so that index 11 is always the least significant bit. The checks
             // below depend on this fixed alignment.
@@ -835,9 +840,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
         public void LoadDefault()
         {
-            // The default is looked up by DefaultBitOne against counter Key. The result is not
-            // applied to SelectedCounter.
-            var item = _CounterModels.Where(x => x.Key == this._SelectedConfigurationAtomItem.DefaultBitOne).FirstOrDefault();
+            // The default is looked up by DefaultBitOne against counter Key.
+            this.SelectedCounter = _CounterModels.Where(x => x.Key == this._SelectedConfigurationAtomItem.DefaultBitOne).FirstOrDefault();
         }
 
         public void LoadIOA(uint ioa)

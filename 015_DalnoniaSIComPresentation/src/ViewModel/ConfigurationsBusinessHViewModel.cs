@@ -510,12 +510,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     saveFileDialogService.FileName = _EquipmentData.EquipmentName + _EquipmentData.Model + Dalnonia.SICom.Presentation.Properties.Resources.ExtensionSec;
                 }
-                _ConfToSave = true;
                 if (this._DialogService.ShowSaveFileDialog(this._Parent, saveFileDialogService) == System.Windows.Forms.DialogResult.OK)
                 {
                     this.CheckRibbonStatus(ConfigurationsAtomViewModelStatusEnum.DisabledConfigurationsOptions);
                     _FileName = saveFileDialogService.FileName;
-                    LoadConfigurationsToExport(_FileName);
+                    _ConfToSave = true;
+                    if (!LoadConfigurationsToExport(_FileName))
+                    {
+                        _ConfToSave = false;
+                    }
                 }
                 this.CheckRibbonStatus(ConfigurationsAtomViewModelStatusEnum.EnabledConfigurationsOptions);
             }
@@ -539,6 +542,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (this._DialogService.ShowOpenFileDialog(this._Parent, openFileDialogService) == System.Windows.Forms.DialogResult.OK)
                 {
                     BinaryFormatter bin = new BinaryFormatter();
+                    bin.Binder = new MainWindowViewModel.ConfigurationFileBinder();
                     FileStream fileBin = new FileStream(openFileDialogService.FileName, FileMode.Open);
                     DeviceSetupFileModel fileImport = (DeviceSetupFileModel)bin.Deserialize(fileBin);
                     if (fileImport.ConfigurationItems == null)

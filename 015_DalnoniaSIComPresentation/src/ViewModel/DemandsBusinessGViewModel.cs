@@ -542,7 +542,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // Show Message Confirm The Process of Delete Demands
             var confirDelete = new ConfirmWindowViewModel(Resources.XamlDemandTitle, Resources.ConfirmDeleteDemands);
             // Only an explicit true from the dialog starts the delete. Both false and null (closed
-            // without choosing) leave result false, and the not-supported notice then follows.
+            // without choosing) leave result false, and no notice follows.
             Boolean? resultDialog = this._DialogService.ShowDialog<ConfirmWindow>(this, confirDelete);
             if (resultDialog == true)
             {
@@ -563,10 +563,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     // get value
                     result = this._Requests.IsAdded;
                 }
-            }
 
-            // Validar Operación.
-            this.OperationNotSupported(result, true, Infrastructure.Resources.General.IdentifierPackageDeleteDemands);
+                // Validar Operación.
+                this.OperationNotSupported(result, true, Infrastructure.Resources.General.IdentifierPackageDeleteDemands);
+            }
 
             if (result)
             {
@@ -619,6 +619,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             // Reset Error Indicator.
             this._IsError = false;
+            this.ErrorMessage = String.Empty;
 
             // Check Error.
             this.CheckError();
@@ -744,6 +745,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // target and the method. The fields are nulled afterwards, so nothing on this instance
             // may run after Free.
             this._SiComEngine.ProgressChanged -= new Dalnonia.SICom.App.Engine.ProgressChangedEventHandler(this.SiComEngine_ProgressChanged);
+            ((App)Application.Current).NotMvwmHelperServiceDemand.InverseMark -= this.NotMvwmHelperServiceDemand_InverseMark;
             this._SiComEngine = null;
             this._Requests = null;
             this._EquipmentData = null;
@@ -911,7 +913,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             if (error)
             {
                 // Obtienen el Identificador de Error
-                var messageError = responses.ResponseDemandsG.Where(x => x.Name == Infrastructure.Resources.General.RequestDeleteDemands).FirstOrDefault().MessageError;
+                var messageError = responses.ResponseDemandsG.Where(x => x.Name == Infrastructure.Resources.General.RequestDeleteDemands).Select(x => x.MessageError).FirstOrDefault();
                 this._IsError = true;
                 this.ErrorMessage = Resources.MessageDemandsErrorDeleteDemands;
 

@@ -380,11 +380,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
 
                 #endregion Engine Task
-            }
 
-            // This runs even when the confirmation is cancelled; isAdded is then false, so the
-            // not-supported message is also shown in that case.
-            OperationNotSupported(isAdded, true, General.IdentifierPackageDeleteDemands);
+                // This runs only when the confirmation is accepted.
+                OperationNotSupported(isAdded, true, General.IdentifierPackageDeleteDemands);
+            }
 
             if (isAdded)
             {
@@ -419,6 +418,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             _SelectedDemand = new DemandBusinessHViewModel(_EquipmentData);
 
             _IsError = false;
+            ErrorMessage = string.Empty;
             // The error flag is cleared before the new read so that the error panel hides until a
             // response in this read fails.
             CheckError();
@@ -519,6 +519,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // The handler is removed before the references are cleared, because a late engine
             // progress event would otherwise reach fields that are now null.
             _SiComEngine.ProgressChanged -= SiComEngine_ProgressChanged;
+            (Application.Current as App).NotMvwmHelperServiceDemand.InverseMark -= NotMvwmHelperServiceDemand_InverseMark;
             _SiComEngine = null;
             _Requests = null;
             _EquipmentData = null;

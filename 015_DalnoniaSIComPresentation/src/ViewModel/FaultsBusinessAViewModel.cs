@@ -611,12 +611,16 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             // The old collection is cleared before being replaced, so any binding still holding it
             // sees it empty.
-            this._FaultReports.Clear();
+            if (this._FaultReports != null)
+            {
+                this._FaultReports.Clear();
+            }
 
             this._FaultReports = new ObservableCollection<FaultBusinessAViewModel>();
             
             // A refresh starts with the error mark hidden; errors from the new read set it again.
             this._IsError = false;
+            this.ErrorMessage = String.Empty;
 
             this.CheckError();
 
@@ -783,7 +787,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 this._IsError = true;
                 // On error the count was already advanced, so the pair still counts toward
                 // completion while its data is skipped.
-                return;
+                if (this._TotalFaultReportsRequests != this._FaultReportsRequests)
+                {
+                    return;
+                }
             }
 
             // The list is built only when every expected response has arrived; a refused or lost
@@ -825,7 +832,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             if (error)
             {
                 this._IsError = true;
-                return;
+                if ((this._FaultEventsRequests - AmountIndex) != this._EquipmentData.ProductionEquipmentVersion.FaultEvents)
+                {
+                    return;
+                }
             }
 
             // Completion needs exactly FaultEvents events after the AmountIndex leading responses,
@@ -933,10 +943,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     if (this.VisibilityEvents == Visibility.Visible)
                     {
-                        this.CheckRibbonStatus(StatusSelector.EnableEventsOptions);
+                        this.CheckRibbonStatus(StatusSelector.EnableFaultsOptions);
                         return;
                     }
-                    this.CheckRibbonStatus(StatusSelector.DisableEventsOptions);
+                    this.CheckRibbonStatus(StatusSelector.EnablePartialFaultsOptions);
                 }
                 return;
             }

@@ -464,9 +464,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             _SelectedFault = null;
             // The old collection is cleared and then replaced, so any view bound to the previous
             // instance is left showing an empty list.
-            _FaultReports.Clear();
+            _FaultReports?.Clear();
             _FaultReports = new ObservableCollection<FaultBusinessFViewModel>();
             _IsError = false;
+            ErrorMessage = String.Empty;
             CheckError();
 
             lock (_Requests)
@@ -633,7 +634,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     ErrorMessage = (String.IsNullOrEmpty(ErrorMessage) ? String.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Properties.Resources.MessageFaultsErrorReadFault;
                 }
                 _IsError = true;
-                return;
+                if (_TotalFaultReportsRequests != _FaultReportsRequests)
+                {
+                    return;
+                }
             }
 
             // Check status
@@ -669,7 +673,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 // Write error
                 _IsError = true;
-                return;
+                if ((_FaultEventsRequests - AmountIndex) != _EquipmentData.ProductionEquipmentVersion.FaultEvents)
+                {
+                    return;
+                }
             }
 
             // Check status
@@ -741,6 +748,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 ErrorMessage = (String.IsNullOrEmpty(ErrorMessage) ? String.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Properties.Resources.MessageFaultsErrorReadFault;
                 _IsError = true;
+                IsSpin = false;
+                CheckRibbonStatus(StatusSelector.EnablePartialFaultsOptions);
+                CheckError();
                 return;
             }
 
@@ -793,13 +803,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     if (VisibilityEvents == Visibility.Visible)
                     {
-                        // Reuse the events-related ribbon state only when event details are
-                        // already visible; otherwise turn the event options off.
-                        CheckRibbonStatus(StatusSelector.EnableEventsOptions);
+                        // Reuse the full fault ribbon state only when event details are
+                        // already visible; otherwise enable only refresh and delete.
+                        CheckRibbonStatus(StatusSelector.EnableFaultsOptions);
                     }
                     else
                     {
-                        CheckRibbonStatus(StatusSelector.DisableEventsOptions);
+                        CheckRibbonStatus(StatusSelector.EnablePartialFaultsOptions);
                     }
                 }
             }

@@ -117,10 +117,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond);
 
                 // Rebuilding from the date parts drops sub-millisecond ticks and leaves Kind as
-                // Unspecified. The pre-fault span uses integer milliseconds per cycle, so 50 Hz
-                // gives 20 ms per cycle and 5 fault cycles give 100 ms, while 60 Hz truncates to
-                // 16 ms per cycle. A Frecuency of zero throws DivideByZeroException.
-                StarDateTime = StarDateTime.Subtract(new TimeSpan(0, 0, 0, 0, (1000 / _SelectedResponseOscillo.DataOscilloReport.Frecuency) * _SelectedResponseOscillo.DataOscilloReport.FaultCycles));
+                // Unspecified. The pre-fault span is computed in ticks, so 50 Hz gives 20 ms per
+                // cycle and 5 fault cycles give 100 ms, while at 60 Hz they give 83.33 ms. A
+                // Frecuency of zero throws OverflowException.
+                StarDateTime = StarDateTime.Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond * (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles / _SelectedResponseOscillo.DataOscilloReport.Frecuency)));
                 return StarDateTime;
             }
         }
@@ -244,7 +244,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 TotalDataRowsLoaded = General.CharStartCounter + _ChannelsAnalogsDataRows[0].TotalData + General.CharSeparatorCounter + (_SelectedResponseOscillo.DataOscilloReport.TotalCycles * _SelectedResponseOscillo.DataOscilloReport.SamplesCycles) + General.CharEndCounter;
 
             RaisePropertyChanged("AnalogChannels");
-            RaisePropertyChanged("DigitalChannels");
+            RaisePropertyChanged("DigitalChannelsWithChanges");
 
             // Because StarDateTime has Kind Unspecified, ToUniversalTime treats it as local time
             // when it converts.
@@ -425,7 +425,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // This must match the StarDateTime property, which computes the same first-sample
                 // time, or the configuration file and the plot will disagree on when the recording
                 // starts.
-                StarDateTime = StarDateTime.Subtract(new TimeSpan(0, 0, 0, 0, (1000 / _SelectedResponseOscillo.DataOscilloReport.Frecuency) * _SelectedResponseOscillo.DataOscilloReport.FaultCycles));
+                StarDateTime = StarDateTime.Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond * (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles / _SelectedResponseOscillo.DataOscilloReport.Frecuency)));
 
                 // The first timestamp is the first-sample time and the second is the recorded
                 // trigger time. Both use the mm/dd/yy,hh:mm:ss form. Substring(2, 2) requires a
@@ -447,7 +447,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (StarDateTime.Millisecond > 99)
                     Row.Append(StarDateTime.Millisecond.ToString().PadRight(6, '0'));
                 else
-                    Row.Append(StarDateTime.Millisecond.ToString().PadRight(5, '0').PadLeft(6, '0'));
+                    Row.Append(StarDateTime.Millisecond.ToString().PadLeft(3, '0').PadRight(6, '0'));
 
                 objWriter.WriteLine(Row.ToString());
 
@@ -467,7 +467,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond > 99)
                     Row.Append(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond.ToString().PadRight(6, '0'));
                 else
-                    Row.Append(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond.ToString().PadRight(5, '0').PadLeft(6, '0'));
+                    Row.Append(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond.ToString().PadLeft(3, '0').PadRight(6, '0'));
 
                 objWriter.WriteLine(Row.ToString());
 
