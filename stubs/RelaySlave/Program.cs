@@ -1,7 +1,7 @@
 // Stand-in for the protection relay: starts a Modbus TCP slave (ModbusSlave) on 127.0.0.1 that
 // serves the registers of a register image file.
 // Usage: mono RelaySlave.exe <port> <register image>
-//   e.g. mono stubs/RelaySlave/bin/Debug/RelaySlave.exe 5020 009_DalnoniaSIComInfrastructureDataE/Data/SIAF.registers
+//   e.g. mono stubs/RelaySlave/bin/Debug/RelaySlave.exe 5020 Dalnonia.SICom.Infrastructure.Data.Equipment/Data/SIAF.registers
 using System;
 using System.Threading;
 
