@@ -1,25 +1,33 @@
+using System;
+using System.Text;
+
 namespace Dalnonia.SICom.Presentation.Model
 {
     /// <summary>
-    /// Holds only the buffer and the start position of an input section. It exposes no fields.
+    /// View over one physical-input assignment: a 16-bit value in the 2 bytes at _Position. It is
+    /// written straight into the shared array in host byte order, and the position is not
+    /// range-checked.
     /// </summary>
     public class ConfigurationFileItemInputBusinessCModel
     {
-        #region Atributes
-
         private byte[] _DataConfiguration;
         private int _Position;
 
-        #endregion
-
-        #region Constructors
-
         public ConfigurationFileItemInputBusinessCModel(byte[] dataConfiguration, int position)
         {
+
             _DataConfiguration = dataConfiguration;
             _Position = position;
         }
-
-        #endregion
+        internal ushort PhisicalInput
+        {
+            get { return BitConverter.ToUInt16(_DataConfiguration, _Position); }
+            set
+            {
+                byte[] aux = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position] = aux[0];
+                _DataConfiguration[_Position + 1] = aux[1];
+            }
+        }
     }
 }

@@ -1,65 +1,78 @@
 using System;
+using System.Text;
 
 namespace Dalnonia.SICom.Presentation.Model
 {
     /// <summary>
-    /// Type D output record of 20 bytes, laid out like type A: a logic word, a pulse word, then
-    /// four state and item pairs.
+    /// Typed view over one output record inside the raw configuration buffer: ten consecutive
+    /// 16-bit fields, 20 bytes from the given position. Writes go straight into the shared array,
+    /// so changes show up in the buffer the caller owns.
     /// </summary>
     public class ConfigurationFileItemOutputBusinessDModel
     {
-        #region Atributes
+        #region Private Member
 
-        private byte[] _DataConfiguration;
-        private int _Position;
+        byte[] _DataConfiguration;
+        int _Position;
 
         #endregion
 
-        #region Constructors
+        #region Public Member
 
+        /// <summary>
+        /// The array is kept by reference, not copied. The position must leave at least 20 bytes
+        /// before the end of the array, or the last fields throw ArgumentException or
+        /// IndexOutOfRangeException.
+        /// </summary>
         public ConfigurationFileItemOutputBusinessDModel(byte[] dataConfiguration, int position)
         {
             _DataConfiguration = dataConfiguration;
             _Position = position;
         }
 
-        #endregion
-
-        #region Properties
-
         /// <summary>
-        /// Written in place into the shared buffer. The file checksum must be regenerated after
-        /// edits.
+        /// Logic Door Type 2 Bytes
         /// </summary>
-        internal UInt16 LogicType
+        internal ushort LogicDoorType
         {
             get
             {
+                // BitConverter uses the machine's byte order. On little-endian hosts the byte at
+                // the lower offset is the low byte, so bytes 0x2C 0x01 read as 300.
                 return BitConverter.ToUInt16(_DataConfiguration, _Position);
             }
             set
             {
-                byte[] data = BitConverter.GetBytes(value);
-                _DataConfiguration[_Position] = data[0];
-                _DataConfiguration[_Position + 1] = data[1];
+                // GetBytes gives two bytes in the same machine order that ToUInt16 reads, so a
+                // value written here reads back unchanged.
+                var x = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position] = x[0];
+                _DataConfiguration[_Position + 1] = x[1];
+                
             }
         }
-
-        internal UInt16 TimePulse
+        /// <summary>
+        /// Time Pulse 2 Bytes
+        /// </summary>
+        internal ushort TimePulse
         {
             get
             {
+                // Each field sits 2 bytes after the one before it. Changing one offset shifts the
+                // meaning of every later field in the record.
                 return BitConverter.ToUInt16(_DataConfiguration, _Position + 2);
             }
             set
             {
-                byte[] data = BitConverter.GetBytes(value);
-                _DataConfiguration[_Position + 2] = data[0];
-                _DataConfiguration[_Position + 2 + 1] = data[1];
+                var x = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 2] = x[0];
+                _DataConfiguration[_Position + 2 + 1] = x[1];
             }
         }
-
-        internal UInt16 FirstState
+        /// <summary>
+        /// First State 2 Bytes
+        /// </summary>
+        internal ushort FirstState
         {
             get
             {
@@ -67,13 +80,15 @@ namespace Dalnonia.SICom.Presentation.Model
             }
             set
             {
-                byte[] data = BitConverter.GetBytes(value);
-                _DataConfiguration[_Position + 4] = data[0];
-                _DataConfiguration[_Position + 4 + 1] = data[1];
+                var x = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 4] = x[0];
+                _DataConfiguration[_Position + 4 + 1] = x[1];
             }
-        }
-
-        internal UInt16 FirstStateItem
+        } 
+        /// <summary>
+        /// First State Item 2 Bytes
+        /// </summary>
+        internal ushort FirstStateItem
         {
             get
             {
@@ -81,13 +96,15 @@ namespace Dalnonia.SICom.Presentation.Model
             }
             set
             {
-                byte[] data = BitConverter.GetBytes(value);
-                _DataConfiguration[_Position + 6] = data[0];
-                _DataConfiguration[_Position + 6 + 1] = data[1];
+                var x = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 6] = x[0];
+                _DataConfiguration[_Position + 6 + 1] = x[1];
             }
         }
-
-        internal UInt16 SecondState
+        /// <summary>
+        /// Second State 2 Bytes
+        /// </summary>
+        internal ushort SecondState
         {
             get
             {
@@ -95,13 +112,15 @@ namespace Dalnonia.SICom.Presentation.Model
             }
             set
             {
-                byte[] data = BitConverter.GetBytes(value);
-                _DataConfiguration[_Position + 8] = data[0];
-                _DataConfiguration[_Position + 8 + 1] = data[1];
+                var x = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 8] = x[0];
+                _DataConfiguration[_Position + 8 + 1] = x[1];
             }
-        }
-
-        internal UInt16 SecondStateItem
+        } 
+        /// <summary>
+        /// Second State Item 2 Bytes
+        /// </summary>
+        internal ushort SecondStateItem
         {
             get
             {
@@ -109,13 +128,15 @@ namespace Dalnonia.SICom.Presentation.Model
             }
             set
             {
-                byte[] data = BitConverter.GetBytes(value);
-                _DataConfiguration[_Position + 10] = data[0];
-                _DataConfiguration[_Position + 10 + 1] = data[1];
+                var x = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 10] = x[0];
+                _DataConfiguration[_Position + 10 + 1] = x[1];
             }
         }
-
-        internal UInt16 ThirdState
+        /// <summary>
+        /// Third State 2 Bytes
+        /// </summary>
+        internal ushort ThirdState
         {
             get
             {
@@ -123,13 +144,15 @@ namespace Dalnonia.SICom.Presentation.Model
             }
             set
             {
-                byte[] data = BitConverter.GetBytes(value);
-                _DataConfiguration[_Position + 12] = data[0];
-                _DataConfiguration[_Position + 12 + 1] = data[1];
+                var x = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 12] = x[0];
+                _DataConfiguration[_Position + 12 + 1] = x[1];
             }
-        }
-
-        internal UInt16 ThirdStateItem
+        } 
+        /// <summary>
+        /// Third State Item 2 Bytes
+        /// </summary>
+        internal ushort ThirdStateItem
         {
             get
             {
@@ -137,13 +160,15 @@ namespace Dalnonia.SICom.Presentation.Model
             }
             set
             {
-                byte[] data = BitConverter.GetBytes(value);
-                _DataConfiguration[_Position + 14] = data[0];
-                _DataConfiguration[_Position + 14 + 1] = data[1];
+                var x = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 14] = x[0];
+                _DataConfiguration[_Position + 14 + 1] = x[1];
             }
         }
-
-        internal UInt16 FourthState
+        /// <summary>
+        /// Fourth State 2 Bytes
+        /// </summary>
+        internal ushort FourthState
         {
             get
             {
@@ -151,13 +176,15 @@ namespace Dalnonia.SICom.Presentation.Model
             }
             set
             {
-                byte[] data = BitConverter.GetBytes(value);
-                _DataConfiguration[_Position + 16] = data[0];
-                _DataConfiguration[_Position + 16 + 1] = data[1];
+                var x = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 16] = x[0];
+                _DataConfiguration[_Position + 16 + 1] = x[1];
             }
-        }
-
-        internal UInt16 FourthStateItem
+        } 
+        /// <summary>
+        /// Fourth State Item 2 Bytes
+        /// </summary>
+        internal ushort FourthStateItem
         {
             get
             {
@@ -165,12 +192,14 @@ namespace Dalnonia.SICom.Presentation.Model
             }
             set
             {
-                byte[] data = BitConverter.GetBytes(value);
-                _DataConfiguration[_Position + 18] = data[0];
-                _DataConfiguration[_Position + 18 + 1] = data[1];
+                // The last field covers bytes _Position + 18 and _Position + 19, which ends the
+                // 20-byte record.
+                var x = BitConverter.GetBytes(value);
+                _DataConfiguration[_Position + 18] = x[0];
+                _DataConfiguration[_Position + 18 + 1] = x[1];
             }
         }
-        #endregion
 
+        #endregion
     }
 }
