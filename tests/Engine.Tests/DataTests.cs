@@ -17,10 +17,10 @@ using Session = Engine.Tests.RecordsTests.Session;
 namespace Engine.Tests
 {
     /// <summary>
-    /// The jobs that rest on the sample model's data (SIAF.sql, SIAF.registers) against the relay
-    /// stand-in, driven as their view models drive the engine: change access (job 15), change
-    /// model (16), demands (11). The view models' WPF-free models (015) take the
-    /// responses as the view models give them.
+    /// The features that rest on the sample model's data (SIAF.sql, SIAF.registers) against the
+    /// relay stand-in, driven as their view models drive the engine: change access, change model,
+    /// demands. The view models' WPF-free models (015) take the responses as the view models
+    /// give them.
     /// </summary>
     public class DataTests
     {

@@ -16,7 +16,7 @@ using Xunit;
 namespace Engine.Tests
 {
     /// <summary>
-    /// Identification (job 2) through DogTags over TCP against the relay stand-in, as
+    /// Identification through DogTags over TCP against the relay stand-in, as
     /// DogTagsWindowViewModel starts it.
     /// </summary>
     public class DogTagsTests

@@ -13,7 +13,7 @@ namespace Engine.Tests
 {
     /// <summary>
     /// The engine started as MainWindowViewModel.DogTags() starts it, against the relay stand-in:
-    /// monitor (jobs 2, 3), states (4), date and time (12), counter (13), maneuver (14), stop (22).
+    /// monitor, states, date and time, counter, maneuver, stop.
     /// </summary>
     public class EngineTests
     {
@@ -44,14 +44,14 @@ namespace Engine.Tests
                 var time = session.WaitFor(DefinitionGroup.DateTime, x => x.Responses.ResponseDateTime.Any(y => y.DataDateTime != null && y.DataDateTime.EquipmentDateTime != null));
                 Assert.NotNull(time);
 
-                // States (job 4): the states view, opened after the monitor's first poll, shows the
+                // States: the states view, opened after the monitor's first poll, shows the
                 // current states at once, though the engine reports only changes.
                 session.WaitFor(DefinitionGroup.State, x => !x.Error);
                 var states = new Dalnonia.SICom.Presentation.ViewModel.StatesViewModel(new Dalnonia.SICom.Presentation.Core.RibbonStatus(), session.Equipment, session.Engine);
                 for (int i = 0; i < 50 && states.Nodes[0].Children.Count == 0; i++) Thread.Sleep(100);
                 Assert.NotEmpty(states.Nodes[0].Children);
 
-                // Disconnect (job 22): the monitor polls the relay until CancelAsync, then asks it
+                // Disconnect: the monitor polls the relay until CancelAsync, then asks it
                 // nothing more; a request already on its way may still come in the first waits.
                 var log = new StringWriter();
                 var asked = TextWriter.Synchronized(log);

@@ -9,9 +9,9 @@ using Xunit;
 namespace Engine.Tests
 {
     /// <summary>
-    /// Events (job 8), fault reports (9), oscillography (10) and demands (11) read and deleted
-    /// through the engine as the Events/Faults/Oscillos/DemandsBusiness view models drive it,
-    /// against the relay stand-in. Each variant's version (SIAF.sql, issue 5) is loaded by its Id.
+    /// Events, fault reports, oscillography and demands read and deleted through the engine as
+    /// the Events/Faults/Oscillos/DemandsBusiness view models drive it, against the relay
+    /// stand-in. Each variant's version (SIAF.sql) is loaded by its Id.
     /// The stand-in serves the record that the index last written selects, so records read in turn
     /// come back distinct, as the image holds them.
     /// </summary>

@@ -11,9 +11,8 @@ using Xunit;
 namespace Engine.Tests
 {
     /// <summary>
-    /// Settings (job 5), configuration (6) and configuration states (4), HMI setup (7), access
-    /// (15), model (16) and curve help (17) through the engine as their view models drive it,
-    /// against the relay stand-in.
+    /// Settings, configuration and configuration states, HMI setup, access, model and curve help
+    /// through the engine as their view models drive it, against the relay stand-in.
     /// </summary>
     public class SettingsConfigurationTests
     {

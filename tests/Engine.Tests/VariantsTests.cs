@@ -8,9 +8,8 @@ namespace Engine.Tests
 {
     /// <summary>
     /// The main monitor C and D variants (the groups MainMonitorBusinessC/DViewModel queue; C on
-    /// version 1.0.0's counters, as no version declares CounterType 2; D on version 71 of SIAF.sql,
-    /// issue 8) and the
-    /// settings F write (SettingsBusinessFViewModel, version 61 of SIAF.sql, issue 6) against the
+    /// version 1.0.0's counters, as no version declares CounterType 2; D on version 71 of SIAF.sql)
+    /// and the settings F write (SettingsBusinessFViewModel, version 61 of SIAF.sql) against the
     /// relay stand-in, each asserted against the register image.
     /// </summary>
     public class VariantsTests
@@ -77,7 +76,7 @@ namespace Engine.Tests
         }
 
         /// <summary>
-        /// Monitor D (version 71 of SIAF.sql, issue 8): one read per measure, state and counter
+        /// Monitor D (version 71 of SIAF.sql): one read per measure, state and counter
         /// group at the group's address, split among its members in address order.
         /// </summary>
         [Fact]

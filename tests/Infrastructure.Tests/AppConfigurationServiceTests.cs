@@ -7,7 +7,7 @@ using Settings = Dalnonia.SICom.Infrastructure.Configuration.Properties.Settings
 namespace Infrastructure.Tests
 {
     /// <summary>
-    /// Job 21 (options): what is saved through AppConfigurationService comes back in a new one.
+    /// Options: what is saved through AppConfigurationService comes back in a new one.
     /// The user settings are restored afterwards.
     /// </summary>
     public class AppConfigurationServiceTests

@@ -18,7 +18,7 @@ namespace Dalnonia.SICom.Presentation.Tests
 {
     /// <summary>
     /// The rules of SICom.exe that run without WPF under Mono: the configuration image and its
-    /// checksum (jobs 6, 15, 16), the .set and .sec files (jobs 18 to 20), the XML exports (8, 11).
+    /// checksum, the .set and .sec files, the XML exports.
     /// </summary>
     public class PresentationTests
     {
@@ -27,7 +27,7 @@ namespace Dalnonia.SICom.Presentation.Tests
         [Fact]
         public void FlavourStylesAndIconThatStartLoadsAreInTheBuiltResources()
         {
-            // Job 1: App.xaml merges the default flavour's styles, OnStartup those of the configured
+            // App.xaml merges the default flavour's styles, OnStartup those of the configured
             // flavour and the splash its icon; WPF finds each by its lower-case path in SICom.g.resources.
             var names = new List<string>();
             using (var reader = new ResourceReader(typeof(FileSettingsModel).Assembly.GetManifestResourceStream("SICom.g.resources")))
@@ -99,7 +99,7 @@ namespace Dalnonia.SICom.Presentation.Tests
         [Fact]
         public void PasswordsAndLevelsAreWrittenInPlaceAndTheSignedImageLoads()
         {
-            // Job 15: ChangeAccess edits the Modbus item inside the image, then signs it again.
+            // ChangeAccess edits the Modbus item inside the image, then signs it again.
             byte[] data = Sign(Image());
             const int item = 40;
             var modbus = new ConfigurationFileItemModbusModel(data, item);
@@ -127,7 +127,7 @@ namespace Dalnonia.SICom.Presentation.Tests
         [Fact]
         public void ChangedModelNameIsWrittenWholeAndReadBack()
         {
-            // Job 16: ChangeModel writes the new model name over the general item of the image.
+            // ChangeModel writes the new model name over the general item of the image.
             byte[] data = new byte[Size];
             var general = new ConfigurationFileItemGeneralModel(data, 16);
             Set(general, "Pattern", "SIAF**");
@@ -142,7 +142,7 @@ namespace Dalnonia.SICom.Presentation.Tests
         [Fact]
         public void RelayModelOfAStandaloneFileWithoutANameLoads()
         {
-            // Job 19: the relay model section of a new configuration file has no name yet.
+            // The relay model section of a new configuration file has no name yet.
             var item = new Dalnonia.SICom.Domain.Equipment.Entities.ConfigurationItem { Configuration = new Dalnonia.SICom.Domain.Equipment.Entities.Configuration() };
             var relayModel = new ConfigurationItemRelayModelBusinessEViewModel(item, null, Load(Sign(Image())), new ConfigurationFileItemTemplateRelayModel(), true);
             relayModel.InitData();
@@ -210,7 +210,7 @@ namespace Dalnonia.SICom.Presentation.Tests
         [Fact]
         public void ALoadOfTheConfigurationWorkerClearsTheErrorOfAnEarlierOne()
         {
-            // Job 19: the template's worker loads the definitions of the chosen model.
+            // The template's worker loads the definitions of the chosen model.
             var worker = new ConfigurationsFileWorker();
             MethodInfo load = typeof(ConfigurationsFileWorker).GetMethod("LoadEquipmentData", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(int), typeof(string), typeof(string) }, null);
             load.Invoke(worker, new object[] { 1, "XYZW", "A1" });
@@ -259,7 +259,7 @@ namespace Dalnonia.SICom.Presentation.Tests
         [Fact]
         public void OscilloStartsThePreFaultCyclesBeforeTheTriggerAt60Hz()
         {
-            // Job 10: the chart and COMTRADE files start five 60 Hz cycles (83.33 ms) before the trigger.
+            // The chart and COMTRADE files start five 60 Hz cycles (83.33 ms) before the trigger.
             var trigger = new DateTime(2020, 1, 2, 12, 0, 0, 500);
             // Built without its constructor, whose channel lists need WPF's PresentationCore.
             var oscillo = (Dalnonia.SICom.Presentation.ViewModel.OscilloBusinessFViewModel)FormatterServices.GetUninitializedObject(typeof(Dalnonia.SICom.Presentation.ViewModel.OscilloBusinessFViewModel));
@@ -294,7 +294,7 @@ namespace Dalnonia.SICom.Presentation.Tests
         [Fact]
         public void ConfigurationOptionOfAnIdMissingFromTheLoadedListsIsFoundThroughTheServiceOrLeftOut()
         {
-            // Job 6: a DNP3 option (business F) whose measure or state is not among the loaded ones
+            // A DNP3 option (business F) whose measure or state is not among the loaded ones
             // asks the service; a state option (business G) of an unknown state adds no entry to
             // the shared StatesWithItems.
             var equipment = new Dalnonia.SICom.App.Engine.Dto.EquipmentData(1, "SIAF", "A1", "en-US");
