@@ -1588,7 +1588,7 @@ INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "La
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (86, 'Extra', 14, 15, 92, 4);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (87, 'Data', 0, 15, 95, 5);
 
--- issue 5: read streams of the event, fault report, oscillography and demand commands, laid out as
+-- Read streams of the event, fault report, oscillography and demand commands, laid out as
 -- 003's CommandResponses decoders read them (one value per stream, in byte order).
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (1001, 'TotalReadEvents', 0, 1, 19, 10);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (1002, 'TotalEvents', 2, 3, 19, 10);
@@ -1997,7 +1997,7 @@ INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES
 INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (5, 'General', 'General', 2);
 INSERT INTO "Translation" ("Id", "Original", "Translated", "Language_Id") VALUES (6, 'General', 'Genel', 3);
 
--- issue 5: production versions declaring the other event, fault report, oscillography and demand
+-- Production versions declaring the other event, fault report, oscillography and demand
 -- business codes (EventsType 2 = B, 3 = G; FaultReportType 2 = F, 3 = H; OscilloType 2..7 = B..G;
 -- DemandType 3 = F, 4 = G, 5 = H), each a copy of version 1.0.0 otherwise, with its own base structure on
 -- the same definitions. The relay identifies as version 1.0.0 (firmware 1.00): these versions have no
@@ -2025,7 +2025,7 @@ INSERT INTO "StructureModbusMapVersions" ("Structure_Id", "ModbusMapVersion_Id")
 INSERT INTO "Structure" ("Id", "Name", "Description", "Integrity", "IsBase", "IsAllowGenName", "DefinitionSetVersion_Id", "ProductionEquipmentVersion_Id", "FirmwareSetVersion_Id") VALUES (56, 'SIAF 56', 'Base structure', '1', 1, 1, 1, 56, NULL);
 INSERT INTO "StructureModbusMapVersions" ("Structure_Id", "ModbusMapVersion_Id") VALUES (56, 2);
 
--- issue 5: Modbus map version 2, a copy of map version 1 (command Id + 500, stream Id + 10000) except for
+-- Modbus map version 2, a copy of map version 1 (command Id + 500, stream Id + 10000) except for
 -- CommandOscilloReport (the report as oscillography F and G decode it: 16-bit counts, no skew) and
 -- CommandOscilloReportExtend (the fault report H: ten measures each with its index), which have their own
 -- registers from 0x1120.
@@ -2094,7 +2094,7 @@ INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "La
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (1298, 'MeasureIndex10', 100, 101, 529, 10);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (1299, 'Measure10', 102, 105, 529, 3);
 
--- issue 6: settings. One read and one write command per setting item kind, as 015's SettingItemViewModel
+-- Settings. One read and one write command per setting item kind, as 015's SettingItemViewModel
 -- sends (Data) and reads (DataUInt32, DataInt32, DataFloat, DataText, DataIp) each kind and 011 encodes the
 -- write (operation 3 UInt32, 2 Int32, 5 float, 1 ASCII, 0 bytes) and decodes the read (stream operation
 -- 8 UInt32, 1 Int32, 2 float, 0 text, 18 IP). Items keep their addresses in CommandSettingItemRead's block
@@ -2123,9 +2123,9 @@ UPDATE "SettingItem" SET "CommandNameRead" = 'CommandSettingItemReadText', "Comm
 UPDATE "SettingItem" SET "CommandNameRead" = 'CommandSettingItemReadIP', "CommandNameWrite" = 'CommandSettingItemWriteIP', "CommandNameConfirmation" = 'CommandSettingItemConfirmAll' WHERE "Id" = 6;
 UPDATE "SettingItem" SET "ModbusAdress" = 8192 WHERE "Id" = 6;
 
--- issue 6: configuration image (business A-E), as 003 reads it (description: start and size as UInt32;
--- block: its address as UInt32, then 64 bytes) and writes it (block: address and 64 bytes; confirm: start,
--- size and the checksum's first three bytes), at the registers of the relay image's issue-6 block.
+-- Configuration image (business A-E), as 003 reads it (description: start and size as UInt32; block: its
+-- address as UInt32, then 64 bytes) and writes it (block: address and 64 bytes; confirm: start, size and the
+-- checksum's first three bytes), at the registers of the relay image's settings and configuration block.
 UPDATE "ModbusMapCommandReadStream" SET "Name" = 'Init', "FirstBytePosition" = 0, "LastBytePosition" = 3, "ModbusMapOperation_Id" = 9 WHERE "Id" = 57;
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3011, 'Size', 4, 7, 61, 9);
 UPDATE "ModbusMapCommand" SET "AddrHigh" = 33, "AddrLow" = 0, "NumLow" = 34, "NumBytes" = 68 WHERE "Id" = 54;
@@ -2134,7 +2134,7 @@ INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "La
 UPDATE "ModbusMapCommand" SET "AddrHigh" = 33, "AddrLow" = 64, "NumLow" = 34, "NumBytes" = 68, "ModbusMapOperation_Id" = 1 WHERE "Id" = 58;
 UPDATE "ModbusMapCommand" SET "AddrHigh" = 33, "AddrLow" = 128, "NumLow" = 6, "NumBytes" = 12, "ModbusMapOperation_Id" = 1 WHERE "Id" = 59;
 
--- issue 6: configuration atoms (business F, G, H) and the model name: a "Relay" table whose item
+-- Configuration atoms (business F, G, H) and the model name: a "Relay" table whose item
 -- "Relay model" (type 17, read with CommandConfigurationReadRelayModel as text, written with
 -- CommandConfigurationWriteRelayModel as ASCII at the same address) as ChangeModelWindowViewModel and
 -- the ConfigurationsBusinessF..H view models read, write and send it (CommandConfigurationSave writes
@@ -2145,7 +2145,7 @@ UPDATE "ModbusMapCommand" SET "NumLow" = 8, "NumBytes" = 16, "ModbusMapOperation
 INSERT INTO "ConfigurationAtom" ("Id", "Name", "Description", "Position", "Criterion", "IsHidden", "Visibility", "Type", "LevelAcces", "DefinitionSetVersion_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3001, 'Relay', 'Relay', 2, 2, 0, 1, 17, 1, 1, 'Relé', 'Relay', 'Röle');
 INSERT INTO "ConfigurationAtomItem" ("Id", "Name", "Description", "Position", "Visibility", "Guid", "CommandNameRead", "Address", "CommandNameWrite", "CommandNameConfirm", "IsHidden", "Type", "IndexPosition", "GuidMaster", "IsLockOperation", "ConfigurationAtom_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3001, 'Relay model', 'Relay model', 1, 1, '5f1a0000-0000-4000-8000-000000000bb9', 'CommandConfigurationReadRelayModel', 1488, 'CommandConfigurationWriteRelayModel', 'CommandItemConfirm', 0, 17, 1, '5f1a0000-0000-4000-8000-000000000bb9', 0, 3001, 'Modelo', 'Relay model', 'Röle modeli');
 
--- issue 6: HMI setup (HMISetupType 1, HybridBusinessF*WindowViewModel): an "HMI" table whose item
+-- HMI setup (HMISetupType 1, HybridBusinessF*WindowViewModel): an "HMI" table whose item
 -- "Buttons" reads the maneuver key of each front key (F1, F2: Int16 each) with
 -- CommandConfigurationReadCommunicationHMI and writes them at the same address
 -- (CommandConfigurationWriteCommunicationHMI, bytes as 003 lays them out from the read streams).
@@ -2155,7 +2155,7 @@ INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLo
 INSERT INTO "ConfigurationAtom" ("Id", "Name", "Description", "Position", "Criterion", "IsHidden", "Visibility", "Type", "LevelAcces", "DefinitionSetVersion_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3002, 'HMI', 'Front keys', 3, 3, 0, 1, 0, 1, 1, 'HMI', 'HMI', 'HMI');
 INSERT INTO "ConfigurationAtomItem" ("Id", "Name", "Description", "Position", "Visibility", "Guid", "CommandNameRead", "Address", "CommandNameWrite", "CommandNameConfirm", "IsHidden", "Type", "IndexPosition", "GuidMaster", "IsLockOperation", "ConfigurationAtom_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3002, 'Buttons', 'Front keys', 1, 1, '5f1a0000-0000-4000-8000-000000000bba', 'CommandConfigurationReadCommunicationHMI', 1264, 'CommandConfigurationWriteCommunicationHMI', 'CommandItemConfirm', 0, 0, 1, '5f1a0000-0000-4000-8000-000000000bba', 0, 3002, 'Teclas', 'Buttons', 'Tuşlar');
 
--- issue 6: configuration states (StatesBusinessCViewModel, group ConfigurationStateA): the state's event
+-- Configuration states (StatesBusinessCViewModel, group ConfigurationStateA): the state's event
 -- masks (flag up, flag down; UInt32 each) read and written at 0x21C0, the write laid out by its streams
 -- (011 encodes operation 3 as UInt32), then a confirm that writes no value (operation 9 encodes none).
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3041, 'CommandStateConfigurationRead', 'StateConfigurationRead', 33, 192, 0, 4, 8, 1000, 0, 0, 1, 9, 1);
@@ -2167,11 +2167,12 @@ INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "La
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3043, 'CommandStateConfigurationConfirm', 'StateConfigurationConfirm', 34, 0, 0, 1, 2, 1000, 0, 0, 2, 10, 1);
 UPDATE "State" SET "CommandReadConfigName" = 'CommandStateConfigurationRead', "CommandWriteConfigName" = 'CommandStateConfigurationWrite', "CommandConfirmConfigName" = 'CommandStateConfigurationConfirm', "ModbusAdressConfig" = 8640 WHERE "Id" = 1;
 
--- issue 6: production versions declaring the other state, setting, configuration, HMI setup, access and curve
--- help business codes, each a copy of version 1.0.0 otherwise, with its own base structure on the same
--- definitions and map (as issue 5's versions: no firmware set, so identification keeps version 1.0.0 and each
--- is chosen by its Id). 61: states E (configuration states), settings F, configuration B, HMI setup 2,
--- access 3, curve help B; 62: settings G, configuration C; 63-67: configuration D, E, F, G, H.
+-- Production versions declaring the other state, setting, configuration, HMI setup, access and curve help
+-- business codes, each a copy of version 1.0.0 otherwise, with its own base structure on the same definitions
+-- and map (as the event, fault report, oscillography and demand versions above: no firmware set, so
+-- identification keeps version 1.0.0 and each is chosen by its Id). 61: states E (configuration states),
+-- settings F, configuration B, HMI setup 2, access 3, curve help B; 62: settings G, configuration C; 63-67:
+-- configuration D, E, F, G, H.
 CREATE TEMP TABLE "Issue6Version" AS SELECT * FROM "ProductionEquipmentVersion" WHERE "Id" = 1;
 UPDATE "Issue6Version" SET "Id" = 61, "Name" = 'SIAF 61', "LargerVersion" = 61, "StatesType" = 5, "SettingsType" = 2, "ConfigurationType" = 3, "HMISetupType" = 2, "ChangeAccessType" = 3, "CurveHelpType" = 2;
 INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue6Version";
@@ -2192,7 +2193,7 @@ INSERT INTO "ProductionEquipmentVersionLanguages" ("ProductionEquipmentVersion_I
 INSERT INTO "Structure" ("Id", "Name", "Description", "Integrity", "IsBase", "IsAllowGenName", "DefinitionSetVersion_Id", "ProductionEquipmentVersion_Id", "FirmwareSetVersion_Id") SELECT "Id", 'SIAF ' || "Id", 'Base structure', '1', 1, 1, 1, "Id", NULL FROM "ProductionEquipmentVersion" WHERE "Id" BETWEEN 61 AND 67;
 INSERT INTO "StructureModbusMapVersions" ("Structure_Id", "ModbusMapVersion_Id") SELECT "Id", 1 FROM "Structure" WHERE "Id" BETWEEN 61 AND 67;
 
--- issue 6: settings G (one read of the whole setting at its address, one stream per item in address order):
+-- Settings G (one read of the whole setting at its address, one stream per item in address order):
 -- "Overcurrent" at 912, its items' registers (function, pickup, curve, time delay), "General" moved to 0x2010
 -- with its items (name, IP).
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3051, 'CommandSettingReadOvercurrent', 'SettingReadOvercurrent', 3, 144, 0, 8, 16, 1000, 0, 0, 1, 5, 1);
@@ -2208,12 +2209,12 @@ UPDATE "Setting" SET "ModbusMapCommandNameRead" = 'CommandSettingReadGeneral', "
 UPDATE "SettingItem" SET "ModbusAdress" = 8208 WHERE "Id" = 5;
 UPDATE "SettingItem" SET "ModbusAdress" = 8216 WHERE "Id" = 6;
 
--- issue 6: configuration B and D read the states' memory addresses first (CommandConfigurationMemory at the
+-- Configuration B and D read the states' memory addresses first (CommandConfigurationMemory at the
 -- state's RAM address, Int32).
 UPDATE "ModbusMapCommandReadStream" SET "Name" = 'Address', "LastBytePosition" = 3, "ModbusMapOperation_Id" = 2 WHERE "Id" = 56;
 UPDATE "State" SET "ModbusRamAddress" = 1088 WHERE "Id" = 1;
 
--- issue 8: monitor D (MainMonitorBusinessDViewModel queues MeasureB, StateB, CounterF). Version 71, a copy of
+-- Monitor D (MainMonitorBusinessDViewModel queues MeasureB, StateB, CounterF). Version 71, a copy of
 -- version 1.0.0 with grouped measures, states and counters (MeasuresType, StatesType, CounterType 3: the groups
 -- of this version), its own base structure on the same definitions and map (no firmware set: chosen by its Id),
 -- and a second base structure on definition set version 2, which holds the grouped measures, states and
@@ -2253,8 +2254,8 @@ INSERT INTO "Counter" ("Id", "Name", "Description", "Position", "Key", "ModbusAd
 -- too, at their own address, so that the counters it polls are the counters it lists.
 UPDATE "CounterGroup" SET "Position" = 2, "CommandName" = 'CommandCounterGroup', "ProductionEquipmentVersion_Id" = 71 WHERE "Id" = 1;
 
--- issue 20: change access and change model of the configuration image (business A-E; the relay image's
--- issue-6 block, 128 bytes from 0x2400): configuration "General" (criterion 2) with the general item
+-- Change access and change model of the configuration image (business A-E; the relay image's settings and
+-- configuration block, 128 bytes from 0x2400): configuration "General" (criterion 2) with the general item
 -- (ItemType 1: pattern and name) and configuration "Access" (criterion 3) with the Modbus item (ItemType 3:
 -- passwords and levels), as 015's ConfigurationFileItemModel finds them by criterion and item type.
 INSERT INTO "Configuration" ("Id", "Name", "Description", "Position", "Criterion", "Main", "Visibility", "Type", "LevelAcces", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'General', 'Model of the relay', 2, 2, 0, 1, 1, 1, 1, 'General', 'General', 'Genel');
@@ -2262,7 +2263,7 @@ INSERT INTO "Configuration" ("Id", "Name", "Description", "Position", "Criterion
 INSERT INTO "ConfigurationItem" ("Id", "Name", "Description", "Position", "ItemType", "Visibility", "DisableSecondGate", "Guid", "GuidMaster", "Configuration_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3, 'Model', 'Model of the relay', 1, 1, 1, 0, '5f1a0000-0000-4000-8000-000000000067', '5f1a0000-0000-4000-8000-000000000067', 2, 'Modelo', 'Model', 'Model');
 INSERT INTO "ConfigurationItem" ("Id", "Name", "Description", "Position", "ItemType", "Visibility", "DisableSecondGate", "Guid", "GuidMaster", "Configuration_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (4, 'Modbus', 'Passwords and levels', 1, 3, 1, 0, '5f1a0000-0000-4000-8000-000000000068', '5f1a0000-0000-4000-8000-000000000068', 3, 'Modbus', 'Modbus', 'Modbus');
 
--- issue 20: change model of the configuration atoms (business F, G): a "General" table whose only item
+-- Change model of the configuration atoms (business F, G): a "General" table whose only item
 -- (type 11) is read with CommandConfigurationReadGeneral as ChangeModelWindowViewModel looks for it: three
 -- texts (model, pattern, forbidden criteria; 8 bytes each, sub-items at stream positions 0-2 give their
 -- lengths), written back at the same address with CommandConfigurationWriteGeneral (bytes as 003 lays them
