@@ -2173,22 +2173,22 @@ UPDATE "State" SET "CommandReadConfigName" = 'CommandStateConfigurationRead', "C
 -- identification keeps version 1.0.0 and each is chosen by its Id). 61: states E (configuration states),
 -- settings F, configuration B, HMI setup 2, access 3, curve help B; 62: settings G, configuration C; 63-67:
 -- configuration D, E, F, G, H.
-CREATE TEMP TABLE "Issue6Version" AS SELECT * FROM "ProductionEquipmentVersion" WHERE "Id" = 1;
-UPDATE "Issue6Version" SET "Id" = 61, "Name" = 'SIAF 61', "LargerVersion" = 61, "StatesType" = 5, "SettingsType" = 2, "ConfigurationType" = 3, "HMISetupType" = 2, "ChangeAccessType" = 3, "CurveHelpType" = 2;
-INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue6Version";
-UPDATE "Issue6Version" SET "Id" = 62, "Name" = 'SIAF 62', "LargerVersion" = 62, "StatesType" = 1, "SettingsType" = 3, "ConfigurationType" = 4, "HMISetupType" = 1, "ChangeAccessType" = 2, "CurveHelpType" = 1;
-INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue6Version";
-UPDATE "Issue6Version" SET "Id" = 63, "Name" = 'SIAF 63', "LargerVersion" = 63, "SettingsType" = 1, "ConfigurationType" = 2;
-INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue6Version";
-UPDATE "Issue6Version" SET "Id" = 64, "Name" = 'SIAF 64', "LargerVersion" = 64, "ConfigurationType" = 5;
-INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue6Version";
-UPDATE "Issue6Version" SET "Id" = 65, "Name" = 'SIAF 65', "LargerVersion" = 65, "ConfigurationType" = 6;
-INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue6Version";
-UPDATE "Issue6Version" SET "Id" = 66, "Name" = 'SIAF 66', "LargerVersion" = 66, "ConfigurationType" = 7;
-INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue6Version";
-UPDATE "Issue6Version" SET "Id" = 67, "Name" = 'SIAF 67', "LargerVersion" = 67, "ConfigurationType" = 8;
-INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue6Version";
-DROP TABLE "Issue6Version";
+CREATE TEMP TABLE "VariantVersion" AS SELECT * FROM "ProductionEquipmentVersion" WHERE "Id" = 1;
+UPDATE "VariantVersion" SET "Id" = 61, "Name" = 'SIAF 61', "LargerVersion" = 61, "StatesType" = 5, "SettingsType" = 2, "ConfigurationType" = 3, "HMISetupType" = 2, "ChangeAccessType" = 3, "CurveHelpType" = 2;
+INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "VariantVersion";
+UPDATE "VariantVersion" SET "Id" = 62, "Name" = 'SIAF 62', "LargerVersion" = 62, "StatesType" = 1, "SettingsType" = 3, "ConfigurationType" = 4, "HMISetupType" = 1, "ChangeAccessType" = 2, "CurveHelpType" = 1;
+INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "VariantVersion";
+UPDATE "VariantVersion" SET "Id" = 63, "Name" = 'SIAF 63', "LargerVersion" = 63, "SettingsType" = 1, "ConfigurationType" = 2;
+INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "VariantVersion";
+UPDATE "VariantVersion" SET "Id" = 64, "Name" = 'SIAF 64', "LargerVersion" = 64, "ConfigurationType" = 5;
+INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "VariantVersion";
+UPDATE "VariantVersion" SET "Id" = 65, "Name" = 'SIAF 65', "LargerVersion" = 65, "ConfigurationType" = 6;
+INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "VariantVersion";
+UPDATE "VariantVersion" SET "Id" = 66, "Name" = 'SIAF 66', "LargerVersion" = 66, "ConfigurationType" = 7;
+INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "VariantVersion";
+UPDATE "VariantVersion" SET "Id" = 67, "Name" = 'SIAF 67', "LargerVersion" = 67, "ConfigurationType" = 8;
+INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "VariantVersion";
+DROP TABLE "VariantVersion";
 INSERT INTO "ProductionEquipmentVersionLanguages" ("ProductionEquipmentVersion_Id", "Language_Id") SELECT v."Id", l."Language_Id" FROM "ProductionEquipmentVersion" v, "ProductionEquipmentVersionLanguages" l WHERE v."Id" BETWEEN 61 AND 67 AND l."ProductionEquipmentVersion_Id" = 1;
 INSERT INTO "Structure" ("Id", "Name", "Description", "Integrity", "IsBase", "IsAllowGenName", "DefinitionSetVersion_Id", "ProductionEquipmentVersion_Id", "FirmwareSetVersion_Id") SELECT "Id", 'SIAF ' || "Id", 'Base structure', '1', 1, 1, 1, "Id", NULL FROM "ProductionEquipmentVersion" WHERE "Id" BETWEEN 61 AND 67;
 INSERT INTO "StructureModbusMapVersions" ("Structure_Id", "ModbusMapVersion_Id") SELECT "Id", 1 FROM "Structure" WHERE "Id" BETWEEN 61 AND 67;
@@ -2221,10 +2221,10 @@ UPDATE "State" SET "ModbusRamAddress" = 1088 WHERE "Id" = 1;
 -- counters. Each group is read with one command at the group's address (0x2300, 0x2310, 0x2320 in the relay
 -- image), one read stream per member in address order. The two measures share one unit row, as do the two
 -- counters.
-CREATE TEMP TABLE "Issue8Version" AS SELECT * FROM "ProductionEquipmentVersion" WHERE "Id" = 1;
-UPDATE "Issue8Version" SET "Id" = 71, "Name" = 'SIAF 71', "LargerVersion" = 71, "MeasuresType" = 3, "StatesType" = 3, "CounterType" = 3;
-INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "Issue8Version";
-DROP TABLE "Issue8Version";
+CREATE TEMP TABLE "MonitorDVersion" AS SELECT * FROM "ProductionEquipmentVersion" WHERE "Id" = 1;
+UPDATE "MonitorDVersion" SET "Id" = 71, "Name" = 'SIAF 71', "LargerVersion" = 71, "MeasuresType" = 3, "StatesType" = 3, "CounterType" = 3;
+INSERT INTO "ProductionEquipmentVersion" SELECT * FROM "MonitorDVersion";
+DROP TABLE "MonitorDVersion";
 INSERT INTO "ProductionEquipmentVersionLanguages" ("ProductionEquipmentVersion_Id", "Language_Id") SELECT 71, "Language_Id" FROM "ProductionEquipmentVersionLanguages" WHERE "ProductionEquipmentVersion_Id" = 1;
 INSERT INTO "DefinitionSetVersion" ("Id", "LargerVersion", "SmallVersion", "FixVersion", "DefinitionSet_Id") VALUES (2, 1, 1, 0, 1);
 INSERT INTO "Structure" ("Id", "Name", "Description", "Integrity", "IsBase", "IsAllowGenName", "DefinitionSetVersion_Id", "ProductionEquipmentVersion_Id", "FirmwareSetVersion_Id") VALUES (71, 'SIAF 71', 'Base structure', '1', 1, 1, 1, 71, NULL);
