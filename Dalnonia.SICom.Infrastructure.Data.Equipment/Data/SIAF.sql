@@ -1588,8 +1588,8 @@ INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "La
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (86, 'Extra', 14, 15, 92, 4);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (87, 'Data', 0, 15, 95, 5);
 
--- Read streams of the event, fault report, oscillography and demand commands, laid out as
--- 003's CommandResponses decoders read them (one value per stream, in byte order).
+-- Read streams of the event, fault report, oscillography and demand commands, laid out as the App.Engine
+-- project's CommandResponses decoders read them (one value per stream, in byte order).
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (1001, 'TotalReadEvents', 0, 1, 19, 10);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (1002, 'TotalEvents', 2, 3, 19, 10);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (1003, 'Antique', 0, 1, 21, 10);
@@ -2094,12 +2094,13 @@ INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "La
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (1298, 'MeasureIndex10', 100, 101, 529, 10);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (1299, 'Measure10', 102, 105, 529, 3);
 
--- Settings. One read and one write command per setting item kind, as 015's SettingItemViewModel
--- sends (Data) and reads (DataUInt32, DataInt32, DataFloat, DataText, DataIp) each kind and 011 encodes the
--- write (operation 3 UInt32, 2 Int32, 5 float, 1 ASCII, 0 bytes) and decodes the read (stream operation
--- 8 UInt32, 1 Int32, 2 float, 0 text, 18 IP). Items keep their addresses in CommandSettingItemRead's block
--- (the text item takes 8 registers from 920), the IP item moves to its own block at 0x2000; writes and
--- reads both go to the item's address. The confirm command writes no value (operation 9 encodes none).
+-- Settings. One read and one write command per setting item kind, as SICom's SettingItemViewModel sends
+-- (Data) and reads (DataUInt32, DataInt32, DataFloat, DataText, DataIp) each kind and the
+-- Infrastructure.Hardware project encodes the write (operation 3 UInt32, 2 Int32, 5 float, 1 ASCII, 0 bytes)
+-- and decodes the read (stream operation 8 UInt32, 1 Int32, 2 float, 0 text, 18 IP). Items keep their
+-- addresses in CommandSettingItemRead's block (the text item takes 8 registers from 920), the IP item moves
+-- to its own block at 0x2000; writes and reads both go to the item's address. The confirm command writes no
+-- value (operation 9 encodes none).
 INSERT INTO "ModbusMapOperation" ("Id", "Name", "Description", "Operation", "Read") VALUES (3001, 'IP', 'IP', 18, 1);
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3001, 'CommandSettingItemReadUInt32', 'SettingItemReadUInt32', 3, 144, 0, 2, 4, 1000, 0, 0, 1, 9, 1);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3001, 'Value', 0, 3, 3001, 9);
@@ -2123,9 +2124,10 @@ UPDATE "SettingItem" SET "CommandNameRead" = 'CommandSettingItemReadText', "Comm
 UPDATE "SettingItem" SET "CommandNameRead" = 'CommandSettingItemReadIP', "CommandNameWrite" = 'CommandSettingItemWriteIP', "CommandNameConfirmation" = 'CommandSettingItemConfirmAll' WHERE "Id" = 6;
 UPDATE "SettingItem" SET "ModbusAdress" = 8192 WHERE "Id" = 6;
 
--- Configuration image (business A-E), as 003 reads it (description: start and size as UInt32; block: its
--- address as UInt32, then 64 bytes) and writes it (block: address and 64 bytes; confirm: start, size and the
--- checksum's first three bytes), at the registers of the relay image's settings and configuration block.
+-- Configuration image (business A-E), as the App.Engine project reads it (description: start and size as
+-- UInt32; block: its address as UInt32, then 64 bytes) and writes it (block: address and 64 bytes; confirm:
+-- start, size and the checksum's first three bytes), at the registers of the relay image's settings and
+-- configuration block.
 UPDATE "ModbusMapCommandReadStream" SET "Name" = 'Init', "FirstBytePosition" = 0, "LastBytePosition" = 3, "ModbusMapOperation_Id" = 9 WHERE "Id" = 57;
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3011, 'Size', 4, 7, 61, 9);
 UPDATE "ModbusMapCommand" SET "AddrHigh" = 33, "AddrLow" = 0, "NumLow" = 34, "NumBytes" = 68 WHERE "Id" = 54;
@@ -2145,19 +2147,20 @@ UPDATE "ModbusMapCommand" SET "NumLow" = 8, "NumBytes" = 16, "ModbusMapOperation
 INSERT INTO "ConfigurationAtom" ("Id", "Name", "Description", "Position", "Criterion", "IsHidden", "Visibility", "Type", "LevelAcces", "DefinitionSetVersion_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3001, 'Relay', 'Relay', 2, 2, 0, 1, 17, 1, 1, 'Relé', 'Relay', 'Röle');
 INSERT INTO "ConfigurationAtomItem" ("Id", "Name", "Description", "Position", "Visibility", "Guid", "CommandNameRead", "Address", "CommandNameWrite", "CommandNameConfirm", "IsHidden", "Type", "IndexPosition", "GuidMaster", "IsLockOperation", "ConfigurationAtom_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3001, 'Relay model', 'Relay model', 1, 1, '5f1a0000-0000-4000-8000-000000000bb9', 'CommandConfigurationReadRelayModel', 1488, 'CommandConfigurationWriteRelayModel', 'CommandItemConfirm', 0, 17, 1, '5f1a0000-0000-4000-8000-000000000bb9', 0, 3001, 'Modelo', 'Relay model', 'Röle modeli');
 
--- HMI setup (HMISetupType 1, HybridBusinessF*WindowViewModel): an "HMI" table whose item
--- "Buttons" reads the maneuver key of each front key (F1, F2: Int16 each) with
--- CommandConfigurationReadCommunicationHMI and writes them at the same address
--- (CommandConfigurationWriteCommunicationHMI, bytes as 003 lays them out from the read streams).
+-- HMI setup (HMISetupType 1, HybridBusinessF*WindowViewModel): an "HMI" table whose item "Buttons" reads the
+-- maneuver key of each front key (F1, F2: Int16 each) with CommandConfigurationReadCommunicationHMI and
+-- writes them at the same address (CommandConfigurationWriteCommunicationHMI, bytes as the App.Engine project
+-- lays them out from the read streams).
 UPDATE "ModbusMapCommandReadStream" SET "Name" = 'F1', "FirstBytePosition" = 0, "LastBytePosition" = 1, "ModbusMapOperation_Id" = 4 WHERE "Id" = 61;
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3031, 'F2', 2, 3, 71, 4);
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3031, 'CommandConfigurationWriteCommunicationHMI', 'ConfigurationWriteCommunicationHMI', 4, 240, 0, 2, 4, 1000, 0, 0, 2, 1, 1);
 INSERT INTO "ConfigurationAtom" ("Id", "Name", "Description", "Position", "Criterion", "IsHidden", "Visibility", "Type", "LevelAcces", "DefinitionSetVersion_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3002, 'HMI', 'Front keys', 3, 3, 0, 1, 0, 1, 1, 'HMI', 'HMI', 'HMI');
 INSERT INTO "ConfigurationAtomItem" ("Id", "Name", "Description", "Position", "Visibility", "Guid", "CommandNameRead", "Address", "CommandNameWrite", "CommandNameConfirm", "IsHidden", "Type", "IndexPosition", "GuidMaster", "IsLockOperation", "ConfigurationAtom_Id", "Lang_01_ES_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3002, 'Buttons', 'Front keys', 1, 1, '5f1a0000-0000-4000-8000-000000000bba', 'CommandConfigurationReadCommunicationHMI', 1264, 'CommandConfigurationWriteCommunicationHMI', 'CommandItemConfirm', 0, 0, 1, '5f1a0000-0000-4000-8000-000000000bba', 0, 3002, 'Teclas', 'Buttons', 'Tuşlar');
 
--- Configuration states (StatesBusinessCViewModel, group ConfigurationStateA): the state's event
--- masks (flag up, flag down; UInt32 each) read and written at 0x21C0, the write laid out by its streams
--- (011 encodes operation 3 as UInt32), then a confirm that writes no value (operation 9 encodes none).
+-- Configuration states (StatesBusinessCViewModel, group ConfigurationStateA): the state's event masks (flag
+-- up, flag down; UInt32 each) read and written at 0x21C0, the write laid out by its streams (the
+-- Infrastructure.Hardware project encodes operation 3 as UInt32), then a confirm that writes no value
+-- (operation 9 encodes none).
 INSERT INTO "ModbusMapCommand" ("Id", "Name", "Description", "AddrHigh", "AddrLow", "NumHigh", "NumLow", "NumBytes", "Timeout", "SleepPostRTU", "SleepPostTCP", "ModbusMapFunction_Id", "ModbusMapOperation_Id", "ModbusMapVersion_Id") VALUES (3041, 'CommandStateConfigurationRead', 'StateConfigurationRead', 33, 192, 0, 4, 8, 1000, 0, 0, 1, 9, 1);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3041, 'MaskUp', 0, 3, 3041, 9);
 INSERT INTO "ModbusMapCommandReadStream" ("Id", "Name", "FirstBytePosition", "LastBytePosition", "ModbusMapCommand_Id", "ModbusMapOperation_Id") VALUES (3042, 'MaskDown', 4, 7, 3041, 9);
@@ -2257,16 +2260,16 @@ UPDATE "CounterGroup" SET "Position" = 2, "CommandName" = 'CommandCounterGroup',
 -- Change access and change model of the configuration image (business A-E; the relay image's settings and
 -- configuration block, 128 bytes from 0x2400): configuration "General" (criterion 2) with the general item
 -- (ItemType 1: pattern and name) and configuration "Access" (criterion 3) with the Modbus item (ItemType 3:
--- passwords and levels), as 015's ConfigurationFileItemModel finds them by criterion and item type.
+-- passwords and levels), as SICom's ConfigurationFileItemModel finds them by criterion and item type.
 INSERT INTO "Configuration" ("Id", "Name", "Description", "Position", "Criterion", "Main", "Visibility", "Type", "LevelAcces", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (2, 'General', 'Model of the relay', 2, 2, 0, 1, 1, 1, 1, 'General', 'General', 'Genel');
 INSERT INTO "Configuration" ("Id", "Name", "Description", "Position", "Criterion", "Main", "Visibility", "Type", "LevelAcces", "DefinitionSetVersion_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3, 'Access', 'Passwords and levels', 3, 3, 0, 1, 1, 1, 1, 'Acceso', 'Access', 'Erişim');
 INSERT INTO "ConfigurationItem" ("Id", "Name", "Description", "Position", "ItemType", "Visibility", "DisableSecondGate", "Guid", "GuidMaster", "Configuration_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (3, 'Model', 'Model of the relay', 1, 1, 1, 0, '5f1a0000-0000-4000-8000-000000000067', '5f1a0000-0000-4000-8000-000000000067', 2, 'Modelo', 'Model', 'Model');
 INSERT INTO "ConfigurationItem" ("Id", "Name", "Description", "Position", "ItemType", "Visibility", "DisableSecondGate", "Guid", "GuidMaster", "Configuration_Id", "Lang_01_Es_es", "Lang_02_EN_us", "Lang_03_TR_tr") VALUES (4, 'Modbus', 'Passwords and levels', 1, 3, 1, 0, '5f1a0000-0000-4000-8000-000000000068', '5f1a0000-0000-4000-8000-000000000068', 3, 'Modbus', 'Modbus', 'Modbus');
 
--- Change model of the configuration atoms (business F, G): a "General" table whose only item
--- (type 11) is read with CommandConfigurationReadGeneral as ChangeModelWindowViewModel looks for it: three
--- texts (model, pattern, forbidden criteria; 8 bytes each, sub-items at stream positions 0-2 give their
--- lengths), written back at the same address with CommandConfigurationWriteGeneral (bytes as 003 lays them
+-- Change model of the configuration atoms (business F, G): a "General" table whose only item (type 11) is
+-- read with CommandConfigurationReadGeneral as ChangeModelWindowViewModel looks for it: three texts (model,
+-- pattern, forbidden criteria; 8 bytes each, sub-items at stream positions 0-2 give their lengths), written
+-- back at the same address with CommandConfigurationWriteGeneral (bytes as the App.Engine project lays them
 -- out from the read streams).
 UPDATE "ModbusMapCommand" SET "NumLow" = 12, "NumBytes" = 24 WHERE "Id" = 69;
 UPDATE "ModbusMapCommandReadStream" SET "Name" = 'Model', "LastBytePosition" = 7, "ModbusMapOperation_Id" = 1 WHERE "Id" = 59;
