@@ -159,8 +159,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
                                     uint valorU32;
                                     if (uint.TryParse(((List<object>)value)[i].ToString(), out valorU32))
                                     {
-                                        // High byte first, as Modbus registers hold it and 011
-                                        // reads it: 0x01020304 becomes the bytes 01 02 03 04.
+                                        // High byte first, as Modbus registers hold it and the
+                                        // Infrastructure.Hardware project reads it: 0x01020304 becomes
+                                        // the bytes 01 02 03 04.
                                         BitConverter.GetBytes(valorU32).Reverse().ToArray().CopyTo(bff, modbusMapCommandReadStreams[i].FirstBytePosition);
                                     }
                                 }

@@ -30,8 +30,8 @@ namespace Dalnonia.SICom.Presentation.Helpers
 
         /// <summary>
         /// The serial settings that follow the port name in the Modbus RTU agent's port
-        /// configuration: ",parity,data bits,stop bits,flow,interval", as 008's
-        /// ConfigurationModel.PortConfig builds them.
+        /// configuration: ",parity,data bits,stop bits,flow,interval", as
+        /// Dalnonia.SICom.Infrastructure's ConfigurationModel.PortConfig builds them.
         /// </summary>
         public string PortConfigRTU
         {
