@@ -10,8 +10,8 @@ namespace Data.MainModule.Tests
 {
     /// <summary>
     /// The main database (SiCom.db) through IoCFactory and the program's configuration, as the
-    /// start screen (015 MainWindowViewModel Init) and the identification (003 DogTags, 011
-    /// ModbusProtocol) use it.
+    /// start screen (SICom's MainWindowViewModel Init) and the identification (the App.Engine
+    /// project's DogTags, the Infrastructure.Hardware project's ModbusProtocol) use it.
     /// </summary>
     public class MainModuleTests
     {

@@ -19,7 +19,7 @@ namespace Engine.Tests
     /// <summary>
     /// The features that rest on the sample model's data (SIAF.sql, SIAF.registers) against the
     /// relay stand-in, driven as their view models drive the engine: change access, change model,
-    /// demands. The view models' WPF-free models (015) take the responses as the view models
+    /// demands. The view models' WPF-free models (SICom) take the responses as the view models
     /// give them.
     /// </summary>
     public class DataTests

@@ -215,8 +215,8 @@ namespace Engine.Tests
         }
 
         /// <summary>
-        /// 015 ConfigurationFileModel.GenerateCheckSum: the two's complement of 2 plus every byte but
-        /// the last four.
+        /// SICom's ConfigurationFileModel.GenerateCheckSum: the two's complement of 2 plus every byte
+        /// but the last four.
         /// </summary>
         private static uint CheckSum(byte[] image)
         {
