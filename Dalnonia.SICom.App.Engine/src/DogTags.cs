@@ -863,7 +863,8 @@ namespace Dalnonia.SICom.App.Engine
                     else
                     {
                         Thread.Sleep(500); 
-                        _EquipmentAlias = ((string)((List<object>)(e.ResponseList))[0]).Substring(0, 4);
+                        _EquipmentAlias = (string)((List<object>)(e.ResponseList))[0];
+                        _EquipmentAlias = _EquipmentAlias.Substring(0, Math.Min(4, _EquipmentAlias.Length));
                         if (IoCFactory.Resolve<ISiComProductionEquipmentService>().FindProductionEquipmentByNameAndFlavour(_EquipmentAlias, _Flavour) != null)
                         {
                             // The alias replaces the name only when it differs and is not listed
