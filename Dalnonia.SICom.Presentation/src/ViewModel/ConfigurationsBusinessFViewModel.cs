@@ -945,6 +945,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (_DialogService.ShowOpenFileDialog(_Parent, dialog) == System.Windows.Forms.DialogResult.OK)
                 {
                     BinaryFormatter formatter = new BinaryFormatter();
+                    formatter.Binder = new MainWindowViewModel.ConfigurationFileBinder();
                     FileStream stream = new FileStream(dialog.FileName, FileMode.Open);
                     DeviceSetupFileModel tempFile = (DeviceSetupFileModel)formatter.Deserialize(stream);
 

@@ -614,6 +614,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (this._DialogService.ShowOpenFileDialog(this._Parent, openFileDialogService) == System.Windows.Forms.DialogResult.OK)
                 {
                     BinaryFormatter bin = new BinaryFormatter();
+                    bin.Binder = new MainWindowViewModel.ConfigurationFileBinder();
                     FileStream fileBin = new FileStream(openFileDialogService.FileName, FileMode.Open);
                     DeviceSetupFileModel fileImport = (DeviceSetupFileModel)bin.Deserialize(fileBin);
                     if (fileImport.ConfigurationItems == null)
