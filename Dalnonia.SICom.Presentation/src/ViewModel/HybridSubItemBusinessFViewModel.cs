@@ -175,9 +175,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
 
         private string ValidateDataText() {
             if (_SettingItem != null) {
-                // A null _DataText would throw here. The field starts as empty, but DataText can
-                // later be set to null, for example from a file import.
-                if (_DataText.Length <= _SettingItem.SettingItemText.Max) {
+                // _DataText starts as empty, but DataText can later be set to null, for example
+                // from a file import; that counts as within the limit.
+                if (_DataText == null || _DataText.Length <= _SettingItem.SettingItemText.Max) {
                     if (_ComError) {
                         _ComError = false;
                         HybridSubItemInRange?.Invoke(this, new EventArgs());
@@ -197,7 +197,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                 return "-";
             }
 
-            if (_DataText.Length <= _ConfigurationAtomSubItem.Max) {
+            if (_DataText == null || _DataText.Length <= _ConfigurationAtomSubItem.Max) {
                 if (_ComError) {
                     _ComError = false;
                     HybridSubItemInRange?.Invoke(this, new EventArgs());
@@ -776,7 +776,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                 if (_SettingItem != null) {
                     // Escribir SettingItemEnum
                     if (_SettingItem.SettingItemEnum != null) {
-                        data = _SelectedSettingEnumItem.Value;
+                        data = _SelectedSettingEnumItem == null ? null : (object)_SelectedSettingEnumItem.Value;
                     }
 
                     // Escribir SettingItemRangeInt
@@ -810,13 +810,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                             data = _DataText;
                             break;
                         case 3:
-                            data = _SelectedSettingEnumItem.Value;
+                            data = _SelectedSettingEnumItem == null ? null : (object)_SelectedSettingEnumItem.Value;
                             break;
                         case 4:
                             data = _DataText;
                             break;
                         case 5:
-                            data = _SelectedSettingEnumItem.Value;
+                            data = _SelectedSettingEnumItem == null ? null : (object)_SelectedSettingEnumItem.Value;
                             break;
                         case 6:
                             data = _DataUint;

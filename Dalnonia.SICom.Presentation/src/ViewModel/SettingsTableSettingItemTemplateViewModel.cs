@@ -437,7 +437,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 if (_SettingItem.SettingItemEnum != null)
                 {
-                    data = _SelectedSettingEnumItem.Value;
+                    data = _SelectedSettingEnumItem == null ? null : (object)_SelectedSettingEnumItem.Value;
                 }
 
                 if (_SettingItem.SettingItemRangeInt != null)
@@ -778,7 +778,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             // The length is counted in characters and checked against Max. A string exactly Max
             // long is valid.
-            if (_DataText.Length > _SettingItem.SettingItemText.Max)
+            if (_DataText != null && _DataText.Length > _SettingItem.SettingItemText.Max)
             {
                 if (!_ComError)
                 {
