@@ -350,11 +350,12 @@ namespace Dalnonia.SICom.Presentation.ViewModel
       _TotalOscillosRequests = 0;
       _OscillosRequests = 0;
       _SelectedOscillo = null;
-      _Oscillos.Clear();
+      _Oscillos?.Clear();
       // A new collection is assigned after Clear. This drops every cached recording, so each one
       // is requested from the device again when selected.
       _Oscillos = new ObservableCollection<OscilloBusinessCViewModel>();
       _IsError = false;
+      ErrorMessage = string.Empty;
       CheckError();
 
       // Nos aseguramos de que el motor de peticiones este libre

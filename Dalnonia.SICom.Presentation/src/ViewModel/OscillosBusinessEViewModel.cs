@@ -630,10 +630,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             _SelectedOscillo = null;
             // Cached oscillos are dropped, so a later selection reads channels and rows from the
             // device again rather than reusing old data.
-            _Oscillos.Clear();
+            _Oscillos?.Clear();
             _Oscillos = new ObservableCollection<OscilloBusinessEViewModel>();
             // Error state is cleared so the error panel reflects only this refresh.
             _IsError = false;
+            this.ErrorMessage = string.Empty;
             this.CheckError();
 
             lock (_Requests)

@@ -655,9 +655,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             _TotalOscillosRequests = 0;
             _OscillosRequests = 0;
             _SelectedOscillo = null;
-            _Oscillos.Clear();
+            _Oscillos?.Clear();
             _Oscillos = new System.Collections.ObjectModel.ObservableCollection<OscilloBusinessFViewModel>();
             _IsError = false;
+            ErrorMessage = string.Empty;
             // The error flag is cleared before the request, so errors from an earlier load no
             // longer show.
             CheckError();

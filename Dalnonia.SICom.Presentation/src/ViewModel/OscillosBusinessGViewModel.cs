@@ -741,13 +741,14 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             this._SelectedOscillo = null;
 
             //// Actuación: Limpia la colección para cargar forzosamente/recargar las nuevas pestañas y gráficos
-            this._Oscillos.Clear();
+            this._Oscillos?.Clear();
             // A new collection is assigned after clearing, so oscillos cached from the previous
             // read are never found again by Node_SelectedItem. Each record is then requested anew.
             this._Oscillos = new ObservableCollection<OscilloBusinessGViewModel>();
 
             //// Actuación: Inicializa variable en falso
             this._IsError = false;
+            this.ErrorMessage = string.Empty;
 
             //// Actuación: Verifica si hay o se quito el cartel anterior de error
             this.CheckError();
