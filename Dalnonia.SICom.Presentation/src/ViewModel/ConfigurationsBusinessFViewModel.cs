@@ -1646,9 +1646,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             }
 
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = new FileStream(_FileName, FileMode.Create);
-            formatter.Serialize(stream, fileExport);
-            stream.Dispose();
+            using (FileStream stream = new FileStream(_FileName, FileMode.Create))
+                formatter.Serialize(stream, fileExport);
 
             Mouse.OverrideCursor = Cursors.Arrow;
 

@@ -1209,9 +1209,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 fileExport.ConfigurationItems.Add(configurationItem);
             }
             var bf = new BinaryFormatter();
-            var file = new FileStream(_FileName, FileMode.Create);
-            bf.Serialize(file, fileExport);
-            file.Dispose();
+            using (var file = new FileStream(_FileName, FileMode.Create))
+                bf.Serialize(file, fileExport);
             configurationFileAscii.CloseFile(fileAscii);
             Mouse.OverrideCursor = Cursors.Arrow;
             if (_AmountErrors > 0)

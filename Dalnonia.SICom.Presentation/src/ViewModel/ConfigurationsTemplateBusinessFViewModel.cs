@@ -1182,9 +1182,8 @@ using Dalnonia.SICom.Presentation.Worker;
             }
 
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = new FileStream(_FileName, FileMode.Create);
-            formatter.Serialize(stream, fileExport);
-            stream.Dispose();
+            using (FileStream stream = new FileStream(_FileName, FileMode.Create))
+                formatter.Serialize(stream, fileExport);
 
             Mouse.OverrideCursor = Cursors.Arrow;
 

@@ -443,11 +443,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         objFileStream.Dispose();
                         if (updateFile == true)
                         {
-                            FileStream objFileStreamWrite = new FileStream(fileName, FileMode.Create);
                             BinaryFormatter objBinaryFormatterWrite = new BinaryFormatter();
-                            objBinaryFormatterWrite.Serialize(objFileStreamWrite, fileLoaded);
-                            objFileStreamWrite.Close();
-                            objFileStreamWrite.Dispose();
+                            using (FileStream objFileStreamWrite = new FileStream(fileName, FileMode.Create))
+                                objBinaryFormatterWrite.Serialize(objFileStreamWrite, fileLoaded);
                         }
                         fileLoaded = null;
 
@@ -461,11 +459,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         objFileStream.Dispose();
                         if (updateFile == true)
                         {
-                            FileStream objFileStreamWrite = new FileStream(fileName, FileMode.Create);
                             BinaryFormatter objBinaryFormatterWrite = new BinaryFormatter();
-                            objBinaryFormatterWrite.Serialize(objFileStreamWrite, fileLoaded);
-                            objFileStreamWrite.Close();
-                            objFileStreamWrite.Dispose();
+                            using (FileStream objFileStreamWrite = new FileStream(fileName, FileMode.Create))
+                                objBinaryFormatterWrite.Serialize(objFileStreamWrite, fileLoaded);
                         }
                         fileLoaded = null;
                     }

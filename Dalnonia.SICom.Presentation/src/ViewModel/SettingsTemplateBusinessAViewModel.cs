@@ -373,14 +373,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             if (_FileName != null)
             {
                 // Create file
-                FileStream fs = new FileStream(_FileName, FileMode.Create, FileAccess.Write);
+                using (FileStream fs = new FileStream(_FileName, FileMode.Create, FileAccess.Write))
+                {
+                    BinaryFormatter bf = new BinaryFormatter();
 
-                BinaryFormatter bf = new BinaryFormatter();
-
-                // save settings to file
-                bf.Serialize(fs, _FileSettings);
-
-                fs.Dispose();
+                    // save settings to file
+                    bf.Serialize(fs, _FileSettings);
+                }
 
                 _FlagNotSaved = string.Empty;
                 this.NameArea = Resources.WorkspaceNameSettings + Resources.TitleSeparator + _FileName;
@@ -413,14 +412,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     if (saveFileDialog.FileName.Substring(saveFileDialog.FileName.Length - 3, 3) != "xml")
                     {
                         // Create file
-                        FileStream fs = new FileStream(saveFileDialog.FileName, FileMode.Create);
+                        using (FileStream fs = new FileStream(saveFileDialog.FileName, FileMode.Create))
+                        {
+                            BinaryFormatter bf = new BinaryFormatter();
 
-                        BinaryFormatter bf = new BinaryFormatter();
-
-                        // save settings to file
-                        bf.Serialize(fs, _FileSettings);
-
-                        fs.Dispose();
+                            // save settings to file
+                            bf.Serialize(fs, _FileSettings);
+                        }
 
                         InfoWindowViewModel model = new InfoWindowViewModel(Resources.XamlSettingTitle, Resources.MessageSettingsSaveSuccessfully);
                         _DialogService.ShowDialog<InfoWindow>(this, model);
@@ -432,12 +430,12 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     else
                     {
                         XmlSerializer xs = new XmlSerializer(typeof(FileSettingsModel));
-                        StreamWriter sw = new System.IO.StreamWriter(saveFileDialog.FileName, false, System.Text.Encoding.UTF8);
+                        using (StreamWriter sw = new System.IO.StreamWriter(saveFileDialog.FileName, false, System.Text.Encoding.UTF8))
+                        {
+                            ExportSettings(saveFileDialog);
 
-                        ExportSettings(saveFileDialog);
-
-                        xs.Serialize(sw, _FileSettings);
-                        sw.Close();
+                            xs.Serialize(sw, _FileSettings);
+                        }
 
                         InfoWindowViewModel model = new InfoWindowViewModel(Resources.XamlSettingTitle, Resources.MessageSettingsSaveSuccessfully);
                         _DialogService.ShowDialog<InfoWindow>(this, model);

@@ -243,10 +243,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             if (_FileName != null)
             {
-                FileStream fileStream = new FileStream(_FileName, FileMode.Create, FileAccess.Write);
                 BinaryFormatter formatter = new BinaryFormatter();
-                formatter.Serialize(fileStream, _FileSettings);
-                fileStream.Dispose();
+                using (FileStream fileStream = new FileStream(_FileName, FileMode.Create, FileAccess.Write))
+                    formatter.Serialize(fileStream, _FileSettings);
 
                 _FlagNotSaved = string.Empty;
                 NameArea = Resources.WorkspaceNameSettings + Resources.TitleSeparator + _FileName;
@@ -277,10 +276,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     saved = true;
                     if (dialog.FileName.Substring(dialog.FileName.Length - 3, 3).Equals("xml") == false)
                     {
-                        FileStream fileStream = new FileStream(dialog.FileName, FileMode.Create);
                         BinaryFormatter formatter = new BinaryFormatter();
-                        formatter.Serialize(fileStream, _FileSettings);
-                        fileStream.Dispose();
+                        using (FileStream fileStream = new FileStream(dialog.FileName, FileMode.Create))
+                            formatter.Serialize(fileStream, _FileSettings);
 
                         InfoWindowViewModel infoViewModel = new InfoWindowViewModel(Resources.XamlSettingTitle, Resources.MessageSettingsSaveSuccessfully);
                         _DialogService.ShowDialog<InfoWindow>(this, infoViewModel);
@@ -291,13 +289,12 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     else
                     {
                         XmlSerializer serializer = new XmlSerializer(typeof(FileSettingsModel));
-                        StreamWriter fileStream = new StreamWriter(dialog.FileName, false, Encoding.UTF8);
+                        using (StreamWriter fileStream = new StreamWriter(dialog.FileName, false, Encoding.UTF8))
+                        {
+                            ExportSettings(dialog);
 
-                        ExportSettings(dialog);
-
-                        serializer.Serialize(fileStream, _FileSettings);
-
-                        fileStream.Close();
+                            serializer.Serialize(fileStream, _FileSettings);
+                        }
 
                         InfoWindowViewModel infoViewModel = new InfoWindowViewModel(Resources.XamlSettingTitle, Resources.MessageSettingsSaveSuccessfully);
                         _DialogService.ShowDialog<InfoWindow>(this, infoViewModel);
