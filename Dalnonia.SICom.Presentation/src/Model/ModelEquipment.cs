@@ -49,12 +49,12 @@ namespace Dalnonia.SICom.Presentation.Model
     /// </summary>
     public static class ConfigurationBusiness
     {
-        public const int Document = 1;
-        public const int Sample = 2;
-        public const int WaterConsumption = 3;
-        public const int EnergyConsumption = 4;
-        public const int MedicalParameter = 5;
-        public const int BusinessF = 6;
-        public const int BusinessF_OneProduct = 7;
+        public const int A = 1;
+        public const int D = 2;
+        public const int B = 3;
+        public const int C = 4;
+        public const int E = 5;
+        public const int F = 6;
+        public const int G = 7;
     }
 }

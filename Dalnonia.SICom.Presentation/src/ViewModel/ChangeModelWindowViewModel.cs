@@ -243,26 +243,26 @@ namespace Dalnonia.SICom.Presentation.ViewModel
       Message = Resources.MessageInitLoadConfig;
 
       // The older families each read and write their own group; both newer family kinds share the
-      // general read group, and anything unknown falls back to the document group.
+      // general read group, and anything unknown falls back to configuration A's group.
       switch (_EquipmentData.ConfigurationBusiness)
       {
-        case ConfigurationBusiness.Document:
+        case ConfigurationBusiness.A:
           _Group = DefinitionGroup.ConfigurationA;
           break;
-        case ConfigurationBusiness.Sample:
+        case ConfigurationBusiness.D:
           _Group = DefinitionGroup.ConfigurationD;
           break;
-        case ConfigurationBusiness.WaterConsumption:
+        case ConfigurationBusiness.B:
           _Group = DefinitionGroup.ConfigurationB;
           break;
-        case ConfigurationBusiness.EnergyConsumption:
+        case ConfigurationBusiness.C:
           _Group = DefinitionGroup.ConfigurationC;
           break;
-        case ConfigurationBusiness.MedicalParameter:
+        case ConfigurationBusiness.E:
           _Group = DefinitionGroup.ConfigurationE;
           break;
-        case ConfigurationBusiness.BusinessF:
-        case ConfigurationBusiness.BusinessF_OneProduct:
+        case ConfigurationBusiness.F:
+        case ConfigurationBusiness.G:
           _Group = DefinitionGroup.ReadConfigurationGeneralF;
           break;
         default:
@@ -344,23 +344,23 @@ namespace Dalnonia.SICom.Presentation.ViewModel
     {
       switch (_EquipmentData.ConfigurationBusiness)
       {
-        case ConfigurationBusiness.Document:
+        case ConfigurationBusiness.A:
           ChangeModel_OldBusiness();
           break;
-        case ConfigurationBusiness.Sample:
+        case ConfigurationBusiness.D:
           ChangeModel_OldBusiness();
           break;
-        case ConfigurationBusiness.WaterConsumption:
+        case ConfigurationBusiness.B:
           ChangeModel_OldBusiness();
           break;
-        case ConfigurationBusiness.EnergyConsumption:
+        case ConfigurationBusiness.C:
           ChangeModel_OldBusiness();
           break;
-        case ConfigurationBusiness.MedicalParameter:
+        case ConfigurationBusiness.E:
           ChangeModel_OldBusiness();
           break;
-        case ConfigurationBusiness.BusinessF:
-        case ConfigurationBusiness.BusinessF_OneProduct:
+        case ConfigurationBusiness.F:
+        case ConfigurationBusiness.G:
           ChangeModel_BusinessF();
           break;
         default:
