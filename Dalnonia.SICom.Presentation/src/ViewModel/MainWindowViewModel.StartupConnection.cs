@@ -257,7 +257,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         private void DogTags()
         {
             KeyWindowViewModel keyWindowViewModel = null;
-            DogTagsWindowViewModel darkDogTagsWindowViewModel = null;
+            DogTagsWindowViewModel dogTagsWindowViewModel = null;
             int timeOut = 0;
 
             try
@@ -273,44 +273,44 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     {
                         if (keyWindowViewModel.IsSerial)
                         {
-                            darkDogTagsWindowViewModel = new DogTagsWindowViewModel(keyWindowViewModel.PasswordFormatted, keyWindowViewModel.SelectedPortItem.Name, keyWindowViewModel.SelectedPortSpeed.Name, keyWindowViewModel.SelectedModbusAddress.Name, this._UserSettingHelper);
+                            dogTagsWindowViewModel = new DogTagsWindowViewModel(keyWindowViewModel.PasswordFormatted, keyWindowViewModel.SelectedPortItem.Name, keyWindowViewModel.SelectedPortSpeed.Name, keyWindowViewModel.SelectedModbusAddress.Name, this._UserSettingHelper);
                             this.PortCom = Presentation.Properties.Resources.XamlMainWindowMessages9 + Language.General.Separator + keyWindowViewModel.SelectedPortItem.Name;
                         }
                         else
                         {
                             if (keyWindowViewModel.IsTcp)
                             {
-                                darkDogTagsWindowViewModel = new DogTagsWindowViewModel(keyWindowViewModel.PasswordFormatted, keyWindowViewModel.AddressIP, int.Parse(keyWindowViewModel.PortTCP), keyWindowViewModel.SelectedModbusAddress.Name, this._UserSettingHelper, true);
+                                dogTagsWindowViewModel = new DogTagsWindowViewModel(keyWindowViewModel.PasswordFormatted, keyWindowViewModel.AddressIP, int.Parse(keyWindowViewModel.PortTCP), keyWindowViewModel.SelectedModbusAddress.Name, this._UserSettingHelper, true);
                                 this.PortCom = Presentation.Properties.Resources.XamlMainWindowMessages9 + Language.General.Separator + keyWindowViewModel.AddressIP + Language.General.SeparatorIp + keyWindowViewModel.PortTCP;
                             }
                             else
                             {
-                                darkDogTagsWindowViewModel = new DogTagsWindowViewModel(keyWindowViewModel.PasswordFormatted, keyWindowViewModel.AddressTcpIP, int.Parse(keyWindowViewModel.TcpIpPort), keyWindowViewModel.SelectedModbusAddress.Name, this._UserSettingHelper);
+                                dogTagsWindowViewModel = new DogTagsWindowViewModel(keyWindowViewModel.PasswordFormatted, keyWindowViewModel.AddressTcpIP, int.Parse(keyWindowViewModel.TcpIpPort), keyWindowViewModel.SelectedModbusAddress.Name, this._UserSettingHelper);
                                 this.PortCom = Presentation.Properties.Resources.XamlMainWindowMessages9 + Language.General.Separator + keyWindowViewModel.AddressTcpIP + Language.General.SeparatorIp + keyWindowViewModel.TcpIpPort;
                             }
                         }
 
-                        result = this._DialogService.ShowDialog<DogTagsWindow>(this, darkDogTagsWindowViewModel);
+                        result = this._DialogService.ShowDialog<DogTagsWindow>(this, dogTagsWindowViewModel);
 
                         if (result == true)
                         {
-                            if (darkDogTagsWindowViewModel.IsFinishSuccessful)
+                            if (dogTagsWindowViewModel.IsFinishSuccessful)
                             {
                                 Mouse.OverrideCursor = Cursors.Wait;
 
-                                _EquipmentName = darkDogTagsWindowViewModel.EquipmentName;
-                                _Model = darkDogTagsWindowViewModel.EquipmentName + darkDogTagsWindowViewModel.Model;
+                                _EquipmentName = dogTagsWindowViewModel.EquipmentName;
+                                _Model = dogTagsWindowViewModel.EquipmentName + dogTagsWindowViewModel.Model;
 
                                 this.Title = this._Model + Language.General.Space + Language.General.SeparatorVersion + Language.General.Space + Presentation.Properties.Resources.XamlTitleApp;
 
-                                _MonitorEquipment = new EquipmentData(darkDogTagsWindowViewModel.ProductionEquipmentVersionId.Value, darkDogTagsWindowViewModel.EquipmentName, darkDogTagsWindowViewModel.Model, ((App)Application.Current).ModelConfiguration.DefaultLanguage);
-                                _MonitorEquipment.EquipmentMainVersionDescription = darkDogTagsWindowViewModel.EquipmentMainVersionDescription;
+                                _MonitorEquipment = new EquipmentData(dogTagsWindowViewModel.ProductionEquipmentVersionId.Value, dogTagsWindowViewModel.EquipmentName, dogTagsWindowViewModel.Model, ((App)Application.Current).ModelConfiguration.DefaultLanguage);
+                                _MonitorEquipment.EquipmentMainVersionDescription = dogTagsWindowViewModel.EquipmentMainVersionDescription;
                                 _Requests = new CommandRequests(_MonitorEquipment);
                                 _TaskId = Guid.NewGuid().ToString();
                                 this._SiComEngine = new SIComEngine(keyWindowViewModel.Password, this._Requests, ((App)Application.Current).ModelConfiguration.DefaultLanguage, this._MonitorEquipment.TimeRequest, 0, ((App)Application.Current).ModelConfiguration.EnabledLog, ((App)Application.Current).ModelConfiguration.PathLog, this._MonitorEquipment);
 
                                 this._SiComEngine.EngineError += new SIComEngineErrorEventHandler(SiComEngine_EngineError);
-                                this._SiComEngine.IdentificationType = darkDogTagsWindowViewModel.IdentificationType;
+                                this._SiComEngine.IdentificationType = dogTagsWindowViewModel.IdentificationType;
 
                                 Mouse.OverrideCursor = Cursors.Arrow;
 
@@ -318,7 +318,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                                 {
                                     timeOut = int.Parse(this._UserSettingHelper.UserSettings.Where(y => y.Key == "DefaultTimeoutGlobalRTU").FirstOrDefault().Value);
 
-                                    this._SiComEngine.StartCommunicationAsync(darkDogTagsWindowViewModel.Baudrate, keyWindowViewModel.SelectedPortItem.Name + ((App)Application.Current).ModelConfiguration.PortConfig, keyWindowViewModel.SelectedModbusAddress.Name, _TaskId);
+                                    this._SiComEngine.StartCommunicationAsync(dogTagsWindowViewModel.Baudrate, keyWindowViewModel.SelectedPortItem.Name + ((App)Application.Current).ModelConfiguration.PortConfig, keyWindowViewModel.SelectedModbusAddress.Name, _TaskId);
                                 }
                                 else
                                 {
@@ -335,7 +335,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                                         this._SiComEngine.StartCommunicationAsync(keyWindowViewModel.AddressTcpIP, int.Parse(keyWindowViewModel.TcpIpPort), keyWindowViewModel.SelectedModbusAddress.Name, timeOut, _TaskId);
                                     }
 
-                                    this._SiComEngine.WifiTypeDirty = darkDogTagsWindowViewModel.WifiTypeDirty;
+                                    this._SiComEngine.WifiTypeDirty = dogTagsWindowViewModel.WifiTypeDirty;
                                 }
 
                                 this.CheckRibbonStatus(StatusSelector.DisabledCom);
@@ -352,9 +352,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 keyWindowViewModel.FreeData();
                 keyWindowViewModel.Dispose();
-                if (darkDogTagsWindowViewModel != null)
+                if (dogTagsWindowViewModel != null)
                 {
-                    darkDogTagsWindowViewModel.Dispose();
+                    dogTagsWindowViewModel.Dispose();
                 }
             }
             catch (Exception)
@@ -379,9 +379,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     keyWindowViewModel.Dispose();
                 }
 
-                if (darkDogTagsWindowViewModel != null)
+                if (dogTagsWindowViewModel != null)
                 {
-                    darkDogTagsWindowViewModel.Dispose();
+                    dogTagsWindowViewModel.Dispose();
                 }
             }
         }
