@@ -78,29 +78,29 @@ namespace Dalnonia.SICom.App.Engine
                     // the nth response entry. OrderBy is stable, so streams that share a start
                     // byte keep their stored order. ToList makes the sorted sequence once, so the
                     // count and the indexing below see the same order.
-                    var ___ModbusMapCommandReadStreams =
+                    var readStreams =
                         _SelectedRequestPackage.SelectedRequest.MapCommad.ModbusMapCommandReadStreams
                             .OrderBy(x => x.FirstBytePosition).ToList();
-                    for (int ___i = 0; ___i < ___ModbusMapCommandReadStreams.Count(); ___i++)
+                    for (int streamIndex = 0; streamIndex < readStreams.Count(); streamIndex++)
                     {
                         // Each field is named with the request name, ":" and the field's index in
                         // byte order, for example "Req:0", "Req:1" and "Req:2". The index counts
                         // fields and is not the byte position.
-                        string ___responseName = _SelectedRequestPackage.SelectedRequest.Name + ":" + ___i.ToString();
+                        string responseName = _SelectedRequestPackage.SelectedRequest.Name + ":" + streamIndex.ToString();
                         // A new list is made for each field and holds only that field's response
                         // entry. No list handed to one response is reused for the next.
-                        List<Object> ___BytesGroup = new List<Object>();
-                        ___BytesGroup.Clear();
+                        List<Object> bytesGroup = new List<Object>();
+                        bytesGroup.Clear();
                         // e.ResponseList is indexed by the stream's place after sorting, not by
                         // FirstBytePosition. It must therefore hold at least one entry per stream,
                         // in the same ascending byte order. Otherwise each field is decoded from
                         // another field's entry, or indexing fails once the list runs out, and the
                         // fields before that point stay recorded.
-                        ___BytesGroup.Add(e.ResponseList[___i]);
+                        bytesGroup.Add(e.ResponseList[streamIndex]);
                         // Operation codes with no case here are skipped, so that field gets no
                         // entry at all. The loop index still advances, so later fields keep their
                         // own index suffix and their pairing with the response list.
-                        switch (___ModbusMapCommandReadStreams[___i].ModbusMapOperation.Operation)
+                        switch (readStreams[streamIndex].ModbusMapOperation.Operation)
                         {
                             case 16:
                                 {
@@ -109,9 +109,9 @@ namespace Dalnonia.SICom.App.Engine
                                     // fields apart.
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -122,9 +122,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -134,9 +134,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataIP(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                            _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id); 
                                     break;
@@ -146,9 +146,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataFloatId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id); 
                                     break;
@@ -158,9 +158,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id); 
                                     break;
@@ -172,9 +172,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataText(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -250,33 +250,33 @@ namespace Dalnonia.SICom.App.Engine
                     // Streams are sorted by FirstBytePosition so that the nth stream matches the
                     // nth entry of e.ResponseList. Streams with equal start bytes keep their
                     // stored order.
-                    var ___ModbusMapCommandReadStreams =
+                    var readStreams =
                         _SelectedRequestPackage.SelectedRequest.MapCommad.ModbusMapCommandReadStreams
                             .OrderBy(x => x.FirstBytePosition).ToList();
-                    for (int ___i = 0; ___i < ___ModbusMapCommandReadStreams.Count(); ___i++)
+                    for (int streamIndex = 0; streamIndex < readStreams.Count(); streamIndex++)
                     {
                         // The separator comes from General.SeparatorResponseName, so the names
                         // follow that setting. With a separator of ":", the third field of "Req"
                         // is "Req:2". The state and channel methods join with a literal ":"
                         // instead.
-                        string ___responseName = _SelectedRequestPackage.SelectedRequest.Name + General.SeparatorResponseName + ___i.ToString();
-                        List<Object> ___BytesGroup = new List<Object>();
-                        ___BytesGroup.Clear();
+                        string responseName = _SelectedRequestPackage.SelectedRequest.Name + General.SeparatorResponseName + streamIndex.ToString();
+                        List<Object> bytesGroup = new List<Object>();
+                        bytesGroup.Clear();
                         // This indexing requires e.ResponseList to carry one entry per sorted
                         // stream, in the same order.
-                        ___BytesGroup.Add(e.ResponseList[___i]);
+                        bytesGroup.Add(e.ResponseList[streamIndex]);
                         // This list adds codes 5 and 10 to those handled by the state method. Any
                         // other code records nothing for its field.
-                        switch (___ModbusMapCommandReadStreams[___i].ModbusMapOperation.Operation)
+                        switch (readStreams[streamIndex].ModbusMapOperation.Operation)
                         {
                             // Operation code 5 is recorded through the byte call.
                             case 5:
                                 {
                                     _Reponses.AddResponseDataByteId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -286,9 +286,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataUInt16Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -297,9 +297,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -309,9 +309,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -320,9 +320,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataIP(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                            _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -331,9 +331,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataFloatId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -342,9 +342,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -353,9 +353,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataText(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -427,29 +427,29 @@ namespace Dalnonia.SICom.App.Engine
                 {
                     // The sorted order pairs each stream with its response entry by index. Equal
                     // start bytes keep their stored order.
-                    var ___ModbusMapCommandReadStreams =
+                    var readStreams =
                         _SelectedRequestPackage.SelectedRequest.MapCommad.ModbusMapCommandReadStreams
                             .OrderBy(x => x.FirstBytePosition).ToList();
-                    for (int ___i = 0; ___i < ___ModbusMapCommandReadStreams.Count(); ___i++)
+                    for (int streamIndex = 0; streamIndex < readStreams.Count(); streamIndex++)
                     {
                         // The name is built from the request name, General.SeparatorResponseName
                         // and the field index.
-                        string ___responseName = _SelectedRequestPackage.SelectedRequest.Name + General.SeparatorResponseName + ___i.ToString();
-                        List<Object> ___BytesGroup = new List<Object>();
-                        ___BytesGroup.Clear();
+                        string responseName = _SelectedRequestPackage.SelectedRequest.Name + General.SeparatorResponseName + streamIndex.ToString();
+                        List<Object> bytesGroup = new List<Object>();
+                        bytesGroup.Clear();
                         // e.ResponseList must hold at least as many entries as there are streams.
-                        ___BytesGroup.Add(e.ResponseList[___i]);
+                        bytesGroup.Add(e.ResponseList[streamIndex]);
                         // Codes 0, 1, 2, 5, 8, 10, 16 and 18 are handled here. Any other code
                         // leaves its field without an entry.
-                        switch (___ModbusMapCommandReadStreams[___i].ModbusMapOperation.Operation)
+                        switch (readStreams[streamIndex].ModbusMapOperation.Operation)
                         {
                             case 5:
                                 {
                                     _Reponses.AddResponseDataByteId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break; 
@@ -458,9 +458,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataUInt16Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);  
                                     break;
@@ -469,9 +469,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);  
                                     break;
@@ -480,9 +480,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);  
                                     break;
@@ -491,9 +491,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataIP(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                            _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id); 
                                     break;
@@ -502,9 +502,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataFloatId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -513,9 +513,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);  
                                     break;
@@ -524,9 +524,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataText(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);  
                                     break;
@@ -599,28 +599,28 @@ namespace Dalnonia.SICom.App.Engine
                     BitConverter.GetBytes(int.Parse(General.ModbusReadFunction))[0])
                 {
                     // Sorting by FirstBytePosition fixes which response entry each stream decodes.
-                    var ___ModbusMapCommandReadStreams =
+                    var readStreams =
                         _SelectedRequestPackage.SelectedRequest.MapCommad.ModbusMapCommandReadStreams
                             .OrderBy(x => x.FirstBytePosition).ToList();
-                    for (int ___i = 0; ___i < ___ModbusMapCommandReadStreams.Count(); ___i++)
+                    for (int streamIndex = 0; streamIndex < readStreams.Count(); streamIndex++)
                     {
                         // The name uses General.SeparatorResponseName, like the logic methods.
-                        string ___responseName = _SelectedRequestPackage.SelectedRequest.Name + General.SeparatorResponseName + ___i.ToString();
-                        List<Object> ___BytesGroup = new List<Object>();
-                        ___BytesGroup.Clear();
+                        string responseName = _SelectedRequestPackage.SelectedRequest.Name + General.SeparatorResponseName + streamIndex.ToString();
+                        List<Object> bytesGroup = new List<Object>();
+                        bytesGroup.Clear();
                         // This assumes one response entry per stream, in sorted order.
-                        ___BytesGroup.Add(e.ResponseList[___i]);
+                        bytesGroup.Add(e.ResponseList[streamIndex]);
                         // An unhandled operation code records nothing for its field. The remaining
                         // fields are still decoded.
-                        switch (___ModbusMapCommandReadStreams[___i].ModbusMapOperation.Operation)
+                        switch (readStreams[streamIndex].ModbusMapOperation.Operation)
                         {
                             case 5:
                                 {
                                     _Reponses.AddResponseDataByteId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);  
                                     break;
@@ -629,9 +629,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataUInt16Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -640,9 +640,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id); 
                                     break;
@@ -651,9 +651,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -662,9 +662,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataIP(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                            _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -673,9 +673,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataFloatId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id); 
                                     break;
@@ -684,9 +684,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -695,9 +695,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataText(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);  
                                     break;
@@ -770,29 +770,29 @@ namespace Dalnonia.SICom.App.Engine
                     BitConverter.GetBytes(int.Parse(General.ModbusReadFunction))[0])
                 {
                     // The sorted stream order must match the order of entries in e.ResponseList.
-                    var ___ModbusMapCommandReadStreams =
+                    var readStreams =
                         _SelectedRequestPackage.SelectedRequest.MapCommad.ModbusMapCommandReadStreams
                             .OrderBy(x => x.FirstBytePosition).ToList();
-                    for (int ___i = 0; ___i < ___ModbusMapCommandReadStreams.Count(); ___i++)
+                    for (int streamIndex = 0; streamIndex < readStreams.Count(); streamIndex++)
                     {
                         // Names here are joined with a literal ":", like the state method, rather
                         // than with General.SeparatorResponseName.
-                        string ___responseName = _SelectedRequestPackage.SelectedRequest.Name + ":" + ___i.ToString();
-                        List<Object> ___BytesGroup = new List<Object>();
-                        ___BytesGroup.Clear();
+                        string responseName = _SelectedRequestPackage.SelectedRequest.Name + ":" + streamIndex.ToString();
+                        List<Object> bytesGroup = new List<Object>();
+                        bytesGroup.Clear();
                         // This needs an entry in e.ResponseList for every sorted stream.
-                        ___BytesGroup.Add(e.ResponseList[___i]);
+                        bytesGroup.Add(e.ResponseList[streamIndex]);
                         // Code 10 is handled here but code 5 is not, so a channel field with code
                         // 5 gets no entry.
-                        switch (___ModbusMapCommandReadStreams[___i].ModbusMapOperation.Operation)
+                        switch (readStreams[streamIndex].ModbusMapOperation.Operation)
                         {
                             case 10:
                                 {
                                     _Reponses.AddResponseDataUInt16Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -801,9 +801,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -812,9 +812,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id); 
                                     break;
@@ -823,9 +823,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataIP(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                            _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id); 
                                     break;
@@ -834,9 +834,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataFloatId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id); 
                                     break;
@@ -845,9 +845,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
@@ -856,9 +856,9 @@ namespace Dalnonia.SICom.App.Engine
                                 {
                                     _Reponses.AddResponseDataText(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
-                                            ___responseName,
+                                            responseName,
                                             _SelectedRequestPackage.SelectedRequest.Position,
-                                            ___BytesGroup,
+                                            bytesGroup,
                                             e.ResponseDateTime,
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
