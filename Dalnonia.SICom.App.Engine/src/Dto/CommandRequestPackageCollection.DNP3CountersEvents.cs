@@ -54,12 +54,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
             {
                 if (protocolSetting.CommandNameRead != null && protocolSetting.ModbusAdress != null)
                 {
-                    CommandRequest commandRequest05 = new CommandRequest(equipmentData.EquipmentName, group, protocolSetting, i + 1, equipmentData.MapModbusVersionId, once, equipmentData, protocolSetting.RowsPerRequest.Value, true);
-                    if (commandRequest05.MapCommandFound)
+                    CommandRequest itemRequest = new CommandRequest(equipmentData.EquipmentName, group, protocolSetting, i + 1, equipmentData.MapModbusVersionId, once, equipmentData, protocolSetting.RowsPerRequest.Value, true);
+                    if (itemRequest.MapCommandFound)
                     {
-                        commandRequest05.Key = _Key;
+                        itemRequest.Key = _Key;
                         _Key++;
-                        this.Add(commandRequest05);
+                        this.Add(itemRequest);
                     }
                 }
             }
@@ -108,12 +108,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
 
                 // Passing false marks this as a plain write, not a confirm. The confirm request is
                 // built only by the update method.
-                CommandRequest commandRequest09 = new CommandRequest(equipmentData.EquipmentName, group, protocolSetting, position, equipmentData.MapModbusVersionId, once, data, equipmentData, false, true);
-                if (commandRequest09.MapCommandFound)
+                CommandRequest itemRequest = new CommandRequest(equipmentData.EquipmentName, group, protocolSetting, position, equipmentData.MapModbusVersionId, once, data, equipmentData, false, true);
+                if (itemRequest.MapCommandFound)
                 {
-                    commandRequest09.Key = _Key;
+                    itemRequest.Key = _Key;
                     _Key++;
-                    this.Add(commandRequest09);
+                    this.Add(itemRequest);
                 }
             }
 
@@ -155,12 +155,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     this.Add(commandRequest);
                 }
 
-                CommandRequest commandRequest09 = new CommandRequest(equipmentData.EquipmentName, @group, protocolSetting, position, equipmentData.MapModbusVersionId, once, data, equipmentData, false, true);
-                if (commandRequest09.MapCommandFound)
+                CommandRequest itemRequest = new CommandRequest(equipmentData.EquipmentName, @group, protocolSetting, position, equipmentData.MapModbusVersionId, once, data, equipmentData, false, true);
+                if (itemRequest.MapCommandFound)
                 {
-                    commandRequest09.Key = _Key;
+                    itemRequest.Key = _Key;
                     _Key++;
-                    this.Add(commandRequest09);
+                    this.Add(itemRequest);
                 }
             }
             else
@@ -267,12 +267,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
             {
                 // Only the write itself is queued here, with no index request ahead of it, so the
                 // package holds at most one request.
-                CommandRequest commandRequest19 = new CommandRequest(equipmentData.EquipmentName, group, protocolSetting, position, equipmentData.MapModbusVersionId, once, data, equipmentData, false, true);
-                if (commandRequest19.MapCommandFound)
+                CommandRequest itemRequest = new CommandRequest(equipmentData.EquipmentName, group, protocolSetting, position, equipmentData.MapModbusVersionId, once, data, equipmentData, false, true);
+                if (itemRequest.MapCommandFound)
                 {
-                    commandRequest19.Key = _Key;
+                    itemRequest.Key = _Key;
                     _Key++;
-                    this.Add(commandRequest19);
+                    this.Add(itemRequest);
                 }
             }
 
@@ -311,12 +311,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     this.Add(commandRequest);
                 }
 
-                CommandRequest commandRequest09 = new CommandRequest(equipmentData.EquipmentName, group, protocolSetting, position, equipmentData.MapModbusVersionId, once, data, equipmentData, false, true);
-                if (commandRequest09.MapCommandFound)
+                CommandRequest itemRequest = new CommandRequest(equipmentData.EquipmentName, group, protocolSetting, position, equipmentData.MapModbusVersionId, once, data, equipmentData, false, true);
+                if (itemRequest.MapCommandFound)
                 {
-                    commandRequest09.Key = _Key;
+                    itemRequest.Key = _Key;
                     _Key++;
-                    this.Add(commandRequest09);
+                    this.Add(itemRequest);
                 }
             }
             else
@@ -384,12 +384,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
             {
                 if (protocolSetting.CommandNameRead != null && protocolSetting.ModbusAdress != null)
                 {
-                    CommandRequest commandRequest05 = new CommandRequest(equipmentData.EquipmentName, group, protocolSetting, i + 1, equipmentData.MapModbusVersionId, once, equipmentData, protocolSetting.RowsPerRequest.Value, true);
-                    if (commandRequest05.MapCommandFound)
+                    CommandRequest itemRequest = new CommandRequest(equipmentData.EquipmentName, group, protocolSetting, i + 1, equipmentData.MapModbusVersionId, once, equipmentData, protocolSetting.RowsPerRequest.Value, true);
+                    if (itemRequest.MapCommandFound)
                     {
-                        commandRequest05.Key = _Key;
+                        itemRequest.Key = _Key;
                         _Key++;
-                        this.Add(commandRequest05);
+                        this.Add(itemRequest);
                     }
                 }
             }
@@ -433,12 +433,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     this.Add(commandRequest);
                 }
 
-                CommandRequest commandRequest09 = new CommandRequest(equipmentData.EquipmentName, group, protocolSetting, position, equipmentData.MapModbusVersionId, once, data, equipmentData, false, true);
-                if (commandRequest09.MapCommandFound)
+                CommandRequest itemRequest = new CommandRequest(equipmentData.EquipmentName, group, protocolSetting, position, equipmentData.MapModbusVersionId, once, data, equipmentData, false, true);
+                if (itemRequest.MapCommandFound)
                 {
-                    commandRequest09.Key = _Key;
+                    itemRequest.Key = _Key;
                     _Key++;
-                    this.Add(commandRequest09);
+                    this.Add(itemRequest);
                 }
             }
 
@@ -477,12 +477,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     this.Add(commandRequest);
                 }
 
-                CommandRequest commandRequest09 = new CommandRequest(equipmentData.EquipmentName, group, protocolSetting, position, equipmentData.MapModbusVersionId, once, data, equipmentData, false, true);
-                if (commandRequest09.MapCommandFound)
+                CommandRequest itemRequest = new CommandRequest(equipmentData.EquipmentName, group, protocolSetting, position, equipmentData.MapModbusVersionId, once, data, equipmentData, false, true);
+                if (itemRequest.MapCommandFound)
                 {
-                    commandRequest09.Key = _Key;
+                    itemRequest.Key = _Key;
                     _Key++;
-                    this.Add(commandRequest09);
+                    this.Add(itemRequest);
                 }
             }
             else
@@ -538,21 +538,21 @@ namespace Dalnonia.SICom.App.Engine.Dto
             {
                 // The index request goes before each counter's own request, so the device is
                 // pointed at that counter before it is read.
-                CommandRequest commandRequest06 = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.CounterB, General.RequestCounterIndex, General.CommandCounterIndex, equipmentData.MapModbusVersionId, true, (object)counter.Key, equipmentData);
-                if (commandRequest06.MapCommandFound)
+                CommandRequest indexRequest = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.CounterB, General.RequestCounterIndex, General.CommandCounterIndex, equipmentData.MapModbusVersionId, true, (object)counter.Key, equipmentData);
+                if (indexRequest.MapCommandFound)
                 {
-                    commandRequest06.Key = _Key;
+                    indexRequest.Key = _Key;
                     _Key++;
-                    this.Add(commandRequest06);
+                    this.Add(indexRequest);
                 }
 
                 // false here selects a read of the counter, with no data.
-                CommandRequest commandRequest05 = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.CounterB, counter, equipmentData.MapModbusVersionId, false, equipmentData);
-                if (commandRequest05.MapCommandFound)
+                CommandRequest itemRequest = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.CounterB, counter, equipmentData.MapModbusVersionId, false, equipmentData);
+                if (itemRequest.MapCommandFound)
                 {
-                    commandRequest05.Key = _Key;
+                    itemRequest.Key = _Key;
                     _Key++;
-                    this.Add(commandRequest05);
+                    this.Add(itemRequest);
                 }
             }
 
@@ -674,12 +674,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
             this.RequestCurrentRepeat = 1;
             // The counter index request must come first, so the write that follows goes to the
             // selected counter.
-            CommandRequest commandRequest05 = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.CounterB, General.RequestCounterIndex, General.CommandCounterIndex, equipmentData.MapModbusVersionId, true, (object)selectedCounter.Key, equipmentData);
-            if (commandRequest05.MapCommandFound)
+            CommandRequest indexRequest = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.CounterB, General.RequestCounterIndex, General.CommandCounterIndex, equipmentData.MapModbusVersionId, true, (object)selectedCounter.Key, equipmentData);
+            if (indexRequest.MapCommandFound)
             {
-                commandRequest05.Key = _Key;
+                indexRequest.Key = _Key;
                 _Key++;
-                this.Add(commandRequest05);
+                this.Add(indexRequest);
             }
 
             // The payload in data is passed through to the write request as it is.
@@ -885,12 +885,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
             }
 
             // amount goes to the event read request. How it is used depends on CommandRequest.
-            CommandRequest commandRequest05 = new CommandRequest(equipmentData.EquipmentName, group, General.RequestEvent, General.CommandEvent, equipmentData.MapModbusVersionId, amount, true, equipmentData);
-            if (commandRequest05.MapCommandFound)
+            CommandRequest itemRequest = new CommandRequest(equipmentData.EquipmentName, group, General.RequestEvent, General.CommandEvent, equipmentData.MapModbusVersionId, amount, true, equipmentData);
+            if (itemRequest.MapCommandFound)
             {
-                commandRequest05.Key = _Key;
+                itemRequest.Key = _Key;
                 _Key++;
-                this.Add(commandRequest05);
+                this.Add(itemRequest);
             }
 
             // Both the index request and the read request must be mapped, or the package is not
@@ -933,12 +933,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
             }
 
             // Same as AddPackageEvents, except the read uses the G variant of the event command.
-            CommandRequest commandRequest05 = new CommandRequest(equipmentData.EquipmentName, group, General.RequestEvent, General.CommandEventG, equipmentData.MapModbusVersionId, amount, true, equipmentData);
-            if (commandRequest05.MapCommandFound)
+            CommandRequest itemRequest = new CommandRequest(equipmentData.EquipmentName, group, General.RequestEvent, General.CommandEventG, equipmentData.MapModbusVersionId, amount, true, equipmentData);
+            if (itemRequest.MapCommandFound)
             {
-                commandRequest05.Key = _Key;
+                itemRequest.Key = _Key;
                 _Key++;
-                this.Add(commandRequest05);
+                this.Add(itemRequest);
             }
 
             if (Count == 2)
@@ -1023,13 +1023,13 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     _Key++;
                     this.Add(commandRequest);
 
-                    CommandRequest commandRequest09 = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportA, General.RequestOscilloReport, General.CommandOscilloReport, equipmentData.MapModbusVersionId, true, equipmentData);
-                    if (commandRequest09.MapCommandFound)
+                    CommandRequest itemRequest = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportA, General.RequestOscilloReport, General.CommandOscilloReport, equipmentData.MapModbusVersionId, true, equipmentData);
+                    if (itemRequest.MapCommandFound)
                     {
-                        commandRequest09.InitReadOscilloReportRequest(this.Count);
-                        commandRequest09.Key = _Key;
+                        itemRequest.InitReadOscilloReportRequest(this.Count);
+                        itemRequest.Key = _Key;
                         _Key++;
-                        this.Add(commandRequest09);
+                        this.Add(itemRequest);
                     }
                 }
             }
@@ -1078,15 +1078,15 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     _Key++;
                     this.Add(commandRequest);
 
-                    CommandRequest commandRequest09 = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportF, General.RequestOscilloReport, General.CommandOscilloReportExtend, equipmentData.MapModbusVersionId, true, equipmentData);
-                    if (commandRequest09.MapCommandFound)
+                    CommandRequest itemRequest = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportF, General.RequestOscilloReport, General.CommandOscilloReportExtend, equipmentData.MapModbusVersionId, true, equipmentData);
+                    if (itemRequest.MapCommandFound)
                     {
                         // Count now includes the index request just added, so this value is one
                         // higher than the one given to its index request.
-                        commandRequest09.InitReadOscilloReportRequest(this.Count);
-                        commandRequest09.Key = _Key;
+                        itemRequest.InitReadOscilloReportRequest(this.Count);
+                        itemRequest.Key = _Key;
                         _Key++;
-                        this.Add(commandRequest09);
+                        this.Add(itemRequest);
                     }
                 }
             }
