@@ -86,7 +86,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
         /// Only the next read of the property reflects the removal. An empty group is not an error:
         /// nothing is removed and the returned count is discarded.
         /// </summary>
-        public void ClearResponseResponseFaultsG() { this.RemoveAll(x => x.Group == DefinitionGroup.FaultReportG); }
+        public void ClearResponseFaultsG() { this.RemoveAll(x => x.Group == DefinitionGroup.FaultReportG); }
         /// <summary>
         /// Obtiene las respuestas a mostrar de faltas grupo H
         /// </summary>
