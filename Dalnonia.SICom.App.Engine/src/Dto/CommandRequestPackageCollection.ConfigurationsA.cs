@@ -522,23 +522,23 @@ namespace Dalnonia.SICom.App.Engine.Dto
         /// UpdatePackageWriteManeuverConfigurationsA
         /// </summary>
         /// <param name="equipmentData"></param>
-        /// <param name="button"></param>
+        /// <param name="maneuver"></param>
         /// <param name="once"></param>
         /// <param name="data"></param>
         /// <param name="isConfirm"></param>
         /// <returns></returns>
-        public Int32 UpdatePackageWriteManeuverConfigurationsA(EquipmentData equipmentData, Maneuver button, Boolean once, Object data, Boolean isConfirm)
+        public Int32 UpdatePackageWriteManeuverConfigurationsA(EquipmentData equipmentData, Maneuver maneuver, Boolean once, Object data, Boolean isConfirm)
         {
             // A single request is queued for both values of isConfirm, and isConfirm is passed
             // through to select plain or confirming. Only the confirm command name and non-null
             // data are checked.
-            if (button.CommandConfirmConfigName != null)
+            if (maneuver.CommandConfirmConfigName != null)
             {
                 if (data != null)
                 {
                     CommandRequest request = new CommandRequest(equipmentData.EquipmentName
                         , DefinitionGroup.ConfigurationManeuverA
-                        , button
+                        , maneuver
                         , equipmentData.MapModbusVersionId, once, data, equipmentData, isConfirm);
                     if (request.MapCommandFound)
                     {
