@@ -44,7 +44,7 @@ namespace Dalnonia.SICom.App.Engine
                         // Report requests sit at odd positions after their index request, so
                         // (Position + 1) / 2 maps them to record numbers: positions 1 and 2 both
                         // give 1, position 3 gives 2. Integer division drops the half.
-                        _Reponses.AddResponseDataOscillo(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, (_SelectedRequestPackage.SelectedRequest.Position + 1) / 2, (List<object>)e.ResponseList, e.ResponseDateTime);
+                        _Reponses.AddResponseDataOscillo(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, (_SelectedRequestPackage.SelectedRequest.Position + 1) / 2, e.ResponseList, e.ResponseDateTime);
                         // Must use the same expression as the stored record number so the caller
                         // refers to the record just added.
                         ret = (_SelectedRequestPackage.SelectedRequest.Position + 1) / 2;
@@ -73,7 +73,7 @@ namespace Dalnonia.SICom.App.Engine
                         // Features are keyed by the package's ActualPosition, not the request
                         // Position, because feature requests are not paired with index requests
                         // the way reports are.
-                        _Reponses.AddResponseDataOscilloFeature(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.ActualPosition, (List<object>)e.ResponseList, e.ResponseDateTime);
+                        _Reponses.AddResponseDataOscilloFeature(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.ActualPosition, e.ResponseList, e.ResponseDateTime);
                         ret = _SelectedRequestPackage.ActualPosition;
                     }
                 }
@@ -96,7 +96,7 @@ namespace Dalnonia.SICom.App.Engine
                         // The E variant of the data row store is used here; the F and G handlers
                         // call their own variants, so the group and the store must be kept
                         // together when copying this block.
-                        _Reponses.AddResponseDataOscilloDataRowE(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.ActualPosition, (List<object>)e.ResponseList, e.ResponseDateTime);
+                        _Reponses.AddResponseDataOscilloDataRowE(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.ActualPosition, e.ResponseList, e.ResponseDateTime);
                         ret = _SelectedRequestPackage.ActualPosition;
                     }
                 }
@@ -136,7 +136,7 @@ namespace Dalnonia.SICom.App.Engine
                     {
                         // Position-to-record mapping is the same as for OscilloE: (Position + 1) /
                         // 2, e.g. position 5 gives record 3.
-                        _Reponses.AddResponseDataOscilloF(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, (_SelectedRequestPackage.SelectedRequest.Position + 1) / 2, (List<object>)e.ResponseList, e.ResponseDateTime);
+                        _Reponses.AddResponseDataOscilloF(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, (_SelectedRequestPackage.SelectedRequest.Position + 1) / 2, e.ResponseList, e.ResponseDateTime);
                         ret = (_SelectedRequestPackage.SelectedRequest.Position + 1) / 2;
                     }
                 }
@@ -154,7 +154,7 @@ namespace Dalnonia.SICom.App.Engine
                     }
                     if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestOscilloFeature)
                     {
-                        _Reponses.AddResponseDataOscilloFeature(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.ActualPosition, (List<object>)e.ResponseList, e.ResponseDateTime);
+                        _Reponses.AddResponseDataOscilloFeature(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.ActualPosition, e.ResponseList, e.ResponseDateTime);
                         ret = _SelectedRequestPackage.ActualPosition;
                     }
                 }
@@ -172,7 +172,7 @@ namespace Dalnonia.SICom.App.Engine
                     }
                     if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestOscilloDataRow)
                     {
-                        _Reponses.AddResponseDataOscilloDataRowF(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.ActualPosition, (List<object>)e.ResponseList, e.ResponseDateTime);
+                        _Reponses.AddResponseDataOscilloDataRowF(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.ActualPosition, e.ResponseList, e.ResponseDateTime);
                         ret = _SelectedRequestPackage.ActualPosition;
                     }
                 }
@@ -208,7 +208,7 @@ namespace Dalnonia.SICom.App.Engine
                     }
                     if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestOscilloReport)
                     {
-                        _Reponses.AddResponseDataOscilloG(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, (_SelectedRequestPackage.SelectedRequest.Position + 1) / 2, (List<object>)e.ResponseList, e.ResponseDateTime);
+                        _Reponses.AddResponseDataOscilloG(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, (_SelectedRequestPackage.SelectedRequest.Position + 1) / 2, e.ResponseList, e.ResponseDateTime);
                         ret = (_SelectedRequestPackage.SelectedRequest.Position + 1) / 2;
                     }
                 }
@@ -226,7 +226,7 @@ namespace Dalnonia.SICom.App.Engine
                     }
                     if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestOscilloFeature)
                     {
-                        _Reponses.AddResponseDataOscilloFeature(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.ActualPosition, (List<object>)e.ResponseList, e.ResponseDateTime);
+                        _Reponses.AddResponseDataOscilloFeature(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.ActualPosition, e.ResponseList, e.ResponseDateTime);
                         ret = _SelectedRequestPackage.ActualPosition;
                     }
                 }
@@ -244,7 +244,7 @@ namespace Dalnonia.SICom.App.Engine
                     }
                     if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestOscilloDataRow)
                     {
-                        _Reponses.AddResponseDataOscilloDataRowG(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.ActualPosition, (List<object>)e.ResponseList, e.ResponseDateTime);
+                        _Reponses.AddResponseDataOscilloDataRowG(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.ActualPosition, e.ResponseList, e.ResponseDateTime);
                         ret = _SelectedRequestPackage.ActualPosition;
                     }
                 }
@@ -268,9 +268,9 @@ namespace Dalnonia.SICom.App.Engine
                 // A failed reply may carry an error text as its first element; when the list is
                 // empty a null message is stored instead, so the list is indexed only after
                 // checking Count.
-                if (((List<object>)e.ResponseList).Count > 0)
+                if (e.ResponseList.Count > 0)
                 {
-                    _Reponses.AddResponseError(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, ((List<object>)e.ResponseList)[0].ToString(), true, e.ResponseDateTime);
+                    _Reponses.AddResponseError(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, e.ResponseList[0].ToString(), true, e.ResponseDateTime);
                 }
                 else
                 {
@@ -286,7 +286,7 @@ namespace Dalnonia.SICom.App.Engine
                     _Reponses.RemoveAll(x => x.Group == DefinitionGroup.ConfigurationA);
                     // Null is passed where other stores take a position, since the description is
                     // not tied to one.
-                    _Reponses.AddResponseDataListUInt32(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, null, (List<object>)e.ResponseList, e.ResponseDateTime);
+                    _Reponses.AddResponseDataListUInt32(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, null, e.ResponseList, e.ResponseDateTime);
                 }
                 if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestConfigurationInit)
                 {
@@ -299,7 +299,7 @@ namespace Dalnonia.SICom.App.Engine
                 // request name, so a change to the separator breaks every match of this kind.
                 if (_SelectedRequestPackage.SelectedRequest.Name == General.IdentifierRead + General.SeparatorForName + General.RequestConfiguration)
                 {
-                    _Reponses.AddResponseDataConfiguration(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.SelectedRequest.Position, (List<object>)e.ResponseList, e.ResponseDateTime);
+                    _Reponses.AddResponseDataConfiguration(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.SelectedRequest.Position, e.ResponseList, e.ResponseDateTime);
                     // Reads are keyed by the request Position itself, with no halving as in the
                     // oscillography reports.
                     ret = _SelectedRequestPackage.SelectedRequest.Position;
@@ -325,9 +325,9 @@ namespace Dalnonia.SICom.App.Engine
             if (e.Error)
             {
                 _Error = true;
-                if (((List<object>)e.ResponseList).Count > 0)
+                if (e.ResponseList.Count > 0)
                 {
-                    _Reponses.AddResponseError(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, ((List<object>)e.ResponseList)[0].ToString(), true, e.ResponseDateTime);
+                    _Reponses.AddResponseError(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, e.ResponseList[0].ToString(), true, e.ResponseDateTime);
                 }
                 else
                 {
@@ -340,7 +340,7 @@ namespace Dalnonia.SICom.App.Engine
                 {
                     // Unlike ConfigurationA, nothing is cleared before the description is stored,
                     // so repeated descriptions accumulate in ConfigurationB.
-                    _Reponses.AddResponseDataListUInt32(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, null, (List<object>)e.ResponseList, e.ResponseDateTime);
+                    _Reponses.AddResponseDataListUInt32(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, null, e.ResponseList, e.ResponseDateTime);
                 }
                 if (_SelectedRequestPackage.SelectedRequest.Name == General.RequestConfigurationInit)
                 {
@@ -354,14 +354,14 @@ namespace Dalnonia.SICom.App.Engine
                     _Reponses.RemoveAll(x => x.Group == DefinitionGroup.ConfigurationB);
                     // The request Id is passed as well, so memory values can be traced to the
                     // request that produced them.
-                    _Reponses.AddResponseDataInt32(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.SelectedRequest.Position, (List<object>)e.ResponseList, e.ResponseDateTime, _SelectedRequestPackage.SelectedRequest.Id);
+                    _Reponses.AddResponseDataInt32(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.SelectedRequest.Position, e.ResponseList, e.ResponseDateTime, _SelectedRequestPackage.SelectedRequest.Id);
                     ret = _SelectedRequestPackage.SelectedRequest.Position;
                 }
                 // A configuration read replaces only the block at its position; blocks at other
                 // positions from earlier runs stay until the next memory read.
                 if (_SelectedRequestPackage.SelectedRequest.Name == General.IdentifierRead + General.SeparatorForName + General.RequestConfiguration)
                 {
-                    _Reponses.AddResponseDataConfiguration(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.SelectedRequest.Position, (List<object>)e.ResponseList, e.ResponseDateTime);
+                    _Reponses.AddResponseDataConfiguration(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, _SelectedRequestPackage.SelectedRequest.Name, _SelectedRequestPackage.SelectedRequest.Position, e.ResponseList, e.ResponseDateTime);
                     ret = _SelectedRequestPackage.SelectedRequest.Position;
                 }
                 if (_SelectedRequestPackage.SelectedRequest.Name == General.IdentifierWrite + General.SeparatorForName + General.RequestConfigurationWrite)
