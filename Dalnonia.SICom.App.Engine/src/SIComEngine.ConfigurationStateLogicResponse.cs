@@ -90,7 +90,6 @@ namespace Dalnonia.SICom.App.Engine
                         // A new list is made for each field and holds only that field's response
                         // entry. No list handed to one response is reused for the next.
                         List<Object> bytesGroup = new List<Object>();
-                        bytesGroup.Clear();
                         // e.ResponseList is indexed by the stream's place after sorting, not by
                         // FirstBytePosition. It must therefore hold at least one entry per stream,
                         // in the same ascending byte order. Otherwise each field is decoded from
@@ -261,7 +260,6 @@ namespace Dalnonia.SICom.App.Engine
                         // instead.
                         string responseName = _SelectedRequestPackage.SelectedRequest.Name + General.SeparatorResponseName + streamIndex.ToString();
                         List<Object> bytesGroup = new List<Object>();
-                        bytesGroup.Clear();
                         // This indexing requires e.ResponseList to carry one entry per sorted
                         // stream, in the same order.
                         bytesGroup.Add(e.ResponseList[streamIndex]);
@@ -436,7 +434,6 @@ namespace Dalnonia.SICom.App.Engine
                         // and the field index.
                         string responseName = _SelectedRequestPackage.SelectedRequest.Name + General.SeparatorResponseName + streamIndex.ToString();
                         List<Object> bytesGroup = new List<Object>();
-                        bytesGroup.Clear();
                         // e.ResponseList must hold at least as many entries as there are streams.
                         bytesGroup.Add(e.ResponseList[streamIndex]);
                         // Codes 0, 1, 2, 5, 8, 10, 16 and 18 are handled here. Any other code
@@ -607,7 +604,6 @@ namespace Dalnonia.SICom.App.Engine
                         // The name uses General.SeparatorResponseName, like the logic methods.
                         string responseName = _SelectedRequestPackage.SelectedRequest.Name + General.SeparatorResponseName + streamIndex.ToString();
                         List<Object> bytesGroup = new List<Object>();
-                        bytesGroup.Clear();
                         // This assumes one response entry per stream, in sorted order.
                         bytesGroup.Add(e.ResponseList[streamIndex]);
                         // An unhandled operation code records nothing for its field. The remaining
@@ -779,7 +775,6 @@ namespace Dalnonia.SICom.App.Engine
                         // than with General.SeparatorResponseName.
                         string responseName = _SelectedRequestPackage.SelectedRequest.Name + ":" + streamIndex.ToString();
                         List<Object> bytesGroup = new List<Object>();
-                        bytesGroup.Clear();
                         // This needs an entry in e.ResponseList for every sorted stream.
                         bytesGroup.Add(e.ResponseList[streamIndex]);
                         // Code 10 is handled here but code 5 is not, so a channel field with code
