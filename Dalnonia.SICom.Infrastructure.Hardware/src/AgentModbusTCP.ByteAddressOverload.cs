@@ -38,7 +38,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                 }
                 else if (!ignoreResponse)
                 {
-                    SendMessage(mapCommand, (int)address, data, extension);
+                    SendMessage(mapCommand, address, data, extension);
                 }
                 else if (_Socket != null && _Socket.Connected)
                 {
