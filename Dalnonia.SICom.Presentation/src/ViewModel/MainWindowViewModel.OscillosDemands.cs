@@ -4,6 +4,7 @@ using Dalnonia.SICom.App.Engine;
 using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Helpers;
+using Dalnonia.SICom.Presentation.Model;
 using Dalnonia.SICom.Presentation.Properties;
 using Dalnonia.SICom.Presentation.View;
 
@@ -930,7 +931,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             switch (_MonitorEquipment.CountersBusiness)
             {
-                case 1:
+                case ModelEquipment.Business.B:
                     var countersWindowViewModel = new CountersWindowViewModel(_MonitorEquipment, _SiComEngine, _Requests, DefinitionGroup.CounterB);
                     _DialogService.ShowDialog<CountersWindow>(this, countersWindowViewModel);
                     // Free runs before Dispose, the same order used when closing areas, and only
@@ -938,16 +939,16 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     countersWindowViewModel.Free();
                     countersWindowViewModel.Dispose();
                     break;
-                case 2:
+                case ModelEquipment.Business.C:
                     var countersExtendWindowViewModel = new CountersWindowViewModel(_MonitorEquipment, _SiComEngine, _Requests, DefinitionGroup.CounterC);
                     _DialogService.ShowDialog<CountersWindow>(this, countersExtendWindowViewModel);
                     // Same Free-then-Dispose order, applied after the dialog returns.
                     countersExtendWindowViewModel.Free();
                     countersExtendWindowViewModel.Dispose();
                     break;
-                case 3:
+                case ModelEquipment.Business.D:
                 // Codes 3 and 4 share the extended group.
-                case 4:
+                case ModelEquipment.Business.E:
                     var extendedCountersWindowViewModel = new CountersWindowViewModel(_MonitorEquipment, _SiComEngine, _Requests, DefinitionGroup.CounterF);
                     _DialogService.ShowDialog<CountersWindow>(this, extendedCountersWindowViewModel);
                     // Same Free-then-Dispose order, applied after the dialog returns.

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows.Threading;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Helpers;
+using Dalnonia.SICom.Presentation.Model;
 using Dalnonia.SICom.Presentation.Properties;
 
 using Dalnonia.SICom.App.Engine;
@@ -94,11 +95,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         }
                         if ( _MonitorEquipment != null ) {
                             switch ( _MonitorEquipment.SettingsBusiness ) {
-                                case 1:
+                                case ModelEquipment.SettingBusiness.A:
                                     ShowFileSettingsBusinessA( null , null , null , null , fileName )
                                     ;
                                     break;
-                                case 2:
+                                case ModelEquipment.SettingBusiness.F:
                                     ShowFileSettingsBusinessF( null , null , null , null , fileName )
                                     ;
                                     break;
@@ -201,25 +202,25 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         private void ShowConfigurations()
         {
             switch ( _MonitorEquipment.ConfigurationBusiness ) {
-                case 1:
+                case ConfigurationBusiness.A:
                     ShowConfigurationsBusinessA();
                     break;
-                case 2:
+                case ConfigurationBusiness.D:
                     ShowConfigurationsBusinessD();
                     break;
-                case 3:
+                case ConfigurationBusiness.B:
                     ShowConfigurationsBusinessB();
                     break;
-                case 4:
+                case ConfigurationBusiness.C:
                     ShowConfigurationsBusinessC();
                     break;
-                case 5:
+                case ConfigurationBusiness.E:
                     ShowConfigurationsBusinessE();
                     break;
-                case 6:
+                case ConfigurationBusiness.F:
                     ShowConfigurationsBusinessF();
                     break;
-                case 7:
+                case ConfigurationBusiness.G:
                     ShowConfigurationsBusinessG();
                     break;
                 case 8:
