@@ -87,11 +87,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         sf.Close();
                         sf.Dispose();
                         if ( updateFile ) {
-                            FileStream fs = new FileStream( fileName, FileMode.Create );
                             BinaryFormatter bf = new BinaryFormatter();
-                            bf.Serialize( fs, fileSettings );
-                            fs.Close();
-                            fs.Dispose();
+                            using ( FileStream fs = new FileStream( fileName, FileMode.Create ) )
+                                bf.Serialize( fs, fileSettings );
                         }
                         if ( _MonitorEquipment != null ) {
                             switch ( _MonitorEquipment.SettingsBusiness ) {

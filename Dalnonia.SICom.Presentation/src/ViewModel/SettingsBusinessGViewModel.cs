@@ -721,13 +721,14 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     // sensitive, and a name shorter than three characters makes Substring throw.
                     if (!saveFileDialog.FileName.Substring(saveFileDialog.FileName.Length - 3, 3).Equals("xml"))
                     {
-                        FileStream stream = new FileStream(saveFileDialog.FileName, FileMode.Create);
                         var formatter = new BinaryFormatter();
-                        // GenerateFile replaces _FileSettings with ids and raw values, which is
-                        // what OpenSettingFromFile matches against the device.
-                        GenerateFile();
-                        formatter.Serialize(stream, _FileSettings);
-                        stream.Dispose();
+                        using (FileStream stream = new FileStream(saveFileDialog.FileName, FileMode.Create))
+                        {
+                            // GenerateFile replaces _FileSettings with ids and raw values, which is
+                            // what OpenSettingFromFile matches against the device.
+                            GenerateFile();
+                            formatter.Serialize(stream, _FileSettings);
+                        }
                         var infoWindowViewModel = new InfoWindowViewModel(Resources.XamlSettingTitle, Resources.MessageSettingsSaveSuccessfully);
                         _DialogService.ShowDialog<InfoWindow>(this, infoWindowViewModel);
                         infoWindowViewModel.Dispose();
@@ -735,15 +736,14 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     else
                     {
                         XmlSerializer formatter = new XmlSerializer(typeof(FileSettingsModel));
-                        StreamWriter stream = new StreamWriter(saveFileDialog.FileName, false, System.Text.Encoding.UTF8);
-
-                        // The XML form is built by ExportSettings with names, descriptions and
-                        // enum text instead of ids, and uses the full name, serial and identifier,
-                        // so it does not carry the fields the binary open path compares.
-                        ExportSettings(saveFileDialog);
-                        formatter.Serialize(stream, _FileSettings);
-
-                        stream.Close();
+                        using (StreamWriter stream = new StreamWriter(saveFileDialog.FileName, false, System.Text.Encoding.UTF8))
+                        {
+                            // The XML form is built by ExportSettings with names, descriptions and
+                            // enum text instead of ids, and uses the full name, serial and identifier,
+                            // so it does not carry the fields the binary open path compares.
+                            ExportSettings(saveFileDialog);
+                            formatter.Serialize(stream, _FileSettings);
+                        }
                         var infoWindowViewModel = new InfoWindowViewModel(Resources.XamlSettingTitle, Resources.MessageSettingsSaveSuccessfully);
                         _DialogService.ShowDialog<InfoWindow>(this, infoWindowViewModel);
                         infoWindowViewModel.Dispose();
