@@ -552,7 +552,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     return false;
                 }
                 Assembly assembly = type.Assembly;
-                if (assembly == typeof(DeviceSetupFileModel).Assembly || assembly == typeof(FileConfigurationModel).Assembly || assembly.GetName().Name.StartsWith("Dalnonia."))
+                if (assembly == typeof(FileConfigurationModel).Assembly || assembly.GetName().Name.StartsWith("Dalnonia."))
                 {
                     return true;
                 }
