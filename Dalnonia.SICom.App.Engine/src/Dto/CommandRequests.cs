@@ -2473,7 +2473,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 // The visible atoms are walked from the first, as AddConfigurationF does.
                 for (int i = 0; i < _EquipmentData.ConfigurationsAtom.Where(x => !x.IsHidden).Count(); i++)
                 {
-                    selectedConfigurationAtomItem = _EquipmentData.ConfigurationsAtom.Where(x => !x.IsHidden).ToList()[i].ConfigurationAtomItems.Where(x => x.CommandNameRead == General.CommandConfigurationReadCommunication || x.CommandNameRead == General.CommandConfigurationReadCommunicationWifi || x.CommandNameRead == General.CommandConfigurationReadCommunicationHMI).FirstOrDefault() as ConfigurationAtomItem;
+                    selectedConfigurationAtomItem = _EquipmentData.ConfigurationsAtom.Where(x => !x.IsHidden).ToList()[i].ConfigurationAtomItems.Where(x => x.CommandNameRead == General.CommandConfigurationReadCommunication || x.CommandNameRead == General.CommandConfigurationReadCommunicationWifi || x.CommandNameRead == General.CommandConfigurationReadCommunicationHMI).FirstOrDefault();
                     if (!ReferenceEquals(selectedConfigurationAtomItem, null))
                         AddPackageReadHybrid(selectedConfigurationAtomItem, out requests);
                 }
@@ -2815,7 +2815,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
 
                     // The filtered list is built again on every pass. The index matches the loop
                     // bound because both count visible atoms only.
-                    selectedConfigurationAtomItem = _EquipmentData.ConfigurationsAtom.Where(x => !x.IsHidden).ToList()[i].ConfigurationAtomItems.Where(x => x.CommandNameRead == General.CommandConfigurationReadGeneral).FirstOrDefault() as ConfigurationAtomItem;
+                    selectedConfigurationAtomItem = _EquipmentData.ConfigurationsAtom.Where(x => !x.IsHidden).ToList()[i].ConfigurationAtomItems.Where(x => x.CommandNameRead == General.CommandConfigurationReadGeneral).FirstOrDefault();
                     if (!ReferenceEquals(selectedConfigurationAtomItem, null))
                         AddPackageReadConfigurationsGeneral(selectedConfigurationAtomItem, out requests);
                 }
