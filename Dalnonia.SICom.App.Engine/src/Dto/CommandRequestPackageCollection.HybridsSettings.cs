@@ -98,7 +98,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     case 9://DNP3
                         string DNP3Name = null;
                         int numBytesTmpDNP3 = 0;
-                        int dNP3ConfigutarionCount = ((byte[])configurationItemValue).ToList().Count();
+                        int dNP3ConfigurationCount = ((byte[])configurationItemValue).ToList().Count();
 
                         // This loop runs DNP3Iterations - 1 times. The " Final" command after it
                         // makes DNP3Iterations writes in all. With 1 or fewer iterations no chunk
@@ -135,7 +135,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     case 14://DNP3 Extend
                         string DNP3AnalogName = null;
                         int numBytesTmpDNP3Analog = 0;
-                        int dNP3ExtendConfiguarionCount = ((byte[])configurationItemValue).ToList().Count();
+                        int dNP3ExtendConfigurationCount = ((byte[])configurationItemValue).ToList().Count();
 
                         // Same scheme as DNP3, driven by DNP3AnalogIterations. The closing command
                         // is named after the last chunk plus " Final".

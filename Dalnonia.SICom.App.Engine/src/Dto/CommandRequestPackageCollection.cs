@@ -430,20 +430,20 @@ namespace Dalnonia.SICom.App.Engine.Dto
 			return this.Count();
 		}
 
-		public int UpdatePackageWriteMeasureSimulationA(EquipmentData equipmentData, Measure mesuare, bool once, object data)
+		public int UpdatePackageWriteMeasureSimulationA(EquipmentData equipmentData, Measure measure, bool once, object data)
 		{
-			if (mesuare.CommandWriteSimulation != null)
+			if (measure.CommandWriteSimulation != null)
 			{
-				if (mesuare.ModbusAdressSimulation != null)
+				if (measure.ModbusAdressSimulation != null)
 				{
 					// A request with the same Id already in the package is reused, and only its
 					// Data is replaced. This keeps repeated simulation updates from stacking
 					// duplicate writes, and the existing Key is kept.
-					CommandRequest requestFound = this.Where(x => x.Id == mesuare.Id).FirstOrDefault();
+					CommandRequest requestFound = this.Where(x => x.Id == measure.Id).FirstOrDefault();
 					if (requestFound == null)
 					{
 						CommandRequest cr = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.SimulationMeasureA,
-							mesuare, equipmentData.MapModbusVersionId, once, data, equipmentData);
+							measure, equipmentData.MapModbusVersionId, once, data, equipmentData);
 						if (cr.MapCommandFound)
 						{
 							cr.Key = this._Key;

@@ -2527,12 +2527,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
         /// <summary>
         /// Each call queues a new write package with no duplicate check. Exceptions give false.
         /// </summary>
-        public Boolean AddPackageWriteHybrid(ConfigurationAtomItem selectedConfigurationAtomItem, SettingItem selecteSettingItem, object value)
+        public Boolean AddPackageWriteHybrid(ConfigurationAtomItem selectedConfigurationAtomItem, SettingItem selectedSettingItem, object value)
         {
             try
             {
                 var package = new CommandRequestPackageCollection(DefinitionGroup.WriteHybrid, _EquipmentData);
-                if (package.AddPackageWriteHybrids(General.IdentifierPackageWriteHybrids, true, selectedConfigurationAtomItem, selecteSettingItem, value))
+                if (package.AddPackageWriteHybrids(General.IdentifierPackageWriteHybrids, true, selectedConfigurationAtomItem, selectedSettingItem, value))
                 {
                     this.Add(package);
                     return true;

@@ -6,15 +6,15 @@ namespace Dalnonia.SICom.App.Engine.Dto
         /// Joins the firmware parts with " - ", leaving out any part that is null. For example "A",
         /// null, "C" gives "A - C". The first part is used as given, even when it is null.
         /// </summary>
-        public FirmwareVector(string firstFirmware, string secondFirmware, string thirdFirmare, string creationDate)
+        public FirmwareVector(string firstFirmware, string secondFirmware, string thirdFirmware, string creationDate)
         {
             Name = firstFirmware;
 
             if (secondFirmware != null)
                 Name = Name + " - " + secondFirmware;
 
-            if (thirdFirmare != null)
-                Name = Name + " - " + thirdFirmare;
+            if (thirdFirmware != null)
+                Name = Name + " - " + thirdFirmware;
 
             CreationDate = creationDate;
         }
