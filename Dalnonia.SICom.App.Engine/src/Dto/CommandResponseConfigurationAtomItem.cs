@@ -203,16 +203,16 @@ namespace Dalnonia.SICom.App.Engine.Dto
                     LoadConfigurationItemDataGeneral(dataResponse, error, errorDescription, errorType, configurationType);
                     break;
                 case ConfigurationAtomItems.Communication:
-                    LoadConfgiruationItemDataCommunication(dataResponse, error, errorDescription, errorType, configurationType);
+                    LoadConfigurationItemDataCommunication(dataResponse, error, errorDescription, errorType, configurationType);
                     break;
                 case ConfigurationAtomItems.CommunicationWifi:
-                    LoadConfgiruationItemDataCommunicationWifi(dataResponse, error, errorDescription, errorType, configurationType);
+                    LoadConfigurationItemDataCommunicationWifi(dataResponse, error, errorDescription, errorType, configurationType);
                     break;
                 case ConfigurationAtomItems.CommunicationHMI:
-                    LoadConfgiruationItemDataCommunicationHMI(dataResponse, error, errorDescription, errorType, configurationType);
+                    LoadConfigurationItemDataCommunicationHMI(dataResponse, error, errorDescription, errorType, configurationType);
                     break;
                 case ConfigurationAtomItems.CommunicationHMINew:
-                    LoadConfgiruationItemDataCommunicationHMINew(dataResponse, error, errorDescription, errorType, configurationType);
+                    LoadConfigurationItemDataCommunicationHMINew(dataResponse, error, errorDescription, errorType, configurationType);
                     break;
 
                 // SNTP and Input replies are both read as a single name-value item. Only element 0
@@ -259,7 +259,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 // HMI keys replies go through the HMI communication loader. Their values end up in
                 // Data, just like a CommunicationHMI reply.
                 case ConfigurationAtomItems.ConfigurationHMIKeys:
-                    LoadConfgiruationItemDataCommunicationHMI(dataResponse, error, errorDescription, errorType, configurationType);
+                    LoadConfigurationItemDataCommunicationHMI(dataResponse, error, errorDescription, errorType, configurationType);
                     break;
 
             }
@@ -531,7 +531,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             }
         }
 
-        private void LoadConfgiruationItemDataCommunication(List<object> dataResponse, bool error, string errorDescription, AgentModbusErrorType errorType, ConfigurationAtomItems configurationType)
+        private void LoadConfigurationItemDataCommunication(List<object> dataResponse, bool error, string errorDescription, AgentModbusErrorType errorType, ConfigurationAtomItems configurationType)
         {
             if (dataResponse == null)
             {
@@ -569,7 +569,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             }
         }
 
-        private void LoadConfgiruationItemDataCommunicationWifi(List<object> dataResponse, bool error, string errorDescription, AgentModbusErrorType errorType, ConfigurationAtomItems configurationType)
+        private void LoadConfigurationItemDataCommunicationWifi(List<object> dataResponse, bool error, string errorDescription, AgentModbusErrorType errorType, ConfigurationAtomItems configurationType)
         {
             if (dataResponse == null)
             {
@@ -598,7 +598,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             }
         }
 
-        private void LoadConfgiruationItemDataCommunicationHMI(List<object> dataResponse, bool error, string errorDescription, AgentModbusErrorType errorType, ConfigurationAtomItems configurationType)
+        private void LoadConfigurationItemDataCommunicationHMI(List<object> dataResponse, bool error, string errorDescription, AgentModbusErrorType errorType, ConfigurationAtomItems configurationType)
         {
             if (dataResponse == null)
             {
@@ -627,7 +627,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             }
         }
 
-        private void LoadConfgiruationItemDataCommunicationHMINew(List<object> dataResponse, bool error, string errorDescription, AgentModbusErrorType errorType, ConfigurationAtomItems configurationType)
+        private void LoadConfigurationItemDataCommunicationHMINew(List<object> dataResponse, bool error, string errorDescription, AgentModbusErrorType errorType, ConfigurationAtomItems configurationType)
         {
             if (dataResponse == null)
             {

@@ -160,7 +160,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             }
             // This runs after the state loaders and depends only on ProductionEquipmentVersionId.
             if ( ProductionEquipmentVersion.StatesType == (int)StateType.StateVGGroup)
-                LoadStateConfigurarionGroups();
+                LoadStateConfigurationGroups();
             if (ProductionEquipmentVersion.MeasuresType == (int)MeasureType.MeasureVGGroup)
                 LoadMeasureConfigurationGroups();
           
@@ -243,7 +243,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                 LoadConfigurationInfo();
             }
             if (ProductionEquipmentVersion.StatesType == (int)StateType.StateVGGroup)
-                LoadStateConfigurarionGroups();
+                LoadStateConfigurationGroups();
             if (ProductionEquipmentVersion.MeasuresType == (int)MeasureType.MeasureVGGroup)
                 LoadMeasureConfigurationGroups();
 
@@ -364,7 +364,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             get
             {
                 if (_StatesConfigurationGroups == null)
-                    LoadStateConfigurarionGroups();
+                    LoadStateConfigurationGroups();
 
                 return _StatesConfigurationGroups;
             }
@@ -1568,7 +1568,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             }
         }
 
-        private void LoadStateConfigurarionGroups()
+        private void LoadStateConfigurationGroups()
         {
 
             try
