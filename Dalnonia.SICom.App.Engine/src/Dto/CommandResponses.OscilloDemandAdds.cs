@@ -496,12 +496,12 @@ namespace Dalnonia.SICom.App.Engine.Dto
                                                      List<Object> dataResponse, DateTime dateTime)
         {
             // Rows start at index 0 and advance 14 values at a time: 0, 14, 28 and so on.
-            var aux = 0;
-            while (aux >= 0)
+            var index = 0;
+            while (index >= 0)
             {
-                aux = AddResponseDataOscilloDataRowDetailG(group, packageName, name, position,
+                index = AddResponseDataOscilloDataRowDetailG(group, packageName, name, position,
                                                            dataResponse,
-                                                           dateTime, aux);
+                                                           dateTime, index);
             }
         }
 
@@ -617,11 +617,11 @@ namespace Dalnonia.SICom.App.Engine.Dto
                                              string name, int? position,
                                              List<Object> dataResponse, DateTime dateTime)
         {
-            var aux = 0;
-            while (aux >= 0)
+            var index = 0;
+            while (index >= 0)
             {
-                aux = AddResponseDataDemandDetailG(group, packageName, name, position, dataResponse,
-                                                   dateTime, aux);
+                index = AddResponseDataDemandDetailG(group, packageName, name, position, dataResponse,
+                                                   dateTime, index);
             }
         }
 
