@@ -116,7 +116,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                         tamanyo = tamanyo + (modbusMapCommandReadStreams[i].LastBytePosition.Value - modbusMapCommandReadStreams[i].FirstBytePosition) + 1;
                     }
 
-                    byte[] bff = new byte[tamanyo];
+                    byte[] buffer = new byte[tamanyo];
 
                     for (int i = 0; i < modbusMapCommandReadStreams.Count(); i++)
                     {
@@ -144,14 +144,14 @@ namespace Dalnonia.SICom.App.Engine.Dto
                                 // range.
                                 textBytes[index] = 0;
 
-                                textBytes.CopyTo(bff, modbusMapCommandReadStreams[i].FirstBytePosition);
+                                textBytes.CopyTo(buffer, modbusMapCommandReadStreams[i].FirstBytePosition);
 
                                 break;
                             case (int)ModbusMapOperation.Operations.Q:
                                 byte valorQ;
                                 // If parsing fails, the byte is left at 0.
                                 if (byte.TryParse(((List<object>)value)[i].ToString(), out valorQ))
-                                    bff[modbusMapCommandReadStreams[i].FirstBytePosition] = valorQ;
+                                    buffer[modbusMapCommandReadStreams[i].FirstBytePosition] = valorQ;
                                 break;
 
                             case (int)ModbusMapOperation.Operations.U32:
@@ -162,7 +162,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                                         // High byte first, as Modbus registers hold it and the
                                         // Infrastructure.Hardware project reads it: 0x01020304 becomes
                                         // the bytes 01 02 03 04.
-                                        BitConverter.GetBytes(valorU32).Reverse().ToArray().CopyTo(bff, modbusMapCommandReadStreams[i].FirstBytePosition);
+                                        BitConverter.GetBytes(valorU32).Reverse().ToArray().CopyTo(buffer, modbusMapCommandReadStreams[i].FirstBytePosition);
                                     }
                                 }
                                 break;
@@ -173,7 +173,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                                     // bytes are left at 0.
                                     if (short.TryParse(((List<object>)value)[i].ToString(), out valorS16))
                                     {
-                                        BitConverter.GetBytes(valorS16).Reverse().ToArray().CopyTo(bff, modbusMapCommandReadStreams[i].FirstBytePosition);
+                                        BitConverter.GetBytes(valorS16).Reverse().ToArray().CopyTo(buffer, modbusMapCommandReadStreams[i].FirstBytePosition);
                                     }
                                 }
                                 break;
@@ -184,7 +184,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                                     // bytes are left at 0.
                                     if (int.TryParse(((List<object>)value)[i].ToString(), out valorS32))
                                     {
-                                        BitConverter.GetBytes(valorS32).Reverse().ToArray().CopyTo(bff, modbusMapCommandReadStreams[i].FirstBytePosition);
+                                        BitConverter.GetBytes(valorS32).Reverse().ToArray().CopyTo(buffer, modbusMapCommandReadStreams[i].FirstBytePosition);
                                     }
                                 }
                                 break;
@@ -194,7 +194,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
                         }
                     }
 
-                    return bff;
+                    return buffer;
                 }
             }
             catch (Exception)
