@@ -412,10 +412,10 @@ namespace Dalnonia.SICom.App.Engine.Dto
             crw.Key = _Key++;
             Add(crw);
 
-            List<SettingItem> settings = new List<SettingItem>();
+            List<SettingItem> settingItems = new List<SettingItem>();
             // The selected setting's items go in first. Items of settings holding a read-alone item
             // are later inserted in front of them, so those are read earlier.
-            settings.InsertRange(0, selectedSetting.SettingItems);
+            settingItems.InsertRange(0, selectedSetting.SettingItems);
 
             // Each InsertRange at index 0 places this setting's items ahead of those inserted
             // before it. Settings holding a read-alone item therefore end up in reverse order of
@@ -424,17 +424,17 @@ namespace Dalnonia.SICom.App.Engine.Dto
             {
                 // The lookup is in the same Settings list being iterated, so it finds the entry
                 // whenever ids are unique. The service is only asked when no match is there.
-                Setting configurationTmp = equipmentData.Settings.Where(x => x.Id == item.Id).FirstOrDefault();
+                Setting setting = equipmentData.Settings.Where(x => x.Id == item.Id).FirstOrDefault();
 
-                if (configurationTmp == null)
+                if (setting == null)
                 {
-                    configurationTmp = IoCFactory.Resolve<ISettingService>(equipmentData.EquipmentName).FindSettingById(item.Id);
+                    setting = IoCFactory.Resolve<ISettingService>(equipmentData.EquipmentName).FindSettingById(item.Id);
                 }
 
-                settings.InsertRange(0, configurationTmp.SettingItems);
+                settingItems.InsertRange(0, setting.SettingItems);
             }
 
-            foreach (var selectedSettingItem in settings)
+            foreach (var selectedSettingItem in settingItems)
             {
                 // This name must match the name given to the item command, because the lookup
                 // below uses it to skip duplicates. An item reached twice gets only one read
