@@ -739,7 +739,7 @@ namespace Dalnonia.SICom.App.Engine
                     {
                         // A first response value of 1 marks the wifi type as dirty. The flag is
                         // copied to the agent so that later messages use it.
-                        if (Convert.ToInt32((((List<object>)(e.ResponseList)))[0]) == 1)
+                        if (Convert.ToInt32(e.ResponseList[0]) == 1)
                         {
                             _WifiTypeDirty = true;
                         }
@@ -809,20 +809,20 @@ namespace Dalnonia.SICom.App.Engine
                         // The first response string holds a four-character equipment name followed
                         // by the model. For example, "ABCD123" gives the name "ABCD" and the model
                         // "123". A string shorter than four characters makes Substring throw.
-                        _Model = ((string)((List<object>)(e.ResponseList))[0]).Substring(4);
-                        _EquipmentName = ((string)((List<object>)(e.ResponseList))[0]).Substring(0, 4);
-                        _FirstVersion = (string)((List<object>)(e.ResponseList))[2];
+                        _Model = ((string)e.ResponseList[0]).Substring(4);
+                        _EquipmentName = ((string)e.ResponseList[0]).Substring(0, 4);
+                        _FirstVersion = (string)e.ResponseList[2];
                         // A trailing ';' is removed from each version string. TrimEnd with an
                         // empty array trims whitespace first, so "1.02; " becomes "1.02". An empty
                         // version string makes the Substring index negative and throws.
                         if (_FirstVersion.TrimEnd(new char[0]).Substring(_FirstVersion.TrimEnd(new char[0]).Length - 1, 1) == ";")
                             _FirstVersion = _FirstVersion.TrimEnd(new char[0]).Substring(0, _FirstVersion.TrimEnd(new char[0]).Length - 1);
 
-                        _SecondVersion = (string)((List<object>)(e.ResponseList))[3];
+                        _SecondVersion = (string)e.ResponseList[3];
                         if (_SecondVersion.TrimEnd(new char[0]).Substring(_SecondVersion.TrimEnd(new char[0]).Length - 1, 1) == ";")
                             _SecondVersion = _SecondVersion.TrimEnd(new char[0]).Substring(0, _SecondVersion.TrimEnd(new char[0]).Length - 1);
 
-                        _ThirdVersion = (string)((List<object>)(e.ResponseList))[4];
+                        _ThirdVersion = (string)e.ResponseList[4];
                         if (_ThirdVersion.TrimEnd(new char[0]).Substring(_ThirdVersion.TrimEnd(new char[0]).Length - 1, 1) == ";")
                             _ThirdVersion = _ThirdVersion.TrimEnd(new char[0]).Substring(0, _ThirdVersion.TrimEnd(new char[0]).Length - 1);
 
@@ -863,7 +863,7 @@ namespace Dalnonia.SICom.App.Engine
                     else
                     {
                         Thread.Sleep(500); 
-                        _EquipmentAlias = (string)((List<object>)(e.ResponseList))[0];
+                        _EquipmentAlias = (string)e.ResponseList[0];
                         _EquipmentAlias = _EquipmentAlias.Substring(0, Math.Min(4, _EquipmentAlias.Length));
                         if (IoCFactory.Resolve<ISiComProductionEquipmentService>().FindProductionEquipmentByNameAndFlavour(_EquipmentAlias, _Flavour) != null)
                         {
