@@ -101,7 +101,7 @@ namespace Dalnonia.SICom.App.Engine
                         // own index suffix and their pairing with the response list.
                         switch (readStreams[streamIndex].ModbusMapOperation.Operation)
                         {
-                            case 16:
+                            case (int)FormatDataID.UI24:
                                 {
                                     // Group, Position and Id come from the request and are the
                                     // same for every field in the loop. Only the name tells the
@@ -117,7 +117,7 @@ namespace Dalnonia.SICom.App.Engine
                                 }
                             // Operation codes 8 and 16 both go to the same UInt32 call, so both
                             // are recorded alike.
-                            case 8:
+                            case (int)FormatDataID.UI32:
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -129,7 +129,7 @@ namespace Dalnonia.SICom.App.Engine
                                     break;
                                 }
                             // This operation code is recorded through the IP call.
-                            case 18:
+                            case (int)FormatDataID.IP:
                                 {
                                     _Reponses.AddResponseDataIP(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -141,7 +141,7 @@ namespace Dalnonia.SICom.App.Engine
                                     break;
                                 }
                             // This operation code is recorded through the float call.
-                            case 2:
+                            case (int)FormatDataID.F32:
                                 {
                                     _Reponses.AddResponseDataFloatId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -153,7 +153,7 @@ namespace Dalnonia.SICom.App.Engine
                                     break;
                                 }
                             // This operation code is recorded through the Int32 call.
-                            case 1:
+                            case (int)FormatDataID.I32:
                                 {
                                     _Reponses.AddResponseDataInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -167,7 +167,7 @@ namespace Dalnonia.SICom.App.Engine
                             // Operation code 0 is recorded through the text call. Unlike the
                             // numeric calls above, that call's name carries no "Id" suffix, but
                             // the request Id is still passed.
-                            case 0:
+                            case (int)FormatDataID.BI:
                                 {
                                     _Reponses.AddResponseDataText(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -268,7 +268,7 @@ namespace Dalnonia.SICom.App.Engine
                         switch (readStreams[streamIndex].ModbusMapOperation.Operation)
                         {
                             // Operation code 5 is recorded through the byte call.
-                            case 5:
+                            case (int)FormatDataID.UI8:
                                 {
                                     _Reponses.AddResponseDataByteId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -280,7 +280,7 @@ namespace Dalnonia.SICom.App.Engine
                                     break;
                                 }
                             // Operation code 10 is recorded through the UInt16 call.
-                            case 10:
+                            case (int)FormatDataID.UI16:
                                 {
                                     _Reponses.AddResponseDataUInt16Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -291,7 +291,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
                                 }
-                            case 16:
+                            case (int)FormatDataID.UI24:
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -303,7 +303,7 @@ namespace Dalnonia.SICom.App.Engine
                                     break;
                                 }
                             // Codes 8 and 16 share the UInt32 call here as well.
-                            case 8:
+                            case (int)FormatDataID.UI32:
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -314,7 +314,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
                                 }
-                            case 18:
+                            case (int)FormatDataID.IP:
                                 {
                                     _Reponses.AddResponseDataIP(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -325,7 +325,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
                                 }
-                            case 2:
+                            case (int)FormatDataID.F32:
                                 {
                                     _Reponses.AddResponseDataFloatId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -336,7 +336,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
                                 }
-                            case 1:
+                            case (int)FormatDataID.I32:
                                 {
                                     _Reponses.AddResponseDataInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -347,7 +347,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
                                 }
-                            case 0:
+                            case (int)FormatDataID.BI:
                                 {
                                     _Reponses.AddResponseDataText(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -440,7 +440,7 @@ namespace Dalnonia.SICom.App.Engine
                         // leaves its field without an entry.
                         switch (readStreams[streamIndex].ModbusMapOperation.Operation)
                         {
-                            case 5:
+                            case (int)FormatDataID.UI8:
                                 {
                                     _Reponses.AddResponseDataByteId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -451,7 +451,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break; 
                                 }
-                            case 10:
+                            case (int)FormatDataID.UI16:
                                 {
                                     _Reponses.AddResponseDataUInt16Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -462,7 +462,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);  
                                     break;
                                 }
-                            case 16:
+                            case (int)FormatDataID.UI24:
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -473,7 +473,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);  
                                     break;
                                 }
-                            case 8:
+                            case (int)FormatDataID.UI32:
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -484,7 +484,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);  
                                     break;
                                 }
-                            case 18:
+                            case (int)FormatDataID.IP:
                                 {
                                     _Reponses.AddResponseDataIP(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -495,7 +495,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id); 
                                     break;
                                 }
-                            case 2:
+                            case (int)FormatDataID.F32:
                                 {
                                     _Reponses.AddResponseDataFloatId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -506,7 +506,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
                                 }
-                            case 1:
+                            case (int)FormatDataID.I32:
                                 {
                                     _Reponses.AddResponseDataInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -517,7 +517,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);  
                                     break;
                                 }
-                            case 0:
+                            case (int)FormatDataID.BI:
                                 {
                                     _Reponses.AddResponseDataText(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -610,7 +610,7 @@ namespace Dalnonia.SICom.App.Engine
                         // fields are still decoded.
                         switch (readStreams[streamIndex].ModbusMapOperation.Operation)
                         {
-                            case 5:
+                            case (int)FormatDataID.UI8:
                                 {
                                     _Reponses.AddResponseDataByteId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -621,7 +621,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);  
                                     break;
                                 }
-                            case 10:
+                            case (int)FormatDataID.UI16:
                                 {
                                     _Reponses.AddResponseDataUInt16Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -632,7 +632,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
                                 }
-                            case 16:
+                            case (int)FormatDataID.UI24:
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -643,7 +643,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id); 
                                     break;
                                 }
-                            case 8:
+                            case (int)FormatDataID.UI32:
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -654,7 +654,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
                                 }
-                            case 18:
+                            case (int)FormatDataID.IP:
                                 {
                                     _Reponses.AddResponseDataIP(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -665,7 +665,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
                                 }
-                            case 2:
+                            case (int)FormatDataID.F32:
                                 {
                                     _Reponses.AddResponseDataFloatId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -676,7 +676,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id); 
                                     break;
                                 }
-                            case 1:
+                            case (int)FormatDataID.I32:
                                 {
                                     _Reponses.AddResponseDataInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -687,7 +687,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
                                 }
-                            case 0:
+                            case (int)FormatDataID.BI:
                                 {
                                     _Reponses.AddResponseDataText(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -781,7 +781,7 @@ namespace Dalnonia.SICom.App.Engine
                         // 5 gets no entry.
                         switch (readStreams[streamIndex].ModbusMapOperation.Operation)
                         {
-                            case 10:
+                            case (int)FormatDataID.UI16:
                                 {
                                     _Reponses.AddResponseDataUInt16Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -792,7 +792,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
                                 }
-                            case 16:
+                            case (int)FormatDataID.UI24:
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -803,7 +803,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
                                 }
-                            case 8:
+                            case (int)FormatDataID.UI32:
                                 {
                                     _Reponses.AddResponseDataUInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -814,7 +814,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id); 
                                     break;
                                 }
-                            case 18:
+                            case (int)FormatDataID.IP:
                                 {
                                     _Reponses.AddResponseDataIP(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -825,7 +825,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id); 
                                     break;
                                 }
-                            case 2:
+                            case (int)FormatDataID.F32:
                                 {
                                     _Reponses.AddResponseDataFloatId(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -836,7 +836,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id); 
                                     break;
                                 }
-                            case 1:
+                            case (int)FormatDataID.I32:
                                 {
                                     _Reponses.AddResponseDataInt32Id(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
@@ -847,7 +847,7 @@ namespace Dalnonia.SICom.App.Engine
                                             _SelectedRequestPackage.SelectedRequest.Id);
                                     break;
                                 }
-                            case 0:
+                            case (int)FormatDataID.BI:
                                 {
                                     _Reponses.AddResponseDataText(_SelectedRequestPackage.SelectedRequest.Group,
                                             _SelectedRequestPackage.Name,
