@@ -193,8 +193,8 @@ namespace Dalnonia.SICom.App.Engine
                                 this._SelectedRequestPackage.SelectedRequest.Position, e.ResponseList,
                                 e.ResponseDateTime, this._SelectedRequestPackage.SelectedRequest.Decimals,
                                 this._SelectedRequestPackage.SelectedRequest.Unit,
-                                ((CompletedAgentEventArgs)e).Error, ((CompletedAgentEventArgs)e).ErrorDescription,
-                                ((CompletedAgentEventArgs)e).ErrorType);
+                                e.Error, e.ErrorDescription,
+                                e.ErrorType);
                     }
                     else
                     {
@@ -204,8 +204,8 @@ namespace Dalnonia.SICom.App.Engine
                                  this._SelectedRequestPackage.SelectedRequest.Position, e.ResponseList,
                                  e.ResponseDateTime, this._SelectedRequestPackage.SelectedRequest.Decimals,
                                  this._SelectedRequestPackage.SelectedRequest.Unit,
-                                 ((CompletedAgentEventArgs)e).Error, ((CompletedAgentEventArgs)e).ErrorDescription,
-                                 ((CompletedAgentEventArgs)e).ErrorType);
+                                 e.Error, e.ErrorDescription,
+                                 e.ErrorType);
                     }
 
                 }
@@ -217,8 +217,8 @@ namespace Dalnonia.SICom.App.Engine
                          this._SelectedRequestPackage.SelectedRequest.Position, e.ResponseList,
                          e.ResponseDateTime, this._SelectedRequestPackage.SelectedRequest.Decimals,
                          this._SelectedRequestPackage.SelectedRequest.Unit,
-                         ((CompletedAgentEventArgs)e).Error, ((CompletedAgentEventArgs)e).ErrorDescription,
-                         ((CompletedAgentEventArgs)e).ErrorType);
+                         e.Error, e.ErrorDescription,
+                         e.ErrorType);
                 }
 
 
@@ -233,8 +233,8 @@ namespace Dalnonia.SICom.App.Engine
                        this._SelectedRequestPackage.SelectedRequest.Position, e.ResponseList, e.ResponseDateTime,
                        this._SelectedRequestPackage.SelectedRequest.Decimals,
                        this._SelectedRequestPackage.SelectedRequest.Unit,
-                       ((CompletedAgentEventArgs)e).Error, ((CompletedAgentEventArgs)e).ErrorDescription,
-                       ((CompletedAgentEventArgs)e).ErrorType);
+                       e.Error, e.ErrorDescription,
+                       e.ErrorType);
             }
 
             return response;
@@ -266,8 +266,8 @@ namespace Dalnonia.SICom.App.Engine
                                                                  this._SelectedRequestPackage.SelectedRequest.Position, e.ResponseList,
                                                                  e.ResponseDateTime,  this._SelectedRequestPackage.SelectedRequest.Id.Value,
                                                                  this._SelectedRequestPackage.SelectedRequest.EquipmentData,
-                                                                 ((CompletedAgentEventArgs)e).Error, ((CompletedAgentEventArgs)e).ErrorDescription,
-                                                                 ((CompletedAgentEventArgs)e).ErrorType);
+                                                                 e.Error, e.ErrorDescription,
+                                                                 e.ErrorType);
 
             }
             else
@@ -278,8 +278,8 @@ namespace Dalnonia.SICom.App.Engine
                                                                 this._SelectedRequestPackage.SelectedRequest.Position, e.ResponseList,
                                                                 e.ResponseDateTime, this._SelectedRequestPackage.SelectedRequest.Id.Value,
                                                                 this._SelectedRequestPackage.SelectedRequest.EquipmentData,
-                                                                ((CompletedAgentEventArgs)e).Error, ((CompletedAgentEventArgs)e).ErrorDescription,
-                                                                ((CompletedAgentEventArgs)e).ErrorType);
+                                                                e.Error, e.ErrorDescription,
+                                                                e.ErrorType);
             }
 
             return response;
@@ -313,8 +313,8 @@ namespace Dalnonia.SICom.App.Engine
                             this._SelectedRequestPackage.SelectedRequest.Position, e.ResponseList, e.ResponseDateTime,
                             this._SelectedRequestPackage.SelectedRequest.Decimals,
                             this._SelectedRequestPackage.SelectedRequest.Unit,
-                            ((CompletedAgentEventArgs)e).Error, ((CompletedAgentEventArgs)e).ErrorDescription,
-                            ((CompletedAgentEventArgs)e).ErrorType);
+                            e.Error, e.ErrorDescription,
+                            e.ErrorType);
                     }
                     else
                     {
@@ -324,8 +324,8 @@ namespace Dalnonia.SICom.App.Engine
                            this._SelectedRequestPackage.SelectedRequest.Position, e.ResponseList, e.ResponseDateTime,
                            this._SelectedRequestPackage.SelectedRequest.Decimals,
                            this._SelectedRequestPackage.SelectedRequest.Unit,
-                           ((CompletedAgentEventArgs)e).Error, ((CompletedAgentEventArgs)e).ErrorDescription,
-                           ((CompletedAgentEventArgs)e).ErrorType);
+                           e.Error, e.ErrorDescription,
+                           e.ErrorType);
                     }
 
                 }
@@ -337,8 +337,8 @@ namespace Dalnonia.SICom.App.Engine
                         this._SelectedRequestPackage.SelectedRequest.Position, e.ResponseList, e.ResponseDateTime,
                         this._SelectedRequestPackage.SelectedRequest.Decimals,
                         this._SelectedRequestPackage.SelectedRequest.Unit,
-                        ((CompletedAgentEventArgs)e).Error, ((CompletedAgentEventArgs)e).ErrorDescription,
-                        ((CompletedAgentEventArgs)e).ErrorType);
+                        e.Error, e.ErrorDescription,
+                        e.ErrorType);
                 }
 
             }
@@ -354,8 +354,8 @@ namespace Dalnonia.SICom.App.Engine
                         this._SelectedRequestPackage.SelectedRequest.Position, e.ResponseList, e.ResponseDateTime,
                         this._SelectedRequestPackage.SelectedRequest.Decimals,
                         this._SelectedRequestPackage.SelectedRequest.Unit,
-                        ((CompletedAgentEventArgs)e).Error, ((CompletedAgentEventArgs)e).ErrorDescription,
-                        ((CompletedAgentEventArgs)e).ErrorType);
+                        e.Error, e.ErrorDescription,
+                        e.ErrorType);
                 }
                 //No existe error en la respuesta del control, generamos una respuesta positiva del mismo
                 else
@@ -395,8 +395,8 @@ namespace Dalnonia.SICom.App.Engine
                             this._SelectedRequestPackage.SelectedRequest.Position, e.ResponseList, e.ResponseDateTime,
                             this._SelectedRequestPackage.SelectedRequest.Decimals,
                             this._SelectedRequestPackage.SelectedRequest.Unit,
-                            ((CompletedAgentEventArgs)e).Error, ((CompletedAgentEventArgs)e).ErrorDescription,
-                            ((CompletedAgentEventArgs)e).ErrorType);
+                            e.Error, e.ErrorDescription,
+                            e.ErrorType);
                     }
                     else
                     {
@@ -406,8 +406,8 @@ namespace Dalnonia.SICom.App.Engine
                             this._SelectedRequestPackage.SelectedRequest.Position, e.ResponseList, e.ResponseDateTime,
                             this._SelectedRequestPackage.SelectedRequest.Decimals,
                             this._SelectedRequestPackage.SelectedRequest.Unit,
-                            ((CompletedAgentEventArgs)e).Error, ((CompletedAgentEventArgs)e).ErrorDescription,
-                            ((CompletedAgentEventArgs)e).ErrorType);
+                            e.Error, e.ErrorDescription,
+                            e.ErrorType);
                     }
 
                 }
@@ -419,8 +419,8 @@ namespace Dalnonia.SICom.App.Engine
                         this._SelectedRequestPackage.SelectedRequest.Position, e.ResponseList, e.ResponseDateTime,
                         this._SelectedRequestPackage.SelectedRequest.Decimals,
                         this._SelectedRequestPackage.SelectedRequest.Unit,
-                        ((CompletedAgentEventArgs)e).Error, ((CompletedAgentEventArgs)e).ErrorDescription,
-                        ((CompletedAgentEventArgs)e).ErrorType);
+                        e.Error, e.ErrorDescription,
+                        e.ErrorType);
                 }
             }
             else
@@ -435,8 +435,8 @@ namespace Dalnonia.SICom.App.Engine
                                  this._SelectedRequestPackage.SelectedRequest.Position, e.ResponseList, e.ResponseDateTime,
                                  this._SelectedRequestPackage.SelectedRequest.Decimals,
                                  this._SelectedRequestPackage.SelectedRequest.Unit,
-                                 ((CompletedAgentEventArgs)e).Error, ((CompletedAgentEventArgs)e).ErrorDescription,
-                                 ((CompletedAgentEventArgs)e).ErrorType);
+                                 e.Error, e.ErrorDescription,
+                                 e.ErrorType);
                 }
                 //No existe error en la respuesta del control, generamos una respuesta positiva del mismo
                 else
