@@ -67,8 +67,8 @@ namespace Dalnonia.SICom.App.Engine.Services {
         /// InvalidFirmwareException names the failing one.
         /// </summary>
         public void AddFirmwareToDefinition(string equipmentName, int selectedFirwareSetVersionId, string firmwareFirst, string firmwareSecond, string firmwareThird) {
-            IFirmwareSetVersionService firmswareSetVersionService =IoCFactory.Resolve<IFirmwareSetVersionService>(equipmentName);
-            FirmwareSetVersion firmware = firmswareSetVersionService.FindFirmwareSetVersionById(selectedFirwareSetVersionId);
+            IFirmwareSetVersionService firmwareSetVersionService =IoCFactory.Resolve<IFirmwareSetVersionService>(equipmentName);
+            FirmwareSetVersion firmware = firmwareSetVersionService.FindFirmwareSetVersionById(selectedFirwareSetVersionId);
             if (firmware != null) {
                 if (firmwareFirst==null) {
                     throw new InvalidFirmwareException("1");
@@ -92,34 +92,34 @@ namespace Dalnonia.SICom.App.Engine.Services {
                 // A firmware is added only if its version is not already at that position, so
                 // repeated calls do not duplicate slot entries.
                 if (firmware.Firmwares.Where(x => x.InternalVersion == firmwareFirst).Where(x => x.Position == 1).FirstOrDefault() == null) {
-                    Firmware firmwareFisrt = new Firmware();
-                    firmwareFisrt.InternalVersion = firmwareFirst;
-                    firmwareFisrt.IsVector = true;
-                    firmwareFisrt.Description = "-";
-                    firmwareFisrt.Position = 1;
+                    Firmware firstFirmware = new Firmware();
+                    firstFirmware.InternalVersion = firmwareFirst;
+                    firstFirmware.IsVector = true;
+                    firstFirmware.Description = "-";
+                    firstFirmware.Position = 1;
                     // Positions 1, 2 and 3 are named U1, U2 and U3.
-                    firmwareFisrt.Name = "U1";
-                    firmware.Firmwares.Add(firmwareFisrt);
+                    firstFirmware.Name = "U1";
+                    firmware.Firmwares.Add(firstFirmware);
                 }
                 if (firmware.Firmwares.Where(x => x.InternalVersion == firmwareSecond).Where(x => x.Position == 2).FirstOrDefault() == null) {
-                    Firmware firmwareSecondf = new Firmware();
-                    firmwareSecondf.InternalVersion = firmwareSecond;
-                    firmwareSecondf.IsVector = true;
-                    firmwareSecondf.Description = "-";
-                    firmwareSecondf.Position = 2;
-                    firmwareSecondf.Name = "U2";
-                    firmware.Firmwares.Add(firmwareSecondf);
+                    Firmware secondFirmware = new Firmware();
+                    secondFirmware.InternalVersion = firmwareSecond;
+                    secondFirmware.IsVector = true;
+                    secondFirmware.Description = "-";
+                    secondFirmware.Position = 2;
+                    secondFirmware.Name = "U2";
+                    firmware.Firmwares.Add(secondFirmware);
                 }
                 if (firmwareThird != null) {
-                    Firmware firmeareThird = firmware.Firmwares.Where(x => x.InternalVersion == firmwareThird).Where(x => x.Position == 3).FirstOrDefault();
-                    if (firmeareThird == null) {
-                        firmeareThird = new Firmware();
-                        firmeareThird.InternalVersion = firmwareThird;
-                        firmeareThird.IsVector = true;
-                        firmeareThird.Description = "-";
-                        firmeareThird.Position = 3;
-                        firmeareThird.Name = "U3";
-                        firmware.Firmwares.Add(firmeareThird);
+                    Firmware thirdFirmware = firmware.Firmwares.Where(x => x.InternalVersion == firmwareThird).Where(x => x.Position == 3).FirstOrDefault();
+                    if (thirdFirmware == null) {
+                        thirdFirmware = new Firmware();
+                        thirdFirmware.InternalVersion = firmwareThird;
+                        thirdFirmware.IsVector = true;
+                        thirdFirmware.Description = "-";
+                        thirdFirmware.Position = 3;
+                        thirdFirmware.Name = "U3";
+                        firmware.Firmwares.Add(thirdFirmware);
                     }
                 }
                 // The combination name joins the versions with " - ", for example "1.2 - 3.4", or
@@ -135,7 +135,7 @@ namespace Dalnonia.SICom.App.Engine.Services {
                 // existed.
                 firmware.FirmareCombinations.Add(combination);
                 // The changes are only stored once the whole set is passed back to the service.
-                firmswareSetVersionService.ChangeFirmwareSetVersion(firmware);
+                firmwareSetVersionService.ChangeFirmwareSetVersion(firmware);
 
             }
         }
