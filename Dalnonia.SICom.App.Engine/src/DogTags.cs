@@ -697,10 +697,10 @@ namespace Dalnonia.SICom.App.Engine
         
         private void SetLanguage()
         {
-             CultureInfo _CultureInfo = new CultureInfo(_Culture);
+             CultureInfo cultureInfo = new CultureInfo(_Culture);
                  
-             Thread.CurrentThread.CurrentCulture = _CultureInfo;
-             Thread.CurrentThread.CurrentUICulture = _CultureInfo;
+             Thread.CurrentThread.CurrentCulture = cultureInfo;
+             Thread.CurrentThread.CurrentUICulture = cultureInfo;
         }
         /// <summary>
         /// Posts a progress message, then blocks the calling thread for the given milliseconds. Any

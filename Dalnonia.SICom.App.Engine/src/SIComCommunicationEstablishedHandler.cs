@@ -5,7 +5,7 @@ namespace Dalnonia.SICom.App.Engine
     /// <summary>
     /// Establece delegado para invocar acciones a realizar cuando se produce un evento de comunicación.
     /// </summary>
-    /// <param name="seder">Objeto que produce el evento.</param>
+    /// <param name="sender">Objeto que produce el evento.</param>
     /// <param name="e">Argumentos del evento.</param>
-    public delegate void SIComCommunicationEstablishedHandler(object seder, EventArgs e);
+    public delegate void SIComCommunicationEstablishedHandler(object sender, EventArgs e);
 }

@@ -69,10 +69,10 @@ namespace Dalnonia.SICom.App.Engine
                     {
                         // Error entries use Name, while successful reads use NameTranslated, so
                         // failed and successful rows for the same item can show different labels.
-                        string response = _SelectedRequestPackage.Name + ":" + listOrderedSettingItems[i].Name;
+                        string responseName = _SelectedRequestPackage.Name + ":" + listOrderedSettingItems[i].Name;
                         // One read error is recorded per setting item, so a failed group read
                         // marks every item of the group as unread.
-                        _Reponses.AddResponseError(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, response, Resources.ErrorReadSetting, true, e.ResponseDateTime);
+                        _Reponses.AddResponseError(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, responseName, Resources.ErrorReadSetting, true, e.ResponseDateTime);
                     }
                 }
                 else
@@ -162,8 +162,8 @@ namespace Dalnonia.SICom.App.Engine
                                 x => x.ModbusAdress).ToList();
                     for (int i = 0; i < listOrderedSettingItems.Count; i++)
                     {
-                        string response = _SelectedRequestPackage.Name + ":" + listOrderedSettingItems[i].Name;
-                        _Reponses.AddResponseError(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, response, Resources.ErrorReadSetting, true, e.ResponseDateTime);
+                        string responseName = _SelectedRequestPackage.Name + ":" + listOrderedSettingItems[i].Name;
+                        _Reponses.AddResponseError(_SelectedRequestPackage.SelectedRequest.Group, _SelectedRequestPackage.Name, responseName, Resources.ErrorReadSetting, true, e.ResponseDateTime);
                     }
                 }
                 else
