@@ -39,10 +39,10 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         {
             try
             {
-                CurveInformationByIdSpecification databaseById = new CurveInformationByIdSpecification(id);
+                CurveInformationByIdSpecification spec = new CurveInformationByIdSpecification(id);
                 // FirstOrDefault gives null when nothing matches, and the first match when several
                 // do.
-                return _CurveInformationRepository.FindCurveInformationById(databaseById).FirstOrDefault();
+                return _CurveInformationRepository.FindCurveInformationById(spec).FirstOrDefault();
             }
             catch (Exception)
             {
@@ -63,9 +63,9 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         {
             try
             {
-                CurveInformationByDefinitionSetVersionIdSpecification databaseById = new CurveInformationByDefinitionSetVersionIdSpecification(id);
+                CurveInformationByDefinitionSetVersionIdSpecification spec = new CurveInformationByDefinitionSetVersionIdSpecification(id);
                 // ToList runs the query before returning. Exceptions reach the caller unchanged.
-                return _CurveInformationRepository.FindCurveInformationInDefinitionSetVersion(databaseById).ToList();
+                return _CurveInformationRepository.FindCurveInformationInDefinitionSetVersion(spec).ToList();
             }
             catch (Exception)
             {

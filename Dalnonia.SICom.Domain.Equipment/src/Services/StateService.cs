@@ -44,8 +44,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         {
             try
             {
-                StateByDefinitionSetVersionIdSpecification databaseById = new StateByDefinitionSetVersionIdSpecification(id);
-                return _StateRepository.FindStateInDefinitionSetVersion(databaseById).ToList();
+                StateByDefinitionSetVersionIdSpecification spec = new StateByDefinitionSetVersionIdSpecification(id);
+                return _StateRepository.FindStateInDefinitionSetVersion(spec).ToList();
             }
             catch (Exception)
             {
@@ -58,10 +58,10 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
             State result = null;
             try
             {
-                StateByIdSpecification databaseById = new StateByIdSpecification(id);
+                StateByIdSpecification spec = new StateByIdSpecification(id);
                 // FirstOrDefault gives null when no state matches, and the first match when
                 // several do.
-                result = _StateRepository.FindStateById(databaseById).FirstOrDefault();
+                result = _StateRepository.FindStateById(spec).FirstOrDefault();
             }
             catch
             {
@@ -75,8 +75,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
             State result = null;
             try
             {
-                StateByIdSpecification databaseById = new StateByIdSpecification(id);
-                result = _StateRepository.FindStateByIdWithEvents(databaseById).FirstOrDefault();
+                StateByIdSpecification spec = new StateByIdSpecification(id);
+                result = _StateRepository.FindStateByIdWithEvents(spec).FirstOrDefault();
             }
             catch
             {
@@ -90,8 +90,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
             State result = null;
             try
             {
-                StateByCriterionSpecification databaseById = new StateByCriterionSpecification(criterion);
-                result = _StateRepository.FindStateByCriterion(databaseById).FirstOrDefault();
+                StateByCriterionSpecification spec = new StateByCriterionSpecification(criterion);
+                result = _StateRepository.FindStateByCriterion(spec).FirstOrDefault();
             }
             catch
             {

@@ -39,9 +39,9 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         {
             try
             {
-                TableInformationByDefinitionSetVersionIdSpecification databaseById = new TableInformationByDefinitionSetVersionIdSpecification(id);
+                TableInformationByDefinitionSetVersionIdSpecification spec = new TableInformationByDefinitionSetVersionIdSpecification(id);
                 // ToList runs the query before returning. Exceptions reach the caller unchanged.
-                return _TableInformationRepository.FindTableInformationInDefinitionSetVersion(databaseById).ToList();
+                return _TableInformationRepository.FindTableInformationInDefinitionSetVersion(spec).ToList();
             }
             catch (Exception)
             {
@@ -53,10 +53,10 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         {
             try
             {
-                TableInformationByIdSpecification databaseById = new TableInformationByIdSpecification(id);
+                TableInformationByIdSpecification spec = new TableInformationByIdSpecification(id);
                 // FirstOrDefault gives null when nothing matches, and the first match when several
                 // do.
-                return _TableInformationRepository.FindTableInformationById(databaseById).FirstOrDefault();
+                return _TableInformationRepository.FindTableInformationById(spec).FirstOrDefault();
             }
             catch (Exception)
             {
