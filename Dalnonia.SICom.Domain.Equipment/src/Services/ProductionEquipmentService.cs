@@ -54,10 +54,10 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
 
         public ProductionEquipment FindProductionEquipmentById(int id)
         {
-            ProductionEquipmentByIdSpecification productionEquipmentByNameSpecification = new ProductionEquipmentByIdSpecification(id);
+            ProductionEquipmentByIdSpecification productionEquipmentByIdSpecification = new ProductionEquipmentByIdSpecification(id);
 
             // Get list of all ProducionEquipment in the system
-            List<ProductionEquipment> allProducionEquipmentlist = _ProducionEquipmentRepository.FindProductionEquipmentById(productionEquipmentByNameSpecification).ToList();
+            List<ProductionEquipment> allProducionEquipmentlist = _ProducionEquipmentRepository.FindProductionEquipmentById(productionEquipmentByIdSpecification).ToList();
 
             // An unknown id gives null, not an exception.
             return allProducionEquipmentlist.FirstOrDefault();

@@ -42,10 +42,10 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         //-------------------------------------
         public ProductionEquipmentVersion FindProductionEquipmentVersionById(int id)
         {
-            ProductionEquipmentVersionByIdSpecification productionEquipmentVersionByNameSpecification = new ProductionEquipmentVersionByIdSpecification(id);
+            ProductionEquipmentVersionByIdSpecification productionEquipmentVersionByIdSpecification = new ProductionEquipmentVersionByIdSpecification(id);
 
             // Get list of all ProducionEquipmentVersion in the system
-            List<ProductionEquipmentVersion> allProducionEquipmentVersionlist = _ProducionEquipmentVersionRepository.FindProductionEquipmentVersionById(productionEquipmentVersionByNameSpecification).ToList();
+            List<ProductionEquipmentVersion> allProducionEquipmentVersionlist = _ProducionEquipmentVersionRepository.FindProductionEquipmentVersionById(productionEquipmentVersionByIdSpecification).ToList();
 
             // FirstOrDefault gives null for an unknown id, and the first row the repository lists
             // when several match.
