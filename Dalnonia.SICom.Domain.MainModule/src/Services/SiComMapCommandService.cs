@@ -39,11 +39,11 @@ namespace Dalnonia.SICom.Domain.MainModule.Services
 		/// </summary> 	
         public SiComModbusMapCommand FindMapCommandByName(string name)
         {
-            var specProductionMapCommandByName = new SiComModbusMapCommandByNameSpecification(name);
+            var specMapCommandByName = new SiComModbusMapCommandByNameSpecification(name);
 
             // The repository may return several commands for one name; only the first is kept, and
             // the result is null when none match.
-            return _MapCommandRepository.FindMapCommandsByName(specProductionMapCommandByName).ToList().FirstOrDefault();    			    		
+            return _MapCommandRepository.FindMapCommandsByName(specMapCommandByName).ToList().FirstOrDefault();    			    		
         }
 		
         #endregion   

@@ -41,11 +41,11 @@ namespace Dalnonia.SICom.Domain.MainModule.Services
 		/// </summary> 	
         public List<SiComTranslation> FindTranslationsByName(string name)
         {
-            var specProductionTranslationByName = new SiComTranslationByNameSpecification(name);
+            var specTranslationByName = new SiComTranslationByNameSpecification(name);
 
             // All translations the name specification matches are returned; the list is empty when
             // none match.
-            return _TranslationRepository.FindTranslationsByName(specProductionTranslationByName).ToList();    			    		
+            return _TranslationRepository.FindTranslationsByName(specTranslationByName).ToList();    			    		
         }
 
         /// <summary>
@@ -55,11 +55,11 @@ namespace Dalnonia.SICom.Domain.MainModule.Services
         /// </summary> 	
         public SiComTranslation FindTranslationById(int id)
         {
-            var specProductionTranslationById = new SiComTranslationByIdSpecification(id);
+            var specTranslationById = new SiComTranslationByIdSpecification(id);
 
             // The query is materialised before the first row is taken; the result is null when no
             // translation has that id.
-            return _TranslationRepository.FindTranslationById(specProductionTranslationById).ToList().FirstOrDefault();    			    		
+            return _TranslationRepository.FindTranslationById(specTranslationById).ToList().FirstOrDefault();    			    		
         }
 
         /// <summary>
