@@ -49,8 +49,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
 
         public List<Counter> FindCountersByDefinitionSetVersionId(int definitionSetVersionId)
         {
-            var states = _CounterRepository.FindCountersByDefinitionSetVersionId(definitionSetVersionId).ToList();
-            return states;
+            var counters = _CounterRepository.FindCountersByDefinitionSetVersionId(definitionSetVersionId).ToList();
+            return counters;
         }
 
         /// <summary>
@@ -58,14 +58,14 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         /// </summary>
         public List<Counter> FindCountersByReadCommandName(string commandName)
         {
-            var states = _CounterRepository.FindCountersByReadCommandName(commandName).ToList();
-            return states;
+            var counters = _CounterRepository.FindCountersByReadCommandName(commandName).ToList();
+            return counters;
         }
 
         public List<Counter> FindCountersByWriteCommandName(string commandName)
         {
-            var states = _CounterRepository.FindCountersByWriteCommandName(commandName).ToList();
-            return states;
+            var counters = _CounterRepository.FindCountersByWriteCommandName(commandName).ToList();
+            return counters;
         }
 
         public string UpdateCounter(Counter counter)

@@ -42,8 +42,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
 
         public List<DefinitionSetVersion> FindDefinitionSetVersionsByStructureId(int structureId)
         {
-            var define = _DefinitionSetVersionRepository.FindDefinitionSetVersionByStructureId(structureId);
-            return define;
+            var definitionSetVersions = _DefinitionSetVersionRepository.FindDefinitionSetVersionByStructureId(structureId);
+            return definitionSetVersions;
         } 
 
         /// <summary>

@@ -44,15 +44,15 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         public DemandChannel FindDemandChannelById(int id)
         {
             var specification = new DemandChannelByIdSpecification(id);
-            var structures = _DemandChannelRepository.FindDemandChannelById(specification);
-            return structures.FirstOrDefault();
+            var demandChannels = _DemandChannelRepository.FindDemandChannelById(specification);
+            return demandChannels.FirstOrDefault();
         }
 
         public List<DemandChannel> FindDemandChannelsByDefinitionSetVersionId(int definitionSetVersionId)
         {
-            var select = _DemandChannelRepository.FindDemandChannelsByDefinitionSetVersionId(definitionSetVersionId);
+            var demandChannels = _DemandChannelRepository.FindDemandChannelsByDefinitionSetVersionId(definitionSetVersionId);
 
-            return select.ToList();
+            return demandChannels.ToList();
 
 
         }

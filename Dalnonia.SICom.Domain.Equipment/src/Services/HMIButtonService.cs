@@ -39,9 +39,9 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         public List<HMIButton> FindHMIButtonsByDefinitionVersionSetId(int id)
         {
             var HMIButtonsByDefinitionSetVersionIdSpecification = new HMIButtonByDefinitionSetVersionIdSpecification(id);
-            var group = _HMIButtonRepository.FindHMIButtonsInDefinitionSetVersion(HMIButtonsByDefinitionSetVersionIdSpecification);
+            var buttons = _HMIButtonRepository.FindHMIButtonsInDefinitionSetVersion(HMIButtonsByDefinitionSetVersionIdSpecification);
 
-            return group.ToList();
+            return buttons.ToList();
         }
 
         /// <summary>
@@ -57,9 +57,9 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
 
         public List<HMIButton> FindHMIButtonsByDefinitionSetVersionId(int definitionSetVersionId)
         {
-            var group = _HMIButtonRepository.FindHMIButtonsByDefinitionSetVersionId(definitionSetVersionId).ToList();
+            var buttons = _HMIButtonRepository.FindHMIButtonsByDefinitionSetVersionId(definitionSetVersionId).ToList();
 
-            return group;
+            return buttons;
         }
 
         /// <summary>

@@ -43,15 +43,15 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         public Input FindInputById(int id)
         {
             var specification = new InputByIdSpecification(id);
-            var structures = _InputRepository.FindInputById(specification);
-            return structures.FirstOrDefault();
+            var inputs = _InputRepository.FindInputById(specification);
+            return inputs.FirstOrDefault();
         }
 
         public List<Input> FindInputsByDefinitionSetVersionId(int definitionSetVersionId)
         {
-            var select = _InputRepository.FindInputsByDefinitionSetVersionId(definitionSetVersionId);
+            var inputs = _InputRepository.FindInputsByDefinitionSetVersionId(definitionSetVersionId);
 
-            return select.ToList();
+            return inputs.ToList();
 
 
         }

@@ -45,15 +45,15 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         public Maneuver FindManeuverById(int id)
         {
             var specification = new ManeuverByIdSpecification(id);
-            var structures = _ManeuverRepository.FindManeuverById(specification);
-            return structures.FirstOrDefault();
+            var maneuvers = _ManeuverRepository.FindManeuverById(specification);
+            return maneuvers.FirstOrDefault();
         }
 
         public List<Maneuver> FindManeuversByDefinitionSetVersionId(int definitionSetVersionId)
         {
-            var select = _ManeuverRepository.FindManeuversByDefinitionSetVersionId(definitionSetVersionId);
+            var maneuvers = _ManeuverRepository.FindManeuversByDefinitionSetVersionId(definitionSetVersionId);
 
-            return select.ToList();
+            return maneuvers.ToList();
 
 
         }

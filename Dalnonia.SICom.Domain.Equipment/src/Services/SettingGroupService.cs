@@ -35,16 +35,16 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         {
             var specification = new SettingGroupByIdSpecification(id);
             // Null when no setting group matches the Id.
-            var SettingGroup = _SettingGroupRepository.FindSettingGroupById(specification).FirstOrDefault();
-            return SettingGroup;
+            var settingGroup = _SettingGroupRepository.FindSettingGroupById(specification).FirstOrDefault();
+            return settingGroup;
         }
 
         public List<SettingGroup> FindSettingGroupByProductionEquipmentVersion(int productionEquipmentVersionId)
         {
             // ToList runs the query at call time, so the caller gets a filled list rather than a
             // deferred query.
-            var SettingGroup = _SettingGroupRepository.FindSettingGroupByProductionEquipmentVersion(productionEquipmentVersionId).ToList();
-            return SettingGroup;
+            var settingGroups = _SettingGroupRepository.FindSettingGroupByProductionEquipmentVersion(productionEquipmentVersionId).ToList();
+            return settingGroups;
         }
 
         public string UpdateSettingGroup(SettingGroup settingGroup)

@@ -39,20 +39,20 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         public List<StateGroup> FindStateGroup()
         {
             // ToList executes the repository query immediately, as do the filtered variants below.
-            var states = _StateGroupRepository.FindStateGroup().ToList();
-            return states;
+            var stateGroups = _StateGroupRepository.FindStateGroup().ToList();
+            return stateGroups;
         }
 
         public List<StateGroup> FindStateGroupFilter(int productionEquipmentVersionId)
         {
-            var states = _StateGroupRepository.FindStateGroupFilter(productionEquipmentVersionId).ToList();
-            return states;
+            var stateGroups = _StateGroupRepository.FindStateGroupFilter(productionEquipmentVersionId).ToList();
+            return stateGroups;
         }
 
         public List<StateGroup> FindStateGroupsByCommandName(string commandName)
         {
-            var states = _StateGroupRepository.FindStateGroupsByCommandName(commandName).ToList();
-            return states;
+            var stateGroups = _StateGroupRepository.FindStateGroupsByCommandName(commandName).ToList();
+            return stateGroups;
         }
 
         /// <summary>
