@@ -31,12 +31,12 @@ namespace Dalnonia.SICom.Domain.Equipment.Entities
                 // Only an exact culture name matches, so "es-ES" is found but neutral "es" is not.
                 // The first match wins.
                 Translation translation = this.Translations.Where(x => x.Language.Culture == Thread.CurrentThread.CurrentCulture.Name).FirstOrDefault();
-                string vx = translation == null ? null : translation.Translated;
+                string translated = translation == null ? null : translation.Translated;
 
-                if ((vx == null) || (vx == "") || (vx == string.Empty))
+                if ((translated == null) || (translated == "") || (translated == string.Empty))
                         return this.Name;
                     else
-                        return vx; 
+                        return translated; 
             }
         }
 

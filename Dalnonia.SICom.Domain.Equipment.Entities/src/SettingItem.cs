@@ -1090,27 +1090,27 @@ namespace Dalnonia.SICom.Domain.Equipment.Entities
 
         public string SettingItemNameTranslated(string culture)
         {
-            string t;
+            string translated;
                 switch (culture)
                 {
                     case "es-ES":
-                        t = Lang_01_Es_es;
+                        translated = Lang_01_Es_es;
                         break;
                     case "en-US":
-                        t = Lang_02_EN_us;
+                        translated = Lang_02_EN_us;
                         break;
                     case "tr-TR":
-                        t = Lang_03_TR_tr;
+                        translated = Lang_03_TR_tr;
                         break;
                     default:
-                        t = string.Empty;
+                        translated = string.Empty;
                         break;
                 }
 
-                if (string.IsNullOrEmpty(t))
+                if (string.IsNullOrEmpty(translated))
                     return Name;
                 else
-                    return t;
+                    return translated;
         }
 
         #endregion

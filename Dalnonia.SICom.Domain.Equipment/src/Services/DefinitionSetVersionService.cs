@@ -56,15 +56,15 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
             try
             {
                 IUnitOfWork context = _DefinitionSetVersionRepository.StoreContext;
-                var defSetVersionenTity = _DefinitionSetVersionRepository.FindDefinitionSetVersionById(definitionSetVersion.Id);
-                if (defSetVersionenTity != null)
+                var definitionSetVersionEntity = _DefinitionSetVersionRepository.FindDefinitionSetVersionById(definitionSetVersion.Id);
+                if (definitionSetVersionEntity != null)
                 {
-                    defSetVersionenTity.LargerVersion = definitionSetVersion.LargerVersion;
-                    defSetVersionenTity.SmallVersion = definitionSetVersion.SmallVersion;
-                    defSetVersionenTity.FixVersion = definitionSetVersion.FixVersion;
+                    definitionSetVersionEntity.LargerVersion = definitionSetVersion.LargerVersion;
+                    definitionSetVersionEntity.SmallVersion = definitionSetVersion.SmallVersion;
+                    definitionSetVersionEntity.FixVersion = definitionSetVersion.FixVersion;
                    
 
-                    _DefinitionSetVersionRepository.Modify(defSetVersionenTity);
+                    _DefinitionSetVersionRepository.Modify(definitionSetVersionEntity);
                     // Nothing reaches the store until this commit. A failure here comes back as
                     // the message below.
                     context.Commit(CommitOption.EnsureAtomicRecord);

@@ -125,19 +125,19 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
                 #region | Update |
                 // Only the Id of the argument drives the lookup. A null argument throws here and
                 // its message is returned.
-                var firmwareSetVersionICurrent = this._FirmwareSetVersionRepository.FindFirmwareSetVersion(new FirmwareSetVersionByIdSpecification(
+                var currentFirmwareSetVersion = this._FirmwareSetVersionRepository.FindFirmwareSetVersion(new FirmwareSetVersionByIdSpecification(
                     firmwareSetVersion.Id)).FirstOrDefault();
 
-                if (firmwareSetVersionICurrent != null)
+                if (currentFirmwareSetVersion != null)
                 {
                     // Only the three version numbers and the creation date are copied. The
                     // creation date takes the argument's value, so the caller must send the stored
                     // date to keep it.
-                    firmwareSetVersionICurrent.LargerVersion = firmwareSetVersion.LargerVersion;
-                    firmwareSetVersionICurrent.SmallVersion = firmwareSetVersion.SmallVersion;
-                    firmwareSetVersionICurrent.FixVersion = firmwareSetVersion.FixVersion;
-                    firmwareSetVersionICurrent.CreationDate = firmwareSetVersion.CreationDate;
-                    this._FirmwareSetVersionRepository.Modify(firmwareSetVersionICurrent);
+                    currentFirmwareSetVersion.LargerVersion = firmwareSetVersion.LargerVersion;
+                    currentFirmwareSetVersion.SmallVersion = firmwareSetVersion.SmallVersion;
+                    currentFirmwareSetVersion.FixVersion = firmwareSetVersion.FixVersion;
+                    currentFirmwareSetVersion.CreationDate = firmwareSetVersion.CreationDate;
+                    this._FirmwareSetVersionRepository.Modify(currentFirmwareSetVersion);
                     // The context is the repository's own, so this commit writes the Modify above.
                     context.Commit(CommitOption.ClientWins);
                     // Null means success. Otherwise the caller gets "No Encontrado." or an
@@ -169,12 +169,12 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
                 #region | Delete |
                 // The record is looked up again by Id, so the instance removed is the one this
                 // repository returned.
-                var firmwareSetVersionICurrent = this._FirmwareSetVersionRepository.FindFirmwareSetVersion(new FirmwareSetVersionByIdSpecification(
+                var currentFirmwareSetVersion = this._FirmwareSetVersionRepository.FindFirmwareSetVersion(new FirmwareSetVersionByIdSpecification(
                     firmwareSetVersion.Id)).FirstOrDefault();
 
-                if (firmwareSetVersionICurrent != null)
+                if (currentFirmwareSetVersion != null)
                 {
-                    this._FirmwareSetVersionRepository.Remove(firmwareSetVersionICurrent);
+                    this._FirmwareSetVersionRepository.Remove(currentFirmwareSetVersion);
                     context.Commit(CommitOption.ClientWins);
                     return null;
                 }

@@ -127,8 +127,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
                 IUnitOfWork unitOfWork = _StateRepository.StoreContext;
 
                 State stateUpdate = _StateRepository.FindStateById(new StateByIdSpecification(state.Id)).FirstOrDefault();
-                StateGroup stateGrougp = null;
-                StateConfigurationGroup stateConfigurationGrougp = null;
+                StateGroup stateGroup = null;
+                StateConfigurationGroup stateConfigurationGroup = null;
                 // The related entities are resolved through the repository from their Ids; the
                 // incoming objects are not attached. These lookups run before the not-found check,
                 // so they happen even when the result is "No Encontrado.".
@@ -136,11 +136,11 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
 
                 if (state.StateGroup != null)
                 {
-                    stateGrougp = _StateRepository.AddStateGroupToRepository(state.StateGroup.Id);
+                    stateGroup = _StateRepository.AddStateGroupToRepository(state.StateGroup.Id);
                 }
                 if (state.StateConfigurationGroup != null)
                 {
-                    stateConfigurationGrougp = _StateRepository.AddStateConfigurationGroupToRepository(state.StateConfigurationGroup.Id);
+                    stateConfigurationGroup = _StateRepository.AddStateConfigurationGroupToRepository(state.StateConfigurationGroup.Id);
                 }
 
                 if (stateUpdate != null)
@@ -183,8 +183,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
                     stateUpdate.AdressType_2 = state.AdressType_2;
                     // A null StateGroup or StateConfigurationGroup on the input is written
                     // through, so it clears the stored relation instead of keeping it.
-                    stateUpdate.StateGroup = stateGrougp;
-                    stateUpdate.StateConfigurationGroup = stateConfigurationGrougp;
+                    stateUpdate.StateGroup = stateGroup;
+                    stateUpdate.StateConfigurationGroup = stateConfigurationGroup;
                     stateUpdate.DefinitionSetVersion = definitionSetVersion;
                     stateUpdate.ModbusAdressSimulation = state.ModbusAdressSimulation;
                     stateUpdate.CommandWriteSimulation = state.CommandWriteSimulation;
