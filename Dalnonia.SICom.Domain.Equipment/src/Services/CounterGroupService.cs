@@ -85,25 +85,25 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         }
         /// <summary>
         /// Copies Name, Description, Position, ModbusAddress and CommandName onto the stored group
-        /// with the same Id; nothing else on measure is used. Returns null on success, "No
+        /// with the same Id; nothing else on counterGroup is used. Returns null on success, "No
         /// Encontrado." for an unknown Id, or the exception message on failure, including when
-        /// measure is null.
+        /// counterGroup is null.
         /// </summary>
-        public string UpdateCounterGroup(CounterGroup measure)
+        public string UpdateCounterGroup(CounterGroup counterGroup)
         {
             try
             {
                 IUnitOfWork unitOfWork = _CounterGroupRepository.StoreContext;
-                CounterGroup entity = _CounterGroupRepository.FindCounterGroupById(new CounterGroupByIdSpecification(measure.Id)).FirstOrDefault();
+                CounterGroup entity = _CounterGroupRepository.FindCounterGroupById(new CounterGroupByIdSpecification(counterGroup.Id)).FirstOrDefault();
 
                 if (entity != null)
                 {
                     // Update Values
-                    entity.Name = measure.Name;
-                    entity.Description = measure.Description;
-                    entity.Position = measure.Position;
-                    entity.ModbusAddress = measure.ModbusAddress;
-                    entity.CommandName = measure.CommandName;
+                    entity.Name = counterGroup.Name;
+                    entity.Description = counterGroup.Description;
+                    entity.Position = counterGroup.Position;
+                    entity.ModbusAddress = counterGroup.ModbusAddress;
+                    entity.CommandName = counterGroup.CommandName;
 
                     // Mark the entity object as modified object for UOW
                     _CounterGroupRepository.Modify(entity);
@@ -127,15 +127,15 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
             }
         }
         /// <summary>
-        /// Deletes by measure.Id alone and follows the same return convention as
+        /// Deletes by counterGroup.Id alone and follows the same return convention as
         /// UpdateCounterGroup.
         /// </summary>
-        public string DeleteCounterGroup(CounterGroup measure)
+        public string DeleteCounterGroup(CounterGroup counterGroup)
         {
             try
             {
                 IUnitOfWork unitOfWork = _CounterGroupRepository.StoreContext;
-                CounterGroup entity = _CounterGroupRepository.FindCounterGroupById(new CounterGroupByIdSpecification(measure.Id)).FirstOrDefault();
+                CounterGroup entity = _CounterGroupRepository.FindCounterGroupById(new CounterGroupByIdSpecification(counterGroup.Id)).FirstOrDefault();
 
                 // Remove only marks the group. The deletion takes effect at the Commit that
                 // follows.

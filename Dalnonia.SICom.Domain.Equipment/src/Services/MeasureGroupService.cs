@@ -44,24 +44,24 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
             return _MeasureGroupRepository.FindMeasureGroupFilter(productionEquipmentVersion_Id).ToList();
         }
 
-        public string UpdateMeasureGroup(MeasureGroup measure)
+        public string UpdateMeasureGroup(MeasureGroup measureGroup)
         {
             try
             {
                 var repoContext = _MeasureGroupRepository.StoreContext;
                 // Only the argument's Id is used to find the stored row. The edits are applied to
                 // that stored copy.
-                var currentMeasureGroup = _MeasureGroupRepository.FindMeasureGroupById(new MeasureGroupByIdSpecification(measure.Id)).FirstOrDefault();
+                var currentMeasureGroup = _MeasureGroupRepository.FindMeasureGroupById(new MeasureGroupByIdSpecification(measureGroup.Id)).FirstOrDefault();
 
                 if( currentMeasureGroup != null )
                 {
                     // Exactly these five fields are copied. Any other field on the argument is
                     // ignored.
-                    currentMeasureGroup.Name = measure.Name;
-                    currentMeasureGroup.Description = measure.Description;
-                    currentMeasureGroup.Position = measure.Position;
-                    currentMeasureGroup.ModbusAddres = measure.ModbusAddres;
-                    currentMeasureGroup.CommandName = measure.CommandName;
+                    currentMeasureGroup.Name = measureGroup.Name;
+                    currentMeasureGroup.Description = measureGroup.Description;
+                    currentMeasureGroup.Position = measureGroup.Position;
+                    currentMeasureGroup.ModbusAddres = measureGroup.ModbusAddres;
+                    currentMeasureGroup.CommandName = measureGroup.CommandName;
 
                     _MeasureGroupRepository.Modify(currentMeasureGroup);
                     // Success returns null and an unknown id returns "No Encontrado.". Any
@@ -81,14 +81,14 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
             }
         }
 
-        public string DeleteMeasureGroup(MeasureGroup measure)
+        public string DeleteMeasureGroup(MeasureGroup measureGroup)
         {
             try
             {
                 var repoContext = _MeasureGroupRepository.StoreContext;
                 // The argument serves only for its Id. Its other fields play no part in the
                 // delete.
-                var currentMeasureGroup = _MeasureGroupRepository.FindMeasureGroupById(new MeasureGroupByIdSpecification(measure.Id)).FirstOrDefault();
+                var currentMeasureGroup = _MeasureGroupRepository.FindMeasureGroupById(new MeasureGroupByIdSpecification(measureGroup.Id)).FirstOrDefault();
 
                 if( currentMeasureGroup != null )
                 {

@@ -20,15 +20,15 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
     {
         private ISettingGroupRepository _SettingGroupRepository;
 
-        public SettingGroupService(ISettingGroupRepository stateGroupRepository)
+        public SettingGroupService(ISettingGroupRepository settingGroupRepository)
         {
-            if (stateGroupRepository == null)
+            if (settingGroupRepository == null)
             {
                 throw new ArgumentNullException(Resources.ExceptionDependenciesAreNotInitialized);
             }
             // The repository's StoreContext is both the unit of work used for commits and the
             // object this service disposes in Dispose(true).
-            this._SettingGroupRepository = stateGroupRepository;
+            this._SettingGroupRepository = settingGroupRepository;
         }
 
         public SettingGroup FindSettingGroupById(int id)

@@ -56,22 +56,22 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         }
 
         /// <summary>
-        /// The parameter named measure holds the StateGroup to update. Only its Id is used for
-        /// lookup, and only the five fields below are copied.
+        /// Only the Id of stateGroup is used for lookup, and only the five fields below are
+        /// copied.
         /// </summary>
-        public string UpdateStateGroup(StateGroup measure)
+        public string UpdateStateGroup(StateGroup stateGroup)
         {
             try
             {
                 var unitOfWork = _StateGroupRepository.StoreContext;
-                var storedStateGroup = _StateGroupRepository.FindStateGroupById(new StateGroupByIdSpecification(measure.Id)).FirstOrDefault();
+                var storedStateGroup = _StateGroupRepository.FindStateGroupById(new StateGroupByIdSpecification(stateGroup.Id)).FirstOrDefault();
                 if (storedStateGroup != null)
                 {
-                    storedStateGroup.Name = measure.Name;
-                    storedStateGroup.Description = measure.Description;
-                    storedStateGroup.Position = measure.Position;
-                    storedStateGroup.ModbusAddres = measure.ModbusAddres;
-                    storedStateGroup.CommandName = measure.CommandName;
+                    storedStateGroup.Name = stateGroup.Name;
+                    storedStateGroup.Description = stateGroup.Description;
+                    storedStateGroup.Position = stateGroup.Position;
+                    storedStateGroup.ModbusAddres = stateGroup.ModbusAddres;
+                    storedStateGroup.CommandName = stateGroup.CommandName;
                     _StateGroupRepository.Modify(storedStateGroup);
                     // Modify marks the entity. This commit is what writes it, and any failure here
                     // comes back as message text.
@@ -93,12 +93,12 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         /// Lookup is by Id alone, so the other values on the argument have no effect on which group
         /// is removed.
         /// </summary>
-        public string DeleteStateGroup(StateGroup measure)
+        public string DeleteStateGroup(StateGroup stateGroup)
         {
             try
             {
                 var unitOfWork = _StateGroupRepository.StoreContext;
-                var storedStateGroup = _StateGroupRepository.FindStateGroupById(new StateGroupByIdSpecification(measure.Id)).FirstOrDefault();
+                var storedStateGroup = _StateGroupRepository.FindStateGroupById(new StateGroupByIdSpecification(stateGroup.Id)).FirstOrDefault();
                 if (storedStateGroup != null)
                 {
                     _StateGroupRepository.Remove(storedStateGroup);
