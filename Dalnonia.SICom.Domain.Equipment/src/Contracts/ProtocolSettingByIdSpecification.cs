@@ -6,8 +6,7 @@ using Dalnonia.SICom.Domain.Equipment.Entities;
 namespace Dalnonia.SICom.Domain.Equipment.Contracts
 {
     /// <summary>
-    /// Filter that selects one protocol setting by its own Id; the constructor parameter is named
-    /// configurationId but holds the setting Id.
+    /// Filter that selects one protocol setting by its own Id.
     /// </summary>
     public class ProtocolSettingByIdSpecification : Specification<ProtocolSetting>
     {
@@ -15,9 +14,9 @@ namespace Dalnonia.SICom.Domain.Equipment.Contracts
 
         #region CONSTRUCTOR
 
-        public ProtocolSettingByIdSpecification(Int32 configurationId)
+        public ProtocolSettingByIdSpecification(Int32 protocolSettingId)
         {
-            _ProtocolSettingId = configurationId;
+            _ProtocolSettingId = protocolSettingId;
         }
 
         #endregion

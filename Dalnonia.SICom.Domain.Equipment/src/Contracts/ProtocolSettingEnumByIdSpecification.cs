@@ -6,8 +6,7 @@ using Dalnonia.SICom.Domain.Equipment.Entities;
 namespace Dalnonia.SICom.Domain.Equipment.Contracts
 {
     /// <summary>
-    /// Filter that selects one protocol setting enumeration by its own Id; the constructor
-    /// parameter is named configurationId but holds that enumeration Id.
+    /// Filter that selects one protocol setting enumeration by its own Id.
     /// </summary>
     public class ProtocolSettingEnumByIdSpecification : Specification<ProtocolSettingEnum>
     {
@@ -15,9 +14,9 @@ namespace Dalnonia.SICom.Domain.Equipment.Contracts
 
         #region CONSTRUCTOR
 
-        public ProtocolSettingEnumByIdSpecification(Int32 configurationId)
+        public ProtocolSettingEnumByIdSpecification(Int32 protocolSettingEnumId)
         {
-            _ProtocolSettingEnumId = configurationId;
+            _ProtocolSettingEnumId = protocolSettingEnumId;
         }
 
         #endregion

@@ -26,9 +26,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Contracts
 
         public override Expression<Func<ProtocolSettingEnumItem, bool>> SatisfiedBy()
         {
-            // The lambda parameter is named protocolSetting but receives a
-            // ProtocolSettingEnumItem; the match is on the item's own Id.
-            return protocolSetting => protocolSetting.Id == _ProtocolSettingEnumItemId;
+            // The match is on the item's own Id.
+            return protocolSettingEnumItem => protocolSettingEnumItem.Id == _ProtocolSettingEnumItemId;
         }
 
         #endregion

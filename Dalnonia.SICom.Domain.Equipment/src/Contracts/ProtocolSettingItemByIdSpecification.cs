@@ -6,8 +6,7 @@ using Dalnonia.SICom.Domain.Equipment.Entities;
 namespace Dalnonia.SICom.Domain.Equipment.Contracts
 {
     /// <summary>
-    /// Filter that selects one protocol setting item by its own Id; the constructor parameter
-    /// configurationId carries that item Id.
+    /// Filter that selects one protocol setting item by its own Id.
     /// </summary>
     public class ProtocolSettingItemByIdSpecification : Specification<ProtocolSettingItem>
     {
@@ -15,9 +14,9 @@ namespace Dalnonia.SICom.Domain.Equipment.Contracts
 
         #region CONSTRUCTOR
 
-        public ProtocolSettingItemByIdSpecification(Int32 configurationId)
+        public ProtocolSettingItemByIdSpecification(Int32 protocolSettingItemId)
         {
-            _ProtocolSettingItemId = configurationId;
+            _ProtocolSettingItemId = protocolSettingItemId;
         }
 
         #endregion
@@ -28,7 +27,7 @@ namespace Dalnonia.SICom.Domain.Equipment.Contracts
         {
             // Compares the item's own Id, not its owning setting's Id; use the by-protocol-setting
             // filter to get all items of a setting.
-            return protocolSetting => protocolSetting.Id == _ProtocolSettingItemId;
+            return protocolSettingItem => protocolSettingItem.Id == _ProtocolSettingItemId;
         }
 
         #endregion

@@ -27,9 +27,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Contracts
 
         public override Expression<Func<SettingGroup, bool>> SatisfiedBy()
         {
-            // The lambda parameter is named stateConfigurationGroup but receives a SettingGroup;
-            // the match is on the group's own Id.
-            return stateConfigurationGroup => stateConfigurationGroup.Id == _SettingGroupId;
+            // The match is on the group's own Id.
+            return settingGroup => settingGroup.Id == _SettingGroupId;
         }
 
         #endregion

@@ -11,13 +11,12 @@ namespace Dalnonia.SICom.Domain.Equipment.Contracts
     public class StateGroupByIdSpecification : Specification<StateGroup>
     {
         /// <summary>
-        /// The value is fixed at construction, so one instance always selects the same group; the
-        /// parameter name does not match the entity it filters.
+        /// The value is fixed at construction, so one instance always selects the same group.
         /// </summary>
         private int _StateGroupId;
-        public StateGroupByIdSpecification(int measureId)
+        public StateGroupByIdSpecification(int stateGroupId)
         {
-            _StateGroupId = measureId;
+            _StateGroupId = stateGroupId;
         }
 
         /// <summary>
@@ -28,7 +27,7 @@ namespace Dalnonia.SICom.Domain.Equipment.Contracts
         {
             // Only the Id is compared, so at most one group matches when identifiers are unique,
             // and an empty result means no such group.
-            return measure => measure.Id == _StateGroupId;
+            return stateGroup => stateGroup.Id == _StateGroupId;
         }
     }
 

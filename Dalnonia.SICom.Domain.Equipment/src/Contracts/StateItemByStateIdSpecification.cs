@@ -26,9 +26,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Contracts
 
         public override Expression<Func<StateItem, bool>> SatisfiedBy()
         {
-            // The parameter named state is a StateItem; items with no State reference never match
-            // when translated.
-            return state => state.State.Id == _StateId;
+            // Items with no State reference never match when translated.
+            return stateItem => stateItem.State.Id == _StateId;
         }
 
         #endregion
