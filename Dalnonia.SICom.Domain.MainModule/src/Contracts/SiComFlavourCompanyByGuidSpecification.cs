@@ -24,10 +24,10 @@ namespace Dalnonia.SICom.Domain.MainModule.Contracts
         /// <summary>
         /// Constructor of flavour Company by Guid
         /// </summary>
-        /// <param name="id"></param>
-        public SiComFlavourCompanyByGuidSpecification(Guid id)
+        /// <param name="flavour"></param>
+        public SiComFlavourCompanyByGuidSpecification(Guid flavour)
         {
-            this._FlavourCompanyGuid = id;
+            this._FlavourCompanyGuid = flavour;
         }
 
         #endregion

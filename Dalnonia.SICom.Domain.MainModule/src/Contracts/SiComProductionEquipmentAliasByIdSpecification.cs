@@ -15,7 +15,7 @@ namespace Dalnonia.SICom.Domain.MainModule.Contracts
         /// <summary>
         /// Integer key of the alias; nothing checks it, and an unknown id gives an empty sequence.
         /// </summary>
-        private int _ProducitonEquipmentId;
+        private int _ProductionEquipmentAliasId;
 
         #endregion
 
@@ -26,7 +26,7 @@ namespace Dalnonia.SICom.Domain.MainModule.Contracts
         /// <param name="id"></param>
         public SiComProductionEquipmentAliasByIdSpecification(int id)
         {
-            this._ProducitonEquipmentId = id;
+            this._ProductionEquipmentAliasId = id;
         }
 
         #endregion
@@ -36,7 +36,7 @@ namespace Dalnonia.SICom.Domain.MainModule.Contracts
         public override Expression<Func<SiComProductionEquipmentAlias, bool>> SatisfiedBy()
         {
            // Only the Id is compared, so this spec cannot narrow by name or equipment.
-           return c => c.Id == this._ProducitonEquipmentId;
+           return c => c.Id == this._ProductionEquipmentAliasId;
         }
         #endregion 
     }
