@@ -27,7 +27,6 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
 
         public List<SettingGuidCorresp> FindSettingGuidCorresps()
         {
-            var se = new SettingGuidCorresp();
             // ToList runs the query now and returns every correspondence.
             return _SettingGuidCorrespRepository.FindSettingGuidCorresps().ToList();
         }

@@ -26,7 +26,6 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
 
         public List<SettingItemGuidCorresp> FindSettingItemGuidCorresps()
         {
-            var se = new SettingItemGuidCorresp();
             // ToList runs the query now and returns every correspondence.
             return _SettingItemGuidCorrespRepository.FindSettingItemGuidCorresps().ToList();
         }
