@@ -20,31 +20,31 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
     {
         private ISettingGroupRepository _SettingGroupRepository;
 
-        public SettingGroupService(ISettingGroupRepository stateGroupRepository)
+        public SettingGroupService(ISettingGroupRepository settingGroupRepository)
         {
-            if (stateGroupRepository == null)
+            if (settingGroupRepository == null)
             {
                 throw new ArgumentNullException(Resources.ExceptionDependenciesAreNotInitialized);
             }
             // The repository's StoreContext is both the unit of work used for commits and the
             // object this service disposes in Dispose(true).
-            this._SettingGroupRepository = stateGroupRepository;
+            this._SettingGroupRepository = settingGroupRepository;
         }
 
         public SettingGroup FindSettingGroupById(int id)
         {
             var specification = new SettingGroupByIdSpecification(id);
             // Null when no setting group matches the Id.
-            var SettingGroup = _SettingGroupRepository.FindSettingGroupById(specification).FirstOrDefault();
-            return SettingGroup;
+            var settingGroup = _SettingGroupRepository.FindSettingGroupById(specification).FirstOrDefault();
+            return settingGroup;
         }
 
         public List<SettingGroup> FindSettingGroupByProductionEquipmentVersion(int productionEquipmentVersionId)
         {
             // ToList runs the query at call time, so the caller gets a filled list rather than a
             // deferred query.
-            var SettingGroup = _SettingGroupRepository.FindSettingGroupByProductionEquipmentVersion(productionEquipmentVersionId).ToList();
-            return SettingGroup;
+            var settingGroups = _SettingGroupRepository.FindSettingGroupByProductionEquipmentVersion(productionEquipmentVersionId).ToList();
+            return settingGroups;
         }
 
         public string UpdateSettingGroup(SettingGroup settingGroup)

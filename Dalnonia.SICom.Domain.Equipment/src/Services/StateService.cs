@@ -44,8 +44,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         {
             try
             {
-                StateByDefinitionSetVersionIdSpecification databaseById = new StateByDefinitionSetVersionIdSpecification(id);
-                return _StateRepository.FindStateInDefinitionSetVersion(databaseById).ToList();
+                StateByDefinitionSetVersionIdSpecification spec = new StateByDefinitionSetVersionIdSpecification(id);
+                return _StateRepository.FindStateInDefinitionSetVersion(spec).ToList();
             }
             catch (Exception)
             {
@@ -58,10 +58,10 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
             State result = null;
             try
             {
-                StateByIdSpecification databaseById = new StateByIdSpecification(id);
+                StateByIdSpecification spec = new StateByIdSpecification(id);
                 // FirstOrDefault gives null when no state matches, and the first match when
                 // several do.
-                result = _StateRepository.FindStateById(databaseById).FirstOrDefault();
+                result = _StateRepository.FindStateById(spec).FirstOrDefault();
             }
             catch
             {
@@ -75,8 +75,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
             State result = null;
             try
             {
-                StateByIdSpecification databaseById = new StateByIdSpecification(id);
-                result = _StateRepository.FindStateByIdWithEvents(databaseById).FirstOrDefault();
+                StateByIdSpecification spec = new StateByIdSpecification(id);
+                result = _StateRepository.FindStateByIdWithEvents(spec).FirstOrDefault();
             }
             catch
             {
@@ -90,8 +90,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
             State result = null;
             try
             {
-                StateByCriterionSpecification databaseById = new StateByCriterionSpecification(criterion);
-                result = _StateRepository.FindStateByCriterion(databaseById).FirstOrDefault();
+                StateByCriterionSpecification spec = new StateByCriterionSpecification(criterion);
+                result = _StateRepository.FindStateByCriterion(spec).FirstOrDefault();
             }
             catch
             {
@@ -127,8 +127,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
                 IUnitOfWork unitOfWork = _StateRepository.StoreContext;
 
                 State stateUpdate = _StateRepository.FindStateById(new StateByIdSpecification(state.Id)).FirstOrDefault();
-                StateGroup stateGrougp = null;
-                StateConfigurationGroup stateConfigurationGrougp = null;
+                StateGroup stateGroup = null;
+                StateConfigurationGroup stateConfigurationGroup = null;
                 // The related entities are resolved through the repository from their Ids; the
                 // incoming objects are not attached. These lookups run before the not-found check,
                 // so they happen even when the result is "No Encontrado.".
@@ -136,11 +136,11 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
 
                 if (state.StateGroup != null)
                 {
-                    stateGrougp = _StateRepository.AddStateGroupToRepository(state.StateGroup.Id);
+                    stateGroup = _StateRepository.AddStateGroupToRepository(state.StateGroup.Id);
                 }
                 if (state.StateConfigurationGroup != null)
                 {
-                    stateConfigurationGrougp = _StateRepository.AddStateConfigurationGroupToRepository(state.StateConfigurationGroup.Id);
+                    stateConfigurationGroup = _StateRepository.AddStateConfigurationGroupToRepository(state.StateConfigurationGroup.Id);
                 }
 
                 if (stateUpdate != null)
@@ -183,8 +183,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
                     stateUpdate.AdressType_2 = state.AdressType_2;
                     // A null StateGroup or StateConfigurationGroup on the input is written
                     // through, so it clears the stored relation instead of keeping it.
-                    stateUpdate.StateGroup = stateGrougp;
-                    stateUpdate.StateConfigurationGroup = stateConfigurationGrougp;
+                    stateUpdate.StateGroup = stateGroup;
+                    stateUpdate.StateConfigurationGroup = stateConfigurationGroup;
                     stateUpdate.DefinitionSetVersion = definitionSetVersion;
                     stateUpdate.ModbusAdressSimulation = state.ModbusAdressSimulation;
                     stateUpdate.CommandWriteSimulation = state.CommandWriteSimulation;
