@@ -92,7 +92,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             return (this.StoreContext as IEquipmentContext).ConfigurationAtomSubItemUnits
                 .Where(specification.SatisfiedBy())
                 .Select(
-                    configurationAtomSubItemSelected => configurationAtomSubItemSelected)
+                    configurationAtomSubItemUnitSelected => configurationAtomSubItemUnitSelected)
                 .AsEnumerable();
         }
 

@@ -52,8 +52,8 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
 
             // Counters are eager loaded alongside the groups matched by the specification.
             // Execution is deferred until enumeration.
-            return (from measureGroupSelected in ((IEquipmentContext)this.StoreContext).CounterGroups.Where(spec.SatisfiedBy()).Include(x => x.Counters)
-                    select measureGroupSelected).AsEnumerable();
+            return (from counterGroupSelected in ((IEquipmentContext)this.StoreContext).CounterGroups.Where(spec.SatisfiedBy()).Include(x => x.Counters)
+                    select counterGroupSelected).AsEnumerable();
         }
 
         /// <summary>

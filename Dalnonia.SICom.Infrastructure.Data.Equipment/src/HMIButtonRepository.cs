@@ -45,7 +45,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             return ((((IEquipmentContext)StoreContext).
                 HMIButtons.
                 Where(specification.SatisfiedBy()).
-                Select(inputSelected => inputSelected))).AsEnumerable<HMIButton>();
+                Select(buttonSelected => buttonSelected))).AsEnumerable<HMIButton>();
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             return ((((IEquipmentContext)StoreContext).
                 HMIButtons.
                 Where(specification.SatisfiedBy()).
-                Select(inputSelected => inputSelected))).AsEnumerable<HMIButton>();
+                Select(buttonSelected => buttonSelected))).AsEnumerable<HMIButton>();
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             return ((((IEquipmentContext)StoreContext).
                 HMIButtons.
                 Where(x => x.DefinitionSetVersion.Id == definitionSetVersionId).
-                Select(inputSelected => inputSelected))).AsEnumerable<HMIButton>();
+                Select(buttonSelected => buttonSelected))).AsEnumerable<HMIButton>();
         }
 
         /// <summary>

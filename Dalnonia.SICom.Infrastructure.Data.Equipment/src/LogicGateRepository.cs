@@ -44,10 +44,10 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
                 throw new ArgumentNullException("specification");
             // Translations are loaded with the gates so callers can read gate names without
             // further queries.
-            return (from logiGateSelected in (StoreContext as IEquipmentContext).LogicGates
+            return (from logicGateSelected in (StoreContext as IEquipmentContext).LogicGates
                         .Include(x => x.Translations)
                         .Where(specification.SatisfiedBy())
-                    select logiGateSelected);
+                    select logicGateSelected);
         }
 
         /// <summary>

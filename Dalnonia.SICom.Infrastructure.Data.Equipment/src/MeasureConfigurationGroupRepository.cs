@@ -36,9 +36,9 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
                 throw new ArgumentNullException("specification");
             }
 
-            return (from measureGroup in (StoreContext as IEquipmentContext)
+            return (from measureConfigurationGroup in (StoreContext as IEquipmentContext)
                     .MeasureConfigurationGroups.Where(spec.SatisfiedBy()).Include(x => x.Measures)//Include
-                    select measureGroup).AsEnumerable<MeasureConfigurationGroup>();
+                    select measureConfigurationGroup).AsEnumerable<MeasureConfigurationGroup>();
         }
 
         /// <summary>
@@ -47,10 +47,10 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         /// </summary>
         public IEnumerable<MeasureConfigurationGroup> FindMeasureConfigurationGroupByProductionEquipmentVersion(int productionEquipmentVersionId)
         {
-            return (from measureGroup in (StoreContext as IEquipmentContext)
+            return (from measureConfigurationGroup in (StoreContext as IEquipmentContext)
                     .MeasureConfigurationGroups
                     .Where(x => x.ProductionEquipmentVersion.Id == productionEquipmentVersionId)                    
-                    select measureGroup).AsEnumerable<MeasureConfigurationGroup>();
+                    select measureConfigurationGroup).AsEnumerable<MeasureConfigurationGroup>();
         }
     }
 }

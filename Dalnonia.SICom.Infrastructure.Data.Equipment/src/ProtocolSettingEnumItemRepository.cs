@@ -45,7 +45,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             return ((((IEquipmentContext)StoreContext).
                 ProtocolSettingEnumItems.
                 Where(specification.SatisfiedBy()).
-                Select(protocolSettingItemSelected => protocolSettingItemSelected))).AsEnumerable<ProtocolSettingEnumItem>();
+                Select(protocolSettingEnumItemSelected => protocolSettingEnumItemSelected))).AsEnumerable<ProtocolSettingEnumItem>();
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             return ((((IEquipmentContext)StoreContext).
                 ProtocolSettingEnumItems.
                 Where(specification.SatisfiedBy()).
-                Select(protocolSettingItemSelected => protocolSettingItemSelected))).AsEnumerable<ProtocolSettingEnumItem>();
+                Select(protocolSettingEnumItemSelected => protocolSettingEnumItemSelected))).AsEnumerable<ProtocolSettingEnumItem>();
         }
     }
 }

@@ -36,9 +36,9 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
                 throw new ArgumentNullException("specification");
             }
 
-            return (from stateGroupSelected in (StoreContext as IEquipmentContext)
+            return (from stateConfigurationGroupSelected in (StoreContext as IEquipmentContext)
                     .StateConfigurationGroups.Where(spec.SatisfiedBy()).Include(x => x.States)//Include
-                    select stateGroupSelected).AsEnumerable<StateConfigurationGroup>();
+                    select stateConfigurationGroupSelected).AsEnumerable<StateConfigurationGroup>();
         }
 
         /// <summary>
@@ -47,10 +47,10 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         /// </summary>
         public IEnumerable<StateConfigurationGroup> FindStateConfigurationGroupByProductionEquipmentVersion(int productionEquipmentVersionId)
         {
-            return (from stateGroupSelected in (StoreContext as IEquipmentContext)
+            return (from stateConfigurationGroupSelected in (StoreContext as IEquipmentContext)
                     .StateConfigurationGroups
                     .Where(x => x.ProductionEquipmentVersion.Id == productionEquipmentVersionId)                    
-                    select stateGroupSelected).AsEnumerable<StateConfigurationGroup>();
+                    select stateConfigurationGroupSelected).AsEnumerable<StateConfigurationGroup>();
         }
     }
 }
