@@ -43,12 +43,12 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         /// </summary>
         public FirmwareSetVersion FindFirmwareSetVersionByFirmwareCombinationId(int firmwareCombinationId)
         {
-            var firmwareSetVersions = (StoreContext as IEquipmentContext).FirmwareCombinations.Include("FirmwareSetVersion").Where(x => x.Id == firmwareCombinationId).Select(
-                firmwareSetVersionSelected => firmwareSetVersionSelected).FirstOrDefault();
-            if (firmwareSetVersions != null)
+            var firmwareCombination = (StoreContext as IEquipmentContext).FirmwareCombinations.Include("FirmwareSetVersion").Where(x => x.Id == firmwareCombinationId).Select(
+                firmwareCombinationSelected => firmwareCombinationSelected).FirstOrDefault();
+            if (firmwareCombination != null)
             {
                 // The navigation property is loaded by the Include above (no lazy loading here).
-                return firmwareSetVersions.FirmwareSetVersion;
+                return firmwareCombination.FirmwareSetVersion;
             }
             else
             {

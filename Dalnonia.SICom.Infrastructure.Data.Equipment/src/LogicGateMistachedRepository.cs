@@ -36,10 +36,10 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
 
             // Returns a sequence, not a single record, so more than one match can come back for
             // one id.
-            var permissionList = from LogicGateMistachedSelected in (this.StoreContext as IEquipmentContext).LogicGateMistacheds.Where(specification.SatisfiedBy())
+            var logicGateMistachedList = from LogicGateMistachedSelected in (this.StoreContext as IEquipmentContext).LogicGateMistacheds.Where(specification.SatisfiedBy())
                                  select LogicGateMistachedSelected;
 
-            return permissionList.AsEnumerable();
+            return logicGateMistachedList.AsEnumerable();
         }
 
         public IEnumerable<LogicGateMistached> FindLogicGateMistachedsByLogicGateId(int logicGateId) 
@@ -54,10 +54,10 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         public IEnumerable<LogicGateMistached> FindLogicGateMistacheds()
         {
             // Returns every record with no filter; each enumeration queries the store again.
-            var permissionList = from LogicGateMistachedSelected in (this.StoreContext as IEquipmentContext).LogicGateMistacheds
+            var logicGateMistachedList = from LogicGateMistachedSelected in (this.StoreContext as IEquipmentContext).LogicGateMistacheds
                                  select LogicGateMistachedSelected;
 
-            return permissionList.AsEnumerable();
+            return logicGateMistachedList.AsEnumerable();
         }
         #endregion
     }

@@ -91,10 +91,10 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         /// </summary>
         public ModbusMapOperation AddModbusMapOperationToRepository(int modbusMapOperationId)
         {
-            var convertWriteModbusOperation = (StoreContext as IEquipmentContext).ModbusMapOperations.
+            var modbusMapOperation = (StoreContext as IEquipmentContext).ModbusMapOperations.
                 Where(x => x.Id == modbusMapOperationId).Select(selected => selected).FirstOrDefault();
 
-            return convertWriteModbusOperation;
+            return modbusMapOperation;
         }
 
         /// <summary>
@@ -102,10 +102,10 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         /// </summary>
         public ModbusMapFunction AddModbusMapFunctionToRespository(int mosbuaMapFunctionId)
         {
-            var modbusMapFunctionName = (StoreContext as IEquipmentContext).ModbusMapFunctions.
+            var modbusMapFunction = (StoreContext as IEquipmentContext).ModbusMapFunctions.
                 Where(x => x.Id == mosbuaMapFunctionId).Select(selected => selected).FirstOrDefault();
 
-            return modbusMapFunctionName;
+            return modbusMapFunction;
         }
     }
 }

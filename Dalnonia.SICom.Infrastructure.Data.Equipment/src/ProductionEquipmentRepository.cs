@@ -24,13 +24,13 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             // Each Include path loads one branch of the equipment graph: firmware and firmware
             // combinations and feature values per structure, and features with their values per
             // feature set version. A misspelled path fails only when the query runs.
-            var productioneEquipmentByName = (StoreContext as IEquipmentContext).ProductionEquipments.
+            var productionEquipmentByName = (StoreContext as IEquipmentContext).ProductionEquipments.
                 Include("ProductionEquipmentVersions.Structures.FirmwareSetVersion.Firmwares").Include("ProductionEquipmentVersions.Structures.FeatureValueInStructures")
                 .Include("ProductionEquipmentVersions.FeatureSetVersion.Features.FeatureValues").Include("ProductionEquipmentVersions.Structures.FirmwareSetVersion.FirmareCombinations")
                 .Where(specification.SatisfiedBy()).
                 Select(productionEquipmentSelected => productionEquipmentSelected).AsEnumerable();
 
-            return productioneEquipmentByName;
+            return productionEquipmentByName;
         }
 
         /// <summary>

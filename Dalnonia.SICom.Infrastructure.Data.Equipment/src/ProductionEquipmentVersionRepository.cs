@@ -39,15 +39,15 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         {
             // Queries structures rather than versions and navigates up to the owning version; only
             // its feature set version is eagerly loaded.
-            var productionEquipmentVersionByStructreId = (StoreContext as IEquipmentContext).Structures
+            var structure = (StoreContext as IEquipmentContext).Structures
                 .Where(x => x.Id == structureId)
                 .Include("ProductionEquipmentVersion.FeatureSetVersion")
                 .Select(structureSelected => structureSelected).FirstOrDefault();
 
             // A missing structure gives null; an existing structure whose version reference is not
             // set also gives null.
-            if (productionEquipmentVersionByStructreId != null)
-                return productionEquipmentVersionByStructreId.ProductionEquipmentVersion;
+            if (structure != null)
+                return structure.ProductionEquipmentVersion;
 
             return null;
         }
