@@ -48,13 +48,13 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
             return modbusMapVersions.AsEnumerable();
         }
         /// <summary>
-        /// The parameter is compared with the owning register map's id, whatever its name says.
+        /// The parameter is compared with the owning register map's id.
         /// </summary>
-        public IEnumerable<ModbusMapVersion> FindModbusMapVersionsByModbusMapId(int firmwareSetId)
+        public IEnumerable<ModbusMapVersion> FindModbusMapVersionsByModbusMapId(int modbusMapId)
         {
             // Filtering through the navigation property becomes a join in SQL rather than loading
             // each map.
-            var modbusMapVersions = (StoreContext as IEquipmentContext).ModbusMapVersions.Where(x => x.ModbusMap.Id == firmwareSetId).Select(modbusMapVersionSelected => modbusMapVersionSelected);
+            var modbusMapVersions = (StoreContext as IEquipmentContext).ModbusMapVersions.Where(x => x.ModbusMap.Id == modbusMapId).Select(modbusMapVersionSelected => modbusMapVersionSelected);
             return modbusMapVersions.AsEnumerable();
             
         }
