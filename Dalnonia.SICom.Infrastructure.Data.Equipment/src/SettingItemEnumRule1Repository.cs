@@ -22,7 +22,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         /// Constructor de la clase
         /// </summary>
         /// <param name="context">contexto de persistencia</param>
-        public SettingItemEnumRule1Repository(IEquipmentContext context) : base((IQueryableContext) context)
+        public SettingItemEnumRule1Repository(IEquipmentContext context) : base(context)
         {
         }
 

@@ -22,7 +22,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         /// Constructor de la clase
         /// </summary>
         /// <param name="context">equipment</param>
-        public SettingItemEnumRuleRepository(IEquipmentContext context) : base((IQueryableContext) context)
+        public SettingItemEnumRuleRepository(IEquipmentContext context) : base(context)
         {
         }
 

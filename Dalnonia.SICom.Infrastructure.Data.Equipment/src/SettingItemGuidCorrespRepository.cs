@@ -25,7 +25,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         /// Constructor de la clase
         /// </summary>
         /// <param name="context">contexto de persistencia de datos</param>
-        public SettingItemGuidCorrespRepository(IEquipmentContext context) : base((IQueryableContext) context)
+        public SettingItemGuidCorrespRepository(IEquipmentContext context) : base(context)
         {
         }
 

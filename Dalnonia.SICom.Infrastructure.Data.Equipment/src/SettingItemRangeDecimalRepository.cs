@@ -21,7 +21,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         /// <summary>
         /// Constructor de la clase
         /// </summary>
-        public SettingItemRangeDecimalRepository(IEquipmentContext context) : base((IQueryableContext) context)
+        public SettingItemRangeDecimalRepository(IEquipmentContext context) : base(context)
         {
         }
 

@@ -22,7 +22,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         /// <summary>
         /// Constructor de la clase
         /// </summary>
-        public SettingItemRangeIpRepository(IEquipmentContext context) : base((IQueryableContext) context)
+        public SettingItemRangeIpRepository(IEquipmentContext context) : base(context)
         {
         }
 

@@ -23,7 +23,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         /// Constructor de la clase
         /// </summary>
         /// <param name="context">equipment</param>
-        public SettingItemTextRepository(IEquipmentContext context) : base((IQueryableContext) context)
+        public SettingItemTextRepository(IEquipmentContext context) : base(context)
         {
         }
 
