@@ -24,8 +24,6 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
 
         public List<FirmwareCombination> FindFirmwareCombinationsByFirmwareCombinationVersionSetId(int featureSetVersionId)
         {
-            var storeContext = base.StoreContext;
-
             return null;
         }
 
