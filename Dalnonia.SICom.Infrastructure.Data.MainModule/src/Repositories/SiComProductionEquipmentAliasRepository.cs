@@ -32,7 +32,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.MainModule.Repositories
         {
             return (StoreContext as IMainModuleContext).SiComProductionEquipmentAliases
                                                    .Select<SiComProductionEquipmentAlias, SiComProductionEquipmentAlias>
-                                                           (productionEquipmentSelected => productionEquipmentSelected)
+                                                           (aliasSelected => aliasSelected)
                                                    .AsEnumerable();
         }
 
@@ -52,7 +52,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.MainModule.Repositories
             return (StoreContext as IMainModuleContext).SiComProductionEquipmentAliases
                                                        .Where(specification.SatisfiedBy())
                                                        .Select<SiComProductionEquipmentAlias, SiComProductionEquipmentAlias>
-                                                                    (productionEquipmentSelected => productionEquipmentSelected)
+                                                                    (aliasSelected => aliasSelected)
                                                        .AsEnumerable();
         }
 
@@ -70,7 +70,7 @@ namespace Dalnonia.SICom.Infrastructure.Data.MainModule.Repositories
             return (StoreContext as IMainModuleContext).SiComProductionEquipmentAliases
                                                        .Where(specification.SatisfiedBy())
                                                        .Select<SiComProductionEquipmentAlias, SiComProductionEquipmentAlias>
-                                                                    (productionEquipmentSelected => productionEquipmentSelected)
+                                                                    (aliasSelected => aliasSelected)
                                                        .AsEnumerable();
         }
     }
