@@ -110,11 +110,11 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                     case 16:
                         if (!IsTcp)
                         {
-                            CreateWitreMessageRTU(command, address, data);
+                            CreateWriteMessageRTU(command, address, data);
                         }
                         else
                         {
-                            CreateWitreMessageTCP(command, address, data);
+                            CreateWriteMessageTCP(command, address, data);
                         }
                         break;
                     default:
@@ -195,11 +195,11 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                     case 16:
                         if (!IsTcp)
                         {
-                            CreateWitreMessageRTU(mapModbusCommand, address, data);
+                            CreateWriteMessageRTU(mapModbusCommand, address, data);
                         }
                         else
                         {
-                            CreateWitreMessageTCP(mapModbusCommand, address, data);
+                            CreateWriteMessageTCP(mapModbusCommand, address, data);
                         }
                         break;
                     default:
@@ -599,7 +599,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
         /// <param name="modbusItem">Parametros do comando modbus.</param>
         /// <param name="address">Equipamento address.</param>
         /// <param name="data">Dado que será escrito.</param>
-        private void CreateWitreMessageRTU(SiComModbusMapCommand modbusItem, int address, object data)
+        private void CreateWriteMessageRTU(SiComModbusMapCommand modbusItem, int address, object data)
         {
             // The data buffer is sized from NumBytes. CreateByteArray may replace it with an array
             // of its own length for the numeric operations.
@@ -643,7 +643,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
         /// <param name="modbusItem">Parametros do comando modbus.</param>
         /// <param name="address">Equipamento address.</param>
         /// <param name="data">Dado que será escrito.</param>
-        private void CreateWitreMessageRTU(ModbusMapCommand modbusItem, int address, object data)
+        private void CreateWriteMessageRTU(ModbusMapCommand modbusItem, int address, object data)
         {
             // Only when isWrite is true is a new frame built. Otherwise an ArgumentException is
             // thrown.
@@ -780,7 +780,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
         /// <param name="modbusItem">Parametros do comando modbus.</param>
         /// <param name="address">Equipamento address.</param>
         /// <param name="data">Dado que será escrito.</param>
-        private void CreateWitreMessageTCP(SiComModbusMapCommand modbusItem, int address, object data, bool isTcp = false)
+        private void CreateWriteMessageTCP(SiComModbusMapCommand modbusItem, int address, object data, bool isTcp = false)
         {
             var dataBytes = new byte[modbusItem.NumBytes.Value];
 
@@ -836,7 +836,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
         /// <param name="modbusItem">Parametros do comando modbus.</param>
         /// <param name="address">Equipamento address.</param>
         /// <param name="data">Dado que será escrito.</param>
-        private void CreateWitreMessageTCP(ModbusMapCommand modbusItem, int address, object data)
+        private void CreateWriteMessageTCP(ModbusMapCommand modbusItem, int address, object data)
         {
             var isWrite = false;
             byte[] dataBytes;
@@ -1527,7 +1527,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                 var day = Byte.Parse(arrayDate[2]);
                 var hour = Byte.Parse(arrayTime[0]);
                 var minute = Byte.Parse(arrayTime[1]);
-                var seccond = Byte.Parse(arrayTime[2]);
+                var second = Byte.Parse(arrayTime[2]);
 
                 dataBytes[0] = BitConverter.GetBytes(UInt16.Parse(year.ToString())).Reverse().ToArray()[0];
                 dataBytes[1] = BitConverter.GetBytes(UInt16.Parse(year.ToString())).Reverse().ToArray()[1];
@@ -1535,7 +1535,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                 dataBytes[3] = day;
                 dataBytes[4] = hour;
                 dataBytes[5] = minute;
-                dataBytes[6] = seccond;
+                dataBytes[6] = second;
                 dataBytes[7] = 0;
                 dataBytes[8] = 0;
                 dataBytes[9] = 0;
