@@ -293,7 +293,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 dataBytesOutput[35] = auxiliarBytesIntOutput[3];
 
                 // The criterion is cast to ushort, so only its low 16 bits are sent.
-                auxiliarBytesShortOutput = BitConverter.GetBytes((ushort)this.ConfigurationAtomSubItemOutputBusinessF.SelectedFirstState.Criterion);
+                auxiliarBytesShortOutput = BitConverter.GetBytes(this.ConfigurationAtomSubItemOutputBusinessF.SelectedFirstState.Criterion);
                 dataBytesOutput[36] = auxiliarBytesShortOutput[0]; //16bits=2bytes.
                 dataBytesOutput[37] = auxiliarBytesShortOutput[1];
 
@@ -309,7 +309,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 dataBytesOutput[42] = auxiliarBytesIntOutput[2];
                 dataBytesOutput[43] = auxiliarBytesIntOutput[3];
 
-                auxiliarBytesShortOutput = BitConverter.GetBytes((ushort)this.ConfigurationAtomSubItemOutputBusinessF.SelectedSecondState.Criterion);
+                auxiliarBytesShortOutput = BitConverter.GetBytes(this.ConfigurationAtomSubItemOutputBusinessF.SelectedSecondState.Criterion);
                 dataBytesOutput[44] = auxiliarBytesShortOutput[0];
                 dataBytesOutput[45] = auxiliarBytesShortOutput[1];
 
@@ -323,7 +323,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 dataBytesOutput[50] = auxiliarBytesIntOutput[2];
                 dataBytesOutput[51] = auxiliarBytesIntOutput[3];
 
-                auxiliarBytesShortOutput = BitConverter.GetBytes((ushort)this.ConfigurationAtomSubItemOutputBusinessF.SelectedThirdState.Criterion);
+                auxiliarBytesShortOutput = BitConverter.GetBytes(this.ConfigurationAtomSubItemOutputBusinessF.SelectedThirdState.Criterion);
                 dataBytesOutput[52] = auxiliarBytesShortOutput[0];
                 dataBytesOutput[53] = auxiliarBytesShortOutput[1];
 
@@ -337,7 +337,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 dataBytesOutput[58] = auxiliarBytesIntOutput[2];
                 dataBytesOutput[59] = auxiliarBytesIntOutput[3];
 
-                auxiliarBytesShortOutput = BitConverter.GetBytes((ushort)this.ConfigurationAtomSubItemOutputBusinessF.SelectedFourthState.Criterion);
+                auxiliarBytesShortOutput = BitConverter.GetBytes(this.ConfigurationAtomSubItemOutputBusinessF.SelectedFourthState.Criterion);
                 dataBytesOutput[60] = auxiliarBytesShortOutput[0];
                 dataBytesOutput[61] = auxiliarBytesShortOutput[1];
 
@@ -451,7 +451,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 dataBytesChannel[2] = auxiliarBytesIntChanel[2];
                 dataBytesChannel[3] = auxiliarBytesIntChanel[3];
 
-                auxiliarBytesShortChanel = BitConverter.GetBytes((ushort)this.ConfigurationAtomSubItemChannelBusinessF.SelectedState.Criterion);
+                auxiliarBytesShortChanel = BitConverter.GetBytes(this.ConfigurationAtomSubItemChannelBusinessF.SelectedState.Criterion);
                 dataBytesChannel[4] = auxiliarBytesShortChanel[0]; //16bits=2bytes.
                 dataBytesChannel[5] = auxiliarBytesShortChanel[1];
 
@@ -493,7 +493,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     dataBytesDNP3[total + 2] = auxiliarBytesIntDNP3[2];
                     dataBytesDNP3[total + 3] = auxiliarBytesIntDNP3[3];
 
-                    auxiliarBytesShortDNP3 = BitConverter.GetBytes((ushort)atomSubItemDNP3.SelectedState.Criterion);
+                    auxiliarBytesShortDNP3 = BitConverter.GetBytes(atomSubItemDNP3.SelectedState.Criterion);
                     dataBytesDNP3[total + 4] = auxiliarBytesShortDNP3[0]; //16bits=2bytes.
                     dataBytesDNP3[total + 5] = auxiliarBytesShortDNP3[1];
 
@@ -542,7 +542,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     // Only the low byte of the measure index is kept. An index of 300 would be
                     // sent as 44.
-                    auxiliarBytesIntDNP3Analog = BitConverter.GetBytes((ushort)atomSubItemDNP3Analog.SelectedMeasure.Index);
+                    auxiliarBytesIntDNP3Analog = BitConverter.GetBytes(atomSubItemDNP3Analog.SelectedMeasure.Index);
                     dataBytesDNP3Analog[total] = auxiliarBytesIntDNP3Analog[0]; //Low byte only.
 
                     total++;

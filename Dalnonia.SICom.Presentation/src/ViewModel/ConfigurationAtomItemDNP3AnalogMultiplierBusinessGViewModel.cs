@@ -359,7 +359,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     // them during the read is then not counted as a user edit.
                     nodo.IsReadingFromEquipment = true;
                     nodo.LoadMeasureDNP3AnalogMultiplier((int)response.DataConfigurationItem._DataDNP3AnalogMultiplier[i].Index);
-                    nodo.Value = (float)response.DataConfigurationItem._DataDNP3AnalogMultiplier[i].Value;
+                    nodo.Value = response.DataConfigurationItem._DataDNP3AnalogMultiplier[i].Value;
                     // Positions are 1-based and follow the response order. The third entry gets
                     // position 3.
                     nodo.PositionDNP3AnalogMultiplier = (ushort)(i + 1);

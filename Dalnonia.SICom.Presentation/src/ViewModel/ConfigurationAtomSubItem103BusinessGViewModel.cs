@@ -831,14 +831,14 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
         public void LoadOnCommand103(int key)
         {
-            var onItemCommand = Maneuvers.Where(x => x.Key == (int)key).FirstOrDefault();
+            var onItemCommand = Maneuvers.Where(x => x.Key == key).FirstOrDefault();
             
             SelectedOnCommand = onItemCommand;
         }
 
         public void LoadOffCommand103(int key)
         {
-            var onItemCommand = Maneuvers.Where(x => x.Key == (int)key).FirstOrDefault();
+            var onItemCommand = Maneuvers.Where(x => x.Key == key).FirstOrDefault();
             
             SelectedOffCommand = onItemCommand;
         }

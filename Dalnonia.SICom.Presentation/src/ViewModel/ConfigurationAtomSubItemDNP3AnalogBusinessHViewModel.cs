@@ -515,7 +515,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         string ValidateDeadBand(float value)
         {
             // Both bounds are inclusive, e.g. with range 0 to 100 both 0 and 100 are accepted.
-            if (value >= (float)deadbandMin && value <= (float)deadbandMax)
+            if (value >= deadbandMin && value <= deadbandMax)
             {
                 return null;
             }
@@ -528,7 +528,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
         string ValidateMultiplier(float value)
         {
-            if (value >= (float)multiplierMin && value <= (float)multiplierMax)
+            if (value >= multiplierMin && value <= multiplierMax)
             {
                 return null;
             }

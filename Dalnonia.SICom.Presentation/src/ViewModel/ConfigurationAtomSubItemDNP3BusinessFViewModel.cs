@@ -379,7 +379,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             // Criterion 0 and bit 0 select the "not assigned" state, or the first state whose
             // Criterion is 0, together with that state's matching or first bit.
-            LoadCriterion(0, state == null ? (UInt16)0 : (UInt16)state.Criterion, (UInt16)(stateItem == null ? 0 : stateItem.Bit));
+            LoadCriterion(0, state == null ? (UInt16)0 : state.Criterion, (UInt16)(stateItem == null ? 0 : stateItem.Bit));
         }
 
         void UpdatePermission(Boolean enabled)
