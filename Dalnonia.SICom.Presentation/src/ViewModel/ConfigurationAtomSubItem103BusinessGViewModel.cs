@@ -146,37 +146,37 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             // The float copy feeds only the tooltip. ValidateFunction reads Min and Max again from
             // the sub-item.
-            functionMin = (float)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Min;
+            functionMin = (float)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Min;
 
 
-            if (_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max != null)
+            if (_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max != null)
             {
-                functionMax = (float)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max;
+                functionMax = (float)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
 
                 // Both ends use the "N" format with the sub-item's Decimals. Min 1, Max 255 and
                 // Decimals 0 give "(1 - 255)".
-                ToolTipRangeFunction = "(" + functionMin.ToString("N" + _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Decimals, format) + " - " + functionMax.ToString("N" + _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Decimals, format) + ")";
+                ToolTipRangeFunction = "(" + functionMin.ToString("N" + _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Decimals, format) + " - " + functionMax.ToString("N" + _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Decimals, format) + ")";
             }
             else
             {
                 // With no Max the upper end is left blank, as in "(1 -   )". ValidateFunction then
                 // caps at 999999.
-                ToolTipRangeFunction = "(" + functionMin.ToString("N" + _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Decimals, format) + " -   )";
+                ToolTipRangeFunction = "(" + functionMin.ToString("N" + _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Decimals, format) + " -   )";
             }
 
-            informationMin = (float)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Min;
+            informationMin = (float)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Min;
 
-            if (_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Max != null)
+            if (_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Max != null)
             {
-                informationMax = (float)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Max;
+                informationMax = (float)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Max;
 
                 // Unlike the function tooltip, this one uses plain ToString with no Decimals or
                 // culture format.
-                ToolTipRangeInformation = "(" + informationMin.ToString() + " - " + _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Max + ")";
+                ToolTipRangeInformation = "(" + informationMin.ToString() + " - " + _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Max + ")";
             }
             else
             {
-                ToolTipRangeInformation = "(" + _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Min + " -   )";
+                ToolTipRangeInformation = "(" + _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Min + " -   )";
             }
             
             // From here on, setter calls count as user edits unless IsReadingFromEquipment is set
@@ -336,7 +336,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             get
             {
-                return new ObservableCollection<SettingEnumItem>(_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 1).FirstOrDefault().SettingEnum.SettingEnumItems.OrderBy(x => x.Position));
+                return new ObservableCollection<SettingEnumItem>(_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.COT).FirstOrDefault().SettingEnum.SettingEnumItems.OrderBy(x => x.Position));
             }
             set
             {
@@ -441,7 +441,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             get
             {
-                return new ObservableCollection<SettingEnumItem>(_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 2).FirstOrDefault().SettingEnum.SettingEnumItems.OrderBy(x => x.Position));
+                return new ObservableCollection<SettingEnumItem>(_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.Type).FirstOrDefault().SettingEnum.SettingEnumItems.OrderBy(x => x.Position));
             }
             set
             {
@@ -814,7 +814,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         /// </summary>
         public void LoadCot(uint memory, ushort? settingEnum, uint settingEnumItem)
         {
-            var typeItemSettingEnum = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 1).FirstOrDefault();
+            var typeItemSettingEnum = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.COT).FirstOrDefault();
 
             SelectedCotSettingEnumItem = typeItemSettingEnum.SettingEnum.SettingEnumItems.Where(x => x.Value == settingEnumItem).FirstOrDefault();
         }
@@ -824,7 +824,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         /// </summary>
         public void LoadType(uint memory, ushort? settingEnum, uint settingEnumItem)
         {
-            var typeItemSettingEnum = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 2).FirstOrDefault();
+            var typeItemSettingEnum = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.Type).FirstOrDefault();
             
             SelectedTypeSettingEnumItem = typeItemSettingEnum.SettingEnum.SettingEnumItems.Where(x => x.Value == settingEnumItem).FirstOrDefault();
         }
@@ -890,7 +890,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             _CotSettingEnumItemModels = new ObservableCollection<SettingEnumItem>();
             
-            var typeItemSettingEnum = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 1).FirstOrDefault();
+            var typeItemSettingEnum = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.COT).FirstOrDefault();
 
             // Ordered by Position to match the order the dropdown shows.
             _CotSettingEnumItemModels = new ObservableCollection<SettingEnumItem>(typeItemSettingEnum.SettingEnum.SettingEnumItems.OrderBy(x => x.Position));
@@ -903,7 +903,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             _TypeSettingEnumItemModels = new ObservableCollection<SettingEnumItem>();
             
-            var typeItemSettingEnum = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 2).FirstOrDefault();
+            var typeItemSettingEnum = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.Type).FirstOrDefault();
 
             _TypeSettingEnumItemModels = new ObservableCollection<SettingEnumItem>(typeItemSettingEnum.SettingEnum.SettingEnumItems.OrderBy(x => x.Position));
         }
@@ -974,7 +974,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             uint function;
             
-            var functionMax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max;
+            var functionMax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
             
             if (functionMax != null)
                 function = (uint)functionMax;
@@ -983,7 +983,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             
             // Converted to decimal so it can be compared with the sub-item's Min.
             var functionValue = (decimal)value;
-            var functionMin = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Min;
+            var functionMin = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Min;
 
             if ((functionValue >= functionMin) && value <= function)
             {
@@ -1003,7 +1003,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             uint information;
 
-            var informationMax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Max;
+            var informationMax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Max;
 
             if (informationMax != null)
                 information = (uint)informationMax;
@@ -1012,7 +1012,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             
             var informationValue = (decimal)value;
 
-            var informationMin = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Min;
+            var informationMin = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Min;
 
             if ((informationValue >= informationMin) && value <= information)
             {

@@ -118,37 +118,37 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             // Rangos de edicion.
 
-            functionMin = (float)selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Min.Value;
+            functionMin = (float)selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Min.Value;
 
-            if (selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max.HasValue)
+            if (selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max.HasValue)
             {
-                functionMax = (float)selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max.Value;
+                functionMax = (float)selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max.Value;
 
                 // The tooltip uses the "N" format with the sub-item's decimal count and the
                 // current culture. For example, min 1, max 255 and 0 decimals give "(1 - 255)".
                 // Under a culture that groups thousands, 1000 shows as "1,000".
-                ToolTipRangeFunction = "(" + functionMin.ToString("N" + selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Decimals, nfi) + " - " + functionMax.ToString("N" + selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Decimals, nfi) + ")";
+                ToolTipRangeFunction = "(" + functionMin.ToString("N" + selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Decimals, nfi) + " - " + functionMax.ToString("N" + selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Decimals, nfi) + ")";
             }
             else
             {
                 // With no Max the upper bound is left blank, for example "(1 -   )". Validation
                 // then uses the built-in ceiling.
-                ToolTipRangeFunction = "(" + functionMin.ToString("N" + selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Decimals, nfi) + " -   )";
+                ToolTipRangeFunction = "(" + functionMin.ToString("N" + selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Decimals, nfi) + " -   )";
             }
 
-            informationMin = (float)selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Min.Value;
+            informationMin = (float)selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Min.Value;
 
-            if (selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Max.HasValue)
+            if (selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Max.HasValue)
             {
-                informationMax = (float)selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Max.Value;
+                informationMax = (float)selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Max.Value;
 
                 // Unlike the function tooltip, these bounds use plain ToString with no decimal or
                 // grouping format.
-                ToolTipRangeInformation = "(" + informationMin.ToString() + " - " + selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Max.ToString() + ")";
+                ToolTipRangeInformation = "(" + informationMin.ToString() + " - " + selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Max.ToString() + ")";
             }
             else
             {
-                ToolTipRangeInformation = "(" + selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Min.ToString() + " -   )";
+                ToolTipRangeInformation = "(" + selectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Min.ToString() + " -   )";
             }
 
             // The flag starts true so that every setter run during construction leaves UserUpdate
@@ -270,7 +270,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 // Each read builds a new collection ordered by Position, so bindings never share
                 // one instance.
-                return new ObservableCollection<SettingEnumItem>(_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 1).FirstOrDefault().SettingEnum.SettingEnumItems.OrderBy(x => x.Position));
+                return new ObservableCollection<SettingEnumItem>(_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.COT).FirstOrDefault().SettingEnum.SettingEnumItems.OrderBy(x => x.Position));
             }
 
             set { RaisePropertyChanged("CotSettingEnumItems"); }
@@ -354,7 +354,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             get
             {
-                return new ObservableCollection<SettingEnumItem>(_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 2).FirstOrDefault().SettingEnum.SettingEnumItems.OrderBy(x => x.Position));
+                return new ObservableCollection<SettingEnumItem>(_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.Type).FirstOrDefault().SettingEnum.SettingEnumItems.OrderBy(x => x.Position));
             }
 
             set { RaisePropertyChanged("TypeSettingEnumItems"); }
@@ -733,7 +733,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
         public void LoadCot(uint memory, ushort? settingEnum, uint settingEnumItem)
         {
-            var balConfigurationAtomSubItem = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 1).FirstOrDefault();
+            var balConfigurationAtomSubItem = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.COT).FirstOrDefault();
 
             // If no item matches the stored value, the selection becomes null and counts as a user
             // edit once construction has finished.
@@ -742,7 +742,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
         public void LoadType(uint memory, ushort? settingEnum, uint settingEnumItem)
         {
-            var balConfigurationAtomSubItem = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 2).FirstOrDefault();
+            var balConfigurationAtomSubItem = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.Type).FirstOrDefault();
 
             SelectedTypeSettingEnumItem = balConfigurationAtomSubItem.SettingEnum.SettingEnumItems.Where(x => x.Value == settingEnumItem).FirstOrDefault();
         }
@@ -806,7 +806,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             _CotSettingEnumItemModels = new ObservableCollection<SettingEnumItem>();
 
-            var balConfigurationAtomSubItem = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 1).FirstOrDefault();
+            var balConfigurationAtomSubItem = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.COT).FirstOrDefault();
 
             _CotSettingEnumItemModels = new ObservableCollection<SettingEnumItem>(balConfigurationAtomSubItem.SettingEnum.SettingEnumItems.OrderBy(x => x.Position));
         }
@@ -815,7 +815,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             _TypeSettingEnumItemModels = new ObservableCollection<SettingEnumItem>();
 
-            var balConfigurationAtomSubItem = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 2).FirstOrDefault();
+            var balConfigurationAtomSubItem = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.Type).FirstOrDefault();
 
             _TypeSettingEnumItemModels = new ObservableCollection<SettingEnumItem>(balConfigurationAtomSubItem.SettingEnum.SettingEnumItems.OrderBy(x => x.Position));
         }
@@ -890,11 +890,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // This ceiling applies only when the Type 3 sub-item has no Max.
             uint max = 999999;
             
-            var tmax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max;
+            var tmax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
             
             if (tmax.HasValue)
             {
-                tmax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max;
+                tmax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
                 
                 max = (uint)tmax;
             }
@@ -903,7 +903,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // the lifted comparison false, so every value is rejected.
             decimal tmp = value;
 
-            var tmin = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Min;
+            var tmin = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Min;
 
             if ((tmp >= tmin) && (value <= max))
             {
@@ -918,11 +918,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // This ceiling applies only when the Type 4 sub-item has no Max.
             uint max = 999999;
 
-            var tmax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Max;
+            var tmax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Max;
 
             if (tmax.HasValue)
             {
-                tmax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Max;
+                tmax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Max;
 
                 max = (uint)tmax;
             }
@@ -930,7 +930,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // A null Min makes the comparison false, so every value is rejected.
             decimal tmp = value;
 
-            var tmin = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Min;
+            var tmin = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Min;
 
             if ((tmp >= tmin) && (value <= max))
             {

@@ -367,7 +367,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 // Built again on every read from the sub-item whose Type is 1, sorted by Position.
                 // The setter only raises a change notification.
-                return new ObservableCollection<SettingEnumItem>((_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 1).FirstOrDefault().SettingEnum.SettingEnumItems).OrderBy(x => x.Position));
+                return new ObservableCollection<SettingEnumItem>((_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.COT).FirstOrDefault().SettingEnum.SettingEnumItems).OrderBy(x => x.Position));
             }
             set
             {
@@ -492,7 +492,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 // Built again on every read from the sub-item whose Type is 2, sorted by Position.
                 // The setter only raises a change notification.
-                return new ObservableCollection<SettingEnumItem>((_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x=>x.Type == 2).FirstOrDefault().SettingEnum.SettingEnumItems).OrderBy(x=>x.Position));
+                return new ObservableCollection<SettingEnumItem>((_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x=>x.Type == (int)DigitalEvent104TypeEnum.Type).FirstOrDefault().SettingEnum.SettingEnumItems).OrderBy(x=>x.Position));
             }
             set
             {
@@ -835,7 +835,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             if (_DialogService.ShowDialog<Dalnonia.SICom.Presentation.View.COTSelectorWindow>(_Parent, viewModel) == true)
             {
-                var item = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 1).FirstOrDefault();
+                var item = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.COT).FirstOrDefault();
                 // Only the confirmed total is used. LoadCot stores it as the new mask and rebuilds
                 // the display text.
                 this.LoadCot(0, null, (uint)viewModel.COTTotalValue.Value);              
@@ -933,7 +933,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         /// </summary>
         public void LoadCot(uint memory, ushort? settingEnum, uint settingEnumItem)
         {
-            var item = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 1).FirstOrDefault();
+            var item = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.COT).FirstOrDefault();
 
             SelectedCotSettingEnumItem = settingEnumItem;
 
@@ -1019,7 +1019,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         /// </summary>
         public void LoadType(uint memory, ushort? settingEnum, uint settingEnumItem)
         {
-            var item = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 2).FirstOrDefault();
+            var item = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.Type).FirstOrDefault();
 
             SelectedTypeSettingEnumItem = item.SettingEnum.SettingEnumItems.Where(x => x.Value == settingEnumItem).FirstOrDefault();
         }
@@ -1115,13 +1115,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         private void LoadCotSettingEnumItemViewModels()
         {
             _CotSettingEnumItemModels = new ObservableCollection<SettingEnumItem>();
-            var test = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 1).FirstOrDefault();
+            var test = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.COT).FirstOrDefault();
         }
         private void LoadTypeSettingEnumItemViewModels()
         {
             _TypeSettingEnumItemModels = new ObservableCollection<SettingEnumItem>();
 
-            var test = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 2).FirstOrDefault();
+            var test = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.Type).FirstOrDefault();
             // The list is sorted by Position, the same order that TypeSettingEnumItems uses.
             _TypeSettingEnumItemModels = new ObservableCollection<SettingEnumItem>((test.SettingEnum.SettingEnumItems.OrderBy(x=>x.Position)));
             
@@ -1181,9 +1181,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             uint maxValue;
 
             // The limits come from the sub-item whose Type is 3.
-            if (_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max.HasValue)
+            if (_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max.HasValue)
             {
-                maxValue = (uint)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max;
+                maxValue = (uint)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
             }
             else
             {
@@ -1194,7 +1194,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // The value is widened to decimal for the comparison with Min.
             decimal decimalValue = value;
 
-            if (decimalValue >= _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Min &&
+            if (decimalValue >= _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Min &&
                 value <= maxValue)
             {
                 return null;
@@ -1208,9 +1208,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         private string ValidateInformation(uint value)
         {
             uint maxValue;
-            if (_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max.HasValue)
+            if (_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max.HasValue)
             {
-                maxValue = (uint)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max;
+                maxValue = (uint)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
             }
             else
             {
@@ -1219,7 +1219,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             decimal decimalValue = value;
             // The lower limit here comes from the Type 4 sub-item, while the maximum comes from
             // Type 3.
-            if (decimalValue >= _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Min &&
+            if (decimalValue >= _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Min &&
                 value <= maxValue)
             {
                 return null;

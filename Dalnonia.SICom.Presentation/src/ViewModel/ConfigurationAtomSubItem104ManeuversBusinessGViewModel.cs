@@ -692,17 +692,17 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             uint maximumValue;
             // This requires a subitem of Type 3 in the selected atom item; its Max sets the upper
             // bound.
-            decimal? max = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max;
+            decimal? max = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
             if (max.HasValue)
             {
-                maximumValue = (uint)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max.Value;
+                maximumValue = (uint)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max.Value;
             }
             else
             {
                 // When no maximum is configured, values up to 999999 are accepted.
                 maximumValue = 999999;
             }
-            decimal? min = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Min;
+            decimal? min = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Min;
 
             // If min is null the lifted comparison is false, so every value fails. For example,
             // with min 1 and no max, 5 passes and 0 returns "-".
@@ -717,16 +717,16 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             uint maximumValue;
             // The upper bound is taken from the Type 3 subitem, while the lower bound below comes
             // from the Type 4 subitem.
-            decimal? max = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max;
+            decimal? max = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
             if (max.HasValue)
             {
-                maximumValue = (uint)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 3).FirstOrDefault().Max.Value;
+                maximumValue = (uint)_SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max.Value;
             }
             else
             {
                 maximumValue = 999999;
             }
-            decimal? min = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == 4).FirstOrDefault().Min;
+            decimal? min = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Min;
 
             // A null min makes every value fail, as in ValidateFunction.
             if (value >= min && value <= maximumValue)
