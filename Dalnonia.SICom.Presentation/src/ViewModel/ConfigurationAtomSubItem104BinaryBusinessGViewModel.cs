@@ -851,24 +851,24 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             SelectedState = States.Where(x => x.Criterion == criterion).FirstOrDefault();
 
-            var test = SelectedState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
-            var test2 = SelectedState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
+            var matchingItem0 = SelectedState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
+            var matchingItem1 = SelectedState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
 
-            if (test == null)
+            if (matchingItem0 == null)
             {
                 SelectedStateItem0 = SelectedState.StateItemModels.FirstOrDefault();
             }
             else
             {
-                SelectedStateItem0 = test;
+                SelectedStateItem0 = matchingItem0;
             }
-            if (test2 == null)
+            if (matchingItem1 == null)
             {
                 SelectedStateItem1 = SelectedState.StateItemModels.FirstOrDefault();
             }
             else
             {
-                SelectedStateItem1 = test2;
+                SelectedStateItem1 = matchingItem1;
             }
         }
         /// <summary>
@@ -879,20 +879,20 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             try
             {
-                var test = States.Where(x => x.Criterion == criterion).FirstOrDefault();
+                var state = States.Where(x => x.Criterion == criterion).FirstOrDefault();
 
-                SelectedState = test;
+                SelectedState = state;
                 StateItems0 = SelectedState.StateItemModels;
 
-                var test2 = SelectedState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
+                var matchingItem = SelectedState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
 
-                if (test2 == null)
+                if (matchingItem == null)
                 {
                     SelectedStateItem0 = StateItems0.FirstOrDefault();
                 }
                 else
                 {
-                    SelectedStateItem0 = test2;
+                    SelectedStateItem0 = matchingItem;
                 }
             }
             catch (Exception)
@@ -907,23 +907,23 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         public void LoadCriterion104Bit1(uint memory, ushort criterion, int bit)
         {
 
-            var test = States.Where(x => x.Criterion == criterion).FirstOrDefault();
+            var state = States.Where(x => x.Criterion == criterion).FirstOrDefault();
 
-            if (SelectedState != test)
+            if (SelectedState != state)
             {
-                SelectedState = test;
+                SelectedState = state;
             }
             StateItems1 = SelectedState.StateItemModels;
 
-            var test2 = SelectedState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
+            var matchingItem = SelectedState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
 
-            if (test2 == null)
+            if (matchingItem == null)
             {
                 SelectedStateItem1 = StateItems1.FirstOrDefault();
             }
             else
             {
-                SelectedStateItem1 = test2;
+                SelectedStateItem1 = matchingItem;
             }
         }
 
@@ -1115,15 +1115,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         private void LoadCotSettingEnumItemViewModels()
         {
             _CotSettingEnumItemModels = new ObservableCollection<SettingEnumItem>();
-            var test = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.COT).FirstOrDefault();
+            var cotSubItem = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.COT).FirstOrDefault();
         }
         private void LoadTypeSettingEnumItemViewModels()
         {
             _TypeSettingEnumItemModels = new ObservableCollection<SettingEnumItem>();
 
-            var test = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.Type).FirstOrDefault();
+            var typeSubItem = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.Type).FirstOrDefault();
             // The list is sorted by Position, the same order that TypeSettingEnumItems uses.
-            _TypeSettingEnumItemModels = new ObservableCollection<SettingEnumItem>((test.SettingEnum.SettingEnumItems.OrderBy(x=>x.Position)));
+            _TypeSettingEnumItemModels = new ObservableCollection<SettingEnumItem>((typeSubItem.SettingEnum.SettingEnumItems.OrderBy(x=>x.Position)));
             
         }
 

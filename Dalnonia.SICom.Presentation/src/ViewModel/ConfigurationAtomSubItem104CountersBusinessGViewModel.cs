@@ -513,8 +513,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             this._Parent = parent;
             this._DialogService = ServiceLocator.Resolve<IDialogService>();
-            var localzitation = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
-            var culture = System.Globalization.CultureInfo.CreateSpecificCulture(localzitation);
+            var cultureName = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
+            var culture = System.Globalization.CultureInfo.CreateSpecificCulture(cultureName);
             var nfi = culture.NumberFormat;
             this.CotDisplay = "COT SELECTOR";
             _Offline = offline;
@@ -585,9 +585,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             get
             {
-                string vvvv = null;
-                vvvv = null;
-                return vvvv;
+                string result = null;
+                result = null;
+                return result;
             }
         }
         #endregion
@@ -599,22 +599,22 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             uint max;
             // If the RangeFUN sub-item has no Max, the upper bound defaults to 999999. The
             // sub-item must exist, or FirstOrDefault returns null and the access throws.
-            var t = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
-            if (t.HasValue)
+            var rangeMax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
+            if (rangeMax.HasValue)
             {
-                var s = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
-                max = (uint)s.Value;
+                var functionMax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
+                max = (uint)functionMax.Value;
             }
             else
             {
                 max = 999999;
             }
             
-            var w = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Min;
+            var functionMin = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Min;
             
             // Min is nullable. A lifted comparison with null is false, so a missing Min makes
             // every value fail and return "-".
-            if (value >= w && value <= max)
+            if (value >= functionMin && value <= max)
             {
                 return null;
             }
@@ -625,11 +625,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         private string ValidateInformation(uint value)
         {
             uint max;
-            var t = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
-            if (t.HasValue)
+            var rangeMax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
+            if (rangeMax.HasValue)
             {
-                var s = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
-                max = (uint)s.Value;
+                var functionMax = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeFUN).FirstOrDefault().Max;
+                max = (uint)functionMax.Value;
             }
             else
             {
@@ -638,9 +638,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             // The lower bound comes from the RangeINF sub-item, while the upper bound above is
             // read from RangeFUN.
-            var w = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Min;
+            var informationMin = _SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Type == (int)DigitalEvent104TypeEnum.RangeINF).FirstOrDefault().Min;
 
-            if (value >= w && value <= max)
+            if (value >= informationMin && value <= max)
             {
                 return null;
             }
