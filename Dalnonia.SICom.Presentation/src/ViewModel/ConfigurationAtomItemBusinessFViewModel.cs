@@ -1081,16 +1081,16 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             // Starts from the current masks, so a bit with no matching state item keeps its old
             // value. Bits with a matching item take that item's flag.
-            uint mask = 0;
-            uint mask2 = 0;
+            uint maskUp = 0;
+            uint maskDown = 0;
 
             //Flag UP
             BitArray _AuxiliarComparisonFlagUp = new BitArray(BitConverter.GetBytes(ConfigurationAtomSubItemStateBusinessF.MaskEventsUp).ToArray());
             //Flag DOWN
             BitArray _AuxiliarComparisonFlagDown = new BitArray(BitConverter.GetBytes(ConfigurationAtomSubItemStateBusinessF.MaskEventsDown).ToArray());
 
-            mask = 0;
-            mask2 = 0;
+            maskUp = 0;
+            maskDown = 0;
 
             for (int i = 0; i < this._ConfigurationAtomSubItemState.StateItems.Count(); i++)
             {
@@ -1109,16 +1109,16 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             for (int i = 0; i < _AuxiliarComparisonFlagUp.Count; i++)
             {
                 if (_AuxiliarComparisonFlagUp[i])
-                    mask = mask + uint.Parse(Math.Pow(2, i).ToString());
+                    maskUp = maskUp + uint.Parse(Math.Pow(2, i).ToString());
 
                 if (_AuxiliarComparisonFlagDown[i])
-                    mask2 = mask2 + uint.Parse(Math.Pow(2, i).ToString());
+                    maskDown = maskDown + uint.Parse(Math.Pow(2, i).ToString());
             }
 
             // Writing the masks back makes the state sub item hold the values that DataMaskEvent
             // packs next.
-            ConfigurationAtomSubItemStateBusinessF.MaskEventsUp = mask;
-            ConfigurationAtomSubItemStateBusinessF.MaskEventsDown = mask2;
+            ConfigurationAtomSubItemStateBusinessF.MaskEventsUp = maskUp;
+            ConfigurationAtomSubItemStateBusinessF.MaskEventsDown = maskDown;
         }
 
         /// <summary>

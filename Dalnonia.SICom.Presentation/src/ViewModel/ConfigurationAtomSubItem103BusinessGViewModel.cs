@@ -838,9 +838,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
         public void LoadOffCommand103(int key)
         {
-            var onItemCommand = Maneuvers.Where(x => x.Key == key).FirstOrDefault();
+            var offItemCommand = Maneuvers.Where(x => x.Key == key).FirstOrDefault();
             
-            SelectedOffCommand = onItemCommand;
+            SelectedOffCommand = offItemCommand;
         }
         
         /// <summary>
