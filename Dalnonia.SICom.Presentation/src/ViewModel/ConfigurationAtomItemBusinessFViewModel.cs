@@ -292,7 +292,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 dataBytesOutput[34] = auxiliarBytesIntOutput[2];
                 dataBytesOutput[35] = auxiliarBytesIntOutput[3];
 
-                // The criterion is cast to ushort, so only its low 16 bits are sent.
+                // The criterion is a ushort, sent as its two bytes.
                 auxiliarBytesShortOutput = BitConverter.GetBytes(this.ConfigurationAtomSubItemOutputBusinessF.SelectedFirstState.Criterion);
                 dataBytesOutput[36] = auxiliarBytesShortOutput[0]; //16bits=2bytes.
                 dataBytesOutput[37] = auxiliarBytesShortOutput[1];
