@@ -292,8 +292,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 dataBytesOutput[34] = auxiliarBytesIntOutput[2];
                 dataBytesOutput[35] = auxiliarBytesIntOutput[3];
 
-                // The criterion is cast to ushort, so only its low 16 bits are sent.
-                auxiliarBytesShortOutput = BitConverter.GetBytes((ushort)this.ConfigurationAtomSubItemOutputBusinessF.SelectedFirstState.Criterion);
+                // The criterion is a ushort, sent as its two bytes.
+                auxiliarBytesShortOutput = BitConverter.GetBytes(this.ConfigurationAtomSubItemOutputBusinessF.SelectedFirstState.Criterion);
                 dataBytesOutput[36] = auxiliarBytesShortOutput[0]; //16bits=2bytes.
                 dataBytesOutput[37] = auxiliarBytesShortOutput[1];
 
@@ -309,7 +309,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 dataBytesOutput[42] = auxiliarBytesIntOutput[2];
                 dataBytesOutput[43] = auxiliarBytesIntOutput[3];
 
-                auxiliarBytesShortOutput = BitConverter.GetBytes((ushort)this.ConfigurationAtomSubItemOutputBusinessF.SelectedSecondState.Criterion);
+                auxiliarBytesShortOutput = BitConverter.GetBytes(this.ConfigurationAtomSubItemOutputBusinessF.SelectedSecondState.Criterion);
                 dataBytesOutput[44] = auxiliarBytesShortOutput[0];
                 dataBytesOutput[45] = auxiliarBytesShortOutput[1];
 
@@ -323,7 +323,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 dataBytesOutput[50] = auxiliarBytesIntOutput[2];
                 dataBytesOutput[51] = auxiliarBytesIntOutput[3];
 
-                auxiliarBytesShortOutput = BitConverter.GetBytes((ushort)this.ConfigurationAtomSubItemOutputBusinessF.SelectedThirdState.Criterion);
+                auxiliarBytesShortOutput = BitConverter.GetBytes(this.ConfigurationAtomSubItemOutputBusinessF.SelectedThirdState.Criterion);
                 dataBytesOutput[52] = auxiliarBytesShortOutput[0];
                 dataBytesOutput[53] = auxiliarBytesShortOutput[1];
 
@@ -337,7 +337,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 dataBytesOutput[58] = auxiliarBytesIntOutput[2];
                 dataBytesOutput[59] = auxiliarBytesIntOutput[3];
 
-                auxiliarBytesShortOutput = BitConverter.GetBytes((ushort)this.ConfigurationAtomSubItemOutputBusinessF.SelectedFourthState.Criterion);
+                auxiliarBytesShortOutput = BitConverter.GetBytes(this.ConfigurationAtomSubItemOutputBusinessF.SelectedFourthState.Criterion);
                 dataBytesOutput[60] = auxiliarBytesShortOutput[0];
                 dataBytesOutput[61] = auxiliarBytesShortOutput[1];
 
@@ -451,7 +451,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 dataBytesChannel[2] = auxiliarBytesIntChanel[2];
                 dataBytesChannel[3] = auxiliarBytesIntChanel[3];
 
-                auxiliarBytesShortChanel = BitConverter.GetBytes((ushort)this.ConfigurationAtomSubItemChannelBusinessF.SelectedState.Criterion);
+                auxiliarBytesShortChanel = BitConverter.GetBytes(this.ConfigurationAtomSubItemChannelBusinessF.SelectedState.Criterion);
                 dataBytesChannel[4] = auxiliarBytesShortChanel[0]; //16bits=2bytes.
                 dataBytesChannel[5] = auxiliarBytesShortChanel[1];
 
@@ -493,7 +493,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     dataBytesDNP3[total + 2] = auxiliarBytesIntDNP3[2];
                     dataBytesDNP3[total + 3] = auxiliarBytesIntDNP3[3];
 
-                    auxiliarBytesShortDNP3 = BitConverter.GetBytes((ushort)atomSubItemDNP3.SelectedState.Criterion);
+                    auxiliarBytesShortDNP3 = BitConverter.GetBytes(atomSubItemDNP3.SelectedState.Criterion);
                     dataBytesDNP3[total + 4] = auxiliarBytesShortDNP3[0]; //16bits=2bytes.
                     dataBytesDNP3[total + 5] = auxiliarBytesShortDNP3[1];
 
@@ -542,7 +542,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     // Only the low byte of the measure index is kept. An index of 300 would be
                     // sent as 44.
-                    auxiliarBytesIntDNP3Analog = BitConverter.GetBytes((ushort)atomSubItemDNP3Analog.SelectedMeasure.Index);
+                    auxiliarBytesIntDNP3Analog = BitConverter.GetBytes(atomSubItemDNP3Analog.SelectedMeasure.Index);
                     dataBytesDNP3Analog[total] = auxiliarBytesIntDNP3Analog[0]; //Low byte only.
 
                     total++;
@@ -1081,16 +1081,16 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             // Starts from the current masks, so a bit with no matching state item keeps its old
             // value. Bits with a matching item take that item's flag.
-            uint mask = 0;
-            uint mask2 = 0;
+            uint maskUp = 0;
+            uint maskDown = 0;
 
             //Flag UP
             BitArray _AuxiliarComparisonFlagUp = new BitArray(BitConverter.GetBytes(ConfigurationAtomSubItemStateBusinessF.MaskEventsUp).ToArray());
             //Flag DOWN
             BitArray _AuxiliarComparisonFlagDown = new BitArray(BitConverter.GetBytes(ConfigurationAtomSubItemStateBusinessF.MaskEventsDown).ToArray());
 
-            mask = 0;
-            mask2 = 0;
+            maskUp = 0;
+            maskDown = 0;
 
             for (int i = 0; i < this._ConfigurationAtomSubItemState.StateItems.Count(); i++)
             {
@@ -1109,16 +1109,16 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             for (int i = 0; i < _AuxiliarComparisonFlagUp.Count; i++)
             {
                 if (_AuxiliarComparisonFlagUp[i])
-                    mask = mask + uint.Parse(Math.Pow(2, i).ToString());
+                    maskUp = maskUp + uint.Parse(Math.Pow(2, i).ToString());
 
                 if (_AuxiliarComparisonFlagDown[i])
-                    mask2 = mask2 + uint.Parse(Math.Pow(2, i).ToString());
+                    maskDown = maskDown + uint.Parse(Math.Pow(2, i).ToString());
             }
 
             // Writing the masks back makes the state sub item hold the values that DataMaskEvent
             // packs next.
-            ConfigurationAtomSubItemStateBusinessF.MaskEventsUp = mask;
-            ConfigurationAtomSubItemStateBusinessF.MaskEventsDown = mask2;
+            ConfigurationAtomSubItemStateBusinessF.MaskEventsUp = maskUp;
+            ConfigurationAtomSubItemStateBusinessF.MaskEventsDown = maskDown;
         }
 
         /// <summary>
