@@ -430,7 +430,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     FileStream objFileStream = new FileStream(fileName, FileMode.Open);
                     BinaryFormatter objBinaryFormatter = new BinaryFormatter();
                     objBinaryFormatter.Binder = new ConfigurationFileBinder();
-                    int? versionId;
+                    int? configurationType;
 
                     Object fileReaded = (objBinaryFormatter.Deserialize(objFileStream));
                     if (fileReaded.GetType().ToString() == "Dalnonia.SICom.Infrastructure.Data.File.DeviceSetupFileModel")
@@ -438,7 +438,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                         DeviceSetupFileModel fileLoaded = (DeviceSetupFileModel)fileReaded;
                         bool updateFile = false;
-                        versionId = VerifyConfigurationFile(fileLoaded, out updateFile);
+                        configurationType = VerifyConfigurationFile(fileLoaded, out updateFile);
                         objFileStream.Close();
                         objFileStream.Dispose();
                         if (updateFile == true)
@@ -454,7 +454,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     {
                         FileConfigurationModel fileLoaded = (FileConfigurationModel)fileReaded;
                         bool updateFile = false;
-                        versionId = VerifyConfigurationFile(fileLoaded, out updateFile);
+                        configurationType = VerifyConfigurationFile(fileLoaded, out updateFile);
                         objFileStream.Close();
                         objFileStream.Dispose();
                         if (updateFile == true)
@@ -465,7 +465,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         }
                         fileLoaded = null;
                     }
-                    if (versionId == null)
+                    if (configurationType == null)
                     {
                         Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
                         {
@@ -480,7 +480,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     }
                     else
                     {
-                        switch (versionId.Value)
+                        switch (configurationType.Value)
                         {
                             case 1:
                                 ShowFileConfigurationsBusinessA(null, null, null, null, fileName);
@@ -568,7 +568,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             try
             {
                 updateFile = false;
-                int? versionId = null;
+                int? configurationType = null;
                 if (fileLoaded.Version == null)
                 {
                     updateFile = false;
@@ -578,10 +578,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     ProductionEquipmentVersion prodEquipVersion = IoCFactory.Resolve<IProductionEquipmentVersionService>(fileLoaded.Equipment).FindProductionEquipmentVersionById(int.Parse(fileLoaded.Version));
                     if (prodEquipVersion != null)
                     {
-                        versionId = prodEquipVersion.ConfigurationType;
+                        configurationType = prodEquipVersion.ConfigurationType;
                     }
                 }
-                return versionId;
+                return configurationType;
             }
             catch (Exception exception)
             {
@@ -594,13 +594,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             try
             {
                 updateFile = false;
-                int? versionId = null;
+                int? configurationType = null;
                 ProductionEquipmentVersion prodEquipVersion = IoCFactory.Resolve<IProductionEquipmentVersionService>(fileLoaded.Equipment).FindProductionEquipmentVersionById(fileLoaded.VersionId);
                 if (prodEquipVersion != null)
                 {
-                    versionId = prodEquipVersion.ConfigurationType;
+                    configurationType = prodEquipVersion.ConfigurationType;
                 }
-                return versionId;
+                return configurationType;
             }
             catch (Exception exception)
             {
