@@ -482,25 +482,25 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     {
                         switch (configurationType.Value)
                         {
-                            case 1:
+                            case ConfigurationBusiness.A:
                                 ShowFileConfigurationsBusinessA(null, null, null, null, fileName);
                                 break;
-                            case 2:
+                            case ConfigurationBusiness.D:
                                 ShowFileConfigurationsBusinessD(null, null, null, null, fileName);
                                 break;
-                            case 3:
+                            case ConfigurationBusiness.B:
                                 ShowFileConfigurationsBusinessB(null, null, null, null, fileName);
                                 break;
-                            case 4:
+                            case ConfigurationBusiness.C:
                                 ShowFileConfigurationsBusinessC(null, null, null, null, fileName);
                                 break;
-                            case 5:
+                            case ConfigurationBusiness.E:
                                 ShowFileConfigurationsBusinessE(null, null, null, null, fileName);
                                 break;
-                            case 6:
+                            case ConfigurationBusiness.F:
                                 ShowFileConfigurationsBusinessF(null, null, null, null, fileName);
                                 break;
-                            case 7:
+                            case ConfigurationBusiness.G:
                                 ShowFileConfigurationsBusinessG(null, null, null, null, fileName);
                                 break;
                             case 8:

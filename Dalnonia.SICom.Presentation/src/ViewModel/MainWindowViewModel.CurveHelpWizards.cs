@@ -7,6 +7,7 @@ using Dalnonia.SICom.App.Engine.Dto;
 using Dalnonia.SICom.Domain.MainModule.Entities;
 using Dalnonia.SICom.Presentation.Core;
 using Dalnonia.SICom.Presentation.Helpers;
+using Dalnonia.SICom.Presentation.Model;
 using Dalnonia.SICom.Presentation.View;
 
 namespace Dalnonia.SICom.Presentation.ViewModel
@@ -390,13 +391,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                                 CheckRibbonStatus(StatusSelector.EnabledComForFileMode);
                             }
                             break;
-                        case 1:
+                        case ModelEquipment.SettingBusiness.A:
                             // Null as the file name starts a new file instead of loading an
                             // existing one.
                             ShowFileSettingsBusinessA(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
                             break;
-                        case 2:
-                        case 3:
+                        case ModelEquipment.SettingBusiness.F:
+                        case ModelEquipment.SettingBusiness.G:
                             ShowFileSettingsBusinessF(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
                             break;
                     }
@@ -552,27 +553,27 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                                 _DialogService.ShowDialog<InfoWindow>(this, infoWindowViewModel);
                                 infoWindowViewModel.Dispose();
                                 break;
-                            case 1:
+                            case ConfigurationBusiness.A:
                                 ShowFileConfigurationsBusinessA(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
                                 break;
-                            case 2:
+                            case ConfigurationBusiness.D:
                                 ShowFileConfigurationsBusinessD(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
                                 break;
-                            case 3:
+                            case ConfigurationBusiness.B:
                                 ShowFileConfigurationsBusinessB(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
                                 break;
-                            case 4:
+                            case ConfigurationBusiness.C:
                                 ShowFileConfigurationsBusinessC(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
                                 break;
-                            case 5:
+                            case ConfigurationBusiness.E:
                                 ShowFileConfigurationsBusinessE(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
                                 break;
-                            case 6:
+                            case ConfigurationBusiness.F:
                                 // F and G open at most one instance each. A second request
                                 // activates the open one and ignores the new arguments.
                                 ShowFileConfigurationsBusinessF(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
                                 break;
-                            case 7:
+                            case ConfigurationBusiness.G:
                                 ShowFileConfigurationsBusinessG(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
                                 break;
                             case 8:
