@@ -360,16 +360,16 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // Communication is disabled for the whole wizard. Every cancel path below enables it
             // again. On success it stays disabled until the last settings file closes.
             CheckRibbonStatus(StatusSelector.DisabledComForFileMode);
-            var mainVm = new EquipmentSelectorWindowViewModel();
+            var equipmentSelectorViewModel = new EquipmentSelectorWindowViewModel();
             // The dialog returns a nullable bool. Null or false both count as cancelled.
-            var r = _DialogService.ShowDialog<EquipmentSelectorWindow>(this, mainVm);
+            var r = _DialogService.ShowDialog<EquipmentSelectorWindow>(this, equipmentSelectorViewModel);
 
             if (r != null && (bool)r)
             {
                 // The model step is fed with the equipment and version chosen in the first step,
                 // so the first view model must still be alive here.
-                var mainVm2 = new ModelSelectorWindowViewModel(mainVm.SelectedEquipment, mainVm.SelectedVersion);
-                var r2 = _DialogService.ShowDialog<ModelSelectorWindow>(this, mainVm2);
+                var modelSelectorViewModel = new ModelSelectorWindowViewModel(equipmentSelectorViewModel.SelectedEquipment, equipmentSelectorViewModel.SelectedVersion);
+                var r2 = _DialogService.ShowDialog<ModelSelectorWindow>(this, modelSelectorViewModel);
                 if (r2 != null && (bool)r2)
                 {
                     // The screen switches to file operations before the switch statement runs,
@@ -379,7 +379,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     IsSelectedMonitoring = false;
                     IsSelectedFileOperations = true;
                     // SettingsType picks the template: 1 opens A, and 2 and 3 both open F.
-                    switch (mainVm2.SettingsType)
+                    switch (modelSelectorViewModel.SettingsType)
                     {
                         case 0:
                             if (Areas.Count == 0)
@@ -394,11 +394,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         case ModelEquipment.SettingBusiness.A:
                             // Null as the file name starts a new file instead of loading an
                             // existing one.
-                            ShowFileSettingsBusinessA(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
+                            ShowFileSettingsBusinessA(equipmentSelectorViewModel.SelectedEquipment.Name, modelSelectorViewModel.Model, modelSelectorViewModel.ProductionEquipmentVersionId, equipmentSelectorViewModel.SelectedVersion.Name, null);
                             break;
                         case ModelEquipment.SettingBusiness.F:
                         case ModelEquipment.SettingBusiness.G:
-                            ShowFileSettingsBusinessF(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
+                            ShowFileSettingsBusinessF(equipmentSelectorViewModel.SelectedEquipment.Name, modelSelectorViewModel.Model, modelSelectorViewModel.ProductionEquipmentVersionId, equipmentSelectorViewModel.SelectedVersion.Name, null);
                             break;
                     }
                 }
@@ -409,7 +409,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     CheckRibbonStatus(StatusSelector.EnabledComForFileMode);
                 }
                 // The second-step view model is disposed only on the paths where it was created.
-                mainVm2.Dispose();
+                modelSelectorViewModel.Dispose();
             }
             else
             {
@@ -417,7 +417,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             }
             // The first-step view model is disposed on every path, after the second step has read
             // SelectedEquipment and SelectedVersion from it.
-            mainVm.Dispose();
+            equipmentSelectorViewModel.Dispose();
         }
         private void ShowFileSettingsBusinessA(string equipment, string model, int? productionEquipmentVersionId, string firmwareVersion, string fileName)
         {
@@ -524,19 +524,19 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // Every path that opens no workspace must call CheckRibbonStatus with
             // EnabledComForFileMode to undo this.
             CheckRibbonStatus(StatusSelector.DisabledComForFileMode);
-            var mainVm = new EquipmentSelectorWindowViewModel();
-            var r = _DialogService.ShowDialog<EquipmentSelectorWindow>(this, mainVm);
+            var equipmentSelectorViewModel = new EquipmentSelectorWindowViewModel();
+            var r = _DialogService.ShowDialog<EquipmentSelectorWindow>(this, equipmentSelectorViewModel);
 
             // Null or false from the dialog means cancelled.
             if (r != null && (bool)r)
             {
-                var mainVm2 = new ModelSelectorWindowViewModel(mainVm.SelectedEquipment, mainVm.SelectedVersion);
-                var r2 = _DialogService.ShowDialog<ModelSelectorWindow>(this, mainVm2);
+                var modelSelectorViewModel = new ModelSelectorWindowViewModel(equipmentSelectorViewModel.SelectedEquipment, equipmentSelectorViewModel.SelectedVersion);
+                var r2 = _DialogService.ShowDialog<ModelSelectorWindow>(this, modelSelectorViewModel);
                 if (r2 != null && (bool)r2)
                 {
                     // ConfigurationType 0 means the model has no configuration support. That case
                     // goes to the else branch, which shows a notice and restores communication.
-                    if (mainVm2.ConfigurationType != 0)
+                    if (modelSelectorViewModel.ConfigurationType != 0)
                     {
                         // The switch to file operations happens only when a configuration template
                         // will be opened.
@@ -546,7 +546,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         IsSelectedFileOperations = true;
                         // Mapping from type to template: 1→A, 2→D, 3→B, 4→C, 5→E, 6→F, 7→G, 8→H.
                         // The letters do not follow the numbers.
-                        switch (mainVm2.ConfigurationType)
+                        switch (modelSelectorViewModel.ConfigurationType)
                         {
                             case 0:
                                 InfoWindowViewModel infoWindowViewModel = new InfoWindowViewModel(Properties.Resources.XamlConfigurationTitle, Properties.Resources.MessageConfigurationNotSupported);
@@ -554,30 +554,30 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                                 infoWindowViewModel.Dispose();
                                 break;
                             case ConfigurationBusiness.A:
-                                ShowFileConfigurationsBusinessA(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
+                                ShowFileConfigurationsBusinessA(equipmentSelectorViewModel.SelectedEquipment.Name, modelSelectorViewModel.Model, modelSelectorViewModel.ProductionEquipmentVersionId, equipmentSelectorViewModel.SelectedVersion.Name, null);
                                 break;
                             case ConfigurationBusiness.D:
-                                ShowFileConfigurationsBusinessD(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
+                                ShowFileConfigurationsBusinessD(equipmentSelectorViewModel.SelectedEquipment.Name, modelSelectorViewModel.Model, modelSelectorViewModel.ProductionEquipmentVersionId, equipmentSelectorViewModel.SelectedVersion.Name, null);
                                 break;
                             case ConfigurationBusiness.B:
-                                ShowFileConfigurationsBusinessB(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
+                                ShowFileConfigurationsBusinessB(equipmentSelectorViewModel.SelectedEquipment.Name, modelSelectorViewModel.Model, modelSelectorViewModel.ProductionEquipmentVersionId, equipmentSelectorViewModel.SelectedVersion.Name, null);
                                 break;
                             case ConfigurationBusiness.C:
-                                ShowFileConfigurationsBusinessC(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
+                                ShowFileConfigurationsBusinessC(equipmentSelectorViewModel.SelectedEquipment.Name, modelSelectorViewModel.Model, modelSelectorViewModel.ProductionEquipmentVersionId, equipmentSelectorViewModel.SelectedVersion.Name, null);
                                 break;
                             case ConfigurationBusiness.E:
-                                ShowFileConfigurationsBusinessE(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
+                                ShowFileConfigurationsBusinessE(equipmentSelectorViewModel.SelectedEquipment.Name, modelSelectorViewModel.Model, modelSelectorViewModel.ProductionEquipmentVersionId, equipmentSelectorViewModel.SelectedVersion.Name, null);
                                 break;
                             case ConfigurationBusiness.F:
                                 // F and G open at most one instance each. A second request
                                 // activates the open one and ignores the new arguments.
-                                ShowFileConfigurationsBusinessF(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
+                                ShowFileConfigurationsBusinessF(equipmentSelectorViewModel.SelectedEquipment.Name, modelSelectorViewModel.Model, modelSelectorViewModel.ProductionEquipmentVersionId, equipmentSelectorViewModel.SelectedVersion.Name, null);
                                 break;
                             case ConfigurationBusiness.G:
-                                ShowFileConfigurationsBusinessG(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
+                                ShowFileConfigurationsBusinessG(equipmentSelectorViewModel.SelectedEquipment.Name, modelSelectorViewModel.Model, modelSelectorViewModel.ProductionEquipmentVersionId, equipmentSelectorViewModel.SelectedVersion.Name, null);
                                 break;
                             case 8:
-                                ShowFileConfigurationsBusinessH(mainVm.SelectedEquipment.Name, mainVm2.Model, mainVm2.ProductionEquipmentVersionId, mainVm.SelectedVersion.Name, null);
+                                ShowFileConfigurationsBusinessH(equipmentSelectorViewModel.SelectedEquipment.Name, modelSelectorViewModel.Model, modelSelectorViewModel.ProductionEquipmentVersionId, equipmentSelectorViewModel.SelectedVersion.Name, null);
                                 break;
                         }
                     }
@@ -597,14 +597,14 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
                 // Disposed after every use of Model, ProductionEquipmentVersionId and
                 // ConfigurationType above.
-                mainVm2.Dispose();
+                modelSelectorViewModel.Dispose();
             }
             else
             {
                 CheckRibbonStatus(StatusSelector.EnabledComForFileMode);
             }
             // The first-step view model is disposed last, after its selections have been read.
-            mainVm.Dispose();
+            equipmentSelectorViewModel.Dispose();
         }
         private void ShowFileConfigurationsBusinessA(string equipment, string model, int? productionEquipmentVersionId, string firmwareVersion, string fileName)
         {
