@@ -786,9 +786,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     _ComError = false;
 
-                    var handler11 = SettingInRange;
-                    if (handler11 != null)
-                        handler11(this, new EventArgs());
+                    var handler = SettingInRange;
+                    if (handler != null)
+                        handler(this, new EventArgs());
                 }
 
                 return null;
@@ -821,9 +821,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     _ComError = false;
 
-                    var handler11 = SettingInRange;
-                    if (handler11 != null)
-                        handler11(this, new EventArgs());
+                    var handler = SettingInRange;
+                    if (handler != null)
+                        handler(this, new EventArgs());
                 }
 
                 return null;
@@ -855,9 +855,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     _ComError = false;
 
-                    var handler11 = SettingInRange;
-                    if (handler11 != null)
-                        handler11(this, new EventArgs());
+                    var handler = SettingInRange;
+                    if (handler != null)
+                        handler(this, new EventArgs());
                 }
 
                 return null;
