@@ -294,10 +294,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                             var configurationAtomSubItem = SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.StreamPosition == i).FirstOrDefault();
                             if (configurationAtomSubItem != null)
                             {
-                                var z = _HybridSubItemBusinessFViewModels.Where(x => x.Id == configurationAtomSubItem.Id).FirstOrDefault();
-                                if (z != null)
+                                var subItem = _HybridSubItemBusinessFViewModels.Where(x => x.Id == configurationAtomSubItem.Id).FirstOrDefault();
+                                if (subItem != null)
                                 {
-                                    z.LoadRead(response.DataConfigurationItem.Data.DataList[i], response);
+                                    subItem.LoadRead(response.DataConfigurationItem.Data.DataList[i], response);
                                 }
                             }
                         }
@@ -306,9 +306,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     {
                         // On an error every configuration sub-entry receives a null value together
                         // with the response, so it can show the failure.
-                        foreach (var y in _HybridSubItemBusinessFViewModels.Where(x => x.SelectedConfigurationAtomSubItem != null))
+                        foreach (var subItem in _HybridSubItemBusinessFViewModels.Where(x => x.SelectedConfigurationAtomSubItem != null))
                         {
-                            y.LoadRead(null, response);
+                            subItem.LoadRead(null, response);
                         }
                     }
                 }
@@ -316,10 +316,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // Not an else branch: if both selections were set, both routings would run.
             if (SelectedSetting != null)
             {
-                var z = _HybridSubItemBusinessFViewModels.Where(x => x.Id == response.Id).FirstOrDefault();
-                if (z != null)
+                var subItem = _HybridSubItemBusinessFViewModels.Where(x => x.Id == response.Id).FirstOrDefault();
+                if (subItem != null)
                 {
-                    z.LoadRead(response);
+                    subItem.LoadRead(response);
                 }
             }
         }
@@ -350,11 +350,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             }
             if (SelectedSetting != null)
             {
-                var x = _HybridSubItemBusinessFViewModels.Where(w => w.Id == response.Id).FirstOrDefault();
-                if (x != null)
+                var subItem = _HybridSubItemBusinessFViewModels.Where(w => w.Id == response.Id).FirstOrDefault();
+                if (subItem != null)
                 {
                     // The result of a setting write is not folded into _WhithoutError.
-                    x.LoadWrite(response);
+                    subItem.LoadWrite(response);
                 }
             }
 
@@ -433,19 +433,19 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // Setting entries appear in ascending Position order.
                 foreach (var x in SelectedSetting.SettingItems.OrderBy(x => x.Position))
                 {
-                    var z = _HybridSubItemBusinessFViewModels.Where(w => w.Id == x.Id).FirstOrDefault();
-                    if (z == null)
+                    var subItem = _HybridSubItemBusinessFViewModels.Where(w => w.Id == x.Id).FirstOrDefault();
+                    if (subItem == null)
                     {
-                        z = new HybridSubItemBusinessFViewModel(null, x, _EquipmentData, _Offline);
+                        subItem = new HybridSubItemBusinessFViewModel(null, x, _EquipmentData, _Offline);
 
-                        z.HybridSubItemLoaded += HybridSubItem_Loaded;
-                        z.HybridSubItemUserUpdated += HybridSubItem_UserUpdated;
-                        z.HybridSubItemInRange += HybridSubItem_InRange;
-                        z.HybridSubItemOutRange += HybridSubItem_OutRange;
-                        z.HybridSubItemDropDownOpen += HybridSubItem_DropDownOpen;
-                        z.HybridSubItemDropDownClose += HybridSubItem_DropDownClose;
+                        subItem.HybridSubItemLoaded += HybridSubItem_Loaded;
+                        subItem.HybridSubItemUserUpdated += HybridSubItem_UserUpdated;
+                        subItem.HybridSubItemInRange += HybridSubItem_InRange;
+                        subItem.HybridSubItemOutRange += HybridSubItem_OutRange;
+                        subItem.HybridSubItemDropDownOpen += HybridSubItem_DropDownOpen;
+                        subItem.HybridSubItemDropDownClose += HybridSubItem_DropDownClose;
 
-                        _HybridSubItemBusinessFViewModels.Add(z);
+                        _HybridSubItemBusinessFViewModels.Add(subItem);
                         RaisePropertyChanged("HybridSubItems");
 
                     }
@@ -476,42 +476,42 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     bool first = true;
                     foreach (var id in subGrupName.Id)
                     {
-                        var z = _HybridSubItemBusinessFViewModels.Where(w => w.Id == id).FirstOrDefault();
-                        if (z == null)
+                        var subItem = _HybridSubItemBusinessFViewModels.Where(w => w.Id == id).FirstOrDefault();
+                        if (subItem == null)
                         {
                             var configurationAtomSubItem = SelectedConfigurationAtomItem.ConfigurationAtomSubItems.Where(x => x.Id == id).FirstOrDefault();
-                            z = new HybridSubItemBusinessFViewModel(configurationAtomSubItem, null, _EquipmentData, _Offline);
+                            subItem = new HybridSubItemBusinessFViewModel(configurationAtomSubItem, null, _EquipmentData, _Offline);
                             // Only the first entry of a named group shows the sub-group header, so
                             // it is drawn once above the group.
                             if (first)
                             {
                                 if (subGrupName.SubGroupName != null)
                                 {
-                                    z.VisibilityHybridSubItemSubGroup = Visibility.Visible;
+                                    subItem.VisibilityHybridSubItemSubGroup = Visibility.Visible;
                                 }
                                 else
                                 {
-                                    z.VisibilityHybridSubItemSubGroup = Visibility.Collapsed;
+                                    subItem.VisibilityHybridSubItemSubGroup = Visibility.Collapsed;
                                 }
                                 first = false;
                             }
                             else {
-                                z.VisibilityHybridSubItemSubGroup = Visibility.Collapsed;
+                                subItem.VisibilityHybridSubItemSubGroup = Visibility.Collapsed;
                             }
                             // Only special templates with an image screen type and a name
                             // containing .png get a packed image path built from that name.
                             if (SelectedConfigurationAtomItem.Type == (int)TemplateType.Special && configurationAtomSubItem.ScreenType == (int)ScreenType.Image
                                         && configurationAtomSubItem.Name.Contains(".png"))
                             {
-                                z.ImageSource = "/SICom;component/Images/Special/" + configurationAtomSubItem.Name;
+                                subItem.ImageSource = "/SICom;component/Images/Special/" + configurationAtomSubItem.Name;
                             }
-                            z.HybridSubItemLoaded += HybridSubItem_Loaded;
-                            z.HybridSubItemUserUpdated += HybridSubItem_UserUpdated;
-                            z.HybridSubItemInRange += HybridSubItem_InRange;
-                            z.HybridSubItemOutRange += HybridSubItem_OutRange;
-                            z.HybridSubItemDropDownOpen += HybridSubItem_DropDownOpen;
-                            z.HybridSubItemDropDownClose += HybridSubItem_DropDownClose;
-                            _HybridSubItemBusinessFViewModels.Add(z);
+                            subItem.HybridSubItemLoaded += HybridSubItem_Loaded;
+                            subItem.HybridSubItemUserUpdated += HybridSubItem_UserUpdated;
+                            subItem.HybridSubItemInRange += HybridSubItem_InRange;
+                            subItem.HybridSubItemOutRange += HybridSubItem_OutRange;
+                            subItem.HybridSubItemDropDownOpen += HybridSubItem_DropDownOpen;
+                            subItem.HybridSubItemDropDownClose += HybridSubItem_DropDownClose;
+                            _HybridSubItemBusinessFViewModels.Add(subItem);
                             RaisePropertyChanged("HybridSubItems");
                         }
                     }
