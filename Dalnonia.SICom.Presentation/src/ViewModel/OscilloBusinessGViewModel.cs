@@ -107,7 +107,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             get
             {
-                var StarDateTime = new DateTime(
+                var startDateTime = new DateTime(
                     _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Year,
                     _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Month,
                     _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Day,
@@ -120,8 +120,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // Unspecified. The pre-fault span is computed in ticks, so 50 Hz gives 20 ms per
                 // cycle and 5 fault cycles give 100 ms, while at 60 Hz they give 83.33 ms. A
                 // Frecuency of zero throws OverflowException.
-                StarDateTime = StarDateTime.Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond * (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles / _SelectedResponseOscillo.DataOscilloReport.Frecuency)));
-                return StarDateTime;
+                startDateTime = startDateTime.Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond * (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles / _SelectedResponseOscillo.DataOscilloReport.Frecuency)));
+                return startDateTime;
             }
         }
 
@@ -413,7 +413,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 objWriter.WriteLine(Row.ToString());
 
                 Row = new StringBuilder();
-                var StarDateTime = new DateTime(
+                var startDateTime = new DateTime(
                     _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Year,
                     _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Month,
                     _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Day,
@@ -425,29 +425,29 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // This must match the StarDateTime property, which computes the same first-sample
                 // time, or the configuration file and the plot will disagree on when the recording
                 // starts.
-                StarDateTime = StarDateTime.Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond * (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles / _SelectedResponseOscillo.DataOscilloReport.Frecuency)));
+                startDateTime = startDateTime.Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond * (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles / _SelectedResponseOscillo.DataOscilloReport.Frecuency)));
 
                 // The first timestamp is the first-sample time and the second is the recorded
                 // trigger time. Both use the mm/dd/yy,hh:mm:ss form. Substring(2, 2) requires a
                 // four-digit year.
-                Row.Append(StarDateTime.Month.ToString().PadLeft(2, '0'));
+                Row.Append(startDateTime.Month.ToString().PadLeft(2, '0'));
                 Row.Append(@"/");
-                Row.Append(StarDateTime.Day.ToString().PadLeft(2, '0'));
+                Row.Append(startDateTime.Day.ToString().PadLeft(2, '0'));
                 Row.Append(@"/");
-                Row.Append(StarDateTime.Year.ToString().Substring(2, 2));
+                Row.Append(startDateTime.Year.ToString().Substring(2, 2));
                 Row.Append(@",");
-                Row.Append(StarDateTime.Hour.ToString().PadLeft(2, '0'));
+                Row.Append(startDateTime.Hour.ToString().PadLeft(2, '0'));
                 Row.Append(@":");
-                Row.Append(StarDateTime.Minute.ToString().PadLeft(2, '0'));
+                Row.Append(startDateTime.Minute.ToString().PadLeft(2, '0'));
                 Row.Append(@":");
-                Row.Append(StarDateTime.Second.ToString().PadLeft(2, '0'));
+                Row.Append(startDateTime.Second.ToString().PadLeft(2, '0'));
                 Row.Append(@".");
                 // Three-digit milliseconds are padded on the right to six fractional digits, so
                 // 250 ms becomes .250000.
-                if (StarDateTime.Millisecond > 99)
-                    Row.Append(StarDateTime.Millisecond.ToString().PadRight(6, '0'));
+                if (startDateTime.Millisecond > 99)
+                    Row.Append(startDateTime.Millisecond.ToString().PadRight(6, '0'));
                 else
-                    Row.Append(StarDateTime.Millisecond.ToString().PadLeft(3, '0').PadRight(6, '0'));
+                    Row.Append(startDateTime.Millisecond.ToString().PadLeft(3, '0').PadRight(6, '0'));
 
                 objWriter.WriteLine(Row.ToString());
 
