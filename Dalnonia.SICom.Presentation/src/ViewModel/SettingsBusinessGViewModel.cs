@@ -588,8 +588,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // _EquipmentData.Tables follow, so Tables = 3 gives four tables.
             for (int i = 0; i <= _EquipmentData.Tables; i++)
             {
-                int amountNode1 = 0;
-                int amountNode2 = 0;
+                int settingCount = 0;
+                int generalSettingCount = 0;
 
                 FileSettingTableModel tableModel = new FileSettingTableModel();
                 tableModel.TableId = i;
@@ -601,22 +601,22 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // table 0 and 6 for the rest.
                 if (i == 0)
                 {
-                    EquipmentNodeViewModel node1 = _Nodes[0] as EquipmentNodeViewModel;
-                    for (int j = 0; j < node1.Children.Count(); j++)
+                    EquipmentNodeViewModel equipmentNode = _Nodes[0] as EquipmentNodeViewModel;
+                    for (int j = 0; j < equipmentNode.Children.Count(); j++)
                     {
-                        if (((SettingNodeViewModel)node1.Children[j]).IsGeneral) amountNode1++;
+                        if (((SettingNodeViewModel)equipmentNode.Children[j]).IsGeneral) settingCount++;
                     }
                 }
                 else
                 {
-                    EquipmentNodeViewModel node2 = _Nodes[0] as EquipmentNodeViewModel;
-                    for (int j = 0; j < node2.Children.Count(); j++)
+                    EquipmentNodeViewModel equipmentNode = _Nodes[0] as EquipmentNodeViewModel;
+                    for (int j = 0; j < equipmentNode.Children.Count(); j++)
                     {
-                        if (((SettingNodeViewModel)node2.Children[j]).IsGeneral) amountNode2++;
+                        if (((SettingNodeViewModel)equipmentNode.Children[j]).IsGeneral) generalSettingCount++;
                     }
-                    amountNode1 = node2.Children.Count - amountNode2;
+                    settingCount = equipmentNode.Children.Count - generalSettingCount;
                 }
-                TableViewModel tableViewModel = new TableViewModel(i,_EquipmentData, amountNode1);
+                TableViewModel tableViewModel = new TableViewModel(i,_EquipmentData, settingCount);
                 tableViewModel.UserUpdateSetting += TableViewModel_UserUpdateSetting;
                 tableViewModel.AllLoad += TableViewModel_AllLoad;
                 tableViewModel.SettingInRange += TableViewModel_SettingInRange;
