@@ -1157,11 +1157,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // on that.
             _Nodes = new System.Collections.ObjectModel.ObservableCollection<INode>();
 
-            var nodeQ1 = new EquipmentNodeViewModel(DefinitionGroup.OscilloF, _EquipmentData);
+            var node = new EquipmentNodeViewModel(DefinitionGroup.OscilloF, _EquipmentData);
             // Each rebuild subscribes the handler on a new node. Old nodes are dropped together
             // with the cleared collection.
-            nodeQ1.SelectedItem += Node_SelectedItem;
-            _Nodes.Add(nodeQ1);
+            node.SelectedItem += Node_SelectedItem;
+            _Nodes.Add(node);
             RaisePropertyChanged("Nodes");
         }
 
