@@ -28,30 +28,30 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             // Each point is (current multiple, trip time); all multiples are above 1, because at
             // exactly 1 the formula divides by zero.
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(1.1), CalculateTime(1.1)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(1.3), CalculateTime(1.3)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(1.5), CalculateTime(1.5)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(2), CalculateTime(2)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(2.5), CalculateTime(2.5)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(3), CalculateTime(3)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(3.5), CalculateTime(3.5)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(4), CalculateTime(4)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(4.5), CalculateTime(4.5)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(5), CalculateTime(5)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(5.5), CalculateTime(5.5)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(6), CalculateTime(6)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(6.5), CalculateTime(6.5)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(7), CalculateTime(7)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(7.5), CalculateTime(7.5)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(8), CalculateTime(8)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(8.5), CalculateTime(8.5)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(9), CalculateTime(9)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(9.5), CalculateTime(9.5)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(10), CalculateTime(10)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(15), CalculateTime(15)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(20), CalculateTime(20)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(25), CalculateTime(25)));
-            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>((double)(30), CalculateTime(30)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(1.1, CalculateTime(1.1)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(1.3, CalculateTime(1.3)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(1.5, CalculateTime(1.5)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(2, CalculateTime(2)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(2.5, CalculateTime(2.5)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(3, CalculateTime(3)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(3.5, CalculateTime(3.5)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(4, CalculateTime(4)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(4.5, CalculateTime(4.5)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(5, CalculateTime(5)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(5.5, CalculateTime(5.5)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(6, CalculateTime(6)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(6.5, CalculateTime(6.5)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(7, CalculateTime(7)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(7.5, CalculateTime(7.5)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(8, CalculateTime(8)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(8.5, CalculateTime(8.5)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(9, CalculateTime(9)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(9.5, CalculateTime(9.5)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(10, CalculateTime(10)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(15, CalculateTime(15)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(20, CalculateTime(20)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(25, CalculateTime(25)));
+            _Points.Add(new System.Collections.Generic.KeyValuePair<double, double>(30, CalculateTime(30)));
 
             RaisePropertyChanged("Points");
 
