@@ -40,7 +40,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         /// <summary>
         /// Texto del filtro aplicado
         /// </summary>
-        private string _FilterEvets = Resources.MessageFilterNone;
+        private string _Filter = Resources.MessageFilterNone;
 
         /// <summary>
         /// Inicializa una nueva instancia de la clase <see cref="EventBusinessGViewModel"/>.
@@ -83,12 +83,12 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             get
             {
-                return this._FilterEvets;
+                return this._Filter;
             }
 
             set
             {
-                this._FilterEvets = value;
+                this._Filter = value;
                 this.RaisePropertyChanged("Filter");
             }
         }
