@@ -1055,15 +1055,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 			// SIComEngineProgressChangedEventArgs.
 			SIComEngineProgressChangedEventArgs progressSIComEngine = (SIComEngineProgressChangedEventArgs)e;
 			// Definitional request
-			switch (((SIComEngineProgressChangedEventArgs)progressSIComEngine).Group)
+			switch (progressSIComEngine.Group)
 			{
 				// Fault and event groups are both sent to the same dispatcher, which picks the
 				// handler by package name.
 				case DefinitionGroup.FaultReportH:
-					LoadFaultReports(((SIComEngineProgressChangedEventArgs)e).ResponsePackageName, ((SIComEngineProgressChangedEventArgs)e).ResponseName, progressSIComEngine.Position, ((SIComEngineProgressChangedEventArgs)e).Responses, ((SIComEngineProgressChangedEventArgs)e).Error);
+					LoadFaultReports(progressSIComEngine.ResponsePackageName, progressSIComEngine.ResponseName, progressSIComEngine.Position, progressSIComEngine.Responses, progressSIComEngine.Error);
 					break;
 				case DefinitionGroup.EventFault:
-					LoadFaultReports(((SIComEngineProgressChangedEventArgs)e).ResponsePackageName, ((SIComEngineProgressChangedEventArgs)e).ResponseName, progressSIComEngine.Position, ((SIComEngineProgressChangedEventArgs)e).Responses, ((SIComEngineProgressChangedEventArgs)e).Error);
+					LoadFaultReports(progressSIComEngine.ResponsePackageName, progressSIComEngine.ResponseName, progressSIComEngine.Position, progressSIComEngine.Responses, progressSIComEngine.Error);
 					break;
 			}
 		}
