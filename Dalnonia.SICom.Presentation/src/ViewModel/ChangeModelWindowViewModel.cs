@@ -753,8 +753,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
           // The general configuration data list must hold at least three entries; the first three
           // are passed as separate strings and the whole list is kept as the data written back
           // later.
-          _ConfigurationDataModel = new ConfigurationDataModel(((List<object>)resp.DataConfigurationItem.Data.DataList)[0].ToString(), ((List<object>)resp.DataConfigurationItem.Data.DataList)[1].ToString(),
-                                                                ((List<object>)resp.DataConfigurationItem.Data.DataList)[2].ToString(), (List<object>)resp.DataConfigurationItem.Data.DataList);
+          _ConfigurationDataModel = new ConfigurationDataModel(resp.DataConfigurationItem.Data.DataList[0].ToString(), resp.DataConfigurationItem.Data.DataList[1].ToString(),
+                                                                resp.DataConfigurationItem.Data.DataList[2].ToString(), resp.DataConfigurationItem.Data.DataList);
           _ReadRequets++;
         }
 

@@ -1125,7 +1125,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                             if (_Locked) {
                                 DataText = "----------";
                             } else {
-                                DataText = ((List<object>)response.DataConfigurationItem.Data.DataList)[_ConfigurationAtomSubItem.StreamPosition.Value].ToString();
+                                DataText = response.DataConfigurationItem.Data.DataList[_ConfigurationAtomSubItem.StreamPosition.Value].ToString();
                             }
 
                             break;
@@ -1134,7 +1134,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                             // The raw list element is converted to an int before the comparison,
                             // so a boxed byte, ushort or uint from the response all match the enum
                             // value the same way.
-                            var responceValueok = Convert.ToInt32(((List<object>)response.DataConfigurationItem.Data.DataList)[_ConfigurationAtomSubItem.StreamPosition.Value]);
+                            var responceValueok = Convert.ToInt32(response.DataConfigurationItem.Data.DataList[_ConfigurationAtomSubItem.StreamPosition.Value]);
                             SelectedSettingEnumItem = _ConfigurationAtomSubItem.SettingEnum.SettingEnumItems.Where(x => x.Value == responceValueok).FirstOrDefault();
                             break;
 
