@@ -1134,8 +1134,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                             // The raw list element is converted to an int before the comparison,
                             // so a boxed byte, ushort or uint from the response all match the enum
                             // value the same way.
-                            var responceValueok = Convert.ToInt32(response.DataConfigurationItem.Data.DataList[_ConfigurationAtomSubItem.StreamPosition.Value]);
-                            SelectedSettingEnumItem = _ConfigurationAtomSubItem.SettingEnum.SettingEnumItems.Where(x => x.Value == responceValueok).FirstOrDefault();
+                            var responseValue = Convert.ToInt32(response.DataConfigurationItem.Data.DataList[_ConfigurationAtomSubItem.StreamPosition.Value]);
+                            SelectedSettingEnumItem = _ConfigurationAtomSubItem.SettingEnum.SettingEnumItems.Where(x => x.Value == responseValue).FirstOrDefault();
                             break;
 
                         case 6:
