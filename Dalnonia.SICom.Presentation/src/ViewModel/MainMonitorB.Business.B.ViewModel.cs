@@ -437,7 +437,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // the string form of its first value. For example, with value widths 1 and 2, a
                 // model "A07" gives "A" for the first feature and "07" for the second. Features
                 // with no values take no characters.
-                int jInit = 0;
+                int positionStart = 0;
                 foreach (Feature feature in this._EquipmentData.Features)
                 {
                     if (feature.FeatureValues.Count > 0)
@@ -445,10 +445,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                         int charsNum = feature.FeatureValues[0].Value.ToString().Length;
                         // Substring throws if the model is shorter than the sum of the widths it
                         // reaches.
-                        string featureChar = this._EquipmentData.Model.Substring(jInit, charsNum);
+                        string featureChar = this._EquipmentData.Model.Substring(positionStart, charsNum);
                         // The offset moves forward even when no value matches below, so later
                         // features still read from their own positions.
-                        jInit += charsNum;
+                        positionStart += charsNum;
 
                         FeatureValue objFeatureSelected = feature.FeatureValues.Where(x => x.Value == featureChar).FirstOrDefault();
                         // A code with no matching value adds no row to the list.
