@@ -151,7 +151,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         #region Operations
         private void LoadEquipments()
         {
-            var service = IoCFactory.Resolve<ISiComProductionEquipmentService>() as ISiComProductionEquipmentService;
+            var service = IoCFactory.Resolve<ISiComProductionEquipmentService>();
             // Filters on the flavour held by the running App instance, so this must run after that
             // configuration is loaded. Sorting by name fixes which model FirstOrDefault picks.
             Equipments = new ObservableCollection<SiComProductionEquipment>(service.FindProductionEquipments()
@@ -167,7 +167,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
         private void LoadEquipment(string equipment)
         {
-            var service = IoCFactory.Resolve<ISiComProductionEquipmentService>() as ISiComProductionEquipmentService;
+            var service = IoCFactory.Resolve<ISiComProductionEquipmentService>();
             Equipments = new ObservableCollection<SiComProductionEquipment>(service.FindProductionEquipments()
                                                                                     .Where(x => x.Name == equipment));
 
@@ -178,10 +178,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             // Services are resolved by model name, so each model gets its own database and
             // equipment service.
-            IDataBaseService service = IoCFactory.Resolve<IDataBaseService>(_SelectedEquipment.Name) as IDataBaseService;
+            IDataBaseService service = IoCFactory.Resolve<IDataBaseService>(_SelectedEquipment.Name);
             DataBaseVersion = service.FindDataBase((int)DataBaseType.Runtime).Version;
 
-            IEquipmentService equipmentService = IoCFactory.Resolve<IEquipmentService>(_SelectedEquipment.Name) as IEquipmentService;
+            IEquipmentService equipmentService = IoCFactory.Resolve<IEquipmentService>(_SelectedEquipment.Name);
             Versions = new ObservableCollection<FirmwareVector>(equipmentService.FindFirmwareVectors(_SelectedEquipment.Name));
 
             // Checks whatever SelectedVersion currently holds; this method selects nothing itself.

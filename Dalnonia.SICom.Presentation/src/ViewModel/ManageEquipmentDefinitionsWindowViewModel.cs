@@ -383,7 +383,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         /// </summary>
         private void InitData()
         {
-            _DefinitionService = IoCFactory.Resolve<IDefinitionService>() as IDefinitionService;
+            _DefinitionService = IoCFactory.Resolve<IDefinitionService>();
             DefinitionVectors = _DefinitionService.FindDefinitionVectors(_SelectedEquipment.Name);
         }
 
