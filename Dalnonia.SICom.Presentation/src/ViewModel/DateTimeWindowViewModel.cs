@@ -390,8 +390,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // The cast assumes the engine always raises this derived type; any other
             // ProgressChangedEventArgs throws InvalidCastException.
             var args = (SIComEngineProgressChangedEventArgs)e;
-            var group = args.Group;
-            switch (group)
+            switch (args.Group)
             {
                 // Only the Commands group is handled; other groups sharing the engine are ignored
                 // here.

@@ -175,8 +175,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
         private void ChangeHmiSetups()
         {
-            int business = _MonitorEquipment.HMISetupBusiness;
-            switch ( business ) {
+            switch ( _MonitorEquipment.HMISetupBusiness ) {
                 case 1:
                     HybridBusinessFWindowViewModel hybridBusiness = new HybridBusinessFWindowViewModel( _RibbonStatus , _MonitorEquipment , _SiComEngine , _Requests , this , _UserSettingHelper , DefinitionGroup.ConfigurationFHMISetup );
                     _DialogService.ShowDialog<Dalnonia.SICom.Presentation.View.ChangeHMISetupBusinessAWindow>(

@@ -361,8 +361,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // The cast assumes the engine always raises this derived type; any other
             // ProgressChangedEventArgs throws InvalidCastException.
             var args = (SIComEngineProgressChangedEventArgs)e;
-            var group = args.Group;
-            switch (group)
+            switch (args.Group)
             {
                 // Progress events from other groups share the engine and are ignored here.
                 case DefinitionGroup.Maneuver:
