@@ -1096,7 +1096,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     {
                         ConfigurationAtomSubItemDNP3AnalogMultiplierFileModel ConfigurationAtomSubItemDNP3AnalogMultiplier = new ConfigurationAtomSubItemDNP3AnalogMultiplierFileModel();
                         ConfigurationAtomSubItemDNP3AnalogMultiplier.Index = (UInt32)itemConfigurationItemViewModel.ConfigurationAtomItemListDNP3AnalogMultiplierBusinessG.ConfigurationAtomSubItemListDNP3AnalogMultiplierBusinessG[i].SelectedMeasure.Index;
-                        ConfigurationAtomSubItemDNP3AnalogMultiplier.Value = (Single)itemConfigurationItemViewModel.ConfigurationAtomItemListDNP3AnalogMultiplierBusinessG.ConfigurationAtomSubItemListDNP3AnalogMultiplierBusinessG[i].Value;
+                        ConfigurationAtomSubItemDNP3AnalogMultiplier.Value = itemConfigurationItemViewModel.ConfigurationAtomItemListDNP3AnalogMultiplierBusinessG.ConfigurationAtomSubItemListDNP3AnalogMultiplierBusinessG[i].Value;
                         configurationItem.ConfigurationAtomSubItemDNP3AnalogMultiplier.Add(ConfigurationAtomSubItemDNP3AnalogMultiplier);
                     }
                 }

@@ -1224,7 +1224,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
 
             // Escribir SettingItemRangeDecimal
             if (_SettingItem.SettingItemRangeDecimal != null) {
-                DataFloat = (float)settingItemFileModel.DataFloat.Value;
+                DataFloat = settingItemFileModel.DataFloat.Value;
             }
 
             // Escribir SettingItemText

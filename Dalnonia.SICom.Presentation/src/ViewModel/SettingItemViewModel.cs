@@ -546,7 +546,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
                 if (_SettingItem.SettingItemRangeDecimal != null)
                 {
-                    DataFloat = (float)response.DataFloat.Value;
+                    DataFloat = response.DataFloat.Value;
                 }
                 if (_SettingItem.SettingItemText != null)
                 {
@@ -637,9 +637,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 // Both sides are compared as float, because DataFloat stores a float. A file value
                 // that rounds to the same float counts as unchanged.
-                if (DataFloat != (float)fileSettingItemModel.DataFloat)
+                if (DataFloat != fileSettingItemModel.DataFloat)
                 {
-                    DataFloat = (float)fileSettingItemModel.DataFloat;
+                    DataFloat = fileSettingItemModel.DataFloat;
                 }
             }
 
