@@ -382,9 +382,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             }
         }
 
-        public void ImportSetting(SettingFileModel settingFileMode)
+        public void ImportSetting(SettingFileModel settingFileModel)
         {
-            foreach (var x in settingFileMode.Items)
+            foreach (var x in settingFileModel.Items)
             {
 
             }

@@ -44,13 +44,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         /// tab is shown exactly when it is selected, and the Monitoring tab has selection only,
         /// with no visibility flag.
         /// </summary>
-        private void CheckRibbonMonitor(bool selectedMonitor, bool selectdStates, bool selectedSettings, bool selectedConfiguration, bool selectedEvents, bool selectedFaults, bool selectedOscillos, bool selectedDemands, bool selectedCurveHelp)
+        private void CheckRibbonMonitor(bool selectedMonitor, bool selectedStates, bool selectedSettings, bool selectedConfiguration, bool selectedEvents, bool selectedFaults, bool selectedOscillos, bool selectedDemands, bool selectedCurveHelp)
         {
             this.IsSelectedMonitoring = selectedMonitor;
 
             // RibbonGroupInformation -> States
-            this.IsSelectedStatesConfigurationContext = selectdStates;
-            this.VisibilityStatesConfigurationContext = selectdStates ? Visibility.Visible : Visibility.Collapsed;
+            this.IsSelectedStatesConfigurationContext = selectedStates;
+            this.VisibilityStatesConfigurationContext = selectedStates ? Visibility.Visible : Visibility.Collapsed;
 
             // RibbonGroupProtections -> Configuration -> Settings
             this.IsSelectedSettingContext = selectedSettings;
