@@ -520,18 +520,18 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // Returns the total as 12 binary digits, most significant first; a total of 5 gives
             // 000000000101. The total must not be null.
             _ByteValues = new int[12];
-            string hexValue = Convert.ToString(_COTTotalValue.Value, 2);
+            string binaryValue = Convert.ToString(_COTTotalValue.Value, 2);
 
             for (int i = 0; i < _ByteValues.Length; i++)
             {
                 // Leading positions are zero-filled so the last digit always lands at index 11.
-                if (i < (_ByteValues.Length - hexValue.Length))
+                if (i < (_ByteValues.Length - binaryValue.Length))
                 {
                     _ByteValues[i] = 0;
                 }
                 else
                 {
-                    _ByteValues[i] = Int32.Parse(hexValue[i - (_ByteValues.Length - hexValue.Length)].ToString());
+                    _ByteValues[i] = Int32.Parse(binaryValue[i - (_ByteValues.Length - binaryValue.Length)].ToString());
                 }
             }
 
@@ -552,14 +552,14 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             // The total is read before being reset, because the setters called below add their
             // weights back onto it.
-            string hexValue = Convert.ToString((int)_COTTotalValue, 2); //Lo transforma a base 2 
+            string binaryValue = Convert.ToString((int)_COTTotalValue, 2); //Lo transforma a base 2 
 
             //Force string to be 12 chars long
             _COTTotalValue = 0;
             // Pads to exactly 12 digits; a total above 4095 gives more than 12 digits and this
             // loop would never end.
-            while (hexValue.Count() != 12)
-                hexValue = "0" + hexValue;
+            while (binaryValue.Count() != 12)
+                binaryValue = "0" + binaryValue;
 
             //Byte array for bit filters
             //order is 0 to 11
@@ -567,7 +567,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 // Example: a stored total of 6 pads to 000000000110, setting elements 9 and 10,
                 // which select SPONT and BACK and rebuild the total as 4 + 2 = 6.
-                if (hexValue[i] == '1') { _ByteValues[i] = 1; }
+                if (binaryValue[i] == '1') { _ByteValues[i] = 1; }
                 else { _ByteValues[i] = 0; }
             }
 
