@@ -360,20 +360,20 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // coefficients a and b, the skew, and the minimum and maximum sample range. The
                 // coefficients are looked up by channel Index, and a missing match throws, which
                 // makes the method return false.
-                foreach (var FeatureChannelData in _AnalogChannels)
+                foreach (var analogChannel in _AnalogChannels)
                 {
                     Row = new StringBuilder();
-                    Row.Append(FeatureChannelData.Index);
+                    Row.Append(analogChannel.Index);
                     Row.Append(General.SeparatorComtradeItem);
-                    Row.Append(FeatureChannelData.Name);
+                    Row.Append(analogChannel.Name);
                     Row.Append(General.SeparatorComtradeItem);
                     Row.Append(General.SeparatorComtradeItem);
                     Row.Append(General.SeparatorComtradeItem);
-                    Row.Append(FeatureChannelData.Unity);
+                    Row.Append(analogChannel.Unity);
                     Row.Append(General.SeparatorComtradeItem);
-                    Row.Append(_ChannelsAnalogsDataRows.Where(x => x.Index == FeatureChannelData.Index).FirstOrDefault().CoefficientACfg.ToString("G", provider));
+                    Row.Append(_ChannelsAnalogsDataRows.Where(x => x.Index == analogChannel.Index).FirstOrDefault().CoefficientACfg.ToString("G", provider));
                     Row.Append(General.SeparatorComtradeItem);
-                    Row.Append(_ChannelsAnalogsDataRows.Where(x => x.Index == FeatureChannelData.Index).FirstOrDefault().CoefficientBCfg.ToString("G", provider));
+                    Row.Append(_ChannelsAnalogsDataRows.Where(x => x.Index == analogChannel.Index).FirstOrDefault().CoefficientBCfg.ToString("G", provider));
                     Row.Append(General.SeparatorComtradeItem);
                     Row.Append(General.Skew);
                     Row.Append(General.SeparatorComtradeItem);
