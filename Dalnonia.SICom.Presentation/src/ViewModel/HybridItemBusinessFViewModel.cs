@@ -367,9 +367,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             IsSpin = false;
             VisibilityHybridItem = Visibility.Visible;
-            foreach (var hybridSubItemBusinessFViewModels in _HybridSubItemBusinessFViewModels)
+            foreach (var subItem in _HybridSubItemBusinessFViewModels)
             {
-                hybridSubItemBusinessFViewModels.LoadDefault();
+                subItem.LoadDefault();
             }
 
         }
@@ -466,15 +466,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                                             SubGroupName = g.Key
                                         }).ToList();
 
-                foreach (var subGrupName in information)
+                foreach (var subGroup in information)
                 {
-                    if (subGrupName.SubGroupName != null)
+                    if (subGroup.SubGroupName != null)
                     {
                         // Ends up holding the last non-null sub-group name, not a per-entry value.
-                        SubGroupName = subGrupName.SubGroupName;
+                        SubGroupName = subGroup.SubGroupName;
                     }
                     bool first = true;
-                    foreach (var id in subGrupName.Id)
+                    foreach (var id in subGroup.Id)
                     {
                         var subItem = _HybridSubItemBusinessFViewModels.Where(w => w.Id == id).FirstOrDefault();
                         if (subItem == null)
@@ -485,7 +485,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                             // it is drawn once above the group.
                             if (first)
                             {
-                                if (subGrupName.SubGroupName != null)
+                                if (subGroup.SubGroupName != null)
                                 {
                                     subItem.VisibilityHybridSubItemSubGroup = Visibility.Visible;
                                 }
