@@ -510,7 +510,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             IDataBaseService dataBaseService = IoCFactory.Resolve<IDataBaseService>(this._SelectedEquipment.Name);
 
-            this.DataBaseVersion = dataBaseService.FindDataBase(1).Version;
+            this.DataBaseVersion = dataBaseService.FindDataBase((int)DataBaseType.Runtime).Version;
             VisibilityEquipmentVersions = Visibility.Collapsed;
             VisibilitySpinEquipmentVersions = Visibility.Visible;
             IsSpinEquipmentVersions = true;
