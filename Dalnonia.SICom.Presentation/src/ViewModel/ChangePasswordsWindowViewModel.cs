@@ -763,19 +763,19 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             switch (_EquipmentData.ConfigurationBusiness)
             {
 
-                case 1:
+                case ConfigurationBusiness.A:
                     _Group = DefinitionGroup.ConfigurationA;
                     break;
-                case 2:
+                case ConfigurationBusiness.D:
                     _Group = DefinitionGroup.ConfigurationD;
                     break;
-                case 3:
+                case ConfigurationBusiness.B:
                     _Group = DefinitionGroup.ConfigurationB;
                     break;
-                case 4:
+                case ConfigurationBusiness.C:
                     _Group = DefinitionGroup.ConfigurationC;
                     break;
-                case 5:
+                case ConfigurationBusiness.E:
                     _Group = DefinitionGroup.ConfigurationE;
                     break;
                 default:
