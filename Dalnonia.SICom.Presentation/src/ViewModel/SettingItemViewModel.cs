@@ -546,7 +546,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
                 if (_SettingItem.SettingItemRangeDecimal != null)
                 {
-                    DataFloat = (float)response.DataFloat.Value;
+                    DataFloat = response.DataFloat.Value;
                 }
                 if (_SettingItem.SettingItemText != null)
                 {
@@ -637,9 +637,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 // Both sides are compared as float, because DataFloat stores a float. A file value
                 // that rounds to the same float counts as unchanged.
-                if (DataFloat != (float)fileSettingItemModel.DataFloat)
+                if (DataFloat != fileSettingItemModel.DataFloat)
                 {
-                    DataFloat = (float)fileSettingItemModel.DataFloat;
+                    DataFloat = fileSettingItemModel.DataFloat;
                 }
             }
 
@@ -786,9 +786,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     _ComError = false;
 
-                    var handler11 = SettingInRange;
-                    if (handler11 != null)
-                        handler11(this, new EventArgs());
+                    var handler = SettingInRange;
+                    if (handler != null)
+                        handler(this, new EventArgs());
                 }
 
                 return null;
@@ -821,9 +821,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     _ComError = false;
 
-                    var handler11 = SettingInRange;
-                    if (handler11 != null)
-                        handler11(this, new EventArgs());
+                    var handler = SettingInRange;
+                    if (handler != null)
+                        handler(this, new EventArgs());
                 }
 
                 return null;
@@ -855,9 +855,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     _ComError = false;
 
-                    var handler11 = SettingInRange;
-                    if (handler11 != null)
-                        handler11(this, new EventArgs());
+                    var handler = SettingInRange;
+                    if (handler != null)
+                        handler(this, new EventArgs());
                 }
 
                 return null;
