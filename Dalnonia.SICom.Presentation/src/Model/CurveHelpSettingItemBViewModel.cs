@@ -701,9 +701,9 @@ namespace Dalnonia.SICom.Presentation.Model
                 {
                     _ComError = false;
 
-                    var handler11 = SettingInRange;
-                    if (handler11 != null)
-                        handler11(this, new EventArgs());
+                    var handler = SettingInRange;
+                    if (handler != null)
+                        handler(this, new EventArgs());
                 }
 
                 return null;
@@ -736,9 +736,9 @@ namespace Dalnonia.SICom.Presentation.Model
                 {
                     _ComError = false;
 
-                    var handler11 = SettingInRange;
-                    if (handler11 != null)
-                        handler11(this, new EventArgs());
+                    var handler = SettingInRange;
+                    if (handler != null)
+                        handler(this, new EventArgs());
                 }
 
                 return null;
@@ -770,9 +770,9 @@ namespace Dalnonia.SICom.Presentation.Model
                 {
                     _ComError = false;
 
-                    var handler11 = SettingInRange;
-                    if (handler11 != null)
-                        handler11(this, new EventArgs());
+                    var handler = SettingInRange;
+                    if (handler != null)
+                        handler(this, new EventArgs());
                 }
 
                 return null;
