@@ -471,7 +471,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 }
                 if (_SettingItem.SettingItemRangeDecimal != null)
                 {
-                    DataFloat = (float)response.DataFloat.Value;
+                    DataFloat = response.DataFloat.Value;
                 }
                 if (_SettingItem.SettingItemText != null)
                 {
@@ -556,9 +556,9 @@ namespace Dalnonia.SICom.Presentation.Model
             {
                 // Both sides are compared as float, because DataFloat stores a float. A file value
                 // that rounds to the same float counts as unchanged.
-                if (DataFloat != (float)fileSettingItemModel.DataFloat)
+                if (DataFloat != fileSettingItemModel.DataFloat)
                 {
-                    DataFloat = (float)fileSettingItemModel.DataFloat;
+                    DataFloat = fileSettingItemModel.DataFloat;
                 }
             }
 
@@ -602,7 +602,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 // one, the warning icon is still shown but no listener is told about the edit.
                 if (_SettingItem.CurveToken != null)
                 {
-                    handler(this, new SettingCurveEventArgs((int)_SettingItem.CurveToken.Value, valueCurveItem, valueFloat, valueInt, valueItem));
+                    handler(this, new SettingCurveEventArgs(_SettingItem.CurveToken.Value, valueCurveItem, valueFloat, valueInt, valueItem));
                 }
 
 

@@ -527,7 +527,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 }
                 if (_SettingItem.SettingItemRangeDecimal != null)
                 {
-                    DataFloat = (float)response.DataFloat.Value;
+                    DataFloat = response.DataFloat.Value;
                 }
                 if (_SettingItem.SettingItemText != null)
                 {
@@ -607,9 +607,9 @@ namespace Dalnonia.SICom.Presentation.Model
             }
             if (_SettingItem.SettingItemRangeDecimal != null)
             {
-                if (DataFloat != (float)fileSettingItemModel.DataFloat)
+                if (DataFloat != fileSettingItemModel.DataFloat)
                 {
-                    DataFloat = (float)fileSettingItemModel.DataFloat;
+                    DataFloat = fileSettingItemModel.DataFloat;
                 }
             }
             if (_SettingItem.SettingItemText != null)
