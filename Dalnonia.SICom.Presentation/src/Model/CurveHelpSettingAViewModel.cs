@@ -456,13 +456,13 @@ namespace Dalnonia.SICom.Presentation.Model
                         case (int)CurveRefLogicEnum.Curve:
                             // This assumes the Curve item has a selected enum entry with a
                             // CurveItemToken value; .Value throws if it is null.
-                            _SelectedCurve = (int)model.SelectedSettingEnumItem.CurveItemToken.Value;
+                            _SelectedCurve = model.SelectedSettingEnumItem.CurveItemToken.Value;
                             break;
                         case (int)CurveRefLogicEnum.TimeDial:
-                            _SelectedDial = (float)model.DataFloat;
+                            _SelectedDial = model.DataFloat;
                             break;
                         case (int)CurveRefLogicEnum.Tap:
-                            _SelectedTap = (float)model.DataFloat;
+                            _SelectedTap = model.DataFloat;
                             break;
                         case (int)CurveRefLogicEnum.CTPrimary:
                             this._SelecteCT = (float)model.DataInt; 
@@ -471,10 +471,10 @@ namespace Dalnonia.SICom.Presentation.Model
                             this._SelecteCT = (float)model.DataInt;
                             break;
                         case (int)CurveRefLogicEnum.CurentSetting:
-                            this._SelecteCT = (float)model.DataFloat;
+                            this._SelecteCT = model.DataFloat;
                             break;
                         case (int)CurveRefLogicEnum.CurentStPk:
-                            this._SelecteCT = (float)model.DataFloat;
+                            this._SelecteCT = model.DataFloat;
                             break;
                     }
                 }

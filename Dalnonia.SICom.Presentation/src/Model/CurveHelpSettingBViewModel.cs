@@ -478,17 +478,17 @@ namespace Dalnonia.SICom.Presentation.Model
                             {
                                 // This assumes the curve item always has an enum selection with a
                                 // CurveItemToken value. Otherwise it throws.
-                                _SelectedCurve = (Int32)model.SelectedSettingEnumItem.CurveItemToken.Value;
+                                _SelectedCurve = model.SelectedSettingEnumItem.CurveItemToken.Value;
                                 break;
                             }
                         case 2:
                             {
-                                _SelectedDial = (float)model.DataFloat;
+                                _SelectedDial = model.DataFloat;
                                 break;
                             }
                         case 3:
                             {
-                                _SelectedTap = (float)model.DataFloat;
+                                _SelectedTap = model.DataFloat;
                                 break;
                             }
                         case 4:
@@ -503,12 +503,12 @@ namespace Dalnonia.SICom.Presentation.Model
                             }
                         case 6:
                             {
-                                _SelecteCT = (float)model.DataFloat;
+                                _SelecteCT = model.DataFloat;
                                 break;
                             }
                         case 7:
                             {
-                                _SelecteCT = (float)model.DataFloat;
+                                _SelecteCT = model.DataFloat;
                                 break;
                             }
                         // Bar type is only taken when an enum value is selected, otherwise the
@@ -563,17 +563,17 @@ namespace Dalnonia.SICom.Presentation.Model
             {
                 case 1:
                     {
-                        _SelectedCurve = (Int32)e.CurveItemToken.Value;
+                        _SelectedCurve = e.CurveItemToken.Value;
                         break;
                     }
                 case 2:
                     {
-                        _SelectedDial = (float)e.CurveItemValueFloat.Value;
+                        _SelectedDial = e.CurveItemValueFloat.Value;
                         break;
                     }
                 case 3:
                     {
-                        _SelectedTap = (float)e.CurveItemValueFloat.Value;
+                        _SelectedTap = e.CurveItemValueFloat.Value;
                         break;
                     }
                 case 4:
@@ -588,12 +588,12 @@ namespace Dalnonia.SICom.Presentation.Model
                     }
                 case 6:
                     {
-                        _SelecteCT = (float)e.CurveItemValueFloat.Value;
+                        _SelecteCT = e.CurveItemValueFloat.Value;
                         break;
                     }
                 case 7:
                     {
-                        _SelecteCT = (float)e.CurveItemValueFloat.Value;
+                        _SelecteCT = e.CurveItemValueFloat.Value;
                         break;
                     }
                 case 8:

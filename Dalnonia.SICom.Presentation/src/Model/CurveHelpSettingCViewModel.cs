@@ -524,11 +524,11 @@ namespace Dalnonia.SICom.Presentation.Model
 
                         case 2: //Selecciona el dial
                             {
-                                _SelectedDial = (float)item.DataFloat;
+                                _SelectedDial = item.DataFloat;
                             } break;
                         case 3://Selecciona el tap
                             {
-                                _SelectedTap = (float)item.DataFloat;
+                                _SelectedTap = item.DataFloat;
                             } break;
                         case 4://Selecciona el current CT
                             {
@@ -540,11 +540,11 @@ namespace Dalnonia.SICom.Presentation.Model
                             } break;
                         case 6:
                             {
-                                _SelecteCT = (float)item.DataFloat;
+                                _SelecteCT = item.DataFloat;
                             } break;
                         case 7:
                             {
-                                _SelecteCT = (float)item.DataFloat;
+                                _SelecteCT = item.DataFloat;
                             } break;
                         // When no enum item is selected, BarType keeps its previous value. The
                         // user-update path instead sets it to 0.
@@ -604,11 +604,11 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 case 2: //Selecciona el dial
                     {
-                        _SelectedDial = (float)e.CurveItemValueFloat.Value;
+                        _SelectedDial = e.CurveItemValueFloat.Value;
                     } break;
                 case 3://Selecciona el tap
                     {
-                        _SelectedTap = (float)e.CurveItemValueFloat.Value;
+                        _SelectedTap = e.CurveItemValueFloat.Value;
                     } break;
                 case 4://Selecciona el current CT
                     {
@@ -620,11 +620,11 @@ namespace Dalnonia.SICom.Presentation.Model
                     } break;
                 case 6:
                     {
-                        _SelecteCT = (float)e.CurveItemValueFloat.Value;
+                        _SelecteCT = e.CurveItemValueFloat.Value;
                     } break;
                 case 7:
                     {
-                        _SelecteCT = (float)e.CurveItemValueFloat.Value;
+                        _SelecteCT = e.CurveItemValueFloat.Value;
                     } break;
                 case 8://Selecciona el tipo de barra
                     {
