@@ -474,39 +474,39 @@ namespace Dalnonia.SICom.Presentation.Model
                     // the CT ratio, so if several are present, the last one in item order wins.
                     switch (model.SelectedSettingItem.CurveToken)
                     {
-                        case 1:
+                        case (int)CurveRefLogicEnum.Curve:
                             {
                                 // This assumes the curve item always has an enum selection with a
                                 // CurveItemToken value. Otherwise it throws.
                                 _SelectedCurve = model.SelectedSettingEnumItem.CurveItemToken.Value;
                                 break;
                             }
-                        case 2:
+                        case (int)CurveRefLogicEnum.TimeDial:
                             {
                                 _SelectedDial = model.DataFloat;
                                 break;
                             }
-                        case 3:
+                        case (int)CurveRefLogicEnum.Tap:
                             {
                                 _SelectedTap = model.DataFloat;
                                 break;
                             }
-                        case 4:
+                        case (int)CurveRefLogicEnum.CTPrimary:
                             {
                                 _SelecteCT = (float)model.DataInt;
                                 break;
                             }
-                        case 5:
+                        case (int)CurveRefLogicEnum.CTSecundary:
                             {
                                 _SelecteCT = (float)model.DataInt;
                                 break;
                             }
-                        case 6:
+                        case (int)CurveRefLogicEnum.CurentSetting:
                             {
                                 _SelecteCT = model.DataFloat;
                                 break;
                             }
-                        case 7:
+                        case (int)CurveRefLogicEnum.CurentStPk:
                             {
                                 _SelecteCT = model.DataFloat;
                                 break;
@@ -561,37 +561,37 @@ namespace Dalnonia.SICom.Presentation.Model
             }
             switch (e.CurveToken)
             {
-                case 1:
+                case (int)CurveRefLogicEnum.Curve:
                     {
                         _SelectedCurve = e.CurveItemToken.Value;
                         break;
                     }
-                case 2:
+                case (int)CurveRefLogicEnum.TimeDial:
                     {
                         _SelectedDial = e.CurveItemValueFloat.Value;
                         break;
                     }
-                case 3:
+                case (int)CurveRefLogicEnum.Tap:
                     {
                         _SelectedTap = e.CurveItemValueFloat.Value;
                         break;
                     }
-                case 4:
+                case (int)CurveRefLogicEnum.CTPrimary:
                     {
                         _SelecteCT = e.CurveItemValueInt.Value;
                         break;
                     }
-                case 5:
+                case (int)CurveRefLogicEnum.CTSecundary:
                     {
                         _SelecteCT = e.CurveItemValueInt.Value;
                         break;
                     }
-                case 6:
+                case (int)CurveRefLogicEnum.CurentSetting:
                     {
                         _SelecteCT = e.CurveItemValueFloat.Value;
                         break;
                     }
-                case 7:
+                case (int)CurveRefLogicEnum.CurentStPk:
                     {
                         _SelecteCT = e.CurveItemValueFloat.Value;
                         break;

@@ -515,34 +515,34 @@ namespace Dalnonia.SICom.Presentation.Model
                     // order wins.
                     switch (item.SelectedSettingItem.CurveToken)
                     {
-                        case 1://Selecciona el tipo de curva
+                        case (int)CurveRefLogicEnum.Curve://Selecciona el tipo de curva
                             {
                                 // CurveItemToken must have a value for the curve-type item,
                                 // otherwise .Value throws.
                                 _SelectedCurve = item.SelectedSettingEnumItem.CurveItemToken.Value;
                             } break;
 
-                        case 2: //Selecciona el dial
+                        case (int)CurveRefLogicEnum.TimeDial: //Selecciona el dial
                             {
                                 _SelectedDial = item.DataFloat;
                             } break;
-                        case 3://Selecciona el tap
+                        case (int)CurveRefLogicEnum.Tap://Selecciona el tap
                             {
                                 _SelectedTap = item.DataFloat;
                             } break;
-                        case 4://Selecciona el current CT
+                        case (int)CurveRefLogicEnum.CTPrimary://Selecciona el current CT
                             {
                                 _SelecteCT = item.DataInt;
                             } break;
-                        case 5://Selecciona el current CT
+                        case (int)CurveRefLogicEnum.CTSecundary://Selecciona el current CT
                             {
                                 _SelecteCT = item.DataInt;
                             } break;
-                        case 6:
+                        case (int)CurveRefLogicEnum.CurentSetting:
                             {
                                 _SelecteCT = item.DataFloat;
                             } break;
-                        case 7:
+                        case (int)CurveRefLogicEnum.CurentStPk:
                             {
                                 _SelecteCT = item.DataFloat;
                             } break;
@@ -595,34 +595,34 @@ namespace Dalnonia.SICom.Presentation.Model
 
             switch (e.CurveToken)
             {
-                case 1://Selecciona la curva
+                case (int)CurveRefLogicEnum.Curve://Selecciona la curva
                     {
                         // The curve-type update must carry a value in CurveItemToken, otherwise
                         // .Value throws.
                         _SelectedCurve = e.CurveItemToken.Value;
                     } break;
 
-                case 2: //Selecciona el dial
+                case (int)CurveRefLogicEnum.TimeDial: //Selecciona el dial
                     {
                         _SelectedDial = e.CurveItemValueFloat.Value;
                     } break;
-                case 3://Selecciona el tap
+                case (int)CurveRefLogicEnum.Tap://Selecciona el tap
                     {
                         _SelectedTap = e.CurveItemValueFloat.Value;
                     } break;
-                case 4://Selecciona el current CT
+                case (int)CurveRefLogicEnum.CTPrimary://Selecciona el current CT
                     {
                         _SelecteCT = e.CurveItemValueInt.Value;
                     } break;
-                case 5://Selecciona el current CT
+                case (int)CurveRefLogicEnum.CTSecundary://Selecciona el current CT
                     {
                         _SelecteCT = e.CurveItemValueInt.Value;
                     } break;
-                case 6:
+                case (int)CurveRefLogicEnum.CurentSetting:
                     {
                         _SelecteCT = e.CurveItemValueFloat.Value;
                     } break;
-                case 7:
+                case (int)CurveRefLogicEnum.CurentStPk:
                     {
                         _SelecteCT = e.CurveItemValueFloat.Value;
                     } break;
