@@ -207,7 +207,7 @@ namespace Dalnonia.SICom.Presentation.View
                 {
                     for (int i = 0; i < _OscilloSelected.AnalogChannels.Count; i++)
                     {
-                        ((TechNewLogic.GraphIT.Hv.TimeDoubleCurve)CurveAnalogDisplay.Curves.ElementAt(i)).DoubleAxis.SetBounds((double)_OscilloSelected.AnalogLowerBoundY.Value, (double)_OscilloSelected.AnalogUpperBoundY.Value);
+                        ((TechNewLogic.GraphIT.Hv.TimeDoubleCurve)CurveAnalogDisplay.Curves.ElementAt(i)).DoubleAxis.SetBounds(_OscilloSelected.AnalogLowerBoundY.Value, _OscilloSelected.AnalogUpperBoundY.Value);
                     }
                 }
             }

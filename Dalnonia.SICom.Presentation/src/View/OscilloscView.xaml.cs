@@ -52,11 +52,11 @@ namespace Dalnonia.SICom.Presentation.View
                 // capture span, e.g. StarDateTime to StarDateTime plus TotalTime seconds, in UTC.
                 if (_OscilloSelected.FirstLoad)
                 {
-                    CurveAnalogDisplay.TimeDoublePlottingSystem.TimeAxis.SetBounds(_OscilloSelected.StarDateTime.ToUniversalTime(), _OscilloSelected.StarDateTime.AddSeconds((double)_OscilloSelected.TotalTime).ToUniversalTime());
+                    CurveAnalogDisplay.TimeDoublePlottingSystem.TimeAxis.SetBounds(_OscilloSelected.StarDateTime.ToUniversalTime(), _OscilloSelected.StarDateTime.AddSeconds(_OscilloSelected.TotalTime).ToUniversalTime());
                 }
                 if (_OscilloSelected.FirstLoad)
                 {
-                    CurveDigitalDisplay.TimeDoublePlottingSystem.TimeAxis.SetBounds(_OscilloSelected.StarDateTime.ToUniversalTime(), _OscilloSelected.StarDateTime.AddSeconds((double)_OscilloSelected.TotalTime).ToUniversalTime());
+                    CurveDigitalDisplay.TimeDoublePlottingSystem.TimeAxis.SetBounds(_OscilloSelected.StarDateTime.ToUniversalTime(), _OscilloSelected.StarDateTime.AddSeconds(_OscilloSelected.TotalTime).ToUniversalTime());
                 }
                 // Only the analog time axis is watched; the digital plot follows it through
                 // TimeAxis_BoundsChanged.
@@ -140,7 +140,7 @@ namespace Dalnonia.SICom.Presentation.View
             {
                 // The vertical range is widened by 20 percent on each side, e.g. MinScreen -10 and
                 // MaxScreen 10 give -12 to 12.
-                CurveAnalogDisplay.TimeDoublePlottingSystem.AddCurve(_OscilloSelected.AnalogChannels[i].Unity, (double)_OscilloSelected.MinScreen - 0.2 * Math.Abs((double)_OscilloSelected.MinScreen), 0.2 * Math.Abs((double)_OscilloSelected.MaxScreen) + (double)_OscilloSelected.MaxScreen, ((SolidColorBrush)_OscilloSelected.AnalogChannels[i].ChannelColor).Color,
+                CurveAnalogDisplay.TimeDoublePlottingSystem.AddCurve(_OscilloSelected.AnalogChannels[i].Unity, _OscilloSelected.MinScreen - 0.2 * Math.Abs(_OscilloSelected.MinScreen), 0.2 * Math.Abs(_OscilloSelected.MaxScreen) + _OscilloSelected.MaxScreen, ((SolidColorBrush)_OscilloSelected.AnalogChannels[i].ChannelColor).Color,
                          RedrawTime.Ms500, TechNewLogic.GraphIT.Hv.Vertical.AxisMatchingMode.AutoMatch, CurveDrawingMode.SimpleLine(), new FloatingCommaValueFormater(), new InterpolationValueFetchStrategy(), TechNewLogic.GraphIT.Hv.Vertical.AxisFormat.Double).DataSeries.Append(_OscilloSelected.ChannelsAnalogsDataRows.Where(x => x.Index ==
                         _OscilloSelected.ChannelsAnalogsDataRows[i].Index).FirstOrDefault().DataScreen);
             }
@@ -188,7 +188,7 @@ namespace Dalnonia.SICom.Presentation.View
                 {
                     for (int i = 0; i < _OscilloSelected.AnalogChannels.Count; i++)
                     {
-                        ((TimeDoubleCurve)CurveAnalogDisplay.Curves.ElementAt(i)).DoubleAxis.SetBounds((double)_OscilloSelected.AnalogLowerBoundY.Value, (double)_OscilloSelected.AnalogUpperBoundY.Value);
+                        ((TimeDoubleCurve)CurveAnalogDisplay.Curves.ElementAt(i)).DoubleAxis.SetBounds(_OscilloSelected.AnalogLowerBoundY.Value, _OscilloSelected.AnalogUpperBoundY.Value);
                     }
                 }
             }
