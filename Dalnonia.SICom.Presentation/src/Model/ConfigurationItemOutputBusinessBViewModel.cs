@@ -613,8 +613,8 @@ namespace Dalnonia.SICom.Presentation.Model
                 _TimePulse = value;
                 this.RaisePropertyChanged("TimePulse");
                 if (_ConfigurationFileItemModel != null)
-                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].TimePulse = (ushort)value;
-                _ConfigurationFileItemTemplateOutput.TimePulse = (ushort)value;
+                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessBModels[_ConfigurationItem.Position].TimePulse = value;
+                _ConfigurationFileItemTemplateOutput.TimePulse = value;
                 if (this.ChangedItem != null) { this.ChangedItem(this, new EventArgs()); }
             }
         }
