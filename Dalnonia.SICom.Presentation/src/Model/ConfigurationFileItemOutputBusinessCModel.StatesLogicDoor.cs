@@ -700,28 +700,28 @@ namespace Dalnonia.SICom.Presentation.Model
                     }
                 }
 
-                byte[] convert;
-                byte[] convert1;
-                byte[] convert2;
+                byte[] wBytes;
+                byte[] xBytes;
+                byte[] yBytes;
 
                 // Two bytes match the 16-bit BitArrays. CopyTo packs bit k into bit k % 8 of byte
                 // k / 8, which reverses the constructor used above.
-                convert = new byte[2];
-                convert1 = new byte[2];
-                convert2 = new byte[2];
+                wBytes = new byte[2];
+                xBytes = new byte[2];
+                yBytes = new byte[2];
 
-                w.CopyTo(convert, 0);
-                x.CopyTo(convert1, 0);
-                y.CopyTo(convert2, 0);
+                w.CopyTo(wBytes, 0);
+                x.CopyTo(xBytes, 0);
+                y.CopyTo(yBytes, 0);
 
                 // w, x and y go back to +0, +2 and +4 from the base, the same places the getter
                 // reads them from.
-                _DataConfiguration[_Position + 64 * (_Total - _Counter) + _Total * 32] = convert[0];
-                _DataConfiguration[_Position + 64 * (_Total - _Counter) + _Total * 32 + 1] = convert[1];
-                _DataConfiguration[_Position + 64 * (_Total - _Counter) + _Total * 32 + 2] = convert1[0];
-                _DataConfiguration[_Position + 64 * (_Total - _Counter) + _Total * 32 + 3] = convert1[1];
-                _DataConfiguration[_Position + 64 * (_Total - _Counter) + _Total * 32 + 4] = convert2[0];
-                _DataConfiguration[_Position + 64 * (_Total - _Counter) + _Total * 32 + 5] = convert2[1];
+                _DataConfiguration[_Position + 64 * (_Total - _Counter) + _Total * 32] = wBytes[0];
+                _DataConfiguration[_Position + 64 * (_Total - _Counter) + _Total * 32 + 1] = wBytes[1];
+                _DataConfiguration[_Position + 64 * (_Total - _Counter) + _Total * 32 + 2] = xBytes[0];
+                _DataConfiguration[_Position + 64 * (_Total - _Counter) + _Total * 32 + 3] = xBytes[1];
+                _DataConfiguration[_Position + 64 * (_Total - _Counter) + _Total * 32 + 4] = yBytes[0];
+                _DataConfiguration[_Position + 64 * (_Total - _Counter) + _Total * 32 + 5] = yBytes[1];
             }
         }
     }
