@@ -148,11 +148,11 @@ namespace Dalnonia.SICom.Presentation
         private void LoadConfiguration()
         {
             this.ModelConfiguration = new ConfigurationModel();
-            string strIni = Path.GetFileName(Assembly.GetExecutingAssembly().Location);
+            string assemblyFileName = Path.GetFileName(Assembly.GetExecutingAssembly().Location);
             // The file name is taken from the assembly and joined to the assembly's own
             // folder. For example, starting D:\App\SICom.exe from C:\Tools gives
             // D:\App\SICom.exe.
-            AppConfigurationService configurationService = new AppConfigurationService(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), strIni), this.ModelConfiguration);
+            AppConfigurationService configurationService = new AppConfigurationService(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), assemblyFileName), this.ModelConfiguration);
         }
 
         /// <summary>
