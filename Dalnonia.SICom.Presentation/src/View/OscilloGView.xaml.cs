@@ -83,34 +83,34 @@ namespace Dalnonia.SICom.Presentation.View
             {
                 OscilloChannelViewModel channel = (OscilloChannelViewModel)e.Data;
 
-                int analogChanteller = 0;
+                int analogPosition = 0;
 
                 foreach (var curve in CurveAnalogDisplay.Curves)
                 {
                     // The curve order matches the order of AnalogChannels, so the curve at this
                     // channel's list position is the one toggled. If no channel has the same
                     // Index, IndexOf(null) gives -1 and no curve changes.
-                    if (analogChanteller == _OscilloSelected.AnalogChannels.IndexOf(_OscilloSelected.AnalogChannels.Where(x => x.Index == channel.Index).FirstOrDefault()))
+                    if (analogPosition == _OscilloSelected.AnalogChannels.IndexOf(_OscilloSelected.AnalogChannels.Where(x => x.Index == channel.Index).FirstOrDefault()))
                     {
                         curve.IsVisible = channel.IsChecked;
                     }
 
-                    analogChanteller++;
+                    analogPosition++;
                 }
 
-                int digitalChanteller = 0;
+                int digitalPosition = 0;
 
                 foreach (var curve in CurveDigitalDisplay.Curves)
                 {
                     // The digital chart holds curves only for channels in
                     // DigitalChannelsWithChanges, so the position is looked up in that list, not
                     // in the full channel list.
-                    if (digitalChanteller == _OscilloSelected.DigitalChannelsWithChanges.IndexOf(_OscilloSelected.DigitalChannelsWithChanges.Where(x => x.Index == channel.Index).FirstOrDefault()))
+                    if (digitalPosition == _OscilloSelected.DigitalChannelsWithChanges.IndexOf(_OscilloSelected.DigitalChannelsWithChanges.Where(x => x.Index == channel.Index).FirstOrDefault()))
                     {
                         curve.IsVisible = channel.IsChecked;
                     }
 
-                    digitalChanteller++;
+                    digitalPosition++;
                 }
 
             }
