@@ -118,18 +118,14 @@ namespace Dalnonia.SICom.Presentation.View
 
         private void DeleteCurves()
         {
-            int ccurvesAnalog = CurveAnalogDisplay.Curves.Count();
-
             // Curves are removed from the last one back to the first, so ElementAt(i - 1) always
             // points at a curve that still exists.
-            for (int i = ccurvesAnalog; i > 0; i--)
+            for (int i = CurveAnalogDisplay.Curves.Count(); i > 0; i--)
             {
                 CurveAnalogDisplay.TimeDoublePlottingSystem.RemoveCurve((TechNewLogic.GraphIT.Hv.TimeDoubleCurve)CurveAnalogDisplay.Curves.ElementAt(i - 1));
             }
 
-            int ccurvesDigital = CurveDigitalDisplay.Curves.Count();
-
-            for (int i = ccurvesDigital; i > 0; i--)
+            for (int i = CurveDigitalDisplay.Curves.Count(); i > 0; i--)
             {
                 CurveDigitalDisplay.TimeDoublePlottingSystem.RemoveCurve((TechNewLogic.GraphIT.Hv.TimeDoubleCurve)CurveDigitalDisplay.Curves.ElementAt(i - 1));
             }
