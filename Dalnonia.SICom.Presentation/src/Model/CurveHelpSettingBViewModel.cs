@@ -474,41 +474,41 @@ namespace Dalnonia.SICom.Presentation.Model
                     // the CT ratio, so if several are present, the last one in item order wins.
                     switch (model.SelectedSettingItem.CurveToken)
                     {
-                        case 1:
+                        case (int)CurveRefLogicEnum.Curve:
                             {
                                 // This assumes the curve item always has an enum selection with a
                                 // CurveItemToken value. Otherwise it throws.
-                                _SelectedCurve = (Int32)model.SelectedSettingEnumItem.CurveItemToken.Value;
+                                _SelectedCurve = model.SelectedSettingEnumItem.CurveItemToken.Value;
                                 break;
                             }
-                        case 2:
+                        case (int)CurveRefLogicEnum.TimeDial:
                             {
-                                _SelectedDial = (float)model.DataFloat;
+                                _SelectedDial = model.DataFloat;
                                 break;
                             }
-                        case 3:
+                        case (int)CurveRefLogicEnum.Tap:
                             {
-                                _SelectedTap = (float)model.DataFloat;
+                                _SelectedTap = model.DataFloat;
                                 break;
                             }
-                        case 4:
-                            {
-                                _SelecteCT = (float)model.DataInt;
-                                break;
-                            }
-                        case 5:
+                        case (int)CurveRefLogicEnum.CTPrimary:
                             {
                                 _SelecteCT = (float)model.DataInt;
                                 break;
                             }
-                        case 6:
+                        case (int)CurveRefLogicEnum.CTSecundary:
                             {
-                                _SelecteCT = (float)model.DataFloat;
+                                _SelecteCT = (float)model.DataInt;
                                 break;
                             }
-                        case 7:
+                        case (int)CurveRefLogicEnum.CurentSetting:
                             {
-                                _SelecteCT = (float)model.DataFloat;
+                                _SelecteCT = model.DataFloat;
+                                break;
+                            }
+                        case (int)CurveRefLogicEnum.CurentStPk:
+                            {
+                                _SelecteCT = model.DataFloat;
                                 break;
                             }
                         // Bar type is only taken when an enum value is selected, otherwise the
@@ -561,39 +561,39 @@ namespace Dalnonia.SICom.Presentation.Model
             }
             switch (e.CurveToken)
             {
-                case 1:
+                case (int)CurveRefLogicEnum.Curve:
                     {
-                        _SelectedCurve = (Int32)e.CurveItemToken.Value;
+                        _SelectedCurve = e.CurveItemToken.Value;
                         break;
                     }
-                case 2:
+                case (int)CurveRefLogicEnum.TimeDial:
                     {
-                        _SelectedDial = (float)e.CurveItemValueFloat.Value;
+                        _SelectedDial = e.CurveItemValueFloat.Value;
                         break;
                     }
-                case 3:
+                case (int)CurveRefLogicEnum.Tap:
                     {
-                        _SelectedTap = (float)e.CurveItemValueFloat.Value;
+                        _SelectedTap = e.CurveItemValueFloat.Value;
                         break;
                     }
-                case 4:
+                case (int)CurveRefLogicEnum.CTPrimary:
                     {
                         _SelecteCT = e.CurveItemValueInt.Value;
                         break;
                     }
-                case 5:
+                case (int)CurveRefLogicEnum.CTSecundary:
                     {
                         _SelecteCT = e.CurveItemValueInt.Value;
                         break;
                     }
-                case 6:
+                case (int)CurveRefLogicEnum.CurentSetting:
                     {
-                        _SelecteCT = (float)e.CurveItemValueFloat.Value;
+                        _SelecteCT = e.CurveItemValueFloat.Value;
                         break;
                     }
-                case 7:
+                case (int)CurveRefLogicEnum.CurentStPk:
                     {
-                        _SelecteCT = (float)e.CurveItemValueFloat.Value;
+                        _SelecteCT = e.CurveItemValueFloat.Value;
                         break;
                     }
                 case 8:

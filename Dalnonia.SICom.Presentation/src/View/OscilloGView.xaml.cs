@@ -83,34 +83,34 @@ namespace Dalnonia.SICom.Presentation.View
             {
                 OscilloChannelViewModel channel = (OscilloChannelViewModel)e.Data;
 
-                int analogChanteller = 0;
+                int analogPosition = 0;
 
                 foreach (var curve in CurveAnalogDisplay.Curves)
                 {
                     // The curve order matches the order of AnalogChannels, so the curve at this
                     // channel's list position is the one toggled. If no channel has the same
                     // Index, IndexOf(null) gives -1 and no curve changes.
-                    if (analogChanteller == _OscilloSelected.AnalogChannels.IndexOf(_OscilloSelected.AnalogChannels.Where(x => x.Index == channel.Index).FirstOrDefault()))
+                    if (analogPosition == _OscilloSelected.AnalogChannels.IndexOf(_OscilloSelected.AnalogChannels.Where(x => x.Index == channel.Index).FirstOrDefault()))
                     {
                         curve.IsVisible = channel.IsChecked;
                     }
 
-                    analogChanteller++;
+                    analogPosition++;
                 }
 
-                int digitalChanteller = 0;
+                int digitalPosition = 0;
 
                 foreach (var curve in CurveDigitalDisplay.Curves)
                 {
                     // The digital chart holds curves only for channels in
                     // DigitalChannelsWithChanges, so the position is looked up in that list, not
                     // in the full channel list.
-                    if (digitalChanteller == _OscilloSelected.DigitalChannelsWithChanges.IndexOf(_OscilloSelected.DigitalChannelsWithChanges.Where(x => x.Index == channel.Index).FirstOrDefault()))
+                    if (digitalPosition == _OscilloSelected.DigitalChannelsWithChanges.IndexOf(_OscilloSelected.DigitalChannelsWithChanges.Where(x => x.Index == channel.Index).FirstOrDefault()))
                     {
                         curve.IsVisible = channel.IsChecked;
                     }
 
-                    digitalChanteller++;
+                    digitalPosition++;
                 }
 
             }
@@ -118,18 +118,14 @@ namespace Dalnonia.SICom.Presentation.View
 
         private void DeleteCurves()
         {
-            int ccurvesAnalog = CurveAnalogDisplay.Curves.Count();
-
             // Curves are removed from the last one back to the first, so ElementAt(i - 1) always
             // points at a curve that still exists.
-            for (int i = ccurvesAnalog; i > 0; i--)
+            for (int i = CurveAnalogDisplay.Curves.Count(); i > 0; i--)
             {
                 CurveAnalogDisplay.TimeDoublePlottingSystem.RemoveCurve((TechNewLogic.GraphIT.Hv.TimeDoubleCurve)CurveAnalogDisplay.Curves.ElementAt(i - 1));
             }
 
-            int ccurvesDigital = CurveDigitalDisplay.Curves.Count();
-
-            for (int i = ccurvesDigital; i > 0; i--)
+            for (int i = CurveDigitalDisplay.Curves.Count(); i > 0; i--)
             {
                 CurveDigitalDisplay.TimeDoublePlottingSystem.RemoveCurve((TechNewLogic.GraphIT.Hv.TimeDoubleCurve)CurveDigitalDisplay.Curves.ElementAt(i - 1));
             }
@@ -207,7 +203,7 @@ namespace Dalnonia.SICom.Presentation.View
                 {
                     for (int i = 0; i < _OscilloSelected.AnalogChannels.Count; i++)
                     {
-                        ((TechNewLogic.GraphIT.Hv.TimeDoubleCurve)CurveAnalogDisplay.Curves.ElementAt(i)).DoubleAxis.SetBounds((double)_OscilloSelected.AnalogLowerBoundY.Value, (double)_OscilloSelected.AnalogUpperBoundY.Value);
+                        ((TechNewLogic.GraphIT.Hv.TimeDoubleCurve)CurveAnalogDisplay.Curves.ElementAt(i)).DoubleAxis.SetBounds(_OscilloSelected.AnalogLowerBoundY.Value, _OscilloSelected.AnalogUpperBoundY.Value);
                     }
                 }
             }
