@@ -388,7 +388,6 @@ namespace Dalnonia.SICom.App.Engine.Dto
                             IsEnabled = false;
                         IsCompleted = true;
                     }
-                    this._SelectedCommandRequest = this[_PositionRequest];
                 }
                 else
                 {
@@ -407,11 +406,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
                                 IsEnabled = false;
                             IsCompleted = true;
                         }
-                        this._SelectedCommandRequest = this[_PositionRequest];
                     }
-                    else
-                        this._SelectedCommandRequest = this[_PositionRequest];
                 }
+                this._SelectedCommandRequest = this[_PositionRequest];
             }
         }
     }
