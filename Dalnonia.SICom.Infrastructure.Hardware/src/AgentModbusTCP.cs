@@ -102,10 +102,6 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                 {
                     if (_Socket.Connected)
                     {
-                        // A fresh buffer is made only when no receive is pending; otherwise the
-                        // pending receive, which writes into the current array, takes the reply.
-                        if (!_Receiving) _BytesReceived = new byte[512];
-
                         _Modbus.IsTcp = true;
                         // The number is set into the request here. It is advanced only when a
                         // reply, timeout or exception ends the exchange.
@@ -118,9 +114,12 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
 
                         // The Guid must be set before BeginReceive and is passed as its state.
                         // Socket_DataReceived drops any callback whose state is not the latest
-                        // Guid.
+                        // Guid. A fresh buffer and receive are made only when no receive is
+                        // pending; otherwise the pending receive, which writes into the current
+                        // array, takes the reply.
                         if (!_Receiving)
                         {
+                            _BytesReceived = new byte[512];
                             _Receiving = true;
                             _Guid = Guid.NewGuid().ToString();
                             _Socket.BeginReceive(_BytesReceived, 0, _BytesReceived.Length, SocketFlags.None, Socket_DataReceived, _Guid);
@@ -158,8 +157,6 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
                     // With no connected socket nothing is sent and no event is raised.
                     if (_Socket != null && _Socket.Connected)
                     {
-                        if (!_Receiving) _BytesReceived = new byte[512];
-
                         _Modbus.IsTcp = true;
                         _Modbus.Transaction = _Transaction;
 
@@ -175,6 +172,7 @@ namespace Dalnonia.SICom.Infrastructure.Hardware
 
                         if (!_Receiving)
                         {
+                            _BytesReceived = new byte[512];
                             _Receiving = true;
                             _Guid = Guid.NewGuid().ToString();
                             _Socket.BeginReceive(_BytesReceived, 0, _BytesReceived.Length, SocketFlags.None, Socket_DataReceived, _Guid);
