@@ -554,8 +554,8 @@ namespace Dalnonia.SICom.Presentation.Model
 
             if (_SettingItem.SettingItemRangeDecimal != null)
             {
-                // Both sides are compared as float, because DataFloat stores a float. A file value
-                // that rounds to the same float counts as unchanged.
+                // Both sides are float, so only an exactly equal file value counts as unchanged
+                // and stays out of the setter.
                 if (DataFloat != fileSettingItemModel.DataFloat)
                 {
                     DataFloat = fileSettingItemModel.DataFloat;
