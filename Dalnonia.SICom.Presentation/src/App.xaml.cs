@@ -2,7 +2,6 @@ namespace Dalnonia.SICom.Presentation
 {
     using System;
     using System.Globalization;
-    using System.IO;
     using System.Reflection;
     using System.Threading;
     using System.Windows;
@@ -148,11 +147,9 @@ namespace Dalnonia.SICom.Presentation
         private void LoadConfiguration()
         {
             this.ModelConfiguration = new ConfigurationModel();
-            string assemblyFileName = Path.GetFileName(Assembly.GetExecutingAssembly().Location);
-            // The file name is taken from the assembly and joined to the assembly's own
-            // folder. For example, starting D:\App\SICom.exe from C:\Tools gives
-            // D:\App\SICom.exe.
-            AppConfigurationService configurationService = new AppConfigurationService(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), assemblyFileName), this.ModelConfiguration);
+            // The assembly's own path, whatever the working directory. For example, starting
+            // D:\App\SICom.exe from C:\Tools gives D:\App\SICom.exe.
+            AppConfigurationService configurationService = new AppConfigurationService(Assembly.GetExecutingAssembly().Location, this.ModelConfiguration);
         }
 
         /// <summary>
