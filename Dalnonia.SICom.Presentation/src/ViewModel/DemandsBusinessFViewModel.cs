@@ -241,12 +241,12 @@ namespace Dalnonia.SICom.Presentation.ViewModel {
                     _Requests.IsDelete = false;
                     sent = _Requests.IsAdded;
                 }
+
+                // When the request could not be queued, this shows the not-supported message and
+                // restores the ribbon according to whether demands are on screen.
+                OperationNotSupported(sent, true, General.IdentifierPackageDeleteDemands);
             }
 
-            // When the request could not be queued, this shows the not-supported message and
-            // restores the ribbon according to whether demands are on screen.
-            if (result == true)
-                OperationNotSupported(sent, true, General.IdentifierPackageDeleteDemands);
             if (sent) {
                 VisibilityDemands = Visibility.Collapsed;
                 VisibilityDemandStatus = Visibility.Collapsed;
