@@ -786,11 +786,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
                 this._IsError = true;
                 // On error the count was already advanced, so the pair still counts toward
-                // completion while its data is skipped.
-                if (this._TotalFaultReportsRequests != this._FaultReportsRequests)
-                {
-                    return;
-                }
+                // completion and a failed last response still completes the list.
             }
 
             // The list is built only when every expected response has arrived; a refused or lost
@@ -832,10 +828,6 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             if (error)
             {
                 this._IsError = true;
-                if ((this._FaultEventsRequests - AmountIndex) != this._EquipmentData.ProductionEquipmentVersion.FaultEvents)
-                {
-                    return;
-                }
             }
 
             // Completion needs exactly FaultEvents events after the AmountIndex leading responses,

@@ -634,10 +634,6 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     ErrorMessage = (String.IsNullOrEmpty(ErrorMessage) ? String.Empty : ErrorMessage + General.SeparatorToolTipErrors) + Properties.Resources.MessageFaultsErrorReadFault;
                 }
                 _IsError = true;
-                if (_TotalFaultReportsRequests != _FaultReportsRequests)
-                {
-                    return;
-                }
             }
 
             // Check status
@@ -673,10 +669,6 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             {
                 // Write error
                 _IsError = true;
-                if ((_FaultEventsRequests - AmountIndex) != _EquipmentData.ProductionEquipmentVersion.FaultEvents)
-                {
-                    return;
-                }
             }
 
             // Check status

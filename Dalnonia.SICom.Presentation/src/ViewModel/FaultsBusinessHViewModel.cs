@@ -742,8 +742,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 			// for display; with 5 reports the total is 10, and after 3 responses this shows 1 of
 			// 5.
 			ProgressLoad = General.CharStartCounter + (_FaultReportsRequests / RequestMultiplier) + General.CharSeparatorCounter + (_TotalFaultReportsRequests / RequestMultiplier) + General.CharEndCounter;
-			// A failed response still counts towards the total; only the last response goes on
-			// to the completion check.
+			// A failed response still counts towards the total, so a failed last response still
+			// completes the read.
 			if (error)
 			{
 				// An even count marks the second response of a report's pair and gets the
@@ -759,10 +759,6 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 				}
 
 				_IsError = true;
-				if (_TotalFaultReportsRequests != _FaultReportsRequests)
-				{
-					return;
-				}
 			}
 
 			// The total is only set in LoadPackageNumberFaultReports, so this completion check
@@ -799,10 +795,6 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 			if (error)
 			{
 				_IsError = true;
-				if ((_FaultEventsRequests - AmountIndex) != _EquipmentData.ProductionEquipmentVersion.FaultEvents)
-				{
-					return;
-				}
 			}
 
 			// Completion is tested with equality, so the counter must be reset to 0 before each

@@ -481,9 +481,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         if (_OscillosRequests % 2 == 0) ErrorMessage = Resources.MessageOscillosErrorWriteIndex;
         else ErrorMessage = Resources.MessageOscillosErrorReadOscillo;
         _IsError = true;
-        // After an error this method returns early unless this was the last response, so the
-        // completion check still runs for the final one.
-        if (_TotalOscillosRequests != _OscillosRequests) return;
+        // No early return: the failed response still counts, so a failed last response still
+        // completes the list below.
       }
 
       // Si ya se cargaron todos los oscillos

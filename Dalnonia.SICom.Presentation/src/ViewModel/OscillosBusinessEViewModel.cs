@@ -798,14 +798,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     this.ErrorMessage = Resources.MessageOscillosErrorReadOscillo;
                 }
 
-                // After an error the method returns before the completion check unless it was the
-                // last expected response, so the list is still built and the spinner cleared.
+                // There is no early return: the failed response still counts toward the total, so
+                // after a failed last response the list is still built and the spinner cleared.
                 _IsError = true;
-
-                if (_TotalOscillosRequests != _OscillosRequests)
-                {
-                    return;
-                }
             }
 
             // The list is built only when every expected response has arrived, from the report

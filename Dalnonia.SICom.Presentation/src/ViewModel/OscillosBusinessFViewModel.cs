@@ -829,12 +829,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 }
 
                 _IsError = true;
-                // The early return skips the completion check only while more responses are
-                // expected. An error on the last response still completes the list.
-                if (_TotalOscillosRequests != _OscillosRequests)
-                {
-                    return;
-                }
+                // No early return: an error on the last response still completes the list.
             }
 
             // The list is built only when the last expected response has arrived.

@@ -964,14 +964,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     this.ErrorMessage = Resources.MessageOscillosErrorReadOscillo;
                 }
 
-                // The method returns before the completion test unless this was the last expected
-                // response, so a failed last response still completes the read.
+                // There is no early return, so a failed last response still completes the read.
                 this._IsError = true;
-                
-                if (this._TotalOscillosRequests != this._OscillosRequests)
-                {
-                    return;
-                }
             }
 
             ////Actuación: Compara el total de requerimientos con el cumplido
