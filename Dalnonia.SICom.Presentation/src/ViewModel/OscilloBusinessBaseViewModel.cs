@@ -480,9 +480,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 //Linea 7 Falla Inicio
                 lineToWrite = new StringBuilder();
-                // First-sample time, computed the same way as StarDateTime.
-                var faultDateTime = new DateTime(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Year, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Month, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Day, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Hour, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Minute, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Second, _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond);
-                faultDateTime = faultDateTime.Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond * (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles / _SelectedResponseOscillo.DataOscilloReport.FrecuencyCalculate)));
+                // First-sample time, the same StarDateTime the chart starts from.
+                var faultDateTime = StarDateTime;
 
                 lineToWrite.Append(faultDateTime.Month.ToString().PadLeft(2, '0'));
                 lineToWrite.Append("/");

@@ -603,20 +603,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 
                 // CONVERTIR LA HORA DE OSCILOGRAFIA AL FORMATO QUE DA EL ALGORITMO
                 stringContent = new StringBuilder();
-                // First-sample time is computed here the same way as StarDateTime.
-                DateTime oscilloDate =
-                    new DateTime(_SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Year,
-                    _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Month,
-                    _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Day,
-                    _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Hour,
-                    _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Minute,
-                    _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Second,
-                    _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond
-                    );
-                oscilloDate = oscilloDate.
-                    Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond *
-                    (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles /
-                    _SelectedResponseOscillo.DataOscilloReport.Frecuency)));
+                // First-sample time, the same StarDateTime the chart starts from.
+                DateTime oscilloDate = StarDateTime;
                 stringContent.Append(oscilloDate.Month.
                     ToString().PadLeft(2,'0'));
                 stringContent.Append("/");

@@ -413,19 +413,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 objWriter.WriteLine(Row.ToString());
 
                 Row = new StringBuilder();
-                var startDateTime = new DateTime(
-                    _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Year,
-                    _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Month,
-                    _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Day,
-                    _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Hour,
-                    _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Minute,
-                    _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Second,
-                    _SelectedResponseOscillo.DataOscilloReport.OscilloDateTime.Millisecond);
-
-                // This must match the StarDateTime property, which computes the same first-sample
-                // time, or the configuration file and the plot will disagree on when the recording
-                // starts.
-                startDateTime = startDateTime.Subtract(TimeSpan.FromTicks(Convert.ToInt64(TimeSpan.TicksPerSecond * (double)_SelectedResponseOscillo.DataOscilloReport.FaultCycles / _SelectedResponseOscillo.DataOscilloReport.Frecuency)));
+                // The StarDateTime property is used so that the configuration file and the plot
+                // agree on when the recording starts.
+                var startDateTime = StarDateTime;
 
                 // The first timestamp is the first-sample time and the second is the recorded
                 // trigger time. Both use the mm/dd/yy,hh:mm:ss form. Substring(2, 2) requires a
