@@ -566,11 +566,6 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // The lookup uses the maneuver key. If no maneuver has that key, the first entry is
             // used, which is the N/A entry with key 0.
             this.SelectedManeuverOn = _ManeuverModelsOn.Where(x => x.Key == key).FirstOrDefault() ?? _ManeuverModelsOn.FirstOrDefault();
-
-            if (this.SelectedManeuverOn == null)
-            {
-                this.SelectedManeuverOn = _ManeuverModelsOn.FirstOrDefault();
-            }
         }
 
         /// <summary>
@@ -581,11 +576,6 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // This mirrors LoadManeuverOn for the off list, with the same fallback to the N/A
             // entry.
             this.SelectedManeuverOff = this._ManeuverModelsOff.Where(x => x.Key == key).FirstOrDefault() ?? this._ManeuverModelsOff.FirstOrDefault();
-
-            if (this.SelectedManeuverOff == null)
-            {
-                this.SelectedManeuverOff = this._ManeuverModelsOff.FirstOrDefault();
-            }
         }
 
         /// <summary>
