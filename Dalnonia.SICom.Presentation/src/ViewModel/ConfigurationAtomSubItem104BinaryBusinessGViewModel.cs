@@ -851,25 +851,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             SelectedState = States.Where(x => x.Criterion == criterion).FirstOrDefault();
 
-            var matchingItem0 = SelectedState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
-            var matchingItem1 = SelectedState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
+            var matchingItem = SelectedState.StateItemModels.Where(x => x.Bit == bit).FirstOrDefault();
 
-            if (matchingItem0 == null)
+            if (matchingItem == null)
             {
-                SelectedStateItem0 = SelectedState.StateItemModels.FirstOrDefault();
+                matchingItem = SelectedState.StateItemModels.FirstOrDefault();
             }
-            else
-            {
-                SelectedStateItem0 = matchingItem0;
-            }
-            if (matchingItem1 == null)
-            {
-                SelectedStateItem1 = SelectedState.StateItemModels.FirstOrDefault();
-            }
-            else
-            {
-                SelectedStateItem1 = matchingItem1;
-            }
+
+            SelectedStateItem0 = matchingItem;
+            SelectedStateItem1 = matchingItem;
         }
         /// <summary>
         /// Selects the state by criterion and binds the first bit list straight to that state's
