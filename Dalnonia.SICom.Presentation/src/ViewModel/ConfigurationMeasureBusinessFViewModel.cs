@@ -42,7 +42,6 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // service by the Id itself.
                 if (SelectedMeasure == null)
                 {
-                    SelectedMeasure = _EquipmentData.Measures.Where(x => x.Id == Id).FirstOrDefault();
                     SelectedMeasure = measureService.FindMeasureById(Id.Value);
                 }
             }

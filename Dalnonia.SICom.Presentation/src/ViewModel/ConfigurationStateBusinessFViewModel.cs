@@ -50,7 +50,6 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
                 if (SelectedState == null)
                 {
-                    SelectedState = _EquipmentData.States.Where(x => x.Id == Id).FirstOrDefault();
                     SelectedState = stateService.FindStateById(Id.Value);
                     if (SelectedState != null)
                         _EquipmentData.StatesWithItems.Add(SelectedState);
