@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using System.IO;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Threading;
@@ -439,8 +438,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
         private void LoadConfiguration()
         {
-            string exeName = Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-            string exeConfigPath = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), exeName);
+            string exeConfigPath = Assembly.GetExecutingAssembly().Location;
             _ConfigurationService = new AppConfigurationService(exeConfigPath, ((App)Application.Current).ModelConfiguration);
         }
 
