@@ -247,23 +247,13 @@ namespace Engine.Tests
                 {
                     var responses = session.Send(item.Item1, x => { x.Oscillo = 1; x.OscilloTotalDataRows = 1; }, General.RequestOscilloDataRow);
                     var row = responses.Single(x => x.Group == item.Item1 && x.Name == General.RequestOscilloDataRow).DataOscilloDataRow;
+                    Assert.True(row.IsCorrect, row.ErrorDescription);
                     Assert.Equal(item.Item2, row.GetAnalogData(0));
                     Assert.Equal(item.Item3, row.DigitalGroups);
                     lock (session.Requests) { session.Requests.Oscillo = null; session.Requests.OscilloTotalDataRows = null; }
                     // The delete handlers of B to E record their own OK (Send fails on none).
                     session.Delete(item.Item1, General.RequestDeleteOscillos, 0x0320);
                 }
-            }
-        }
-
-        [Fact]
-        public void OscillographyBRowsAreReadAsCorrect()
-        {
-            using (var session = new Session(51))
-            {
-                var row = session.Send(DefinitionGroup.OscilloB, x => { x.Oscillo = 1; x.OscilloTotalDataRows = 1; }, General.RequestOscilloDataRow)
-                    .Single(x => x.Group == DefinitionGroup.OscilloB && x.Name == General.RequestOscilloDataRow).DataOscilloDataRow;
-                Assert.True(row.IsCorrect, row.ErrorDescription);
             }
         }
 
