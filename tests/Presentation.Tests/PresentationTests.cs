@@ -188,26 +188,6 @@ namespace Dalnonia.SICom.Presentation.Tests
         }
 
         [Fact]
-        public void ConfigurationFilesOpenAgainAndAreToldApartByTypeName()
-        {
-            // OpenConfigurationFile takes the business F to H branch by this type name.
-            var setup = new DeviceSetupFileModel { Equipment = "EQ", VersionId = 4, IsConfigurations = true, LastUpdate = new DateTime(2020, 1, 2),
-                ConfigurationItems = new List<ConfigurationAtomItemFileModel> { new ConfigurationAtomItemFileModel() } };
-            object read = RoundTrip(setup, null);
-            Assert.Equal("Dalnonia.SICom.Infrastructure.Data.File.DeviceSetupFileModel", read.GetType().ToString());
-            var readSetup = (DeviceSetupFileModel)read;
-            Assert.Equal(4, readSetup.VersionId);
-            Assert.Single(readSetup.ConfigurationItems);
-
-            var template = new FileConfigurationModel { Equipment = "EQ", Version = "3",
-                ConfigurationItemOutputs = new List<ConfigurationFileItemTemplateOutput> { new ConfigurationFileItemTemplateOutput { TimePulse = 5, StateSixteenItem = Guid.NewGuid() } },
-                ConfigurationItemDemand = new ConfigurationFileItemTemplateDemand { Level = 2, Time = 15 } };
-            var readTemplate = (FileConfigurationModel)RoundTrip(template, null);
-            Assert.Equal(template.ConfigurationItemOutputs[0].StateSixteenItem, readTemplate.ConfigurationItemOutputs[0].StateSixteenItem);
-            Assert.Equal(15, readTemplate.ConfigurationItemDemand.Time);
-        }
-
-        [Fact]
         public void ALoadOfTheConfigurationWorkerClearsTheErrorOfAnEarlierOne()
         {
             // The template's worker loads the definitions of the chosen model.
@@ -228,21 +208,27 @@ namespace Dalnonia.SICom.Presentation.Tests
         }
 
         [Fact]
-        public void ConfigurationFilesOpenThroughTheirBinderWhichRefusesOtherTypes()
+        public void ConfigurationFilesOpenAgainThroughTheirBinderAndAreToldApartByTypeName()
         {
-            // OpenConfigurationFile reads both kinds of configuration file through this binder.
-            var setup = new DeviceSetupFileModel { Equipment = "EQ", VersionId = 4, LastUpdate = new DateTime(2020, 1, 2),
+            // OpenConfigurationFile reads both kinds of configuration file through this binder and
+            // takes the business F to H branch by this type name.
+            var setup = new DeviceSetupFileModel { Equipment = "EQ", VersionId = 4, IsConfigurations = true, LastUpdate = new DateTime(2020, 1, 2),
                 ConfigurationItems = new List<ConfigurationAtomItemFileModel> { new ConfigurationAtomItemFileModel { ConfigurationItemId = 3,
                     ConfigurationAtomSubItemDNP3 = new System.Collections.ObjectModel.ObservableCollection<ConfigurationAtomSubItemDNP3FileModel> {
                         new ConfigurationAtomSubItemDNP3FileModel { Address = 7, PositionDNP3 = 2 } } } } };
-            var readSetup = (DeviceSetupFileModel)RoundTrip(setup, ConfigurationBinder());
+            object read = RoundTrip(setup, ConfigurationBinder());
+            Assert.Equal("Dalnonia.SICom.Infrastructure.Data.File.DeviceSetupFileModel", read.GetType().ToString());
+            var readSetup = (DeviceSetupFileModel)read;
             Assert.Equal(4, readSetup.VersionId);
+            Assert.Single(readSetup.ConfigurationItems);
             Assert.Equal(7u, readSetup.ConfigurationItems[0].ConfigurationAtomSubItemDNP3[0].Address);
 
             var template = new FileConfigurationModel { Equipment = "EQ", Version = "3",
-                ConfigurationItemOutputs = new List<ConfigurationFileItemTemplateOutput> { new ConfigurationFileItemTemplateOutput { TimePulse = 5, StateSixteenItem = Guid.NewGuid() } } };
+                ConfigurationItemOutputs = new List<ConfigurationFileItemTemplateOutput> { new ConfigurationFileItemTemplateOutput { TimePulse = 5, StateSixteenItem = Guid.NewGuid() } },
+                ConfigurationItemDemand = new ConfigurationFileItemTemplateDemand { Level = 2, Time = 15 } };
             var readTemplate = (FileConfigurationModel)RoundTrip(template, ConfigurationBinder());
             Assert.Equal(template.ConfigurationItemOutputs[0].StateSixteenItem, readTemplate.ConfigurationItemOutputs[0].StateSixteenItem);
+            Assert.Equal(15, readTemplate.ConfigurationItemDemand.Time);
 
             // A file holding a type from outside the program's file models is refused.
             Assert.Throws<SerializationException>(() => RoundTrip(new List<Version> { new Version(1, 2) }, ConfigurationBinder()));
