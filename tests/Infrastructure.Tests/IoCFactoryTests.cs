@@ -28,25 +28,9 @@ namespace Infrastructure.Tests
         public void MissingDefaultContainerSettingRaisesConfigurationError()
         {
             // A configuration without the DefaultIoCContainer setting, read in a domain of its own.
-            string config = Path.Combine(Path.GetTempPath(), "sicom-noioc-" + Guid.NewGuid() + ".config");
-            File.WriteAllText(config, "<?xml version=\"1.0\"?><configuration></configuration>");
-            AppDomainSetup setup = new AppDomainSetup
-            {
-                ApplicationBase = Path.GetDirectoryName(typeof(IoCFactoryTests).Assembly.Location),
-                ConfigurationFile = config
-            };
-            AppDomain domain = AppDomain.CreateDomain("NoDefaultIoC", null, setup);
-            try
-            {
-                domain.DoCallBack(ResolveWithDefaultContainer);
-                Assert.Equal(typeof(ConfigurationErrorsException).FullName + "|Default IOC container parameter not found in configuration file.",
-                    domain.GetData("result"));
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-                File.Delete(config);
-            }
+            object result = RunWithConfiguration("NoDefaultIoC", "<?xml version=\"1.0\"?><configuration></configuration>", ResolveWithDefaultContainer);
+            Assert.Equal(typeof(ConfigurationErrorsException).FullName + "|Default IOC container parameter not found in configuration file.",
+                result);
         }
 
         [Fact]
@@ -56,22 +40,32 @@ namespace Infrastructure.Tests
             string section = "<section name=\"{0}\" type=\"Microsoft.Practices.Unity.Configuration.UnityConfigurationSection, Microsoft.Practices.Unity.Configuration\" />";
             Func<string, string, string> containers = (name, list) => "<" + name + ">"
                 + string.Join("", Array.ConvertAll(list.Split(' '), x => "<container name=\"" + x + "\" />")) + "</" + name + ">";
-            string config = Path.Combine(Path.GetTempPath(), "sicom-twosections-" + Guid.NewGuid() + ".config");
-            File.WriteAllText(config, "<?xml version=\"1.0\"?><configuration><configSections>"
+            object result = RunWithConfiguration("TwoSections", "<?xml version=\"1.0\"?><configuration><configSections>"
                 + string.Format(section, "unity") + string.Format(section, "DataBaseMainUnity") + "</configSections>"
                 + containers("unity", "RootContext SiComContext SIAF SIAB SIAC SILA SILB SILC SILG SILV SIUC SILD SIRB SIRA SIRC SILS SDRC MVCO")
                 + containers("DataBaseMainUnity", "RootContext SiComContextD SiComContextT SiComContextQ SiComContextP")
-                + "</configuration>");
+                + "</configuration>", ResolveFromMainDatabaseContainer);
+            Assert.Equal(typeof(ResolutionFailedException).FullName, result);
+        }
+
+        /// <summary>
+        /// Runs the callback in a domain of its own that reads the given configuration, and returns
+        /// the "result" the callback left in that domain.
+        /// </summary>
+        private static object RunWithConfiguration(string name, string configuration, CrossAppDomainDelegate callback)
+        {
+            string config = Path.Combine(Path.GetTempPath(), "sicom-" + name + "-" + Guid.NewGuid() + ".config");
+            File.WriteAllText(config, configuration);
             AppDomainSetup setup = new AppDomainSetup
             {
                 ApplicationBase = Path.GetDirectoryName(typeof(IoCFactoryTests).Assembly.Location),
                 ConfigurationFile = config
             };
-            AppDomain domain = AppDomain.CreateDomain("TwoSections", null, setup);
+            AppDomain domain = AppDomain.CreateDomain(name, null, setup);
             try
             {
-                domain.DoCallBack(ResolveFromMainDatabaseContainer);
-                Assert.Equal(typeof(ResolutionFailedException).FullName, domain.GetData("result"));
+                domain.DoCallBack(callback);
+                return domain.GetData("result");
             }
             finally
             {
