@@ -253,6 +253,31 @@ namespace Dalnonia.SICom.Presentation.Tests
             Assert.Equal(trigger.AddTicks(-5 * TimeSpan.TicksPerSecond / 60), oscillo.StarDateTime);
         }
 
+        [Fact]
+        public void OscilloDataFileTimesTheSamplesAtTheRateOfItsConfigurationFile()
+        {
+            // 60 Hz with 32 samples per cycle is 1920 samples a second, 520.83 µs apart.
+            foreach (var type in new[] { typeof(Dalnonia.SICom.Presentation.ViewModel.OscilloBusinessAViewModel), typeof(Dalnonia.SICom.Presentation.ViewModel.OscilloBusinessBViewModel),
+                typeof(Dalnonia.SICom.Presentation.ViewModel.OscilloBusinessFViewModel), typeof(Dalnonia.SICom.Presentation.ViewModel.OscilloBusinessGViewModel) })
+            {
+                var oscillo = FormatterServices.GetUninitializedObject(type);
+                var declaring = type.BaseType == typeof(Dalnonia.SICom.Presentation.ViewModel.OscilloBusinessBaseViewModel) ? type.BaseType : type;
+                var report = OscilloReport(DateTime.Now, 60, 5);
+                report.DataOscilloReport.SamplesCycles = 32;
+                var channel = new ChannelAnalogDataModel(0, 1, 0, DateTime.Now);
+                channel.AddData(0);
+                channel.AddData(100);
+                declaring.GetField("_SelectedResponseOscillo", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oscillo, report);
+                declaring.GetField("_ChannelsAnalogsDataRows", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oscillo, new List<ChannelAnalogDataModel> { channel });
+                declaring.GetField("_ChannelsDigitalDataRows", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oscillo, new List<ChannelDigitalDataModel>());
+                string file = Path.GetTempFileName();
+                Assert.True((bool)type.GetMethod("GenerateComtradeDatFile").Invoke(oscillo, new object[] { file }));
+                string[] rows = File.ReadAllLines(file);
+                File.Delete(file);
+                Assert.Equal(1000000d / 1920, double.Parse(rows[1].Split(',')[1]), 6);
+            }
+        }
+
         private static T XmlRoundTrip<T>(T file)
         {
             var serializer = new XmlSerializer(typeof(T));

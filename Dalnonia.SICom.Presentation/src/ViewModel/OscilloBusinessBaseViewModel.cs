@@ -233,11 +233,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         #region Metodos Publicos
         public void LoadChannels(CommandResponses responses)
         {
-            // Sample period in milliseconds. The inner division is integer, so the microsecond
-            // period is truncated before it is scaled. At 50 Hz with 20 samples per cycle, 1000000
-            // / 1000 gives 1000, which is 1 ms. At 60 Hz with 16 samples, 1000000 / 960 gives
-            // 1041, which is 1.041 ms.
-            var oscilloPeriod = Convert.ToDouble(Convert.ToDouble(Convert.ToDouble(MicroSencodDivider / (_SelectedResponseOscillo.DataOscilloReport.FrecuencyCalculate * _SelectedResponseOscillo.DataOscilloReport.SamplesCycles))) / Convert.ToDouble(1000));
+            // Sample period in milliseconds. At 50 Hz with 20 samples per cycle, 1000000 / 1000
+            // gives 1000, which is 1 ms. At 60 Hz with 16 samples, 1000000 / 960 gives 1041.67,
+            // which is 1.04167 ms.
+            var oscilloPeriod = Convert.ToDouble(Convert.ToDouble(Convert.ToDouble(MicroSencodDivider) / (_SelectedResponseOscillo.DataOscilloReport.FrecuencyCalculate * _SelectedResponseOscillo.DataOscilloReport.SamplesCycles)) / Convert.ToDouble(1000));
             OscilloChannelViewModel channel;
             // Features are taken in Position order. A channel's place in the analog or digital
             // list is its column in every data row and in the exported files.
@@ -561,9 +560,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             try
             {
-                // Integer division, so this is the truncated sample period in microseconds, for
-                // example 1041 at 60 Hz with 16 samples per cycle.
-                double microSencodPeriod = MicroSencodDivider / (_SelectedResponseOscillo.DataOscilloReport.FrecuencyCalculate * _SelectedResponseOscillo.DataOscilloReport.SamplesCycles);
+                // Sample period in microseconds, divided as doubles so that it matches the
+                // sampling rate in the configuration file, for example 1041.67 at 60 Hz with 16
+                // samples per cycle.
+                double microSencodPeriod = (double)MicroSencodDivider / (_SelectedResponseOscillo.DataOscilloReport.FrecuencyCalculate * _SelectedResponseOscillo.DataOscilloReport.SamplesCycles);
                 var fileWriter = new StreamWriter(fileName, false, Encoding.ASCII);
 
                 // The row count comes from the first analog channel. Every other channel must hold

@@ -708,7 +708,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             try
             {
                 // DETERMINAR LOS MICROSEGUNDOS DE SEPARACION ENTRE MUESTRAS
-                Double deltaSeconds = MicroSencodDivider /
+                Double deltaSeconds = (Double)MicroSencodDivider /
                     (_SelectedResponseOscillo.DataOscilloReport.Frecuency *
                     this._SelectedResponseOscillo.DataOscilloReport.SamplesCycles);
 

@@ -481,10 +481,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         {
             try
             {
-                // The integer product is divided as integers before the result becomes a double.
-                // At 50 Hz with 20 samples per cycle this gives 1000 µs, but 60 Hz with 32 samples
-                // gives 520 rather than 520.83.
-                double time = MicroSencodDivider / (_SelectedResponseOscillo.DataOscilloReport.Frecuency * _SelectedResponseOscillo.DataOscilloReport.SamplesCycles);
+                // Sample period in microseconds, divided as doubles so that it matches the
+                // sampling rate in the configuration file. At 50 Hz with 20 samples per cycle this
+                // gives 1000 µs, and 60 Hz with 32 samples gives 520.83.
+                double time = (double)MicroSencodDivider / (_SelectedResponseOscillo.DataOscilloReport.Frecuency * _SelectedResponseOscillo.DataOscilloReport.SamplesCycles);
                 StreamWriter objWriter = new StreamWriter(fileName, false, Encoding.ASCII);
 
                 // Index 0 requires at least one analog channel. Every channel is expected to hold
