@@ -418,15 +418,15 @@ namespace Dalnonia.SICom.Presentation.ViewModel
       // Comprobamos que estado de la ribbo
       switch (statusSelector)
       {
-        // Delete is disabled in every state listed here. Values not listed change no flag, but the
-        // event is still raised.
+        // Delete is enabled while the list is shown and no oscillo is fully loaded. Values not
+        // listed change no flag, but the event is still raised.
         case StatusSelector.DisabledOscillosOptions:
           _RibbonStatus.CanDeleteOscillos = false;
           _RibbonStatus.CanRefreshOscillos = false;
           _RibbonStatus.CanExportOscillos = false;
           break;
         case StatusSelector.EnablePartialOscillosOptions:
-          _RibbonStatus.CanDeleteOscillos = false;
+          _RibbonStatus.CanDeleteOscillos = true;
           _RibbonStatus.CanRefreshOscillos = true;
           _RibbonStatus.CanExportOscillos = false;
 

@@ -716,14 +716,14 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             switch (statusSelector)
             {
                 case StatusSelector.DisabledOscillosOptions:
-                    // Delete is never enabled by any of these cases; each case only sets refresh
-                    // and export.
+                    // Delete is enabled only in the partial state, while the list is shown and no
+                    // oscillo is fully loaded.
                     _RibbonStatus.CanDeleteOscillos = false;
                     _RibbonStatus.CanRefreshOscillos = false;
                     _RibbonStatus.CanExportOscillos = false;
                     break;
                 case StatusSelector.EnablePartialOscillosOptions:
-                    _RibbonStatus.CanDeleteOscillos = false;
+                    _RibbonStatus.CanDeleteOscillos = true;
                     _RibbonStatus.CanRefreshOscillos = true;
                     _RibbonStatus.CanExportOscillos = false;
                     break;
@@ -984,7 +984,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             this.LoadNode();
             IsSpin = false;
 
-            // On a failed delete, the list is not reread and only refresh remains usable.
+            // On a failed delete, the list is not reread; refresh and delete stay usable.
             if (error)
             {
                 this._IsError = true;
