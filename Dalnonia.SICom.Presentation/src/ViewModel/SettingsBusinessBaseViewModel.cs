@@ -280,6 +280,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                             _Requests.Data = settingItem.Data;
                             _Requests.Add(SettingsGroup);
                         }
+                        _Requests.IsRead = false;
+                        _Requests.Table = table.Id;
+                        _Requests.SelectedSetting = setting.SelectedSetting;
                         _Requests.IsEnabled = true;
                         _Requests.Add(SettingsGroup);
                     }

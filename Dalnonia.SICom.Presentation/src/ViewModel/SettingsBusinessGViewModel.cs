@@ -268,6 +268,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                             _Requests.Data = settingItem.Data;
                             _Requests.Add(DefinitionGroup.SettingG);
                         }
+                        _Requests.IsRead = false;
+                        _Requests.Table = table.Id;
+                        _Requests.SelectedSetting = setting.SelectedSetting;
                         _Requests.IsEnabled = true;
                         _Requests.Add(DefinitionGroup.SettingG);
                     }
