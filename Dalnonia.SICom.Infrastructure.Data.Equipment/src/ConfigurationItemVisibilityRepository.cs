@@ -111,17 +111,17 @@ namespace Dalnonia.SICom.Infrastructure.Data.Equipment.Repositories
         /// <summary>
         /// Implements the FindConfigurationItemVisibilitiesByDefinitionSetVersion method to create linq expression for
         /// ConfigurationItemVisibility class
-        /// This method give configurationItemVisibilities filtering for the given identifier
+        /// This method give configurationItemVisibilities filtering for the DefinitionSetVersion identifier
         /// </summary>
-        /// <param name="definitionSetVersionId">Identifier compared with the configuration item identifier</param>
+        /// <param name="definitionSetVersionId">Definition set version identifier</param>
         /// <returns>
         /// ConfigurationItemVisibilities
         /// </returns>
         public IEnumerable<ConfigurationItemVisibility> FindConfigurationItemVisibilitiesByDefinitionSetVersion(int definitionSetVersionId)
         {
-            // The identifier is compared with ConfigurationItem.Id, as the parameter documentation
-            // says. Execution is deferred until enumeration.
-            return (from configurationItemVisibilitySelected in ((IEquipmentContext)this.StoreContext).ConfigurationItemVisibilities.Where(x => x.ConfigurationItem.Id == definitionSetVersionId)
+            // The identifier is compared with DefinitionSetVersion.Id. Execution is deferred until
+            // enumeration.
+            return (from configurationItemVisibilitySelected in ((IEquipmentContext)this.StoreContext).ConfigurationItemVisibilities.Where(x => x.DefinitionSetVersion.Id == definitionSetVersionId)
                     select configurationItemVisibilitySelected).AsEnumerable();
         }
 

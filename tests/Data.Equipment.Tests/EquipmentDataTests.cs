@@ -1,4 +1,5 @@
 using System;
+using System.Data.Common;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -33,6 +34,19 @@ namespace Data.Equipment.Tests
         }
 
         private static T Service<T>() => IoCFactory.Resolve<T>(Model);
+
+        /// <summary> Runs a statement on the copy of the model's database, past the services. </summary>
+        private static object Sql(string text)
+        {
+            using (var connection = DbProviderFactories.GetFactory("System.Data.SQLite").CreateConnection())
+            {
+                connection.ConnectionString = "data source=" + Path.Combine((string)AppDomain.CurrentDomain.GetData("DataDirectory"), Model + ".db");
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = text;
+                return command.ExecuteScalar();
+            }
+        }
 
         [Fact]
         public void EquipmentDataLoadsEveryDefinitionOfTheModel()
@@ -144,6 +158,18 @@ namespace Data.Equipment.Tests
             Assert.All(Service<IStructureService>().FindStructures(), x => Assert.True(x.IsBase));
             Assert.Equal(1, Service<IFirmwareSetVersionService>().FindFirmwareSetVersionByFirmwareCombinationId(1).Id);
             Assert.Null(Service<ICounterService>().FindCounterById(99));
+        }
+
+        [Fact]
+        public void VisibilityLookupsFilterOnTheirOwnKey()
+        {
+            // A visibility of item 2 in version 1, so that the item id and the version id differ.
+            Sql("INSERT INTO ConfigurationItemVisibility (Id, Name, DefinitionSetVersion_Id, ConfigurationItem_Id) VALUES (2, 'Led 1', 1, 2)");
+            IConfigurationItemVisibilityService service = Service<IConfigurationItemVisibilityService>();
+            Assert.Equal(2, Assert.Single(service.FindConfigurationItemVisibilitiesInConfigurationItemId(2)).Id);
+            Assert.Equal(2, Assert.Single(service.FindConfigurationItemVisibilitiesByConfigurationItemId(2)).Id);
+            Assert.Equal(new[] { 1, 2 }, service.FindConfigurationItemVisibilitiesByDefintionSetVersionId(1).Select(x => x.Id).OrderBy(x => x));
+            Assert.Equal(new[] { 1, 2 }, service.FindConfigurationItemVisibilitiesByDefintionVersionSetId(1).Select(x => x.Id).OrderBy(x => x));
         }
 
         [Fact]

@@ -69,8 +69,8 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         /// <returns></returns>
         public List<ConfigurationItemVisibility> FindConfigurationItemVisibilitiesInConfigurationItemId(int configurationItemId)
         {
-            ConfigurationItemVisibilityByDefinitionSetVersionIdSpecification Spec = new ConfigurationItemVisibilityByDefinitionSetVersionIdSpecification(configurationItemId);
-            return _ConfigurationItemVisibilityRepository.FindConfigurationItemVisibilitiesInDefinitionSetVersion(Spec).ToList();
+            ConfigurationItemVisibilityByConfigurationItemIdSpecification Spec = new ConfigurationItemVisibilityByConfigurationItemIdSpecification(configurationItemId);
+            return _ConfigurationItemVisibilityRepository.FindConfigurationItemVisibilitiesInConfigurationItemId(Spec).ToList();
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
         /// <returns></returns>
         public List<ConfigurationItemVisibility> FindConfigurationItemVisibilitiesByConfigurationItemId(int configurationItemId)
         {
-            return _ConfigurationItemVisibilityRepository.FindConfigurationItemVisibilitiesByDefinitionSetVersion(configurationItemId).ToList();
+            return _ConfigurationItemVisibilityRepository.FindConfigurationItemVisibilitiesByConfigurationItemId(configurationItemId).ToList();
         }
 
         /// <summary>
