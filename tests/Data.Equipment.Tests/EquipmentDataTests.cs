@@ -188,5 +188,19 @@ namespace Data.Equipment.Tests
             Assert.Contains(stored.Firmwares, x => x.InternalVersion == "2.00" && x.Position == 1);
             Assert.Contains(stored.FirmareCombinations, x => x.Name == "2.00 - 1.00");
         }
+
+        [Fact]
+        public void UpdatedLogicGateMistachedIsCommittedThroughTheService()
+        {
+            // Gate 2 is stored as not combinable with gate 3; the update names gate 1 instead, and
+            // a second update puts gate 3 back for the other tests.
+            ILogicGateMistachedService service = Service<ILogicGateMistachedService>();
+            LogicGateMistached stored = service.FindLogicGateMistachedsByLogicGateId(2).Single();
+            foreach (int subOperation in new[] { 1, 3 })
+            {
+                Assert.Null(service.UpdateLogicGateMistached(new LogicGateMistached { Id = stored.Id, LogicGate = stored.LogicGate, SubOperation = Service<ILogicGateService>().FindLogicGateById(subOperation) }));
+                Assert.Equal(subOperation, Convert.ToInt32(Sql("SELECT SubOperation_Id FROM LogicGateMistached WHERE LogicGate_Id = 2")));
+            }
+        }
     }
 }

@@ -62,11 +62,13 @@ namespace Dalnonia.SICom.Domain.Equipment.Services
             {
                 var _UnitOfWork = this._LogicGateMistachedRepository.StoreContext;
                 // The record is reloaded by the argument's Id, so Modify receives the stored
-                // instance, not the argument.
+                // instance, not the argument. Both gates are copied from the argument onto it.
                 var _LogicGateMistached = _LogicGateMistachedRepository.FindLogicGateMistachedById(new LogicGateMistachedByIdSpecification(logicGateMistached.Id)).FirstOrDefault();
                
                 if (_LogicGateMistached != null)
                 {
+                    _LogicGateMistached.LogicGate = logicGateMistached.LogicGate;
+                    _LogicGateMistached.SubOperation = logicGateMistached.SubOperation;
 					_LogicGateMistachedRepository.Modify(_LogicGateMistached);
                     _UnitOfWork.Commit(Core.CommitOption.LocalOverwite);
                     return null;
