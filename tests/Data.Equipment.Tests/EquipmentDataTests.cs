@@ -1,4 +1,5 @@
 using System;
+using System.Data.Common;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -33,6 +34,19 @@ namespace Data.Equipment.Tests
         }
 
         private static T Service<T>() => IoCFactory.Resolve<T>(Model);
+
+        /// <summary> Runs a statement on the copy of the model's database, past the services. </summary>
+        private static object Sql(string text)
+        {
+            using (var connection = DbProviderFactories.GetFactory("System.Data.SQLite").CreateConnection())
+            {
+                connection.ConnectionString = "data source=" + Path.Combine((string)AppDomain.CurrentDomain.GetData("DataDirectory"), Model + ".db");
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = text;
+                return command.ExecuteScalar();
+            }
+        }
 
         [Fact]
         public void EquipmentDataLoadsEveryDefinitionOfTheModel()
@@ -147,6 +161,18 @@ namespace Data.Equipment.Tests
         }
 
         [Fact]
+        public void VisibilityLookupsFilterOnTheirOwnKey()
+        {
+            // A visibility of item 2 in version 1, so that the item id and the version id differ.
+            Sql("INSERT INTO ConfigurationItemVisibility (Id, Name, DefinitionSetVersion_Id, ConfigurationItem_Id) VALUES (2, 'Led 1', 1, 2)");
+            IConfigurationItemVisibilityService service = Service<IConfigurationItemVisibilityService>();
+            Assert.Equal(2, Assert.Single(service.FindConfigurationItemVisibilitiesInConfigurationItemId(2)).Id);
+            Assert.Equal(2, Assert.Single(service.FindConfigurationItemVisibilitiesByConfigurationItemId(2)).Id);
+            Assert.Equal(new[] { 1, 2 }, service.FindConfigurationItemVisibilitiesByDefintionSetVersionId(1).Select(x => x.Id).OrderBy(x => x));
+            Assert.Equal(new[] { 1, 2 }, service.FindConfigurationItemVisibilitiesByDefintionVersionSetId(1).Select(x => x.Id).OrderBy(x => x));
+        }
+
+        [Fact]
         public void AddedFirmwareIsCommittedThroughTheService()
         {
             // As DefinitionService.AddFirmwareToDefinition: new firmwares and a combination on the
@@ -161,6 +187,20 @@ namespace Data.Equipment.Tests
             FirmwareSetVersion stored = Service<IFirmwareSetVersionService>().FindFirmwareSetVersionById(1);
             Assert.Contains(stored.Firmwares, x => x.InternalVersion == "2.00" && x.Position == 1);
             Assert.Contains(stored.FirmareCombinations, x => x.Name == "2.00 - 1.00");
+        }
+
+        [Fact]
+        public void UpdatedLogicGateMistachedIsCommittedThroughTheService()
+        {
+            // Gate 2 is stored as not combinable with gate 3; the update names gate 1 instead, and
+            // a second update puts gate 3 back for the other tests.
+            ILogicGateMistachedService service = Service<ILogicGateMistachedService>();
+            LogicGateMistached stored = service.FindLogicGateMistachedsByLogicGateId(2).Single();
+            foreach (int subOperation in new[] { 1, 3 })
+            {
+                Assert.Null(service.UpdateLogicGateMistached(new LogicGateMistached { Id = stored.Id, LogicGate = stored.LogicGate, SubOperation = Service<ILogicGateService>().FindLogicGateById(subOperation) }));
+                Assert.Equal(subOperation, Convert.ToInt32(Sql("SELECT SubOperation_Id FROM LogicGateMistached WHERE LogicGate_Id = 2")));
+            }
         }
     }
 }
