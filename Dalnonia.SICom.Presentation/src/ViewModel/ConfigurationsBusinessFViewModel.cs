@@ -1692,6 +1692,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (File.Exists(fileName))
                 {
                     BinaryFormatter formatter = new BinaryFormatter();
+                    formatter.Binder = new MainWindowViewModel.ConfigurationFileBinder();
                     FileStream stream = new FileStream(fileName, FileMode.Open);
                     file = (DeviceSetupFileModel)formatter.Deserialize(stream);
                     stream.Dispose();

@@ -1239,6 +1239,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (System.IO.File.Exists(fileName))
                 {
                     BinaryFormatter bf = new BinaryFormatter();
+                    bf.Binder = new MainWindowViewModel.ConfigurationFileBinder();
                     FileStream fileRead = new FileStream(fileName, FileMode.Open);
                     file = (DeviceSetupFileModel)bf.Deserialize(fileRead);
                     fileRead.Dispose();

@@ -267,7 +267,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (_FileName != null)
                 {
                     using (var fileStream = new FileStream(_FileName, FileMode.Open))
-                        _File = (FileConfigurationModel)new BinaryFormatter().Deserialize(fileStream);
+                        _File = (FileConfigurationModel)new BinaryFormatter { Binder = new MainWindowViewModel.ConfigurationFileBinder() }.Deserialize(fileStream);
 
                     _Equipment = _File.Equipment;
                     _ProductionEquipmentVersionId = int.Parse(_File.Version);

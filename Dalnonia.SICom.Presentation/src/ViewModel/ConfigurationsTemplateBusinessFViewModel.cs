@@ -773,6 +773,7 @@ using Dalnonia.SICom.Presentation.Worker;
                 if (_TemplateFileName != null)
                 {
                     var bf = new BinaryFormatter();
+                    bf.Binder = new MainWindowViewModel.ConfigurationFileBinder();
                     var fileRead = new FileStream(_TemplateFileName, FileMode.Open);
                     _FileLoaded = (DeviceSetupFileModel)bf.Deserialize(fileRead);
                     fileRead.Dispose();
@@ -1228,6 +1229,7 @@ using Dalnonia.SICom.Presentation.Worker;
                 if (File.Exists(fileName))
                 {
                     BinaryFormatter formatter = new BinaryFormatter();
+                    formatter.Binder = new MainWindowViewModel.ConfigurationFileBinder();
                     FileStream stream = new FileStream(fileName, FileMode.Open);
                     file = (DeviceSetupFileModel)formatter.Deserialize(stream);
                     stream.Dispose();

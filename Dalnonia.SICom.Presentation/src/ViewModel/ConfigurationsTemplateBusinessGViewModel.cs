@@ -549,6 +549,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (_TemplateFileName != null)
                 {
                     var bf = new BinaryFormatter();
+                    bf.Binder = new MainWindowViewModel.ConfigurationFileBinder();
                     var fileRead = new FileStream(_TemplateFileName, FileMode.Open);
                     _FileLoaded = (DeviceSetupFileModel)bf.Deserialize(fileRead);
                     fileRead.Dispose();
@@ -1133,6 +1134,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 if (System.IO.File.Exists(fileName))
                 {
                     BinaryFormatter bf = new BinaryFormatter();
+                    bf.Binder = new MainWindowViewModel.ConfigurationFileBinder();
                     FileStream fileRead = new FileStream(fileName, FileMode.Open);
                     file = (DeviceSetupFileModel)bf.Deserialize(fileRead);
                     fileRead.Dispose();
