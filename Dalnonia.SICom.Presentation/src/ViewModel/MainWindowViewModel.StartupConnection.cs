@@ -90,7 +90,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             try
             {
                 WebClient webClient = new WebClient();
-                webClient.DownloadFile("http://equipment-data.example/sicomdata/Siaf.zip", ApplicationDeployment.CurrentDeployment.DataDirectory + @"\Siaf.sdf");
+                webClient.DownloadFile("https://equipment-data.example/sicomdata/Siaf.zip", ApplicationDeployment.CurrentDeployment.DataDirectory + @"\Siaf.sdf");
             }
             catch (Exception)
             {
