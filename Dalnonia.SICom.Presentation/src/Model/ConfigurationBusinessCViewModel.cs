@@ -431,13 +431,12 @@ namespace Dalnonia.SICom.Presentation.Model
                             new ConfigurationItemMemoryModel(state.Criterion, ramMemoryPosition);
 
                         _MemoryAddesses.Add(configurationItemMemoryModel);
+
+                        // Only states in the RAM layout, with both a position and a size, advance
+                        // the position.
+                        ramMemoryPosition += state.SizeRamAdress.Value;
                     }
                 }
-
-                // The position advances for every state, including states that get no memory entry
-                // because they have no RAM position, so those states still take up their size in
-                // the layout.
-                ramMemoryPosition += state.SizeRamAdress.Value;
             }
 
             // A non-null filter, which may be empty, loads every item sorted by position. A null
