@@ -297,5 +297,35 @@ namespace Dalnonia.SICom.Presentation.Tests
                 new System.Collections.ObjectModel.ObservableCollection<Dalnonia.SICom.Domain.Equipment.Entities.StateItem>());
             Assert.DoesNotContain(null, equipment.StatesWithItems);
         }
+
+        [Fact]
+        public void OutputStatesReadFromTheFileAreFoundUnderTheirTranslatedNames()
+        {
+            // A business D output whose stored words (all 0) name the equipment state at RAM
+            // address 0, loaded in Spanish: the offered state is named "Protecci\u00f3n".
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("es-ES");
+            try
+            {
+                var equipment = new Dalnonia.SICom.App.Engine.Dto.EquipmentData(1, "SIAF", "A1", "en-US");
+                var data = new byte[Size];
+                data[16] = 9;
+                var fileItem = (ConfigurationFileItemModel)FormatterServices.GetUninitializedObject(typeof(ConfigurationFileItemModel));
+                typeof(ConfigurationFileItemModel).GetField("_DataConfiguration", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(fileItem, data);
+                typeof(ConfigurationFileItemModel).GetField("_ConfigurationFileItemOutputBusinessDModels", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .SetValue(fileItem, new List<ConfigurationFileItemOutputBusinessDModel> { new ConfigurationFileItemOutputBusinessDModel(data, 40) });
+                var file = new ConfigurationFileModel(Size, null);
+                typeof(ConfigurationFileModel).GetField("_ConfiguarationItems", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(file, new List<ConfigurationFileItemModel> { fileItem });
+                var item = new Dalnonia.SICom.Domain.Equipment.Entities.ConfigurationItem { Configuration = new Dalnonia.SICom.Domain.Equipment.Entities.Configuration { Criterion = 9 } };
+                var output = new ConfigurationItemOutputBusinessDViewModel(item, equipment, file, new ConfigurationFileItemTemplateOutput(), false);
+                output.InitData();
+                Assert.Equal(equipment.States[0].Guid, output.SelectedFirstState.StateGuid);
+                Assert.Equal(equipment.States[0].Guid, output.SelectedFourthState.StateGuid);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }

@@ -968,7 +968,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 if (matchState != null)
                 {
-                    _SelectedFirstConfigurationStateModel = (from x in _States where x.Name == matchState.Name select x).FirstOrDefault();
+                    _SelectedFirstConfigurationStateModel = (from x in _States where x.Name == matchState.NameTranlated select x).FirstOrDefault();
                     //Guarda el ID del valor seleccionado en el modelo de salida
                     _ConfigurationFileItemTemplateOutput.StateOne = _SelectedFirstConfigurationStateModel.StateGuid;
                     this.RaisePropertyChanged("SelectedFirstState");
@@ -1030,7 +1030,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 if (matchState != null)
                 {
                    
-                    _SelectedSecondConfigurationStateModel = (from x in _States where x.Name == matchState.Name select x).FirstOrDefault();
+                    _SelectedSecondConfigurationStateModel = (from x in _States where x.Name == matchState.NameTranlated select x).FirstOrDefault();
                     //Guarda el ID del valor seleccionado en el modelo de salida
                     _ConfigurationFileItemTemplateOutput.StateTwo = _SelectedSecondConfigurationStateModel.StateGuid;
                     this.RaisePropertyChanged("SelectedSecondState");
@@ -1089,7 +1089,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 if (matchState != null)
                 {
                    
-                    _SelectedThirdConfigurationStateModel = (from x in _States where x.Name == matchState.Name select x).FirstOrDefault();
+                    _SelectedThirdConfigurationStateModel = (from x in _States where x.Name == matchState.NameTranlated select x).FirstOrDefault();
                     //Guarda el ID del valor seleccionado en el modelo de salida
                     _ConfigurationFileItemTemplateOutput.StateThree = _SelectedThirdConfigurationStateModel.StateGuid;
                     this.RaisePropertyChanged("SelectedThirdState");
@@ -1149,7 +1149,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 if (matchState != null)
                 {
                    
-                    _SelectedFourthConfigurationStateModel = (from x in _States where x.Name == matchState.Name select x).FirstOrDefault();
+                    _SelectedFourthConfigurationStateModel = (from x in _States where x.Name == matchState.NameTranlated select x).FirstOrDefault();
                     //Guarda el ID del valor seleccionado en el modelo de salida
                     _ConfigurationFileItemTemplateOutput.StateFour = _SelectedFourthConfigurationStateModel.StateGuid;
                     this.RaisePropertyChanged("SelectedFourthState");

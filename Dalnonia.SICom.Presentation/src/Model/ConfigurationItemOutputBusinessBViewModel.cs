@@ -1047,7 +1047,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 }
                 if (matchState != null)
                 {
-                    this._SelectedFirstConfigurationStateModel = this._States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    this._SelectedFirstConfigurationStateModel = this._States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     this._ConfigurationFileItemTemplateOutput.StateOne = this._SelectedFirstConfigurationStateModel.StateGuid;
                     this.RaisePropertyChanged("SelectedFirstState");
                     this._SelectedFirstConfigurationStateModel.LoadStateItemModels();
@@ -1116,7 +1116,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 }
                 if (matchState != null)
                 {
-                    this._SelectedSecondConfigurationStateModel = this._States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    this._SelectedSecondConfigurationStateModel = this._States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     this._ConfigurationFileItemTemplateOutput.StateTwo = this._SelectedSecondConfigurationStateModel.StateGuid;
                     this.RaisePropertyChanged("SelectedSecondState");
                     this._SelectedSecondConfigurationStateModel.LoadStateItemModels();
@@ -1179,7 +1179,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 }
                 if (matchState != null)
                 {
-                    this._SelectedThirdConfigurationStateModel = this._States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    this._SelectedThirdConfigurationStateModel = this._States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     this._ConfigurationFileItemTemplateOutput.StateThree = this._SelectedThirdConfigurationStateModel.StateGuid;
                     this.RaisePropertyChanged("SelectedThirdState");
                     this._SelectedThirdConfigurationStateModel.LoadStateItemModels();
@@ -1242,7 +1242,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 }
                 if (matchState != null)
                 {
-                    this._SelectedFourthConfigurationStateModel = this._States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    this._SelectedFourthConfigurationStateModel = this._States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     this._ConfigurationFileItemTemplateOutput.StateFour = this._SelectedFourthConfigurationStateModel.StateGuid;
                     this.RaisePropertyChanged("SelectedFourthState");
                     this._SelectedFourthConfigurationStateModel.LoadStateItemModels();

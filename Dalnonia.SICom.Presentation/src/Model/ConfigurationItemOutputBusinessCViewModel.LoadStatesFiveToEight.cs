@@ -69,9 +69,10 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 if (matchState != null)
                 {
-                    // The device state is matched to a configuration state by Name, not by GUID,
-                    // because the device data carries only the criterion and the name.
-                    _SelectedConfigurationStateModelFive = (from x in _States where x.Name == matchState.Name select x).FirstOrDefault();
+                    // The device state is matched to a configuration state by its translated name,
+                    // the name the entries carry, not by GUID, because the device data carries
+                    // only the criterion and the name.
+                    _SelectedConfigurationStateModelFive = (from x in _States where x.Name == matchState.NameTranlated select x).FirstOrDefault();
                     // Writing the GUID back into the template keeps the template in step with the
                     // device, so the template can later be reloaded through the independent-file
                     // branch.
@@ -155,7 +156,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 if (matchState != null)
                 {
-                    _SelectedConfigurationStateModelSix = (from x in _States where x.Name == matchState.Name select x).FirstOrDefault();
+                    _SelectedConfigurationStateModelSix = (from x in _States where x.Name == matchState.NameTranlated select x).FirstOrDefault();
                     _ConfigurationFileItemTemplateOutput.StateSix = _SelectedConfigurationStateModelSix.StateGuid;
 
                     RaisePropertyChanged("SelectedStateSix");
@@ -230,7 +231,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 if (matchState != null)
                 {
-                    _SelectedConfigurationStateModelSeven = (from x in _States where x.Name == matchState.Name select x).FirstOrDefault();
+                    _SelectedConfigurationStateModelSeven = (from x in _States where x.Name == matchState.NameTranlated select x).FirstOrDefault();
                     _ConfigurationFileItemTemplateOutput.StateSeven = _SelectedConfigurationStateModelSeven.StateGuid;
 
                     RaisePropertyChanged("SelectedStateSeven");
@@ -305,7 +306,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 if (matchState != null)
                 {
-                    _SelectedConfigurationStateModelEight = (from x in _States where x.Name == matchState.Name select x).FirstOrDefault();
+                    _SelectedConfigurationStateModelEight = (from x in _States where x.Name == matchState.NameTranlated select x).FirstOrDefault();
                     _ConfigurationFileItemTemplateOutput.StateEight = _SelectedConfigurationStateModelEight.StateGuid;
 
                     RaisePropertyChanged("SelectedStateEight");

@@ -78,10 +78,10 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 if (matchState != null)
                 {
-                    // The state is matched by Name only. If two entries in _States share a name,
-                    // the first one wins. If none matches, the StateGuid read on the next line
-                    // throws a NullReferenceException.
-                    _SelectedConfigurationStateModelNine = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    // The state is matched by its translated name only. If two entries in _States
+                    // share a name, the first one wins. If none matches, the StateGuid read on the
+                    // next line throws a NullReferenceException.
+                    _SelectedConfigurationStateModelNine = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     // Storing the Guid in the template output keeps the template in step with the
                     // state just read from the file, so later template-based handling finds the
                     // same state.
@@ -171,7 +171,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 if (matchState != null)
                 {
-                    _SelectedConfigurationStateModelTen = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    _SelectedConfigurationStateModelTen = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     _ConfigurationFileItemTemplateOutput.StateTen = _SelectedConfigurationStateModelTen.StateGuid;
                     RaisePropertyChanged("SelectedStateTen");
 
@@ -246,7 +246,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 if (matchState != null)
                 {
-                    _SelectedConfigurationStateModelEleven = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    _SelectedConfigurationStateModelEleven = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     _ConfigurationFileItemTemplateOutput.StateEleven = _SelectedConfigurationStateModelEleven.StateGuid;
                     RaisePropertyChanged("SelectedStateEleven");
 
@@ -320,7 +320,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 if (matchState != null)
                 {
-                    _SelectedConfigurationStateModelTwelve = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    _SelectedConfigurationStateModelTwelve = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     _ConfigurationFileItemTemplateOutput.StateTwelve = _SelectedConfigurationStateModelTwelve.StateGuid;
                     RaisePropertyChanged("SelectedStateTwelve");
 

@@ -111,9 +111,9 @@ namespace Dalnonia.SICom.Presentation.Model
                 if (matchState != null)
                 {
                     // Equipment states and selectable states are linked only by Name. The stored
-                    // Criterion first picks the equipment state, and its name then picks the entry
-                    // in _States.
-                    _SelectedConfigurationStateModelOne = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    // Criterion first picks the equipment state, and its translated name then picks
+                    // the entry in _States.
+                    _SelectedConfigurationStateModelOne = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     // Copies the Guid of the state found back into the template so both sources
                     // name the same state.
                     _ConfigurationFileItemTemplateOutput.StateOne = _SelectedConfigurationStateModelOne.StateGuid;
@@ -187,7 +187,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 if (matchState != null)
                 {
-                    _SelectedConfigurationStateModelTwo = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    _SelectedConfigurationStateModelTwo = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     _ConfigurationFileItemTemplateOutput.StateTwo = _SelectedConfigurationStateModelTwo.StateGuid;
                     RaisePropertyChanged("SelectedStateTwo");
 
@@ -250,7 +250,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 if (matchState != null)
                 {
-                    _SelectedConfigurationStateModelThree = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    _SelectedConfigurationStateModelThree = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     _ConfigurationFileItemTemplateOutput.StateThree = _SelectedConfigurationStateModelThree.StateGuid;
                     RaisePropertyChanged("SelectedStateThree");
 
@@ -313,7 +313,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 if (matchState != null)
                 {
-                    _SelectedConfigurationStateModelFour = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    _SelectedConfigurationStateModelFour = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     _ConfigurationFileItemTemplateOutput.StateFour = _SelectedConfigurationStateModelFour.StateGuid;
                     RaisePropertyChanged("SelectedStateFour");
 

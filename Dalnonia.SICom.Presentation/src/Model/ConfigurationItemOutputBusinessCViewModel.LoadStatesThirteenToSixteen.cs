@@ -63,9 +63,9 @@ namespace Dalnonia.SICom.Presentation.Model
                 var matchState = _EquipmentData.States.Where(x => x.Criterion == match.ConfigurationFileItemOutputBusinessCModels[_ConfigurationItem.Position].StateThirteen).FirstOrDefault();
                 if (matchState != null)
                 {
-                    // The equipment state is mapped to a view-model state by Name, not by GUID or
-                    // criterion, so the names in both lists must agree.
-                    _SelectedConfigurationStateModelThirteen = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    // The equipment state is mapped to a view-model state by its translated name,
+                    // not by GUID or criterion, so the names in both lists must agree.
+                    _SelectedConfigurationStateModelThirteen = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     // The matched state's GUID is stored in the template so the independent path
                     // can reselect the same state from the template later.
                     _ConfigurationFileItemTemplateOutput.StateThirteen = _SelectedConfigurationStateModelThirteen.StateGuid;
@@ -136,8 +136,8 @@ namespace Dalnonia.SICom.Presentation.Model
                 var matchState = _EquipmentData.States.Where(x => x.Criterion == match.ConfigurationFileItemOutputBusinessCModels[_ConfigurationItem.Position].StateFourteen).FirstOrDefault();
                 if (matchState != null)
                 {
-                    // The equipment state is matched to a view-model state by Name.
-                    _SelectedConfigurationStateModelFourteen = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    // The equipment state is matched to a view-model state by its translated name.
+                    _SelectedConfigurationStateModelFourteen = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     _ConfigurationFileItemTemplateOutput.StateFourteen = _SelectedConfigurationStateModelFourteen.StateGuid;
                     RaisePropertyChanged("SelectedStateFourteen");
 
@@ -203,7 +203,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 var matchState = _EquipmentData.States.Where(x => x.Criterion == match.ConfigurationFileItemOutputBusinessCModels[_ConfigurationItem.Position].StateFifteen).FirstOrDefault();
                 if (matchState != null)
                 {
-                    _SelectedConfigurationStateModelFifteen = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    _SelectedConfigurationStateModelFifteen = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     _ConfigurationFileItemTemplateOutput.StateFifteen = _SelectedConfigurationStateModelFifteen.StateGuid;
                     RaisePropertyChanged("SelectedStateFifteen");
 
@@ -268,7 +268,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 var matchState = _EquipmentData.States.Where(x => x.Criterion == match.ConfigurationFileItemOutputBusinessCModels[_ConfigurationItem.Position].StateSixteen).FirstOrDefault();
                 if (matchState != null)
                 {
-                    _SelectedConfigurationStateModelSixteen = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    _SelectedConfigurationStateModelSixteen = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     _ConfigurationFileItemTemplateOutput.StateSixteen = _SelectedConfigurationStateModelSixteen.StateGuid;
                     RaisePropertyChanged("SelectedStateSixteen");
 

@@ -1010,7 +1010,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 if (matchState != null)
                 {
-                    _SelectedFirstConfigurationStateModel = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    _SelectedFirstConfigurationStateModel = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     // Reading from the device file also writes the matching Guid back into the
                     // template, keeping both in step.
                     _ConfigurationFileItemTemplateOutput.StateOne = _SelectedFirstConfigurationStateModel.StateGuid;
@@ -1079,7 +1079,7 @@ namespace Dalnonia.SICom.Presentation.Model
 
                 if (matchState != null)
                 {
-                    _SelectedSecondConfigurationStateModel = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    _SelectedSecondConfigurationStateModel = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     _ConfigurationFileItemTemplateOutput.StateTwo = _SelectedSecondConfigurationStateModel.StateGuid;
                     this.RaisePropertyChanged("SelectedSecondState");
 
@@ -1137,7 +1137,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 }
                 if (matchState != null)
                 {
-                    _SelectedThirdConfigurationStateModel = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    _SelectedThirdConfigurationStateModel = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     _ConfigurationFileItemTemplateOutput.StateThree = _SelectedThirdConfigurationStateModel.StateGuid;
                     this.RaisePropertyChanged("SelectedThirdState");
 
@@ -1197,7 +1197,7 @@ namespace Dalnonia.SICom.Presentation.Model
                 }
                 if (matchState != null)
                 {
-                    _SelectedFourthConfigurationStateModel = _States.Where(x => x.Name == matchState.Name).FirstOrDefault();
+                    _SelectedFourthConfigurationStateModel = _States.Where(x => x.Name == matchState.NameTranlated).FirstOrDefault();
                     _ConfigurationFileItemTemplateOutput.StateFour = _SelectedFourthConfigurationStateModel.StateGuid;
                     this.RaisePropertyChanged("SelectedFourthState");
 
