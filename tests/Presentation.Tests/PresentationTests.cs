@@ -327,5 +327,26 @@ namespace Dalnonia.SICom.Presentation.Tests
                 System.Threading.Thread.CurrentThread.CurrentCulture = culture;
             }
         }
+
+        [Fact]
+        public void InputItemWhoseSavedPositionMatchesNoInputLoadsWithNoSelection()
+        {
+            // The template's input editor and the device's (for a standalone file) keep the saved
+            // position when no input of the equipment has it.
+            var equipment = new Dalnonia.SICom.App.Engine.Dto.EquipmentData(1, "SIAF", "A1", "en-US");
+            var item = new Dalnonia.SICom.Domain.Equipment.Entities.ConfigurationItem { Configuration = new Dalnonia.SICom.Domain.Equipment.Entities.Configuration { Criterion = 9 } };
+            var template = new ConfigurationFileItemTemplateInput { PhysicalInputPosition = 999 };
+            var templateInput = new ConfigurationTemplateItemInputBusinessCViewModel(item, equipment, template);
+            templateInput.InitData();
+            Assert.True(templateInput.IsLoaded);
+            Assert.Null(templateInput.SelectedInput);
+
+            var file = new ConfigurationFileModel(Size, null);
+            typeof(ConfigurationFileModel).GetField("_ConfiguarationItems", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(file, new List<ConfigurationFileItemModel>());
+            var input = new ConfigurationItemInputBusinessCViewModel(item, equipment, file, template, true);
+            input.InitData();
+            Assert.Null(input.SelectedInput);
+            Assert.Equal(999, template.PhysicalInputPosition);
+        }
     }
 }

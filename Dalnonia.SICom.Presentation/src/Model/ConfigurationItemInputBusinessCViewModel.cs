@@ -67,10 +67,11 @@ namespace Dalnonia.SICom.Presentation.Model
             {
                 this._SelectedInput = value;
                 // The position goes to the device file entry and to the template, so both stay
-                // equal.
-                if (this._ConfigurationFileItemModel != null)
+                // equal. No input (none matches the stored position) leaves both as they were.
+                if (this._ConfigurationFileItemModel != null && value != null)
                     this._ConfigurationFileItemModel.ConfigurationFileItemInputBusinessCModels[this._ConfigurationItem.Position].PhisicalInput = (ushort)value.Position;
-                this._ConfigurationFileItemTemplateInput.PhysicalInputPosition = value.Position;
+                if (value != null)
+                    this._ConfigurationFileItemTemplateInput.PhysicalInputPosition = value.Position;
 
                 RaisePropertyChanged("SelectedInput");
                 if (this.ChangedItem != null)

@@ -61,9 +61,10 @@ namespace Dalnonia.SICom.Presentation.Model
             {
                 this._SelectedInput = value;
                 // Writing the position straight into the template is what persists the choice. A
-                // null value throws here, for example when the equipment has no inputs or no input
-                // matches the saved position.
-                this._ConfigurationFileItemTemplateInput.PhysicalInputPosition = value.Position;
+                // null value, for example when the equipment has no inputs or no input matches the
+                // saved position, leaves no selection and the saved position as it was.
+                if (value != null)
+                    this._ConfigurationFileItemTemplateInput.PhysicalInputPosition = value.Position;
 
                 RaisePropertyChanged("SelectedInput");
                 // ChangedItem is also raised when LoadInputs sets the initial selection. At that
