@@ -344,6 +344,32 @@ namespace Engine.Tests
         }
 
         /// <summary>
+        /// A model with no measures, buttons, maneuvers or channels reads their configuration as an
+        /// empty package.
+        /// </summary>
+        [Fact]
+        public void ConfigurationReadsOfAModelWithoutItemsAreEmpty()
+        {
+            using (var session = new Session())
+            {
+                session.Equipment.Measures.Clear();
+                session.Equipment.HMIButtons.Clear();
+                session.Equipment.Maneuvers.Clear();
+                session.Equipment.Channels.Clear();
+                foreach (var group in new[] { DefinitionGroup.ConfigurationMeasureA, DefinitionGroup.ConfigurationButtonA, DefinitionGroup.ConfigurationManeuverA, DefinitionGroup.ConfigurationChannelA })
+                {
+                    session.Queue(r =>
+                    {
+                        r.IsRead = true;
+                        Assert.Equal(0, r.Add(group));
+                        r.IsRead = false;
+                        r.Delete(group);
+                    });
+                }
+            }
+        }
+
+        /// <summary>
         /// As CurveHelpBusinessAViewModel reads the curve settings (the settings with a helper) and
         /// sends the curve the user picked.
         /// </summary>

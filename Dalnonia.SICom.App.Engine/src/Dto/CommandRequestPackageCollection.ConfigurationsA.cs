@@ -112,8 +112,9 @@ namespace Dalnonia.SICom.App.Engine.Dto
             RequestCurrentRepeat = 1;
 
             // The leading index request uses the command name of the first measure as listed, and
-            // selects index 1.
+            // selects index 1. With no measures the package stays empty.
             Measure one = equipmentData.Measures.FirstOrDefault();
+            if (one == null) { return this.Count(); }
 
             CommandRequest request = new CommandRequest(equipmentData.EquipmentName,
                 DefinitionGroup.ConfigurationMeasureA, General.IdentifierRead + General.SeparatorResponseName + General.IdentifierIndex
@@ -303,7 +304,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // Button configuration is read with a single request built from the first button, not
             // one request per button.
             HMIButton one = equipmentData.HMIButtons.FirstOrDefault();
-            if (one.CommandReadConfigName != null)
+            if (one != null && one.CommandReadConfigName != null)
             {
                 if (one.ModbusAddressConfig != null)
                 {
@@ -455,7 +456,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // Maneuver configuration is read with one request built from the first maneuver in the
             // list.
             Maneuver one = equipmentData.Maneuvers.FirstOrDefault();
-            if (one.CommandReadConfigName != null)
+            if (one != null && one.CommandReadConfigName != null)
             {
                 if (one.ModbusAddressConfig != null)
                 {

@@ -916,9 +916,10 @@ namespace Dalnonia.SICom.App.Engine.Dto
 			this.Name = packageName;
 			this._IsOnce = once;
 			this.RequestCurrentRepeat = 1;
-			// At least one channel of type "D" is required here. Its CommandIndexName is read
-			// unconditionally on the next statement.
+			// The index request takes the CommandIndexName of the first channel of type "D". With
+			// no such channel the package stays empty.
 			var channel = equipmentData.Channels.Where(x => x.Type == "D").FirstOrDefault();
+			if (channel == null) { return this.Count(); }
 			//----CHANNEL INDEX
 			CommandRequest idxRequest = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.ConfigurationChannelA,
   "R:Index", channel.CommandIndexName, equipmentData.MapModbusVersionId, once, (object)1, equipmentData);
