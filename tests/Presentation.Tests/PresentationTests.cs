@@ -140,6 +140,15 @@ namespace Dalnonia.SICom.Presentation.Tests
         }
 
         [Fact]
+        public void CauseSelectorOfARowWithNoCauseOpensWithNoneSelected()
+        {
+            // A null cause of transmission loads as 0; a stored 6 selects SPONT and BACK.
+            var none = new Dalnonia.SICom.Presentation.ViewModel.COTSelectorViewModel(1, null);
+            Assert.Equal(0, none.COTTotalValue);
+            Assert.Equal(6, new Dalnonia.SICom.Presentation.ViewModel.COTSelectorViewModel(1, 6).COTTotalValue);
+        }
+
+        [Fact]
         public void RelayModelOfAStandaloneFileWithoutANameLoads()
         {
             // The relay model section of a new configuration file has no name yet.

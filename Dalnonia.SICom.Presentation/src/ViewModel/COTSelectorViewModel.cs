@@ -54,8 +54,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         public COTSelectorViewModel(int selectedTypeValue, int? selectedCot)
         {
             // The loaded value is decoded into selections by LoadCOTFinalValue, which resets the
-            // total to zero and rebuilds it through the IsSelected setters, so a null here would
-            // throw on the int cast there.
+            // total to zero and rebuilds it through the IsSelected setters; a null loads as 0, with
+            // no cause selected.
             _COTTotalValue = selectedCot;
             //Carga el valor que nos viene por parámetro y lo transforma en tarjetas activadas o no.
             LoadCOTFinalValue();
@@ -552,7 +552,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             // The total is read before being reset, because the setters called below add their
             // weights back onto it.
-            string binaryValue = Convert.ToString((int)_COTTotalValue, 2); //Lo transforma a base 2 
+            string binaryValue = Convert.ToString(_COTTotalValue.GetValueOrDefault(), 2); //Lo transforma a base 2 
 
             //Force string to be 12 chars long
             _COTTotalValue = 0;
