@@ -458,8 +458,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
               configurationAtom.ConfigurationAtomItems.FirstOrDefault(),
               _ConfigurationDataModel.Data))
             {
-              // Only packages the queue actually accepted are counted, so the completion check in
-              // CheckResponseWriteBusinnesF waits for exactly that many responses.
+              // Only packages the queue actually accepted are counted, with the send package below,
+              // so the completion check in CheckResponseWriteBusinnesF waits for exactly that many
+              // responses.
               _TotalWriteRequets++;
             }
           }
@@ -467,9 +468,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         
         // The send package is queued only when at least one write was accepted; with none, nothing
         // is sent and the dialog stays on the progress view.
-        if (_TotalWriteRequets > 0)
+        if (_TotalWriteRequets > 0 && _Requests.AddPackageSendConfigurations())
         {
-          _Requests.AddPackageSendConfigurations();
+          _TotalWriteRequets++;
         }
         
       }
@@ -575,7 +576,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         CheckResponseReadBusinnesF(responseName, position, responses, error);
       }
 
-      if (responsePackageName == Infrastructure.Resources.General.IdentifierPackageWriteConfigurationsGeneral)
+      if (responsePackageName == Infrastructure.Resources.General.IdentifierPackageWriteConfigurationsGeneral ||
+          responsePackageName == Infrastructure.Resources.General.IdentifierPackageWriteConfigurations)
       {
         CheckResponseWriteBusinnesF(responseName, error);
       }
@@ -900,6 +902,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                       eventArgs.Error);
           break;
         case DefinitionGroup.WriteConfigurationGeneralF:
+        case DefinitionGroup.WriteConfigurationF:
           LoadConfiguration(eventArgs.ResponseName,
                       eventArgs.ResponsePackageName,
                       eventArgs.Position,
