@@ -2222,13 +2222,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 // operation name swaps which memory field is shown.
                 if (this._SelectedLogicGateOperation.Name.ToUpper() == ("NO VOLATIL"))
                 {
-                    this.VisibilityMemoryVolatil = System.Windows.Visibility.Visible;
-                    this.VisibilityMemoryNotVolatil = System.Windows.Visibility.Hidden;
+                    this.VisibilityMemoryVolatil = System.Windows.Visibility.Hidden;
+                    this.VisibilityMemoryNotVolatil = System.Windows.Visibility.Visible;
                 }
                 else
                 {
-                    this.VisibilityMemoryVolatil = System.Windows.Visibility.Hidden;
-                    this.VisibilityMemoryNotVolatil = System.Windows.Visibility.Visible;
+                    this.VisibilityMemoryVolatil = System.Windows.Visibility.Visible;
+                    this.VisibilityMemoryNotVolatil = System.Windows.Visibility.Hidden;
                 }
 
                 // Timing availability always follows the selected operation's flags.
