@@ -82,7 +82,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     bool updateFile = false;
                     FileStream sf = new FileStream( fileName, FileMode.Open );
                     BinaryFormatter sbf = new BinaryFormatter();
-                    sbf.Binder = new SettingsBusinessBaseViewModel.FileSettingsBinder();
+                    sbf.Binder = new SettingsBusinessGViewModel.FileSettingsBinder();
                     FileSettingsModel fileSettings = (FileSettingsModel) sbf.Deserialize( sf );
                     if ( VerifySettingsFile( fileSettings, out updateFile ) ) {
                         sf.Close();

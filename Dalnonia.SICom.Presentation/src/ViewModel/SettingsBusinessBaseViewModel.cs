@@ -403,7 +403,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     // below shows the error dialog and the stream is left open.
                     FileStream stream = new FileStream(openFileDialog.FileName, FileMode.Open);
                     var formatter = new BinaryFormatter();
-                    formatter.Binder = new FileSettingsBinder();
+                    formatter.Binder = new SettingsBusinessGViewModel.FileSettingsBinder();
                     // Cleared first so a failed Deserialize does not leave the previous file model
                     // in place.
                     _FileSettings = null;
@@ -1057,58 +1057,5 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             Fix = true;
         }
         #endregion Events
-
-        #region Binder
-
-        /// <summary>
-        /// Restricts what BinaryFormatter may build when reading a settings file: only primitives,
-        /// string, decimal, Guid, DateTime, arrays and List&lt;&gt;/Nullable&lt;&gt; of those, and
-        /// types in the FileSettingsModel namespace. Any other type named in the stream throws
-        /// SerializationException, which OpenSettingFromFile and the other readers of a settings
-        /// file turn into the generic open-error dialog.
-        /// </summary>
-        internal sealed class FileSettingsBinder : SerializationBinder
-        {
-            public override Type BindToType(string assemblyName, string typeName)
-            {
-                // The lookup passes false so an unknown type yields null instead of throwing,
-                // letting the check below raise one SerializationException for both unknown and
-                // disallowed types.
-                Type type = Type.GetType(typeName + ", " + assemblyName, false);
-                if (type == null || !IsAllowed(type))
-                {
-                    throw new SerializationException(typeName);
-                }
-                return type;
-            }
-
-            private static bool IsAllowed(Type type)
-            {
-                // Arrays are judged by their element type, so an array of FileSettingItemModel
-                // passes but an array of any other type is rejected.
-                if (type.IsArray) return IsAllowed(type.GetElementType());
-                if (type.IsGenericType)
-                {
-                    Type definition = type.GetGenericTypeDefinition();
-                    // Only List<> and Nullable<> are accepted as generic definitions, and every
-                    // type argument must itself pass; for example List<FileSettingModel> passes,
-                    // while Dictionary<string,int> is rejected even though both arguments are
-                    // allowed.
-                    if (definition != typeof(List<>) && definition != typeof(Nullable<>)) return false;
-                    return type.GetGenericArguments().All(IsAllowed);
-                }
-                // Namespace equality means any type placed in the same namespace as
-                // FileSettingsModel is accepted as well, so adding types there widens what a
-                // settings file can instantiate.
-                return type.IsPrimitive
-                    || type == typeof(string)
-                    || type == typeof(decimal)
-                    || type == typeof(Guid)
-                    || type == typeof(DateTime)
-                    || type.Namespace == typeof(FileSettingsModel).Namespace;
-            }
-        }
-
-        #endregion Binder
     }
 }

@@ -1052,10 +1052,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         /// Restricts what BinaryFormatter may build when reading a settings file: only primitives,
         /// string, decimal, Guid, DateTime, arrays and List&lt;&gt;/Nullable&lt;&gt; of those, and
         /// types in the FileSettingsModel namespace. Any other type named in the stream throws
-        /// SerializationException, which OpenSettingFromFile turns into the generic open-error
-        /// dialog.
+        /// SerializationException, which OpenSettingFromFile and the other readers of a settings
+        /// file turn into the generic open-error dialog.
         /// </summary>
-        private sealed class FileSettingsBinder : SerializationBinder
+        internal sealed class FileSettingsBinder : SerializationBinder
         {
             public override Type BindToType(string assemblyName, string typeName)
             {

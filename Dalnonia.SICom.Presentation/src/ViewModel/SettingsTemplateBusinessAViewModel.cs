@@ -574,7 +574,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     FileStream fs = new FileStream(_FileName, FileMode.Open);
 
                     BinaryFormatter bf = new BinaryFormatter();
-                    bf.Binder = new SettingsBusinessBaseViewModel.FileSettingsBinder();
+                    bf.Binder = new SettingsBusinessGViewModel.FileSettingsBinder();
 
                     _FileSettings = null;
 

@@ -417,7 +417,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                 {
                     FileStream fileStream = new FileStream(_FileName, FileMode.Open);
                     BinaryFormatter formatter = new BinaryFormatter();
-                    formatter.Binder = new SettingsBusinessBaseViewModel.FileSettingsBinder();
+                    formatter.Binder = new SettingsBusinessGViewModel.FileSettingsBinder();
                     _FileSettings = null;
                     _FileSettings = (FileSettingsModel)formatter.Deserialize(fileStream);
                     fileStream.Dispose();
