@@ -223,13 +223,13 @@ namespace Dalnonia.SICom.Presentation.View
         private void GridSplitter_MouseLeave(object sender, MouseEventArgs e)
         {
             if (this.Cursor != Cursors.Wait)
-                System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.SizeWE;
+                System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
         }
 
         private void GridSplitter_MouseEnter(object sender, MouseEventArgs e)
         {
             if (this.Cursor != Cursors.Wait)
-                System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
+                System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.SizeWE;
         }
     }
 }
