@@ -93,6 +93,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         /// </summary>
         private int _WriteRequests;
         /// <summary>
+        /// Última respuesta de escritura con error de los contadores
+        /// </summary>
+        private CommandResponse _FailedWrite;
+        /// <summary>
         /// Grupo de solicitudes.
         /// </summary>
         private DefinitionGroup _Group;
@@ -372,10 +376,11 @@ namespace Dalnonia.SICom.Presentation.ViewModel
         /// </summary>
         private void SetCounter()
         {
-            // Both counters are reset before queuing, so the completion check in LoadCounters
-            // compares only against this batch of writes.
+            // Both counters and the failed write are reset before queuing, so the completion
+            // check in LoadCounters compares only against this batch of writes.
             this._WriteRequests = 0;
             this._TotalWriteRequests = 0;
+            this._FailedWrite = null;
             this.VisibilityCancel = Visibility.Collapsed;
             this.VisibilityOk = Visibility.Collapsed;
             this.VisibilityOptions = Visibility.Collapsed;
@@ -519,16 +524,20 @@ namespace Dalnonia.SICom.Presentation.ViewModel
                     else
                     {
                         this._WriteRequests++;
+                        if (command.Error)
+                        {
+                            this._FailedWrite = command;
+                        }
 
                         // Completion is shown only when every queued write is acknowledged; the
-                        // message reflects only the error state of the last response.
+                        // message is success only if none of the batch's writes failed.
                         if (this._TotalWriteRequests == this._WriteRequests)
                         {
                             this.IsSpin = false;
                             this.VisibilityExit = Visibility.Visible;
-                            if (command.Error)
+                            if (this._FailedWrite != null)
                             {
-                                this.Message = command.MessageError;
+                                this.Message = this._FailedWrite.MessageError;
                             }
                             else
                             {
