@@ -100,10 +100,12 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 						}
 						else if (_UserSettingHelper.UserSettings.FirstOrDefault(x => x.Key == "DefaultCommunication").Value == General.CommunicationTcpIp)
 						{
+							IsTcp = false;
 							IsTcpIp = true;
 						}
 						else
 						{
+							IsTcpIp = false;
 							IsTcp = true;
 						}
 					}
@@ -434,9 +436,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 				//Ponemos el log
 				_ResultLog = StaticLog.WriteLine(_PathLog, "InitWindow  In", siComFlavour);
 
-				// Both network links start out set to true, so serial becomes the default until
-				// CheckConnections decides which links are actually available.
-				if (!IsTcpEnabled && !IsTcpIpEnabled)
+				// Both network links start out set to true, so unless the stored default picked
+				// one of them, serial becomes the default until CheckConnections decides which
+				// links are actually available.
+				if (!IsTcpEnabled && !IsTcpIpEnabled && IsTcp && IsTcpIp)
 				{
 					IsTcp = false;
 					IsTcpIp = false;
