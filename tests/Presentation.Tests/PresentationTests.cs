@@ -363,6 +363,27 @@ namespace Dalnonia.SICom.Presentation.Tests
         }
 
         [Fact]
+        public void OutputOfAnIndependentFileEnablesThePulseTimeOfItsStoredGate()
+        {
+            // A business D output opened from a .sec file whose gate uses a pulse time.
+            var equipment = new Dalnonia.SICom.App.Engine.Dto.EquipmentData(1, "SIAF", "A1", "en-US");
+            equipment.LogicGates[0].Time = true;
+            var data = new byte[Size];
+            data[16] = 9;
+            var fileItem = (ConfigurationFileItemModel)FormatterServices.GetUninitializedObject(typeof(ConfigurationFileItemModel));
+            typeof(ConfigurationFileItemModel).GetField("_DataConfiguration", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(fileItem, data);
+            typeof(ConfigurationFileItemModel).GetField("_ConfigurationFileItemOutputBusinessDModels", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(fileItem, new List<ConfigurationFileItemOutputBusinessDModel> { new ConfigurationFileItemOutputBusinessDModel(data, 40) });
+            var file = new ConfigurationFileModel(Size, null);
+            typeof(ConfigurationFileModel).GetField("_ConfiguarationItems", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(file, new List<ConfigurationFileItemModel> { fileItem });
+            var item = new Dalnonia.SICom.Domain.Equipment.Entities.ConfigurationItem { Configuration = new Dalnonia.SICom.Domain.Equipment.Entities.Configuration { Criterion = 9 } };
+            var output = new ConfigurationItemOutputBusinessDViewModel(item, equipment, file, new ConfigurationFileItemTemplateOutput { LogicGate = equipment.LogicGates[0].Guid }, true);
+            output.InitData();
+            Assert.Equal(equipment.LogicGates[0].Guid, output.SelectedLogicDoor.LogicDoorGuid);
+            Assert.True(output.IsEnabledTimePulse);
+        }
+
+        [Fact]
         public void InputItemWhoseSavedPositionMatchesNoInputLoadsWithNoSelection()
         {
             // The template's input editor and the device's (for a standalone file) keep the saved

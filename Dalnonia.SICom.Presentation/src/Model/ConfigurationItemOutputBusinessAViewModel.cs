@@ -890,10 +890,12 @@ namespace Dalnonia.SICom.Presentation.Model
 
             if (_IndependentFile)
             {
-                // This assigns the field instead of the property. As a result, ChangedItem is not
-                // raised and IsEnabledTimePulse is not updated from the gate here. The door type
-                // is then copied back from the template into the file.
+                // This assigns the field instead of the property, so ChangedItem is not raised
+                // here; the selection and the gate's pulse time flag are passed on by hand. The
+                // door type is then copied back from the template into the file.
                 _SelectedLogicDoor = (from x in _LogicDoors where x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.LogicGate select x).FirstOrDefault() ?? _LogicDoors.FirstOrDefault();
+                this.RaisePropertyChanged("SelectedLogicDoor");
+                IsEnabledTimePulse = _SelectedLogicDoor.TimeEnabled;
                 _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessAModels[_ConfigurationItem.Position].LogicDoorType = (ushort)_SelectedLogicDoor.Value;
             }
             else

@@ -919,10 +919,13 @@ namespace Dalnonia.SICom.Presentation.Model
             if (_IndependentFile)
             {
                 // Independent template: the gate is taken by its Guid. This path sets the field
-                // directly, so IsEnabledTimePulse and ChangedItem are not touched, and it expects
-                // LoadStates to have found _ConfigurationFileItemModel for the criterion.
+                // directly, so ChangedItem is not raised and the selection and the gate's pulse
+                // time flag are passed on by hand; it expects LoadStates to have found
+                // _ConfigurationFileItemModel for the criterion.
                 _SelectedLogicDoor = 
                     _LogicDoors.Where(x => x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.LogicGate).FirstOrDefault() ?? _LogicDoors.FirstOrDefault();
+                this.RaisePropertyChanged("SelectedLogicDoor");
+                this.IsEnabledTimePulse = _SelectedLogicDoor.TimeEnabled;
                 _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessDModels[_ConfigurationItem.Position].LogicDoorType = (UInt16)_SelectedLogicDoor.Value;
             }
             else
