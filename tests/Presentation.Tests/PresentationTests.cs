@@ -384,6 +384,23 @@ namespace Dalnonia.SICom.Presentation.Tests
         }
 
         [Fact]
+        public void OutputWithNoEntryInTheRelaysImageTakesAGateAndPulseTime()
+        {
+            // A business D output whose criterion has no entry in the image read from the relay.
+            var equipment = new Dalnonia.SICom.App.Engine.Dto.EquipmentData(1, "SIAF", "A1", "en-US");
+            var file = new ConfigurationFileModel(Size, null);
+            typeof(ConfigurationFileModel).GetField("_ConfiguarationItems", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(file, new List<ConfigurationFileItemModel>());
+            var item = new Dalnonia.SICom.Domain.Equipment.Entities.ConfigurationItem { Configuration = new Dalnonia.SICom.Domain.Equipment.Entities.Configuration { Criterion = 9 } };
+            var template = new ConfigurationFileItemTemplateOutput();
+            var output = new ConfigurationItemOutputBusinessDViewModel(item, equipment, file, template, false);
+            output.InitData();
+            output.SelectedLogicDoor = output.LogicDoors[1];
+            output.TimePulse = 5;
+            Assert.Equal(equipment.LogicGates[0].Guid, template.LogicGate);
+            Assert.Equal(5, template.TimePulse);
+        }
+
+        [Fact]
         public void InputItemWhoseSavedPositionMatchesNoInputLoadsWithNoSelection()
         {
             // The template's input editor and the device's (for a standalone file) keep the saved

@@ -529,7 +529,8 @@ namespace Dalnonia.SICom.Presentation.Model
                 this.IsEnabledTimePulse = value.TimeEnabled;
                 // The gate's numeric value is what is stored in the file; the Guid above goes to
                 // the template.
-                _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessDModels[_ConfigurationItem.Position].LogicDoorType = (UInt16)value.Value;
+                if (_ConfigurationFileItemModel != null)
+                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessDModels[_ConfigurationItem.Position].LogicDoorType = (UInt16)value.Value;
                 if (this.ChangedItem != null)
                 {
                     this.ChangedItem(this, new EventArgs());
@@ -554,7 +555,8 @@ namespace Dalnonia.SICom.Presentation.Model
                 this.RaisePropertyChanged("TimePulse");
                 // The same value goes to the device file entry and the template, so both stay
                 // consistent.
-                _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessDModels[_ConfigurationItem.Position].TimePulse = value;
+                if (_ConfigurationFileItemModel != null)
+                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessDModels[_ConfigurationItem.Position].TimePulse = value;
                 _ConfigurationFileItemTemplateOutput.TimePulse = value;
                 if (this.ChangedItem != null)
                 {
