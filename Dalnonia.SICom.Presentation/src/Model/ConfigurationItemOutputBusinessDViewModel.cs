@@ -529,7 +529,8 @@ namespace Dalnonia.SICom.Presentation.Model
                 this.IsEnabledTimePulse = value.TimeEnabled;
                 // The gate's numeric value is what is stored in the file; the Guid above goes to
                 // the template.
-                _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessDModels[_ConfigurationItem.Position].LogicDoorType = (UInt16)value.Value;
+                if (_ConfigurationFileItemModel != null)
+                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessDModels[_ConfigurationItem.Position].LogicDoorType = (UInt16)value.Value;
                 if (this.ChangedItem != null)
                 {
                     this.ChangedItem(this, new EventArgs());
@@ -554,7 +555,8 @@ namespace Dalnonia.SICom.Presentation.Model
                 this.RaisePropertyChanged("TimePulse");
                 // The same value goes to the device file entry and the template, so both stay
                 // consistent.
-                _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessDModels[_ConfigurationItem.Position].TimePulse = value;
+                if (_ConfigurationFileItemModel != null)
+                    _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessDModels[_ConfigurationItem.Position].TimePulse = value;
                 _ConfigurationFileItemTemplateOutput.TimePulse = value;
                 if (this.ChangedItem != null)
                 {
@@ -919,10 +921,13 @@ namespace Dalnonia.SICom.Presentation.Model
             if (_IndependentFile)
             {
                 // Independent template: the gate is taken by its Guid. This path sets the field
-                // directly, so IsEnabledTimePulse and ChangedItem are not touched, and it expects
-                // LoadStates to have found _ConfigurationFileItemModel for the criterion.
+                // directly, so ChangedItem is not raised and the selection and the gate's pulse
+                // time flag are passed on by hand; it expects LoadStates to have found
+                // _ConfigurationFileItemModel for the criterion.
                 _SelectedLogicDoor = 
                     _LogicDoors.Where(x => x.LogicDoorGuid == _ConfigurationFileItemTemplateOutput.LogicGate).FirstOrDefault() ?? _LogicDoors.FirstOrDefault();
+                this.RaisePropertyChanged("SelectedLogicDoor");
+                this.IsEnabledTimePulse = _SelectedLogicDoor.TimeEnabled;
                 _ConfigurationFileItemModel.ConfigurationFileItemOutputBusinessDModels[_ConfigurationItem.Position].LogicDoorType = (UInt16)_SelectedLogicDoor.Value;
             }
             else
