@@ -138,6 +138,29 @@ namespace Engine.Tests
             }
         }
 
+        /// <summary>
+        /// A model that lists no counters: the main monitors' counter reads queue nothing.
+        /// </summary>
+        [Fact]
+        public void ReadingCountersOfAModelWithoutCountersQueuesNothing()
+        {
+            using (var session = new RelaySession(71))
+            {
+                session.Equipment.Counters.Clear();
+                session.Equipment.CountersGroup.Clear();
+                foreach (var group in new[] { DefinitionGroup.CounterB, DefinitionGroup.CounterC, DefinitionGroup.CounterF })
+                {
+                    lock (session.Requests)
+                    {
+                        session.Requests.IsRead = true;
+                        session.Requests.Add(group);
+                        Assert.False(session.Requests.IsAdded);
+                        session.Requests.IsRead = false;
+                    }
+                }
+            }
+        }
+
         [Fact]
         public void SendsAManeuver()
         {

@@ -196,6 +196,27 @@ namespace Engine.Tests
             }
         }
 
+        /// <summary>
+        /// A relay that holds no fault reports (a count of 0): the report list queues nothing.
+        /// </summary>
+        [Fact]
+        public void FaultReportsOfACountOfZeroQueueNothing()
+        {
+            using (var session = new Session())
+            {
+                foreach (var group in new[] { DefinitionGroup.FaultReportA, DefinitionGroup.FaultReportF })
+                {
+                    lock (session.Requests)
+                    {
+                        session.Requests.NumberFaultReports = 0;
+                        session.Requests.FaultReports = 0;
+                        session.Requests.Add(group);
+                        Assert.False(session.Requests.IsAdded);
+                    }
+                }
+            }
+        }
+
         [Fact]
         public void OscillographyAReadsReportsChannelsAndRowsAndDeletes()
         {

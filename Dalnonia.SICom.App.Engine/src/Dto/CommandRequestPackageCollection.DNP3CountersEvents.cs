@@ -559,8 +559,8 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // Every counter must add both its index request and its counter request. For 5
             // counters, 10 requests are needed. If any command is missing from the map, the
             // package is left disabled and false is returned. The requests already added stay in
-            // the collection.
-            if (Count == equipmentData.Counters.Count() * 2)
+            // the collection. An empty counter list adds nothing and also returns false.
+            if (Count > 0 && Count == equipmentData.Counters.Count() * 2)
             {
                 _SelectedCommandRequest = this[_PositionRequest];
                 this.IsEnabled = true;
@@ -599,10 +599,8 @@ namespace Dalnonia.SICom.App.Engine.Dto
             }
 
             // Every counter must map to exactly one request, or the package is disabled and false
-            // is returned. An empty counter list gives 0 == 0, so an empty package is marked
-            // enabled. That enabled state relies on _PositionRequest being valid for an empty
-            // list.
-            if (Count == equipmentData.Counters.Count())
+            // is returned. An empty counter list adds nothing and also returns false.
+            if (Count > 0 && Count == equipmentData.Counters.Count())
             {
                 _SelectedCommandRequest = this[_PositionRequest];
                 this.IsEnabled = true;
@@ -641,8 +639,8 @@ namespace Dalnonia.SICom.App.Engine.Dto
             }
 
             // There is one request per counter group. Even if a group fails to map, the requests
-            // from the other groups stay in the collection.
-            if (Count == equipmentData.CountersGroup.Count())
+            // from the other groups stay in the collection. No groups at all also returns false.
+            if (Count > 0 && Count == equipmentData.CountersGroup.Count())
             {
                 _SelectedCommandRequest = this[_PositionRequest];
                 this.IsEnabled = true;
@@ -1009,7 +1007,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             this._IsOnce = once;
             this.RequestCurrentRepeat = 1;
             // Fault reports are numbered from 1 through faultReports. Zero or a negative count
-            // adds nothing, but 0 == 0 still enables an empty package.
+            // adds nothing and returns false.
             for (int i = 1; i < faultReports + 1; i++)
             {
                 CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportA, General.RequestOscilloIndex, General.CommandOscilloIndex, equipmentData.MapModbusVersionId, true, (object)i, equipmentData);
@@ -1037,7 +1035,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // Each report needs both its index request and its report request. A report whose
             // index command is not mapped adds neither, so the package stays disabled and false is
             // returned. For 3 reports, 6 requests are needed.
-            if (Count == faultReports * 2)
+            if (faultReports > 0 && Count == faultReports * 2)
             {
                 _SelectedCommandRequest = this[_PositionRequest];
                 this.IsEnabled = true;
@@ -1064,8 +1062,8 @@ namespace Dalnonia.SICom.App.Engine.Dto
             this.Name = packageName;
             this._IsOnce = once;
             this.RequestCurrentRepeat = 1;
-            // Reports are numbered from 1. When faultReports is 0, the empty collection passes the
-            // count check below.
+            // Reports are numbered from 1. When faultReports is 0, nothing is added and false is
+            // returned.
             for (int i = 1; i < faultReports + 1; i++)
             {
                 CommandRequest commandRequest = new CommandRequest(equipmentData.EquipmentName, DefinitionGroup.FaultReportF, General.RequestOscilloIndex, General.CommandOscilloIndex, equipmentData.MapModbusVersionId, true, (object)i, equipmentData);
@@ -1094,7 +1092,7 @@ namespace Dalnonia.SICom.App.Engine.Dto
             // Each report needs both its index request and its extended report request, so 4
             // reports need 8 requests. Any unmapped command leaves the package disabled and
             // returns false.
-            if (Count == faultReports * 2)
+            if (faultReports > 0 && Count == faultReports * 2)
             {
                 _SelectedCommandRequest = this[_PositionRequest];
                 this.IsEnabled = true;
