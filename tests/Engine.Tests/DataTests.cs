@@ -5,6 +5,8 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
 using Dalnonia.SICom.App.Engine.Dto;
+using Dalnonia.SICom.App.Engine.Services;
+using Dalnonia.SICom.Domain.Equipment.Entities;
 using Dalnonia.SICom.Domain.Equipment.Services;
 using Dalnonia.SICom.Infrastructure.CrossCutting.IoC;
 using Dalnonia.SICom.Infrastructure.Resources;
@@ -168,6 +170,20 @@ namespace Engine.Tests
                 Assert.Equal(new[] { "230", "50" }, file.Demands.Select(x => x.Measure1));
                 Assert.Equal(new[] { "2", "1" }, file.Demands.Select(x => x.Measure6));
             }
+        }
+
+        /// <summary>
+        /// As ManageEquipmentDefinitionsWindowViewModel counts the firmwares of the definition
+        /// version picked, once the equipment selector has listed the model's firmware vectors:
+        /// 1.1.0's base structure names no firmware set, which counts 0.
+        /// </summary>
+        [Fact]
+        public void FirmwaresOfEachDefinitionVersionAreCounted()
+        {
+            Assert.NotEmpty(new EquipmentService().FindFirmwareVectors("SIAF"));
+            var service = new DefinitionService();
+            var amounts = service.FindDefinitionVectors("SIAF").Select(x => { FirmwareSetVersion firmware; return service.GetFirmwaresAmount("SIAF", x.Version, out firmware); });
+            Assert.Equal(new[] { 2, 0 }, amounts);
         }
     }
 }

@@ -44,9 +44,8 @@ namespace Dalnonia.SICom.App.Engine.Services {
                     structure = item;break;
                 }
             }
-            // If no base structure matches, structure stays null and this line throws
-            // NullReferenceException.
-            FirmwareSetVersion firmware = IoCFactory.Resolve<IFirmwareSetVersionService>(equipmentName).FindFirmwareSetVersionById(structure.FirmwareSetVersion.Id);
+            // No matching base structure, or one that names no firmware set, gives no firmware.
+            FirmwareSetVersion firmware = structure == null || structure.FirmwareSetVersion == null ? null : IoCFactory.Resolve<IFirmwareSetVersionService>(equipmentName).FindFirmwareSetVersionById(structure.FirmwareSetVersion.Id);
             if (firmware != null) {
                 // Counts distinct firmware positions rather than firmwares, so two firmwares at
                 // position 1 count as one slot.
