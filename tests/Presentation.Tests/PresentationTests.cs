@@ -149,6 +149,17 @@ namespace Dalnonia.SICom.Presentation.Tests
         }
 
         [Fact]
+        public void CauseSelectorKeepsItsTotalWhenACauseIsSetToItsCurrentState()
+        {
+            // A stored 6 selects SPONT and BACK; clearing the unselected PERCYC or selecting SPONT
+            // again leaves the total as it is.
+            var cot = new Dalnonia.SICom.Presentation.ViewModel.COTSelectorViewModel(1, 6);
+            cot.IsSelectedPERCYC = false;
+            cot.IsSelectedSPONT = true;
+            Assert.Equal(6, cot.COTTotalValue);
+        }
+
+        [Fact]
         public void RelayModelOfAStandaloneFileWithoutANameLoads()
         {
             // The relay model section of a new configuration file has no name yet.

@@ -240,8 +240,9 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             get { return _IsSelectedPERCYC; }
             set
             {
-                // Each setter adds or subtracts its own bit weight, so the total stays correct
-                // only if the value really changes; setting true twice adds the weight twice.
+                // Each setter adds or subtracts its own bit weight only when its selection really
+                // changes, so setting the same value twice leaves the total as it is.
+                if (value == _IsSelectedPERCYC) return;
                 if (value)
                     _COTTotalValue += 1;
                 else
@@ -263,6 +264,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 // Weight 2 corresponds to element 10 of the bit array in LoadCOTFinalValue.
+                if (value == _IsSelectedBACK) return;
                 if (value)
                     _COTTotalValue += 2;
                 else
@@ -282,6 +284,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 // Weight 4 corresponds to element 9 of the bit array.
+                if (value == _IsSelectedSPONT) return;
                 if (value)
                     _COTTotalValue += 4;
                 else
@@ -301,6 +304,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 // Weight 8 corresponds to element 8 of the bit array.
+                if (value == _IsSelectedREQ) return;
                 if (value)
                     _COTTotalValue += 8;
                 else
@@ -320,6 +324,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 // Weight 16 corresponds to element 7 of the bit array.
+                if (value == _IsSelectedINROGEN) return;
                 if (value)
                     _COTTotalValue += 16;
                 else
@@ -339,6 +344,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 // Weight 32 corresponds to element 6 of the bit array.
+                if (value == _IsSelectedREQCOGEN) return;
                 if (value)
                     _COTTotalValue += 32;
                 else
@@ -358,6 +364,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 // Weight 64 corresponds to element 5 of the bit array.
+                if (value == _IsSelectedINRO1) return;
                 if (value)
                     _COTTotalValue += 64;
                 else
@@ -377,6 +384,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 // Weight 128 corresponds to element 4 of the bit array.
+                if (value == _IsSelectedINRO2) return;
                 if (value)
                     _COTTotalValue += 128;
                 else
@@ -396,6 +404,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 // Weight 256 corresponds to element 3 of the bit array.
+                if (value == _IsSelectedINRO3) return;
                 if (value)
                     _COTTotalValue += 256;
                 else
@@ -415,6 +424,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 // Weight 512 corresponds to element 2 of the bit array.
+                if (value == _IsSelectedINRO4) return;
                 if (value)
                     _COTTotalValue += 512;
                 else
@@ -434,6 +444,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 // Weight 1024 corresponds to element 1 of the bit array.
+                if (value == _IsSelectedREQCO1) return;
                 if (value)
                     _COTTotalValue += 1024;
                 else
@@ -453,6 +464,7 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             set
             {
                 // Weight 2048 is the highest bit and corresponds to element 0 of the bit array.
+                if (value == _IsSelectedREQCO2) return;
                 if (value)
                     _COTTotalValue += 2048;
                 else
