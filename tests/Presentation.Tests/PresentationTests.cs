@@ -160,6 +160,16 @@ namespace Dalnonia.SICom.Presentation.Tests
         }
 
         [Fact]
+        public void CauseSelectorOfARelayCauseAbove4095OpensWithItsTwelveCauses()
+        {
+            // The relay's 16-bit cause register holds 4102 (bit 12, SPONT and BACK): the dialog
+            // opens, without hanging, on SPONT and BACK.
+            var open = System.Threading.Tasks.Task.Run(() => new Dalnonia.SICom.Presentation.ViewModel.COTSelectorViewModel(1, 4102));
+            Assert.True(open.Wait(10000));
+            Assert.Equal(6, open.Result.COTTotalValue);
+        }
+
+        [Fact]
         public void RelayModelOfAStandaloneFileWithoutANameLoads()
         {
             // The relay model section of a new configuration file has no name yet.

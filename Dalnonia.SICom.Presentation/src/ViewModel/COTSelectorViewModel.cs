@@ -563,13 +563,13 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
 
             // The total is read before being reset, because the setters called below add their
-            // weights back onto it.
-            string binaryValue = Convert.ToString(_COTTotalValue.GetValueOrDefault(), 2); //Lo transforma a base 2 
+            // weights back onto it. Only its twelve cause bits are read; a relay's 16-bit COT
+            // register may hold higher bits, which no cause card stands for.
+            string binaryValue = Convert.ToString(_COTTotalValue.GetValueOrDefault() & 0xFFF, 2); //Lo transforma a base 2 
 
             //Force string to be 12 chars long
             _COTTotalValue = 0;
-            // Pads to exactly 12 digits; a total above 4095 gives more than 12 digits and this
-            // loop would never end.
+            // Pads to exactly 12 digits; the twelve bits read above never give more.
             while (binaryValue.Count() != 12)
                 binaryValue = "0" + binaryValue;
 

@@ -930,7 +930,8 @@ namespace Dalnonia.SICom.Presentation.ViewModel
             // One slot per mask bit. vet[11] holds the lowest bit and vet[0] the highest.
             int[] vet = new int[12];
 
-            string value = Convert.ToString((int)SelectedCotSettingEnumItem, 2);
+            // Only the 12 cause bits are read; higher bits of the relay's 16-bit value show no code.
+            string value = Convert.ToString((int)SelectedCotSettingEnumItem & 0xFFF, 2);
             // A zero mask shows the "COT SELECTOR" placeholder. Any other mask clears the text
             // before the causes are appended.
             if (value != "0")

@@ -742,10 +742,10 @@ namespace Dalnonia.SICom.Presentation.ViewModel
 
             // Each bit of the 12-bit mask becomes one transmission-cause code, lowest bit first.
             // For example, 5 is binary 101, so bits 0 and 2 are set and the display reads " 1 | 3
-            // |". The value must be below 4096. Otherwise the binary string is already longer than
-            // 12 characters and the padding loop below never reaches exactly 12.
+            // |". Only the 12 cause bits are read, so the padding loop below always reaches exactly
+            // 12 characters; higher bits of the relay's 16-bit value show no code.
             int[] binaryVal = new int[12];
-            string val = Convert.ToString((int)SelectedCotSettingEnumItem, 2);
+            string val = Convert.ToString((int)SelectedCotSettingEnumItem & 0xFFF, 2);
             // A mask of 0 gives "0", so the display shows its "COT SELECTOR" placeholder. Any
             // other mask replaces it with a blank before the codes are appended.
             if (val != "0")
