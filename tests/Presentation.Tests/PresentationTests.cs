@@ -149,6 +149,27 @@ namespace Dalnonia.SICom.Presentation.Tests
         }
 
         [Fact]
+        public void CauseSelectorKeepsItsTotalWhenACauseIsSetToItsCurrentState()
+        {
+            // A stored 6 selects SPONT and BACK; clearing the unselected PERCYC or selecting SPONT
+            // again leaves the total as it is.
+            var cot = new Dalnonia.SICom.Presentation.ViewModel.COTSelectorViewModel(1, 6);
+            cot.IsSelectedPERCYC = false;
+            cot.IsSelectedSPONT = true;
+            Assert.Equal(6, cot.COTTotalValue);
+        }
+
+        [Fact]
+        public void CauseSelectorOfARelayCauseAbove4095OpensWithItsTwelveCauses()
+        {
+            // The relay's 16-bit cause register holds 4102 (bit 12, SPONT and BACK): the dialog
+            // opens, without hanging, on SPONT and BACK.
+            var open = System.Threading.Tasks.Task.Run(() => new Dalnonia.SICom.Presentation.ViewModel.COTSelectorViewModel(1, 4102));
+            Assert.True(open.Wait(10000));
+            Assert.Equal(6, open.Result.COTTotalValue);
+        }
+
+        [Fact]
         public void RelayModelOfAStandaloneFileWithoutANameLoads()
         {
             // The relay model section of a new configuration file has no name yet.
