@@ -363,16 +363,7 @@ namespace Dalnonia.SICom.Presentation.Tests
             try
             {
                 var equipment = new Dalnonia.SICom.App.Engine.Dto.EquipmentData(1, "SIAF", "A1", "en-US");
-                var data = new byte[Size];
-                data[16] = 9;
-                var fileItem = (ConfigurationFileItemModel)FormatterServices.GetUninitializedObject(typeof(ConfigurationFileItemModel));
-                typeof(ConfigurationFileItemModel).GetField("_DataConfiguration", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(fileItem, data);
-                typeof(ConfigurationFileItemModel).GetField("_ConfigurationFileItemOutputBusinessDModels", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .SetValue(fileItem, new List<ConfigurationFileItemOutputBusinessDModel> { new ConfigurationFileItemOutputBusinessDModel(data, 40) });
-                var file = new ConfigurationFileModel(Size, null);
-                typeof(ConfigurationFileModel).GetField("_ConfiguarationItems", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(file, new List<ConfigurationFileItemModel> { fileItem });
-                var item = new Dalnonia.SICom.Domain.Equipment.Entities.ConfigurationItem { Configuration = new Dalnonia.SICom.Domain.Equipment.Entities.Configuration { Criterion = 9 } };
-                var output = new ConfigurationItemOutputBusinessDViewModel(item, equipment, file, new ConfigurationFileItemTemplateOutput(), false);
+                var output = OutputDOfAnImageWithOneEntry(equipment, new ConfigurationFileItemTemplateOutput(), false);
                 output.InitData();
                 Assert.Equal(equipment.States[0].Guid, output.SelectedFirstState.StateGuid);
                 Assert.Equal(equipment.States[0].Guid, output.SelectedFourthState.StateGuid);
@@ -383,12 +374,12 @@ namespace Dalnonia.SICom.Presentation.Tests
             }
         }
 
-        [Fact]
-        public void OutputOfAnIndependentFileEnablesThePulseTimeOfItsStoredGate()
+        /// <summary>
+        /// A business D output of criterion 9 over an image whose one output entry, at address 40,
+        /// is that criterion's.
+        /// </summary>
+        private static ConfigurationItemOutputBusinessDViewModel OutputDOfAnImageWithOneEntry(Dalnonia.SICom.App.Engine.Dto.EquipmentData equipment, ConfigurationFileItemTemplateOutput template, bool independentFile)
         {
-            // A business D output opened from a .sec file whose gate uses a pulse time.
-            var equipment = new Dalnonia.SICom.App.Engine.Dto.EquipmentData(1, "SIAF", "A1", "en-US");
-            equipment.LogicGates[0].Time = true;
             var data = new byte[Size];
             data[16] = 9;
             var fileItem = (ConfigurationFileItemModel)FormatterServices.GetUninitializedObject(typeof(ConfigurationFileItemModel));
@@ -398,7 +389,16 @@ namespace Dalnonia.SICom.Presentation.Tests
             var file = new ConfigurationFileModel(Size, null);
             typeof(ConfigurationFileModel).GetField("_ConfiguarationItems", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(file, new List<ConfigurationFileItemModel> { fileItem });
             var item = new Dalnonia.SICom.Domain.Equipment.Entities.ConfigurationItem { Configuration = new Dalnonia.SICom.Domain.Equipment.Entities.Configuration { Criterion = 9 } };
-            var output = new ConfigurationItemOutputBusinessDViewModel(item, equipment, file, new ConfigurationFileItemTemplateOutput { LogicGate = equipment.LogicGates[0].Guid }, true);
+            return new ConfigurationItemOutputBusinessDViewModel(item, equipment, file, template, independentFile);
+        }
+
+        [Fact]
+        public void OutputOfAnIndependentFileEnablesThePulseTimeOfItsStoredGate()
+        {
+            // A business D output opened from a .sec file whose gate uses a pulse time.
+            var equipment = new Dalnonia.SICom.App.Engine.Dto.EquipmentData(1, "SIAF", "A1", "en-US");
+            equipment.LogicGates[0].Time = true;
+            var output = OutputDOfAnImageWithOneEntry(equipment, new ConfigurationFileItemTemplateOutput { LogicGate = equipment.LogicGates[0].Guid }, true);
             output.InitData();
             Assert.Equal(equipment.LogicGates[0].Guid, output.SelectedLogicDoor.LogicDoorGuid);
             Assert.True(output.IsEnabledTimePulse);
